@@ -1,0 +1,9 @@
+namespace DaltaVex
+{
+    /// <summary>
+    /// Internal by default and declares no members, so only the type itself matters.
+    /// </summary>
+    class DaltaVexResourceDummy
+    {
+    }
+}

@@ -1,0 +1,54 @@
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.Drawing.Design;
+using System.ComponentModel;
+using System;
+using System.IO;
+using System.Security.Permissions;
+using DaltaVex.Utils;
+using TORMERENLocalization;
+using DaltaVex.IO;
+
+
+namespace DaltaVex.UI
+{
+    /// <summary>
+    /// File name editor that picks a hak file from the allowed hak directories.
+    /// </summary>
+    public class HakPakFileNameEditor : System.Windows.Forms.Design.FileNameEditor
+    {
+        /// <summary>
+        /// The dialog starts in the hak folder under the base directory and allows one file.
+        /// </summary>
+        protected override void InitializeDialog(OpenFileDialog openFileDialog)
+        {
+            openFileDialog.InitialDirectory = ResourceManager.Instance.BaseDirectory + @"\hak";
+            openFileDialog.Filter = "HAK files (*.hak)|*.hak|All Files (*.*)|*.*";
+            openFileDialog.Multiselect = false;
+        }
+
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            // The whole path is lowered so the folder tests ignore case. The returned name is
+            // therefore lower case too.
+            string sValueLower = (base.EditValue(context, provider, value) as string).ToLower();
+            string sValue = Path.GetFileNameWithoutExtension(sValueLower);
+            string sValueDir = Path.GetDirectoryName(sValueLower);
+            string sMyDocsHakDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2\\hak");
+
+            // The folder must equal one of these strings exactly. A file elsewhere only triggers a
+            // warning, and its name is still returned.
+            if (sValueDir != ResourceManager.Instance.BaseDirectory.ToLower()
+             && sValueDir != sMyDocsHakDir.ToLower())
+            {
+                MessageBox.Show(String.Format(RMManager.GetString(this.GetType(), "ES_HakPakFileNameEditor_EditValue_MessageBox"), ResourceManager.Instance.BaseDirectory, sMyDocsHakDir),
+                    RMManager.GetString(this.GetType(), "ES_Generic_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+
+            // Only the bare name is kept, without folder or extension; for example
+            // c:\games\hak\mymod.hak gives mymod.
+            return sValue;
+        }
+    }
+
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Numerics;
+using DaltaVex.Utils;
+
+namespace DaltaVex.UI.Input
+{
+    /// <summary>
+    /// The input receiver acts like NWN1's camera system (not similar to NWN2 Model Viewer).
+    /// </summary>
+    [Serializable]
+    public class NWN1InputCameraReceiverState
+    {
+        #region Member Variables
+        /// <summary>
+        /// Stored as Vector3Ser; the receiver converts to and from Vector3 with explicit casts.
+        /// </summary>
+        Vector3Ser m_cFocusPoint = (Vector3Ser)Vector3.Zero;
+        /// <summary>
+        /// Defaults: at the origin, theta +pi/2, phi 0.6, distance 10. The model viewer state
+        /// starts at theta -pi/2 instead.
+        /// </summary>
+        float m_fFocusTheta = (float)(Math.PI / 2);
+        float m_fFocusPhi = 0.6f;
+        float m_fDistance = 10.0f;
+
+        /// <summary>
+        /// 0.1 rather than -pi/2, so orbiting cannot bring phi below 0.1 radian. The receiver's
+        /// drag handler applies the clamp; the FocusPhi setter accepts any value.
+        /// </summary>
+        float m_fPitchMin = 0.1f;
+        float m_fPitchMax = +(float)(Math.PI / 2);
+        /// <summary>
+        /// Read only by the Distance setter. Changing it does not re-clamp the stored distance
+        /// until Distance is set again.
+        /// </summary>
+        float m_fDistanceMin = 1.0f;
+        float m_fMouseWheelSpeed = 1.0f;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// The focus point of the camera.
+        /// </summary>
+        public Vector3Ser FocusPoint { get { return m_cFocusPoint; } set { m_cFocusPoint = value; } }
+        /// <summary>
+        /// The XY focus angle of the camera.
+        /// </summary>
+        public float FocusTheta { get { return m_fFocusTheta; } set { m_fFocusTheta = value; } }
+        /// <summary>
+        /// The XZ focus angle of the camera.
+        /// </summary>
+        public float FocusPhi { get { return m_fFocusPhi; } set { m_fFocusPhi = value; } }
+        /// <summary>
+        /// The distance of the camera from the focus point.
+        /// </summary>
+        public float Distance { get { return m_fDistance; } set { m_fDistance = Math.Max(DistanceMin, value); } }
+        /// <summary>
+        /// The minimum amount the camera can tilt up or down.
+        /// </summary>
+        public float PitchMin { get { return m_fPitchMin; } set { m_fPitchMin = value; } }
+        /// <summary>
+        /// The maximum amount the camera can tilt up or down.
+        /// </summary>
+        public float PitchMax { get { return m_fPitchMax; } set { m_fPitchMax = value; } }
+        /// <summary>
+        /// The minimum distance from the focus point the camera can be.
+        /// </summary>
+        public float DistanceMin { get { return m_fDistanceMin; } set { m_fDistanceMin = value; } }
+        /// <summary>
+        /// How fast the mouse wheel moves the camera relative to the focus point.
+        /// </summary>
+        public float MouseWheelSpeed { get { return m_fMouseWheelSpeed; } set { m_fMouseWheelSpeed = value; } }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+using DaltaVex.UI;
+
+namespace IxvaBex
+{
+    /// <summary>
+    /// Signature for notifications that the module changed.
+    /// </summary>
+    public delegate void ModuleChangedEventHandler( object oSender, ModuleChangedEventArgs eArgs );
+}

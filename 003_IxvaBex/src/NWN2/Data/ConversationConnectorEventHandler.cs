@@ -1,0 +1,9 @@
+using IxvaBex.NWN2.Data.ConversationData;
+
+namespace IxvaBex.NWN2.Data
+{
+    /// <summary>
+    /// Passes the owning conversation along with the connector event arguments.
+    /// </summary>
+    public delegate void ConversationConnectorEventHandler(NWN2GameConversation cConv, NWN2ConversationConnectorEventArgs eArgs);
+}

@@ -1,0 +1,28 @@
+using IxvaBex.NWN2.Data;
+using System.Windows.Forms.Design;
+using System.ComponentModel.Design;
+using System.ComponentModel.Design.Serialization;
+using System.ComponentModel;
+
+
+namespace IxvaBex.NWN2.Data.EditStubs
+{
+	/// <summary>
+	/// Wraps an area for property editing; Name reads and writes the wrapped area directly.
+	/// </summary>
+	public class NWN2GameAreaEditStub
+	{
+		NWN2GameArea m_cArea;
+		[Browsable(false)]
+		public string Name
+		{
+			get { return m_cArea.Name; }
+			set { m_cArea.Name = value; }
+		}
+		
+		public NWN2GameAreaEditStub(NWN2GameArea cArea)
+		{
+			m_cArea = cArea;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System.IO;
+using System.Numerics;
+using IxvaBex.Data;
+using IxvaBex.Views.Controls;
+using DaltaVex.IO;
+using DaltaVex.IO.GFF;
+using DaltaVex.Utils;
+
+namespace IxvaBex.NWN2.Data
+{
+	/// <summary>
+	/// Implements the serialization interface with empty bodies, so these calls read and write
+	/// nothing.
+	/// </summary>
+	public class NWN2GameAreaRegion : NWN2GameThing, IGameAreaRegion, IGameThing, IOEISerializable
+	{
+		public void OEISerialize(string sFilename)
+		{
+		}
+
+		public void OEISerialize(Stream cStream)
+		{
+		}
+
+		public void OEIUnserialize(string sFilename)
+		{
+		}
+
+		public void OEIUnserialize(Stream cStream)
+		{
+		}
+	}
+}

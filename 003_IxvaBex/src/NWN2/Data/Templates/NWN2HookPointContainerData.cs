@@ -1,0 +1,16 @@
+using System;
+using IxvaBex.NWN2.Views;
+using DaltaVex.IO.GFF;
+using DaltaVex.Utils;
+
+namespace IxvaBex.NWN2.Data.Templates
+{
+	[global::System.Serializable]
+	public class NWN2HookPointContainerData
+	{
+		/// <summary>
+		/// The hook points owned by a container; starts empty.
+		/// </summary>
+		public HookPointCollection HookPoints = new HookPointCollection();
+	}
+}

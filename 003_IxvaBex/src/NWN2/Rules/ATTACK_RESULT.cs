@@ -1,0 +1,20 @@
+namespace IxvaBex.NWN2.Rules
+{
+	/// <summary>
+	/// These are sequential codes, not flags, so a result holds exactly one value. 0x00 is invalid.
+	/// </summary>
+	public enum ATTACK_RESULT
+	{
+		ATTACK_RESULT_INVALID				= 0x00,
+		ATTACK_RESULT_HIT_SUCCESSFUL		= 0x01,
+		ATTACK_RESULT_PARRIED				= 0x02,
+		ATTACK_RESULT_CRITICAL_HIT			= 0x03,
+		ATTACK_RESULT_MISS					= 0x04,
+		ATTACK_RESULT_ATTACK_RESISTED		= 0x05,
+		ATTACK_RESULT_ATTACK_FAILED			= 0x06,
+		ATTACK_RESULT_AUTOMATIC_HIT			= 0x07,
+		ATTACK_RESULT_TARGET_CONCEALED		= 0x08,
+		ATTACK_RESULT_ATTACKER_MISS_CHANCE	= 0x09,
+		ATTACK_RESULT_DEVASTATING_CRITICAL	= 0x0A
+	}
+}

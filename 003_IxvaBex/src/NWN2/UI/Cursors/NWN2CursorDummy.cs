@@ -1,0 +1,16 @@
+using IxvaBex.NWN2.Data.TypedCollections;
+
+using DaltaVex.Utils;
+
+using System.Windows.Forms;
+
+namespace IxvaBex.NWN2.UI.Cursors
+{
+	/// <summary>
+	/// Has no members beyond an empty constructor.
+	/// </summary>
+	public class NWN2CursorDummy
+	{
+        public NWN2CursorDummy(){}
+	}
+}

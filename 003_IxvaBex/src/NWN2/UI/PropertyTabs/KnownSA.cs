@@ -1,0 +1,40 @@
+using IxvaBex.NWN2.Data.Templates;
+using DaltaVex.IO.TalkTable;
+using System;
+using System.ComponentModel;
+
+namespace IxvaBex.NWN2.UI.PropertyTabs
+{
+	[Serializable()]
+	class KnownSA : NWN2SpecialAbilityInfo
+	{
+		private int m_iSpellID;
+		private int m_iSpellLevel;
+		private string m_sSpellName;
+
+		/// <summary>
+		/// Hidden from the property grid; these fields carry the id, level and name alongside the
+		/// inherited ability data.
+		/// </summary>
+		[Browsable(false)]
+		public int SpellID
+		{
+			get { return m_iSpellID; }
+			set { m_iSpellID = value; }
+		}
+
+		[Browsable(false)]
+		public int SpellLevel
+		{
+			get { return m_iSpellLevel; }
+			set { m_iSpellLevel = value; }
+		}
+
+		[Browsable(false)]
+		public string SpellName
+		{
+			get { return m_sSpellName; }
+			set { m_sSpellName = value; }
+		}
+	}
+}

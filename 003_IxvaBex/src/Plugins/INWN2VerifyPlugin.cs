@@ -1,0 +1,22 @@
+#region Using Directives
+
+using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.Blueprints;
+
+#endregion
+
+namespace IxvaBex.Plugins
+{
+	/// <summary>
+	/// Extends INWN2Plugin to add a Verify function for checking the contents
+	/// of a resource container.
+	/// </summary>
+	public interface INWN2VerifyPlugin : INWN2Plugin
+	{
+    	/// <summary>
+    	/// eType chooses Fast or Full. Fast may skip parts of the container.
+    	/// </summary>
+    	void Verify(IxvaBexMainForm cApp, INWN2GameResourceContainer cContainer, NWN2ModuleVerificationType eType, 
+			INWN2VerifyOutput cOutput);
+	}
+}
