@@ -11,7 +11,6 @@ using DaltaVex.Utils;
 using Crownwood.DotNetMagic.Docking;
 using IxvaBex.Plugins;
 
-using LocalizationLanguage;
 
 namespace IxvaBex
 {

@@ -6,10 +6,8 @@ using DaltaVex.IO;
 using DaltaVex.IO.ERF;
 using DaltaVex.Utils;
 using OEILocalization;
-using ICSharpCode.SharpZipLib;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using IxvaBex.NWN2.Data;
 
 namespace IxvaBex.NWN2.IO
