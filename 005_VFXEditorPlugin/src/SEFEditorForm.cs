@@ -15,7 +15,7 @@ namespace VFXEditorPlugin
 	using DaltaVex.Effects;
 	using DaltaVex.IO;
 	using DaltaVex.NetDisplay;
-	using DaltaVex.OEIMath;
+	using DaltaVex.TORMERENMath;
 	using DaltaVex.Utils;
 
 	using IxvaBex;

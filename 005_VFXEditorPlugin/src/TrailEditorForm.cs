@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Collections.Generic;
 
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 

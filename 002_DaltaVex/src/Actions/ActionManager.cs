@@ -136,12 +136,12 @@ namespace DaltaVex.Actions
             }
         }
 
-        private void HandleContextsCleared(TORMERENDictionaryWithEvents cDict)
+        private void HandleContextsCleared(OEIDictionaryWithEvents cDict)
         {
             m_cCurrentContext = null;
         }
 
-        private void HandleContextRemoved(TORMERENDictionaryWithEvents cDict, object oKey, object value)
+        private void HandleContextRemoved(OEIDictionaryWithEvents cDict, object oKey, object value)
         {
             if (value == m_cCurrentContext)
             {

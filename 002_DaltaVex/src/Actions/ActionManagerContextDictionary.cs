@@ -10,7 +10,7 @@ namespace DaltaVex.Actions
     /// Typed view over the event dictionary. The Cleared and Removed events that ActionManager
     /// listens to come from the base.
     /// </summary>
-    public class ActionManagerContextDictionary : TORMERENDictionaryWithEvents
+    public class ActionManagerContextDictionary : OEIDictionaryWithEvents
     {
         public ActionManagerContext this[object oAssociated]
         {

@@ -551,13 +551,13 @@ namespace DaltaVex.Downloader
 			ushort xmlResType = ObleLorTypes.GetResourceType("XML");
 			// Meta xml files are forced past the server-required filter. Without a campaign, the
 			// campaign index goes under an empty relative path, that is, the server output root.
-			IResourceEntry entry = manager.GetEntry(new TORMERENResRef("moduledownloaderresources"), xmlResType);
+			IResourceEntry entry = manager.GetEntry(new OEIResRef("moduledownloaderresources"), xmlResType);
 			if(entry != null)
 				doServerFileCheckAndStage(fw, entry.FullName, Path.Combine(sModRelPath, entry.FullName), Path.Combine(entry.Repository.Name, entry.FullName), true);
-			entry =  manager.GetEntry(new TORMERENResRef("servers"), xmlResType);
+			entry =  manager.GetEntry(new OEIResRef("servers"), xmlResType);
 			if(entry != null && !(entry is MissingResourceEntry))
 				doServerFileCheckAndStage(fw, entry.FullName, Path.Combine(sModRelPath, entry.FullName), Path.Combine(entry.Repository.Name, entry.FullName), true);
-			entry = manager.GetEntry(new TORMERENResRef("campaigndownloaderresources"), xmlResType);
+			entry = manager.GetEntry(new OEIResRef("campaigndownloaderresources"), xmlResType);
 			if(entry != null && !(entry is MissingResourceEntry))
 				doServerFileCheckAndStage(fw, entry.FullName, Path.Combine(sRelCampPath, entry.FullName), Path.Combine(entry.Repository.Name, entry.FullName), true);
 

@@ -5,7 +5,7 @@ using ManagedElectron;
 using DaltaVex.IO;
 using DaltaVex.NetDisplay;
 using System.Drawing.Design;
-using TORMERENLocalization;
+using OEILocalization;
 using System.Numerics;
 
 namespace DaltaVex.Effects

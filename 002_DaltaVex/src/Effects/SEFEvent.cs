@@ -11,7 +11,7 @@ using DaltaVex.NetDisplay;
 using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.Effects
 {
@@ -46,20 +46,20 @@ namespace DaltaVex.Effects
     [NonSerialized]
     private SEFGroup m_cParent;
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "DefinitionFile")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "DefinitionFile")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
     public abstract IResourceEntry DefinitionFile { get; set; }
 
     [Browsable(false)]
     public abstract ushort ResourceType { get; }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "EffectType")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Event")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "EffectType")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Event")]
     [ReadOnly(true)]
     public abstract NWN2_GameModelEnums.NWN2_SpecialEffectType EffectType { get; }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Name")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Event")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Name")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Event")]
     public string Name
     {
       get
@@ -72,8 +72,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Delay")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Delay")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
     public float Delay
     {
       get
@@ -86,8 +86,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "MaximumDuration")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "MaximumDuration")]
     public float MaximumDuration
     {
       get
@@ -133,8 +133,8 @@ namespace DaltaVex.Effects
     }
 
     [TypeConverter(typeof (Vector3TypeConverter))]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Position")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Location")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Position")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Location")]
     public Vector3 Position
     {
       get
@@ -152,8 +152,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "UseOrientedPosition")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Location")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "UseOrientedPosition")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Location")]
     public bool UseOrientedPosition
     {
       get
@@ -166,8 +166,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "FirstAttachment")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Location")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "FirstAttachment")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Location")]
     public NWN2_Attach FirstAttachment
     {
       get
@@ -180,8 +180,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Location")]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "SecondAttachment")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Location")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "SecondAttachment")]
     public NWN2_Attach SecondAttachment
     {
       get
@@ -194,8 +194,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Location")]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "FirstAttachmentObject")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Location")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "FirstAttachmentObject")]
     public SEFTargetType FirstAttachmentObject
     {
       get
@@ -208,8 +208,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "SecondAttachmentObject")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Location")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "SecondAttachmentObject")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Location")]
     public SEFTargetType SecondAttachmentObject
     {
       get
@@ -307,7 +307,7 @@ namespace DaltaVex.Effects
       // Only the base name is used for the lookup. The resource type always comes from this
       // subclass's ResourceType.
       string name = Path.GetFileNameWithoutExtension(tormerenXmlReader.ReadString("DefinitionFile"));
-      this.DefinitionFile = ResourceManager.Instance.GetEntry(new TORMERENResRef(name), this.ResourceType);
+      this.DefinitionFile = ResourceManager.Instance.GetEntry(new OEIResRef(name), this.ResourceType);
       this.Name = tormerenXmlReader.ReadString("Name");
       this.Delay = tormerenXmlReader.ReadFloat("DelayTime");
       this.MaximumDuration = tormerenXmlReader.ReadFloat("MaxDuration");

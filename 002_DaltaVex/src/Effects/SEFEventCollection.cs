@@ -7,8 +7,8 @@ namespace DaltaVex.Effects
   /// Typed view over List. The indexer yields null for any stored item that is not an ISEFEvent.
   /// </summary>
   [Serializable]
-  [TORMERENCollectionType(typeof (ISEFEvent), null)]
-  public class SEFEventCollection : TORMERENCollectionWithEvents
+  [OEICollectionType(typeof (ISEFEvent), null)]
+  public class SEFEventCollection : OEICollectionWithEvents
   {
     public ISEFEvent this[int iIndex]
     {

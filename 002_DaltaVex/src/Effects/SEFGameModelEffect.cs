@@ -10,7 +10,7 @@ using DaltaVex.IO;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.Effects
 {
@@ -64,8 +64,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_GameModelEffectType")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_GameModelEffectType")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
     public NWN2_GameModelEnums.NWN2_GameModelEffectType GameModelEffectType
     {
       get
@@ -78,8 +78,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "TextureName")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "TextureName")]
     [Editor(typeof (TextureFileNameEditor), typeof (UITypeEditor))]
     public string TextureName
     {
@@ -94,8 +94,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_Alpha")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_Alpha")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
     public float Alpha
     {
       get
@@ -108,8 +108,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_SkinTintColor")]
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_SkinTintColor")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
     public Color SkinTintColor
     {
       get
@@ -122,8 +122,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_LerpInTime")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_LerpInTime")]
     public float LerpInTime
     {
       get
@@ -136,8 +136,8 @@ namespace DaltaVex.Effects
       }
     }
 
-    [TORMERENCategory(typeof (DaltaVexResourceDummy), "Behavior")]
-    [TORMERENDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_LerpOutTime")]
+    [OEICategory(typeof (DaltaVexResourceDummy), "Behavior")]
+    [OEIDescription(typeof (DaltaVexResourceDummy), "Description_Effects_SEFGameModelEffect_LerpOutTime")]
     public float LerpOutTime
     {
       get

@@ -6,7 +6,7 @@ using DaltaVex.IO;
 using DaltaVex.NetDisplay;
 using DaltaVex.Utils;
 using DaltaVex.TORMERENMath;
-using TORMERENLocalization;
+using OEILocalization;
 using ManagedElectron;
 
 using Vector3 = System.Numerics.Vector3;
@@ -31,14 +31,14 @@ namespace DaltaVex.Effects
 		{
 			Events.Tag = this;
 
-			Events.Inserted += new TORMERENCollectionWithEvents.ChangeHandler( this.HandleEventInserted );
-			Events.Removed += new TORMERENCollectionWithEvents.ChangeHandler( this.HandleEventRemoved );
+			Events.Inserted += new OEICollectionWithEvents.ChangeHandler( this.HandleEventInserted );
+			Events.Removed += new OEICollectionWithEvents.ChangeHandler( this.HandleEventRemoved );
 		}
 		#endregion
 
 		#region Public properties
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFGroup_MaximumDuration")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFGroup_MaximumDuration")]
 		public float MaximumDuration
 		{
 			get
@@ -51,8 +51,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFGroup_FogMultiplier")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFGroup_FogMultiplier")]
 		public float FogMultiplier
 		{
 			get
@@ -87,9 +87,9 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
 		[Browsable( true )]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "SpecialTargetPosition")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "SpecialTargetPosition")]
 		public NWN2_ProceduralPosition SpecialTargetPosition
 		{
 			get
@@ -108,7 +108,7 @@ namespace DaltaVex.Effects
 			get { return this.m_cEvents; }
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "General")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "General")]
 		public string Name
 		{
 			get { return this.m_sName; }
@@ -244,7 +244,7 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		private void HandleEventInserted( TORMERENCollectionWithEvents cList, int iIndex, object oValue )
+		private void HandleEventInserted( OEICollectionWithEvents cList, int iIndex, object oValue )
 		{
 			// Items that are not ISEFEvent are ignored.
 			ISEFEvent cEvent = (oValue as ISEFEvent);
@@ -256,7 +256,7 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		private void HandleEventRemoved( TORMERENCollectionWithEvents cList, int iIndex, object oValue )
+		private void HandleEventRemoved( OEICollectionWithEvents cList, int iIndex, object oValue )
 		{
 			ISEFEvent cEvent = (oValue as ISEFEvent);
 			if (cEvent != null)
@@ -550,8 +550,8 @@ namespace DaltaVex.Effects
 		}
 	}
 
-    [TORMERENCollectionType(typeof(SEFGroup))]
-    public class SEFGroupCollection : TORMERENCollectionWithEvents
+    [OEICollectionType(typeof(SEFGroup))]
+    public class SEFGroupCollection : OEICollectionWithEvents
     {
         public SEFGroupCollection(params SEFGroup[] cGroups)
         {

@@ -6,7 +6,7 @@ using System.Xml;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.NetDisplay;
-using TORMERENLocalization;
+using OEILocalization;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 
@@ -57,16 +57,16 @@ namespace DaltaVex.Effects
 			get { return ObleLorTypes.GetResourceType( "LTX" ); }
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Light")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "StartLighting")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Light")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "StartLighting")]
 		public LightIntensityPair StartLighting
 		{
 			get { return m_cStartColor; }
 			set { m_cStartColor = value; }
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Light")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "EndLighting")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Light")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "EndLighting")]
 		public LightIntensityPair EndLighting
 		{
 			get { return m_cEndColor; }
@@ -77,8 +77,8 @@ namespace DaltaVex.Effects
 		/// Lerp, LerpPeriod, StartLighting and EndLighting are only copied on Activate, so changing
 		/// them affects the next activation.
 		/// </summary>
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Lerp")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Lerp")]
 		public bool Lerp
 		{
 			get
@@ -91,8 +91,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "LerpPeriod")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "LerpPeriod")]
 		public float LerpPeriod
 		{
 			get
@@ -105,8 +105,8 @@ namespace DaltaVex.Effects
 			}
 		}
 		
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Flicker")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Flicker")]
 		public bool Flicker
 		{
 			get
@@ -124,8 +124,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "FlickerVariance")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "FlickerVariance")]
 		public float FlickerVariance
 		{
 			get
@@ -141,8 +141,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "FlickerRate")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "FlickerRate")]
 		public float FlickerRate
 		{
 			get
@@ -158,8 +158,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "FlickerType")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "FlickerType")]
 		public NWN2_LightFlickerType FlickerType
 		{
 			get
@@ -175,8 +175,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Light")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "FlickerRange")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Light")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "FlickerRange")]
 		public float LightRange
 		{
 			get
@@ -192,8 +192,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Light")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "FadeInTime")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Light")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "FadeInTime")]
 		public float FadeInTime
 		{
 			get
@@ -206,8 +206,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Shadows")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFLIght_CastsShadow")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Shadows")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFLIght_CastsShadow")]
 		public bool CastsShadow
 		{
 			get
@@ -223,8 +223,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Shadows")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFLIght_ShadowIntensity")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Shadows")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFLIght_ShadowIntensity")]
 		public float ShadowIntensity
 		{
 			get
@@ -244,8 +244,8 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		[TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-		[TORMERENDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFLIght_VisionEffect")]
+		[OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+		[OEIDescription(typeof(DaltaVexResourceDummy), "Description_Effects_SEFLIght_VisionEffect")]
 		public bool VisionEffect
 		{
 			get

@@ -195,14 +195,14 @@ namespace DaltaVex.Effects
 			}
 		}
 
-		void HandleGroupInserted(Utils.TORMERENCollectionWithEvents cList, int index, object oValue)
+		void HandleGroupInserted(Utils.OEICollectionWithEvents cList, int index, object oValue)
 		{
 			SEFGroup cGroup = oValue as SEFGroup;
 			if (cGroup != null)
 				cGroup.Manager = this;
 		}
 
-		void HandleGroupsClearing(Utils.TORMERENCollectionWithEvents cList)
+		void HandleGroupsClearing(Utils.OEICollectionWithEvents cList)
 		{
 			// Clearing fires while the groups are still in the list, so each one can still be
 			// reached here.
@@ -210,7 +210,7 @@ namespace DaltaVex.Effects
 				ShutdownGroup(cGroup);
 		}
 
-		void HandleGroupRemoved(Utils.TORMERENCollectionWithEvents cList, int index, object value)
+		void HandleGroupRemoved(Utils.OEICollectionWithEvents cList, int index, object value)
 		{
 			if (value is SEFGroup)
 			{

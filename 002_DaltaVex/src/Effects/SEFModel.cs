@@ -85,8 +85,8 @@ namespace DaltaVex.Effects
 		/// </summary>
 		public bool Looping { get { return this.m_bLooping; } set { this.m_bLooping = value; } }
 
-		private TORMERENTintSet m_cTint = new TORMERENTintSet();
-		public TORMERENTintSet TintSet { get { return m_cTint; } set { m_cTint = value; } }
+		private OEITintSet m_cTint = new OEITintSet();
+		public OEITintSet TintSet { get { return m_cTint; } set { m_cTint = value; } }
 
 		/// <summary>
 		/// Serializes the SEFModel.
@@ -312,8 +312,8 @@ namespace DaltaVex.Effects
 			base.XmlUnserialize(cDocument, cParent);
 
 			TORMERENXmlReader cReader = new TORMERENXmlReader(cDocument, cParent);
-			this.SkeletonFile =	DaltaVex.IO.ResourceManager.Instance.GetEntry(new Utils.TORMERENResRef(cReader.ReadString("Skeleton")), Utils.ObleLorTypes.GetResourceType("GR2"));
-			this.SEFToPlayOnModel =	DaltaVex.IO.ResourceManager.Instance.GetEntry(new Utils.TORMERENResRef(cReader.ReadString("SEFToPlayOnModel")), Utils.ObleLorTypes.GetResourceType("SEF"));
+			this.SkeletonFile =	DaltaVex.IO.ResourceManager.Instance.GetEntry(new Utils.OEIResRef(cReader.ReadString("Skeleton")), Utils.ObleLorTypes.GetResourceType("GR2"));
+			this.SEFToPlayOnModel =	DaltaVex.IO.ResourceManager.Instance.GetEntry(new Utils.OEIResRef(cReader.ReadString("SEFToPlayOnModel")), Utils.ObleLorTypes.GetResourceType("SEF"));
 			this.AnimationToPlay =	(NWN2_AnimType)cReader.ReadInt("AnimationToPlay");
 			// A missing tint colour loads as White.
 			if (cReader.Exists("TintColor1")) this.TintSet.Color1 = cReader.ReadColor("TintColor1");

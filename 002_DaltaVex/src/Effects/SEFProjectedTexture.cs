@@ -14,7 +14,7 @@ using DaltaVex.NetDisplay;
 using DaltaVex.TORMERENMath;
 using ManagedElectron;
 using NWN2_GameModelEnums;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.Effects
 {
@@ -134,8 +134,8 @@ namespace DaltaVex.Effects
         }
         
         [Editor(typeof(TextureFileNameEditor), typeof(UITypeEditor))]
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Texture")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Texture")]
         public string Texture
         {
             get { return m_sTextureName; }
@@ -152,8 +152,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "ProjectionType")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "ProjectionType")]
         public NWN2_ProjectionType ProjectionType
         {
             get { return m_eProjectionType; }
@@ -168,8 +168,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "FOV")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "FOV")]
         public float FOV
         {
             // Converts radians to degrees, e.g. 0.7854 becomes 45.
@@ -187,8 +187,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Width")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Width")]
         public float Width
         {
             get { return m_fWidth; }
@@ -203,8 +203,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Height")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Height")]
         public float Height
         {
             get { return m_fHeight; }
@@ -219,8 +219,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Length")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Length")]
         public float Length
         {
             get { return m_fLength; }
@@ -235,8 +235,8 @@ namespace DaltaVex.Effects
             }
         }
 
-            [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-            [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "FOVEnd")]
+            [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+            [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "FOVEnd")]
             public float FOVEnd
             {
                 // Same degree/radian split as FOV.
@@ -252,8 +252,8 @@ namespace DaltaVex.Effects
                 }
             }
 
-            [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-            [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "WidthEnd")]
+            [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+            [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "WidthEnd")]
             public float WidthEnd
             {
                 get { return m_fWidthEnd; }
@@ -268,8 +268,8 @@ namespace DaltaVex.Effects
                 }
             }
 
-            [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-            [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "HeightEnd")]
+            [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+            [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "HeightEnd")]
             public float HeightEnd
             {
                 get { return m_fHeightEnd; }
@@ -284,8 +284,8 @@ namespace DaltaVex.Effects
                 }
             }
 
-            [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-            [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LengthEnd")]
+            [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+            [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LengthEnd")]
             public float LengthEnd
             {
                 get { return m_fLengthEnd; }
@@ -300,8 +300,8 @@ namespace DaltaVex.Effects
                 }
             }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Orientation")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Orientation")]
         [Editor(typeof(UnitVectorUITypeEditor), typeof(UITypeEditor))]
         [TypeConverter(typeof(Vector3TypeConverter))]
         public Vector3 Orientation
@@ -334,8 +334,8 @@ namespace DaltaVex.Effects
         /// Editable front for the two hidden blend modes. Only three source/destination pairs have
         /// a name; any other pair reads as Other.
         /// </summary>
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Blending")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Blending")]
         public ProjectedTextureBlendType Blending
         {
             get
@@ -401,8 +401,8 @@ namespace DaltaVex.Effects
         /// Hidden from the grid and edited through Blending, but still saved and loaded directly.
         /// </summary>
         [Browsable(false)]
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "SourceBlendMode")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "SourceBlendMode")]
         public NWN2_BLEND_MODE SourceBlendMode
         {
             get { return m_eSourceBlendMode; }
@@ -418,8 +418,8 @@ namespace DaltaVex.Effects
         }
 
         [Browsable(false)]
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "DestBlendMode")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "DestBlendMode")]
         public NWN2_BLEND_MODE DestBlendMode
         {
             get { return m_eDestBlendMode; }
@@ -434,8 +434,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Color")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Color")]
         [Editor(typeof(ColorPanelUITypeEditor), typeof(UITypeEditor))]
         public Color Color
         {
@@ -451,8 +451,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "ColorEnd")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "ColorEnd")]
         [Editor(typeof(ColorPanelUITypeEditor), typeof(UITypeEditor))]
         public Color ColorEnd
         {
@@ -468,8 +468,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "Lerp")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "Lerp")]
         public bool Lerp
         {
             get { return m_bLerp; }
@@ -484,8 +484,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LerpPeriod")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LerpPeriod")]
         public float LerpPeriod
         {
             get { return m_fLerpPeriod; }
@@ -500,8 +500,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "GroundOnly")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "GroundOnly")]
         public bool GroundOnly
         {
             get { return m_bGroundOnly; }
@@ -516,8 +516,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "RotationalVelocity")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "RotationalVelocity")]
         public float RotationalVelocity
         {
             get { return m_fRotationalVelocity; }
@@ -531,8 +531,8 @@ namespace DaltaVex.Effects
                 }
             }
         }
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "RotationalAcceleration")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "RotationalAcceleration")]
         public float RotationalAcceleration
         {
             get { return m_fRotationalAcceleration; }
@@ -547,8 +547,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "InitialRotation")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "InitialRotation")]
         public float InitialRotation
         {
             get { return m_fInitialRotation; }
@@ -563,8 +563,8 @@ namespace DaltaVex.Effects
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "FadeInTime")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "FadeInTime")]
         public float FadeInTime
         {
             get { return m_fFadeInTime; }

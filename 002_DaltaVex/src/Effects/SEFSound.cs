@@ -9,7 +9,7 @@ using DaltaVex.IO;
 using DaltaVex.NetDisplay;
 using DaltaVex.TORMERENMath;
 using NWN2_GameModelEnums;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.Effects
 {

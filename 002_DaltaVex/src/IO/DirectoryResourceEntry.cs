@@ -39,7 +39,7 @@ namespace DaltaVex.IO
         /// </summary>
         public DirectoryResourceEntry(string sFilename, IResourceRepository cRepository)
         {
-            TORMERENResRef cName;
+            OEIResRef cName;
             DaltaVex.Utils.CommonUtils.ConvertFilenameToResRefAndType(sFilename, out cName, out m_usResourceType);
 
             m_cRepository = cRepository;
@@ -120,10 +120,10 @@ namespace DaltaVex.IO
                 Data = null;
         }
 
-        protected void HandleResourceRenamed(TORMERENResRef cResRef, string sOldName)
+        protected void HandleResourceRenamed(OEIResRef cResRef, string sOldName)
         {
             if (Repository != null)
-                Repository.RenameResource(this, new TORMERENResRef(sOldName), ResourceType);
+                Repository.RenameResource(this, new OEIResRef(sOldName), ResourceType);
         }
     }
 }

@@ -111,7 +111,7 @@ namespace DaltaVex.IO
             }
         }
 
-        public override IResourceEntry CreateResource(TORMERENResRef cName, ushort usResourceType)
+        public override IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType)
         {
             // An existing entry with the same name and type is returned instead of a second one.
             // No file is created on disk here; the file appears when GetStream(true) is first
@@ -127,7 +127,7 @@ namespace DaltaVex.IO
             return cNewEntry;
         }
 
-        public override void RenameResource(IResourceEntry cEntry, TORMERENResRef cOldName, ushort usOldResourceType, bool bMoveResource)
+        public override void RenameResource(IResourceEntry cEntry, OEIResRef cOldName, ushort usOldResourceType, bool bMoveResource)
         {
             if (bMoveResource)
             {
@@ -150,7 +150,7 @@ namespace DaltaVex.IO
             return CopyResource(cEntry, cEntry.ResRef);
         }
 
-        public override IResourceEntry CopyResource(IResourceEntry cEntry, TORMERENResRef cNewName)
+        public override IResourceEntry CopyResource(IResourceEntry cEntry, OEIResRef cNewName)
         {
             // FileMode.Create truncates an existing target file. The copy keeps the source entry's
             // type and extension.
@@ -225,7 +225,7 @@ namespace DaltaVex.IO
 
         void ReallyHandleFileWatcherCreatedEvent(object sender, FileSystemEventArgs e)
         {
-            TORMERENResRef cName = new TORMERENResRef(System.IO.Path.GetFileNameWithoutExtension(e.Name));
+            OEIResRef cName = new OEIResRef(System.IO.Path.GetFileNameWithoutExtension(e.Name));
             ushort us = ObleLorTypes.GetResourceType(CommonUtils.MakeResourceTypeExtension(System.IO.Path.GetExtension(e.Name)));
             IResourceEntry cEntry = FindResource(cName, us);
             // A file already registered by CreateResource, before it was written, is not added
@@ -250,7 +250,7 @@ namespace DaltaVex.IO
 
         void ReallyHandleFileWatcherDeletedEvent(object sender, FileSystemEventArgs e)
         {
-            TORMERENResRef cName = new TORMERENResRef(System.IO.Path.GetFileNameWithoutExtension(e.Name));
+            OEIResRef cName = new OEIResRef(System.IO.Path.GetFileNameWithoutExtension(e.Name));
             ushort us = ObleLorTypes.GetResourceType(CommonUtils.MakeResourceTypeExtension(System.IO.Path.GetExtension(e.Name)));
             IResourceEntry cEntry = FindResource(cName, us);
             // A deleted file that has no real entry in the list is ignored.
@@ -277,14 +277,14 @@ namespace DaltaVex.IO
 
         void ReallyHandleFileWatcherRenamedEvent(object sender, RenamedEventArgs e)
         {
-            TORMERENResRef cOldName = new TORMERENResRef(System.IO.Path.GetFileNameWithoutExtension(e.OldName));
+            OEIResRef cOldName = new OEIResRef(System.IO.Path.GetFileNameWithoutExtension(e.OldName));
             ushort usOldResourceType = ObleLorTypes.GetResourceType(CommonUtils.MakeResourceTypeExtension(System.IO.Path.GetExtension(e.OldName)));
             IResourceEntry cEntry = FindResource(cOldName, usOldResourceType);
             if (cEntry != null && !(cEntry is MissingResourceEntry))
             {
                 // Assigning ResRef raises ValueChanged before the type on the next line is
                 // updated, so the entry's rename handler runs with the old type.
-                cEntry.ResRef = new TORMERENResRef(System.IO.Path.GetFileNameWithoutExtension(e.Name));
+                cEntry.ResRef = new OEIResRef(System.IO.Path.GetFileNameWithoutExtension(e.Name));
                 cEntry.ResourceType = ObleLorTypes.GetResourceType(CommonUtils.MakeResourceTypeExtension(System.IO.Path.GetExtension(e.Name)));
                 // Update the ResourceManager with the new data about the resource
                 RenameResource(cEntry, cOldName, usOldResourceType, false);

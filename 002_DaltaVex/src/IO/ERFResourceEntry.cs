@@ -21,7 +21,7 @@ namespace DaltaVex.IO
         }
 
         // Construction //////////////////////////////////////////////////////////
-        public ERFResourceEntry(TORMERENResRef cResRef, ushort usResourceType, IResourceRepository cRepository)
+        public ERFResourceEntry(OEIResRef cResRef, ushort usResourceType, IResourceRepository cRepository)
         {
             m_cResRef = cResRef;
             m_usResourceType = usResourceType;
@@ -77,10 +77,10 @@ namespace DaltaVex.IO
             }
         }
 
-        protected void HandleResourceRenamed(TORMERENResRef cResRef, string sOldName)
+        protected void HandleResourceRenamed(OEIResRef cResRef, string sOldName)
         {
             if (Repository != null)
-                Repository.RenameResource(this, new TORMERENResRef(sOldName), ResourceType);
+                Repository.RenameResource(this, new OEIResRef(sOldName), ResourceType);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace DaltaVex.IO
         /// Unlike the folder repository, this adds no duplicate check, so calling it twice adds two
         /// entries. Nothing is added to the archive's own list.
         /// </summary>
-        public override IResourceEntry CreateResource(TORMERENResRef cName, ushort usResourceType)
+        public override IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType)
         {
             ERFResourceEntry cEntry = new ERFResourceEntry(cName, usResourceType, this);
 
@@ -78,10 +78,10 @@ namespace DaltaVex.IO
             return CopyResource(cEntry, cEntry.ResRef);
         }
 
-        public override IResourceEntry CopyResource(IResourceEntry cEntry, TORMERENResRef cNewName)
+        public override IResourceEntry CopyResource(IResourceEntry cEntry, OEIResRef cNewName)
         {
             ERFResource cNewResource = new ERFResource();
-            cNewResource.ResRef = cNewName.Clone() as TORMERENResRef;
+            cNewResource.ResRef = cNewName.Clone() as OEIResRef;
             cNewResource.ResourceType = cEntry.ResourceType;
             // Folder entries are referenced by a path in the source folder, built from cNewName
             // and the type's extension, instead of having their bytes read now.

@@ -8,10 +8,10 @@ namespace DaltaVex.IO
     public interface IOEISerializable
     {
         #region Member Functions
-        void TORMERENSerialize(Stream cStream);
-        void TORMERENSerialize(string sFilename);
-        void TORMERENUnserialize(Stream cStream);
-        void TORMERENUnserialize(string sFilename);
+        void OEISerialize(Stream cStream);
+        void OEISerialize(string sFilename);
+        void OEIUnserialize(Stream cStream);
+        void OEIUnserialize(string sFilename);
         #endregion
     }
 }

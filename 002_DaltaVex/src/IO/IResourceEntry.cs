@@ -14,7 +14,7 @@ namespace DaltaVex.IO
     public interface IResourceEntry
     {
         #region Member Variables
-        TORMERENResRef ResRef { get; set; }
+        OEIResRef ResRef { get; set; }
         ushort ResourceType { get; set; }
         IResourceRepository Repository { get; }
         string FullName { get; }

@@ -17,8 +17,8 @@ namespace DaltaVex.IO
         #region Member Functions
 
         void AddRepository(IResourceRepository cRepo);
-        IResourceEntry GetEntry(TORMERENResRef cResRef, ushort usResourceType);
-        bool Exists(TORMERENResRef cResRef, ushort usResourceType);
+        IResourceEntry GetEntry(OEIResRef cResRef, ushort usResourceType);
+        bool Exists(OEIResRef cResRef, ushort usResourceType);
         /// <summary>
         /// Takes the name as a plain string instead of a ResRef.
         /// </summary>

@@ -20,17 +20,17 @@ namespace DaltaVex.IO
         /// The old name and type are passed separately because the entry itself carries only its
         /// current ones.
         /// </summary>
-        void RenameResource(IResourceEntry cEntry, TORMERENResRef cOldName, ushort usOldResourceType);
+        void RenameResource(IResourceEntry cEntry, OEIResRef cOldName, ushort usOldResourceType);
         IResourceEntry CopyResource(IResourceEntry cEntry);
-        IResourceEntry FindResource(TORMERENResRef cResRef, ushort usResourceType);
+        IResourceEntry FindResource(OEIResRef cResRef, ushort usResourceType);
         TORMERENGenericCollectionWithEvents<IResourceEntry> FindResourcesByType(ushort usResourceType);
         TORMERENGenericCollectionWithEvents<IResourceEntry> FindResourcesByRegex(Regex cRegex, ushort usResourceType);
         /// <summary>
         /// Returns a ResRef based on cBaseName for a temporary resource of the given type.
         /// </summary>
-        TORMERENResRef GetTempResRef(TORMERENResRef cBaseName, ushort usResourceType);
+        OEIResRef GetTempResRef(OEIResRef cBaseName, ushort usResourceType);
         IResourceEntry CreateResource(string sName, ushort usResourceType);
-        IResourceEntry CreateResource(TORMERENResRef cName, ushort usResourceType);
+        IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType);
 
         #endregion
     }

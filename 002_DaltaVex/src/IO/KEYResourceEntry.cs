@@ -30,7 +30,7 @@ namespace DaltaVex.IO
             }
         }
 
-        public KEYResourceEntry(TORMERENResRef cResRef, ushort usResourceType, IResourceRepository cRepository)
+        public KEYResourceEntry(OEIResRef cResRef, ushort usResourceType, IResourceRepository cRepository)
         {
             m_cResRef = cResRef;
             m_usResourceType = usResourceType;
@@ -87,10 +87,10 @@ namespace DaltaVex.IO
             }
         }
 
-        protected void HandleResourceRenamed(TORMERENResRef cResRef, string sOldName)
+        protected void HandleResourceRenamed(OEIResRef cResRef, string sOldName)
         {
             if (Repository != null)
-                Repository.RenameResource(this, new TORMERENResRef(sOldName), ResourceType);
+                Repository.RenameResource(this, new OEIResRef(sOldName), ResourceType);
         }
     }
 }

@@ -56,7 +56,7 @@ namespace DaltaVex.IO
         /// No duplicate check is made, and the name need not be in the index; reading such an entry
         /// depends on what KEYFile.GetResource does with it.
         /// </summary>
-        public override IResourceEntry CreateResource(TORMERENResRef cName, ushort usResourceType)
+        public override IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType)
         {
             KEYResourceEntry cEntry = new KEYResourceEntry(cName, usResourceType, this);
 
@@ -69,7 +69,7 @@ namespace DaltaVex.IO
             throw new System.Exception("Not implemented yet");
         }
 
-        public override IResourceEntry CopyResource(IResourceEntry cEntry, TORMERENResRef cNewName)
+        public override IResourceEntry CopyResource(IResourceEntry cEntry, OEIResRef cNewName)
         {
             throw new System.Exception("Not implemented yet");
         }

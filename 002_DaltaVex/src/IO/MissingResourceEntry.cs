@@ -22,11 +22,11 @@ namespace DaltaVex.IO
         {
             Initialize();
         }
-        public MissingResourceEntry(TORMERENResRef cResRef)
+        public MissingResourceEntry(OEIResRef cResRef)
         {
             // The name is cloned, so later changes to the caller's ResRef do not rename this
             // entry.
-            m_cResRef = (TORMERENResRef)cResRef.Clone();
+            m_cResRef = (OEIResRef)cResRef.Clone();
             Initialize();
         }
 

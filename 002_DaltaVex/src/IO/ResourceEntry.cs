@@ -14,8 +14,8 @@ namespace DaltaVex.IO
     [Serializable]
     public abstract class ResourceEntry : IResourceEntry, ISerializable
     {
-        protected TORMERENResRef m_cResRef = new TORMERENResRef();
-        public TORMERENResRef ResRef
+        protected OEIResRef m_cResRef = new OEIResRef();
+        public OEIResRef ResRef
         {
             get { return m_cResRef; }
             set
@@ -70,7 +70,7 @@ namespace DaltaVex.IO
         protected ResourceEntry(SerializationInfo cInfo, StreamingContext cContext)
         {
             m_iReferenceCount = cInfo.GetInt32("m_iReferenceCount");
-            m_cResRef = (TORMERENResRef)cInfo.GetValue("m_cResRef", typeof(TORMERENResRef));
+            m_cResRef = (OEIResRef)cInfo.GetValue("m_cResRef", typeof(OEIResRef));
             m_usResourceType = cInfo.GetUInt16("m_usResourceType");
             string sRepositoryName = cInfo.GetString("m_cRepositoryName");
             m_cRepository = ResourceManager.Instance.GetRepositoryByName(sRepositoryName);
@@ -93,7 +93,7 @@ namespace DaltaVex.IO
             set { ms_cResourceNameChangedHandler = value; }
         }
 
-        private void HandleResourceRenamedInternal(TORMERENResRef cResRef, string sOldName)
+        private void HandleResourceRenamedInternal(OEIResRef cResRef, string sOldName)
         {
             // An empty old name is treated as a first assignment rather than a rename, so no
             // notification is sent.
@@ -162,13 +162,13 @@ namespace DaltaVex.IO
         /// <summary>
         /// Never returns null; a null entry gives a new empty ResRef.
         /// </summary>
-        public static TORMERENResRef SafeResRef(IResourceEntry cEntry)
+        public static OEIResRef SafeResRef(IResourceEntry cEntry)
         {
             if (cEntry != null)
             {
                 return cEntry.ResRef;
             }
-            return new TORMERENResRef();
+            return new OEIResRef();
         }
 
         protected void GetRef()
@@ -193,7 +193,7 @@ namespace DaltaVex.IO
     /// counts as a match.
     /// </summary>
     [Serializable]
-    public class ResourceEntryCollection : TORMERENCollectionWithEvents
+    public class ResourceEntryCollection : OEICollectionWithEvents
     {
         public IResourceEntry this[int iIndex]
         {
@@ -253,7 +253,7 @@ namespace DaltaVex.IO
         /// <summary>
         /// This overload ignores the repository, unlike Contains(IResourceEntry).
         /// </summary>
-        public bool Contains(TORMERENResRef cResRef, ushort usResourceType)
+        public bool Contains(OEIResRef cResRef, ushort usResourceType)
         {
             foreach (IResourceEntry cEntry in this)
                 if (cEntry.ResRef.Equals(cResRef) && cEntry.ResourceType == usResourceType)
@@ -297,11 +297,11 @@ namespace DaltaVex.IO
                 if (context != null)
                 {
                     ushort us = GetResourceType(context);
-                    return ResourceManager.Instance.GetEntry(new TORMERENResRef(sRes), us);
+                    return ResourceManager.Instance.GetEntry(new OEIResRef(sRes), us);
                 }
                 else
                 {
-                    return new MissingResourceEntry(new TORMERENResRef(sRes));
+                    return new MissingResourceEntry(new OEIResRef(sRes));
                 }
             }
             else

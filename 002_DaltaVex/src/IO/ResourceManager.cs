@@ -136,7 +136,7 @@ namespace DaltaVex.IO
             }
         }
 
-        public IResourceEntry GetEntry(TORMERENResRef cResRef, ushort usResourceType)
+        public IResourceEntry GetEntry(OEIResRef cResRef, ushort usResourceType)
         {
             // An empty name never reaches the repositories and always yields a missing entry.
             if (cResRef.IsEmpty())
@@ -159,7 +159,7 @@ namespace DaltaVex.IO
             return new MissingResourceEntry(cResRef);
         }
 
-        public bool Exists(TORMERENResRef cResRef, ushort usResourceType)
+        public bool Exists(OEIResRef cResRef, ushort usResourceType)
         {
             IResourceEntry cEntry = GetEntry(cResRef, usResourceType);
             // A MissingResourceEntry counts as absent, so an empty name always reports false.
@@ -169,7 +169,7 @@ namespace DaltaVex.IO
 
         public bool Exists(string sResRef, ushort usResourceType)
         {
-            return Exists(new TORMERENResRef(sResRef), usResourceType);
+            return Exists(new OEIResRef(sResRef), usResourceType);
         }
 
         /// <summary>

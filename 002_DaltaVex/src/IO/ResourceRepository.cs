@@ -71,7 +71,7 @@ namespace DaltaVex.IO
         /// <summary>
         /// Find and return the specified resource from within this repository.
         /// </summary>
-        public IResourceEntry FindResource( TORMERENResRef cResRef, ushort usResourceType )
+        public IResourceEntry FindResource( OEIResRef cResRef, ushort usResourceType )
         {
             // The name cache is keyed by the string hash of the name; each bucket holds entries of
             // every type under that hash.
@@ -143,9 +143,9 @@ namespace DaltaVex.IO
         /// <summary>
         /// Tries suffixes 0 to 9999 and returns the first free name, or null once all are taken.
         /// </summary>
-        public TORMERENResRef GetTempResRef(TORMERENResRef cBaseName, ushort usResourceType)
+        public OEIResRef GetTempResRef(OEIResRef cBaseName, ushort usResourceType)
         {
-            TORMERENResRef cNewName = new TORMERENResRef(cBaseName.Value);
+            OEIResRef cNewName = new OEIResRef(cBaseName.Value);
             
             // try to make the name with numbers
             for (int i = 0; i < 10000; i++)
@@ -186,18 +186,18 @@ namespace DaltaVex.IO
             return null;
         }
 
-        protected virtual bool IsTempNameTaken(TORMERENResRef cName, ushort usResourceType)
+        protected virtual bool IsTempNameTaken(OEIResRef cName, ushort usResourceType)
         {
             // Checks the name hash regardless of type, so a name used by any type counts as taken.
             // So does a different name with the same hash.
             return m_cResourcesByResRef.Contains(cName.Value.GetHashCode());
         }
 
-        public abstract IResourceEntry CreateResource(TORMERENResRef cName, ushort usResourceType);
+        public abstract IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType);
 
         public IResourceEntry CreateResource(string sName, ushort usResourceType)
         {
-            return CreateResource(new TORMERENResRef(sName), usResourceType);
+            return CreateResource(new OEIResRef(sName), usResourceType);
         }
 
         public abstract void PopulateRepository();
@@ -211,12 +211,12 @@ namespace DaltaVex.IO
         {
         }
 
-        public virtual void RenameResource(IResourceEntry cEntry, TORMERENResRef cOldName, ushort usOldResourceType)
+        public virtual void RenameResource(IResourceEntry cEntry, OEIResRef cOldName, ushort usOldResourceType)
         {
             RenameResource(cEntry, cOldName, usOldResourceType, true);
         }
 
-        public virtual void RenameResource(IResourceEntry cEntry, TORMERENResRef cOldName, ushort usOldResourceType,
+        public virtual void RenameResource(IResourceEntry cEntry, OEIResRef cOldName, ushort usOldResourceType,
                                            bool bMoveResource)
         {
             // Remove the resource from the caches using the previous name.
@@ -231,7 +231,7 @@ namespace DaltaVex.IO
         }
 
         public abstract IResourceEntry CopyResource(IResourceEntry cEntry);
-        public abstract IResourceEntry CopyResource(IResourceEntry cEntry, TORMERENResRef cNewName);
+        public abstract IResourceEntry CopyResource(IResourceEntry cEntry, OEIResRef cNewName);
 
         #region Cache Management
         private bool MayHaveName( int iHash )
@@ -242,7 +242,7 @@ namespace DaltaVex.IO
             return ( m_aNameFilter[i >> 5] & ( 1 << ( i & 31 ) ) ) != 0;
         }
 
-        protected void AddResRefToResourcesByResRefTable( TORMERENResRef cResource, object oValue )
+        protected void AddResRefToResourcesByResRefTable( OEIResRef cResource, object oValue )
         {
             int i = cResource.Value.GetHashCode();
             int j = i & ( NameFilterBits - 1 );
@@ -283,7 +283,7 @@ namespace DaltaVex.IO
             }
         }
 
-        protected void RemoveResRefFromResourcesByResRefTable( TORMERENResRef cResource, ushort usResourceType )
+        protected void RemoveResRefFromResourcesByResRefTable( OEIResRef cResource, ushort usResourceType )
         {
             // Removes only the first entry of the given type under this hash; the filter bit stays
             // set.
@@ -303,7 +303,7 @@ namespace DaltaVex.IO
             }
         }
 
-        private void RemoveResRefFromResourcesByResourceTypeTable(TORMERENResRef cName, ushort usResourceType)
+        private void RemoveResRefFromResourcesByResourceTypeTable(OEIResRef cName, ushort usResourceType)
         {
             if (m_cResourcesByType.Contains(usResourceType))
             {

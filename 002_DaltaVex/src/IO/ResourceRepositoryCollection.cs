@@ -5,7 +5,7 @@ namespace DaltaVex.IO
 	/// <summary>
 	/// Ordered list of repositories, compared with List.Contains semantics.
 	/// </summary>
-	public class ResourceRepositoryCollection : TORMERENCollectionWithEvents
+	public class ResourceRepositoryCollection : OEICollectionWithEvents
 	{
         public IResourceRepository this[int iIndex]
         {

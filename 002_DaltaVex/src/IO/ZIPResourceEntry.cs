@@ -28,7 +28,7 @@ namespace DaltaVex.IO
         }
         #endregion
 
-        public ZIPResourceEntry(TORMERENResRef cResRef, ushort usResourceType, IResourceRepository cRepository)
+        public ZIPResourceEntry(OEIResRef cResRef, ushort usResourceType, IResourceRepository cRepository)
         {
             m_cResRef = cResRef;
             m_usResourceType = usResourceType;
@@ -47,7 +47,7 @@ namespace DaltaVex.IO
 
         protected override void Initialize()
         {
-            // Attach our resource renamed event handler to the event in the TORMERENResRef instance.
+            // Attach our resource renamed event handler to the event in the OEIResRef instance.
             m_cResRef.ValueChanged += HandleResourceRenamed;
 
             // Call down to the base class.
@@ -102,11 +102,11 @@ namespace DaltaVex.IO
         /// Re-keys the repository caches under the new name, passing the old name so its cache
         /// slots can be dropped.
         /// </summary>
-        protected void HandleResourceRenamed(TORMERENResRef cResRef, string sOldName)
+        protected void HandleResourceRenamed(OEIResRef cResRef, string sOldName)
         {
             if (Repository != null)
             {
-                Repository.RenameResource(this, new TORMERENResRef(sOldName), ResourceType);
+                Repository.RenameResource(this, new OEIResRef(sOldName), ResourceType);
             }
         }
         #endregion

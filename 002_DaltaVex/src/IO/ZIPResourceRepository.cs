@@ -87,7 +87,7 @@ namespace DaltaVex.IO
                         sExtension = sExtension.Remove(0, 1);
                     }
                     ushort usResourceType = ObleLorTypes.GetResourceType(sExtension);
-                    ZIPResourceEntry cNewEntry = new ZIPResourceEntry(new TORMERENResRef(Path.GetFileNameWithoutExtension(cEntry.Name)), usResourceType, this);
+                    ZIPResourceEntry cNewEntry = new ZIPResourceEntry(new OEIResRef(Path.GetFileNameWithoutExtension(cEntry.Name)), usResourceType, this);
 
                     // Add the resource to the collection.
                     Resources.Add(cNewEntry);
@@ -95,7 +95,7 @@ namespace DaltaVex.IO
             }
         }
 
-        public override IResourceEntry CreateResource(TORMERENResRef cName, ushort usResourceType)
+        public override IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType)
         {
             // Only a Resources entry is created; nothing is written to the archive.
             ZIPResourceEntry cNewEntry = new ZIPResourceEntry(cName, usResourceType, this);
@@ -108,7 +108,7 @@ namespace DaltaVex.IO
             return CopyResource(cEntry, cEntry.ResRef);
         }
 
-        public override IResourceEntry CopyResource(IResourceEntry cEntry, TORMERENResRef cNewName)
+        public override IResourceEntry CopyResource(IResourceEntry cEntry, OEIResRef cNewName)
         {
             throw new Exception("Not supported");
         }

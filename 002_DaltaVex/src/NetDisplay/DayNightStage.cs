@@ -8,7 +8,7 @@ using DaltaVex.Utils;
 using DaltaVex.UI;
 using DaltaVex.IO.GFF;
 using Sano.PersonalProjects.ColorPicker.Controls;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -503,7 +503,7 @@ namespace DaltaVex.NetDisplay
 		/// Hidden from the grid, but still saved, loaded and set by the presets.
 		/// </summary>
 		[Browsable(false)]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "HDR")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "HDR")]
 		public float HighlightThreshold
         {
 			get
@@ -523,7 +523,7 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Browsable(false)]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "HDR")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "HDR")]
 		public float MaxLuminance
         {
 			get
@@ -543,7 +543,7 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Browsable(false)]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "HDR")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "HDR")]
 		public float AvgLuminance
         {
 			get
@@ -563,7 +563,7 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Browsable(false)]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "HDR")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "HDR")]
 		public float Exposure
         {
 			get

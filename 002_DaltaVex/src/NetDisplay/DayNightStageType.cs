@@ -1,4 +1,4 @@
-using TORMERENLocalization;
+using OEILocalization;
 using System.ComponentModel;
 using System.Drawing.Design;
 

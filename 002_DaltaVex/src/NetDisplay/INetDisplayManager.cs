@@ -212,7 +212,7 @@ namespace DaltaVex.NetDisplay
         /// bLoadWall, bLoadFloor and similar flags.
         /// </summary>
         Int32 AppearanceTile(NetDisplayTile cObject, string sTileName, Int32 iRotation, bool bMetaTile, Int32 x, Int32 y, Int32 width, Int32 height, bool bFullUpdate, bool bUpdateWalkmesh, bool bLoadWall, bool bLoadFloor, bool bSetDirty, string sFloorTexture, string sCeilingTexture, string sWallTexture, Int32 iAppearanceRow);
-        Int32 AppearanceTint(NetDisplayObject cObject, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, Utils.TORMERENTintSet cTint);
+        Int32 AppearanceTint(NetDisplayObject cObject, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, Utils.OEITintSet cTint);
         Int32 AppearanceUV(NetDisplayObject cObject, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, Utils.OEIUVScrollSet cScroll);
 
         Int32 PlaceTile(NetDisplayWindow cWindow, Int32 iX, Int32 iY);

@@ -6,7 +6,7 @@ using DaltaVex.Utils;
 using DaltaVex.IO;
 using ManagedElectron;
 
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -37,8 +37,8 @@ namespace DaltaVex.NetDisplay
 		#endregion
 
 		#region properties
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Position")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BeginPosition")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Position")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BeginPosition")]
         [TypeConverter(typeof(DaltaVex.Utils.Vector3TypeConverter))]
         public System.Numerics.Vector3 BeginPosition
         {
@@ -53,8 +53,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Position")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"EndPosition")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Position")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"EndPosition")]
         [TypeConverter(typeof(DaltaVex.Utils.Vector3TypeConverter))]
         public System.Numerics.Vector3 EndPosition
         {
@@ -66,8 +66,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BeginWidth")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BeginWidth")]
         public float BeginWidth
         {
             get { return m_fBeginWidth; }
@@ -78,8 +78,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"EndWidth")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"EndWidth")]
         public float EndWidth
         {
             get { return m_fEndWidth; }
@@ -90,8 +90,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BeginColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BeginColor")]
         [System.ComponentModel.Editor(typeof(Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor),typeof(System.Drawing.Design.UITypeEditor))]
         public System.Drawing.Color BeginColor
         {
@@ -103,8 +103,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BeamEndColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BeamEndColor")]
         [System.ComponentModel.Editor(typeof(Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public System.Drawing.Color EndColor
         {
@@ -116,8 +116,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"Amplitude")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"Amplitude")]
         public float Amplitude
         {
             get { return m_fAmplitude; }
@@ -128,8 +128,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"Frequency")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"Frequency")]
         public float Frequency
         {
             get { return m_fFrequency; }
@@ -140,8 +140,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"Repeat")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"Repeat")]
         public bool Repeat
         {
             get { return m_bRepeat; }
@@ -152,8 +152,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"RepeatDistance")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"RepeatDistance")]
         public float RepeatDistance
         {
             get { return m_fRepeatDistance; }
@@ -164,8 +164,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"RateOfFlow")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"RateOfFlow")]
         public float RateOfFlow
         {
             get { return m_fRateOfFlow; }

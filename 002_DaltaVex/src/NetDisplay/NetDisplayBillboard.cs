@@ -8,7 +8,7 @@ using DaltaVex.IO;
 using ManagedElectron;
 using DaltaVex.UI;
 
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -45,8 +45,8 @@ namespace DaltaVex.NetDisplay
         #endregion
 
 		#region properties
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BeginSize")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BeginSize")]
         [TypeConverter(typeof(DaltaVex.Utils.Vector2TypeConverter))]
         public System.Numerics.Vector2 BeginSize
         {
@@ -60,8 +60,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"EndSize")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"EndSize")]
         [TypeConverter(typeof(DaltaVex.Utils.Vector2TypeConverter))]
         public System.Numerics.Vector2 EndSize
         {
@@ -73,8 +73,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"StartColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"StartColor")]
         [System.ComponentModel.Editor(typeof(Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public System.Drawing.Color StartColor
         {
@@ -86,8 +86,8 @@ namespace DaltaVex.NetDisplay
             }
         }
         
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"EndColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"EndColor")]
         [System.ComponentModel.Editor(typeof(Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public System.Drawing.Color EndColor
         {
@@ -99,8 +99,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"AngularVelocity")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"AngularVelocity")]
         public float AngularVelocity
         {
             get { return m_fAngularVelocity; }
@@ -111,8 +111,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BillboardLerp")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BillboardLerp")]
         public bool Lerp
         {
             get { return m_bLerp; }
@@ -123,8 +123,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"LerpPeriod")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"LerpPeriod")]
         public float LerpPeriod
         {
             get { return m_fLerpPeriod; }
@@ -135,8 +135,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"OrientationType")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"OrientationType")]
         public NWN2_ORIENTATION_TYPE OrientationType
         {
             get { return m_eOrientationType; }
@@ -147,8 +147,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"OrientationExplicitMode")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"OrientationExplicitMode")]
         public NWN2_EXPLICIT_ORIENTATION_MODE OrientationExplicitMode
         {
             get { return m_eExplicitMode; }
@@ -159,8 +159,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"OrientPerpendicular")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"OrientPerpendicular")]
         public bool OrientPerpendicular
         {
             get { return m_bOrientPerpendicular; }
@@ -171,8 +171,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), @"Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), @"BillboardOrientationVector")]
+        [OEICategory(typeof(DaltaVexResourceDummy), @"Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), @"BillboardOrientationVector")]
         [Editor(typeof(UnitVectorUITypeEditor), typeof(UITypeEditor))]
         public System.Numerics.Vector3 BillboardOrientationVector
         {

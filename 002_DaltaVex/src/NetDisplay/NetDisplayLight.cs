@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 using DaltaVex.Utils;
 using DaltaVex.TORMERENMath;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -34,7 +34,7 @@ namespace DaltaVex.NetDisplay
 
         private bool m_bOn = true;
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public bool SwitchOn
         {
             get { return m_bOn; }
@@ -47,7 +47,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public LightIntensityPair Color
         {
             get { return m_cColor; }
@@ -72,7 +72,7 @@ namespace DaltaVex.NetDisplay
 
         private LightIntensityPair m_cLerpTargetColor = new LightIntensityPair();
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public LightIntensityPair LerpTargetColor
         {
             get { return m_cLerpTargetColor; }
@@ -93,7 +93,7 @@ namespace DaltaVex.NetDisplay
 
         private bool m_bFlicker = false;
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         public bool Flicker
         {
             get { return m_bFlicker; }
@@ -108,7 +108,7 @@ namespace DaltaVex.NetDisplay
         }
 
         private bool m_bLerp = false;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         public bool Lerp
         {
             get { return m_bLerp; }
@@ -124,7 +124,7 @@ namespace DaltaVex.NetDisplay
 
 
         private float m_fFlickerVariance = 1.0f;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         public float FlickerVariance
         {
             get { return m_fFlickerVariance; }
@@ -139,7 +139,7 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fFlickerRate = 1.0f;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         public float FlickerRate
         {
             get { return m_fFlickerRate; }
@@ -157,7 +157,7 @@ namespace DaltaVex.NetDisplay
         /// Zero is the FlickerType member whose value is zero, whatever its name.
         /// </summary>
         private NWN2_LightFlickerType m_eFlickerType = 0;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         public NWN2_LightFlickerType FlickerType
         {
             get { return m_eFlickerType; }
@@ -172,7 +172,7 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fLerpPeriod = 1.0f;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         public float LerpPeriod
         {
             get { return m_fLerpPeriod; }
@@ -187,7 +187,7 @@ namespace DaltaVex.NetDisplay
         }
     
         private bool m_bCastsShadow = true;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Shadows")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Shadows")]
         public bool CastsShadow
         {
             get { return m_bCastsShadow; }
@@ -202,7 +202,7 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fShadowIntensity = 1.0f;
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Shadows")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Shadows")]
         public float ShadowIntensity
         {
             get { return m_fShadowIntensity; }

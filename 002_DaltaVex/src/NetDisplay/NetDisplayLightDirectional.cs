@@ -4,7 +4,7 @@ using System.Drawing.Design;
 
 using DaltaVex.Utils;
 using DaltaVex.TORMERENMath;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -19,7 +19,7 @@ namespace DaltaVex.NetDisplay
         /// Each axis setter pushes the whole light. Changing all three axes makes three renderer
         /// calls and three notifications, and the first two carry a mix of old and new components.
         /// </summary>
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public float DirectionX
         {
             get { return m_cDirection.X; }
@@ -36,7 +36,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public float DirectionY
         {
             get { return m_cDirection.Y; }
@@ -50,7 +50,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public float DirectionZ
         {
             get { return m_cDirection.Z; }

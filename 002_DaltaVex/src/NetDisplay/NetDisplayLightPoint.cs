@@ -4,7 +4,7 @@ using System.Drawing.Design;
 
 using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -22,7 +22,7 @@ namespace DaltaVex.NetDisplay
         /// </summary>
         private float m_fRange = 10.0f;
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Light")]
         public float Range
         {
             get { return m_fRange; }

@@ -7,7 +7,7 @@ using Sano.PersonalProjects.ColorPicker.Controls;
 using ManagedElectron;
 using DaltaVex.IO;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -38,9 +38,9 @@ namespace DaltaVex.NetDisplay
         #endregion
 
         #region Properties
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Position")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Position")]
         [TypeConverter(typeof(Vector3TypeConverter))]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginPosition")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginPosition")]
         public Vector3 BeginPosition
         {
             get { return m_cBeginPosition; }
@@ -56,9 +56,9 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Position")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Position")]
         [TypeConverter(typeof(Vector3TypeConverter))]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndPosition")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndPosition")]
         public Vector3 EndPosition
         {
             get { return m_cEndPosition; }
@@ -71,8 +71,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginWidth")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginWidth")]
         public float BeginWidth
         {
             get { return m_fBeginWidth; }
@@ -85,8 +85,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndWidth")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndWidth")]
         public float EndWidth
         {
             get { return m_fEndWidth; }
@@ -99,9 +99,9 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Color")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Color")]
         [EditorAttribute(typeof(ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginColor")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginColor")]
         public Color BeginColor
         {
             get { return m_cBeginColor; }
@@ -114,9 +114,9 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Color")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Color")]
         [EditorAttribute(typeof(ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndColor")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndColor")]
         public Color EndColor
         {
             get { return m_cEndColor; }
@@ -129,7 +129,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         [Description("")]
         public float Jaggedness
         {
@@ -143,7 +143,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         [Description("")]
         public float Jumpiness
         {
@@ -157,7 +157,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         [Description("")]
         public float Spread
         {
@@ -171,7 +171,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         [Description("")]
         public float BranchProbability
         {
@@ -185,7 +185,7 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
         [Description("")]
         public float UpdateFrequency
         {
@@ -199,8 +199,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginBranch")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningBeginBranch")]
         public float BeginBranch
         {
             get { return m_fBeginBranch; }
@@ -213,8 +213,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndBranch")]
+        [OEICategoryAttribute(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescriptionAttribute(typeof(DaltaVexResourceDummy), "LightningEndBranch")]
         public float EndBranch
         {
             get { return m_fEndBranch; }

@@ -11,7 +11,7 @@ using DaltaVex.Utils;
 
 using ManagedElectron;
 
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -27,8 +27,8 @@ namespace DaltaVex.NetDisplay
         /// and end widths.
         /// </summary>
         private float m_fParticleBeginSize = 1.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemBeginSize")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemBeginSize")]
         public float BeginSize
         {
             get
@@ -47,8 +47,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fParticleEndSize = 5.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEndSize")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEndSize")]
         public float EndSize
         {
             get
@@ -67,8 +67,8 @@ namespace DaltaVex.NetDisplay
         /// A new effect starts with a lifetime of 5 and a spawn rate of 4.
         /// </summary>
         private float m_fParticleLifetime = 5.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemParticleLifetime")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemParticleLifetime")]
         public float ParticleLifetime
         {
             get
@@ -84,8 +84,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private int m_iSpawnRate = 4;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemSpawnRate")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemSpawnRate")]
         public int SpawnRate
         {
             get
@@ -106,8 +106,8 @@ namespace DaltaVex.NetDisplay
         /// </summary>
         private Color m_cBeginPointBeginColor = Color.White;
         [Editor(typeof(ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemBeginPointBeginColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemBeginPointBeginColor")]
         public Color BeginPointBeginColor
         {
             get
@@ -124,8 +124,8 @@ namespace DaltaVex.NetDisplay
 
         private Color m_cBeginPointEndColor = Color.White;
         [Editor(typeof(ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemBeginPointEndColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemBeginPointEndColor")]
         public Color BeginPointEndColor
         {
             get
@@ -142,8 +142,8 @@ namespace DaltaVex.NetDisplay
 
         private Color m_cEndPointBeginColor = Color.White;
         [Editor(typeof(ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEndPointBeginColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEndPointBeginColor")]
         public Color EndPointBeginColor
         {
             get
@@ -160,8 +160,8 @@ namespace DaltaVex.NetDisplay
 
         private Color m_cEndPointEndColor = Color.White;
         [Editor(typeof(ColorPanelUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Color")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEndPointEndColor")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Color")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEndPointEndColor")]
         public Color EndPointEndColor
         {
             get
@@ -178,8 +178,8 @@ namespace DaltaVex.NetDisplay
 
         private Vector3 m_cAcceleration = new Vector3();
         [TypeConverter(typeof(Vector3TypeConverter))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemAcceleration")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemAcceleration")]
         public Vector3 Acceleration
         {
             get
@@ -195,8 +195,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fSizeVariance = 0.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemSizeVariance")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemSizeVariance")]
         public float SizeVariance
         {
             get
@@ -212,8 +212,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fVelocityVariance = 0.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemVelocityVariance")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemVelocityVariance")]
         public float VelocityVariance
         {
             get
@@ -232,8 +232,8 @@ namespace DaltaVex.NetDisplay
         /// A new effect starts with a cone half angle of 20.
         /// </summary>
         private float m_fConeHalfAngle = 20.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemConeHalfAngle")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemConeHalfAngle")]
         public float ConeHalfAngle
         {
             get
@@ -249,8 +249,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fEmissionRadius = 0.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEmissionRadius")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEmissionRadius")]
         public float EmissionRadius
         {
             get
@@ -266,8 +266,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fEmissionRadiusVariance = 0.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEmissionRadiusVariance")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemEmissionRadiusVariance")]
         public float EmissionRadiusVariance
         {
             get
@@ -288,7 +288,7 @@ namespace DaltaVex.NetDisplay
         /// the other properties carry.
         /// </summary>
         [Description("")]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
         public float AngularVelocity
         {
             get
@@ -308,7 +308,7 @@ namespace DaltaVex.NetDisplay
         /// </summary>
         private float m_fLifetimeVariance = 0.1f;
         [Description("")]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
         public float LifetimeVariance
         {
             get
@@ -328,8 +328,8 @@ namespace DaltaVex.NetDisplay
         /// </summary>
         private Vector3 m_cVelocity = new Vector3(0.0f, 0.0f, 3.0f);
         [TypeConverter(typeof(Vector3TypeConverter))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemVelocity")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemVelocity")]
         public Vector3 Velocity
         {
             get
@@ -345,8 +345,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private NWN2_FLOW_TYPE m_eFlowType = NWN2_FLOW_TYPE.FLOW_TYPE_NONE;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemFlowType")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemFlowType")]
         public NWN2_FLOW_TYPE FlowType
         {
             get
@@ -362,8 +362,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private NWN2_CONTROL_TYPE m_eControlType = NWN2_CONTROL_TYPE.FIXED_POINT;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemControlType")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemControlType")]
         public NWN2_CONTROL_TYPE ControlType
         {
             get
@@ -379,8 +379,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fStartTheta = 0.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemStartTheta")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemStartTheta")]
         public float StartTheta
         {
             get
@@ -396,8 +396,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private float m_fStartPhi = 0.0f;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemStartPhi")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemStartPhi")]
         public float StartPhi
         {
             get
@@ -413,8 +413,8 @@ namespace DaltaVex.NetDisplay
         }
 
         private bool m_bSystemRelative = false;
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Behavior")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemSystemRelative")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Behavior")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLineParticleSystemSystemRelative")]
         public bool SystemRelative
         {
             get

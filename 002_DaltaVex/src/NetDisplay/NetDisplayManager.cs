@@ -229,7 +229,7 @@ namespace DaltaVex.NetDisplay
 		public abstract int AppearanceSkeleton (NetDisplayObject cObject, int iSkeletonSlot, string sSkeletonName, bool bOffsetOff, bool bUseBaseAnimations, string sBaseAnimationName, byte ucVariant, string sBaseSkeletonName, string sBaseCreatureName);
 		public abstract int AppearanceTree (NetDisplayObject cObject, string sModelName, int iSeed, float fRadius);
 		public abstract int AppearanceTile (NetDisplayTile cObject, string sTileName, int iRotation, bool bMetaTile, int x, int y, int width, int height, Boolean bFullUpdate, Boolean bUpdateWalkmesh, Boolean bLoadWall, Boolean bLoadFloor, Boolean bSetDirty, string sFloorTexture, string sCeilingTexture, string sWallTexture, int iAppearanceRow);
-		public abstract int AppearanceTint (NetDisplayObject cObject, NWN2_BodyPieceSlot eSlot, TORMERENTintSet cTint);
+		public abstract int AppearanceTint (NetDisplayObject cObject, NWN2_BodyPieceSlot eSlot, OEITintSet cTint);
 		public abstract int AppearanceUV (NetDisplayObject cObject, NWN2_BodyPieceSlot eSlot, OEIUVScrollSet cScroll);
 
 		public abstract int SetAffectsWalkmesh (NetDisplayObject cObject, bool bAffects);

@@ -2337,7 +2337,7 @@ namespace DaltaVex.NetDisplay
 			writer.Close();
 		}
 
-		public void AppearanceTint(NetDisplayObject cObject, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, TORMERENTintSet cTint)
+		public void AppearanceTint(NetDisplayObject cObject, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, OEITintSet cTint)
 		{
 			//object ID; body slot (int); 3 colors as 4 byte ARGB
 			int iSize = sizeof(Int32) * 5;

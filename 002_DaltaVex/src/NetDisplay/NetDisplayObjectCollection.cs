@@ -6,7 +6,7 @@ namespace DaltaVex.NetDisplay
 	/// <summary>
 	/// Collection class of transforms
 	/// </summary>
-	public class NetDisplayObjectCollection : TORMERENCollectionWithEvents
+	public class NetDisplayObjectCollection : OEICollectionWithEvents
 	{
 		/// <summary>
 		/// Get when index is used on collection

@@ -1,5 +1,5 @@
 using ManagedElectron;
-using TORMERENLocalization;
+using OEILocalization;
 using DaltaVex.IO;
 using DaltaVex.Utils;
 using System;
@@ -117,8 +117,8 @@ namespace DaltaVex.NetDisplay
 
 		#region Properties
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemBeginSize" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemBeginSize" )]
 		[TypeConverter(typeof(Vector2TypeConverter))]
 		public Vector2 BeginSize
 		{
@@ -133,8 +133,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEndSize" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEndSize" )]
 		[TypeConverter(typeof(Vector2TypeConverter))]
 		public Vector2 EndSize
 		{
@@ -146,8 +146,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemParticleLifetime" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemParticleLifetime" )]
 		public float ParticleLifetime
 		{
 			get { return m_fParticleLifetime; }
@@ -158,8 +158,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemSpawnRate" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemSpawnRate" )]
 		public int SpawnRate
 		{
 			get { return m_iSpawnRate; }
@@ -171,8 +171,8 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Editor( typeof( Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Color" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "StartColor" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Color" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "StartColor" )]
 		public Color StartColor
 		{
 			get { return m_cStartColor; }
@@ -184,8 +184,8 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Editor( typeof( Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Color" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "EndColor" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Color" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "EndColor" )]
 		public Color EndColor
 		{
 			get { return m_cEndColor; }
@@ -197,8 +197,8 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[TypeConverter(typeof(Vector3TypeConverter))]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "Acceleration" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "Acceleration" )]
 		public Vector3 Acceleration
 		{
 			get { return m_cAcceleration; }
@@ -209,8 +209,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemSizeVariance" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemSizeVariance" )]
 		public float SizeVariance
 		{
 			get { return m_fSizeVariance; }
@@ -221,8 +221,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemVelocityVariance" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemVelocityVariance" )]
 		public float VelocityVariance
 		{
 			get { return m_fVelocityVariance; }
@@ -233,8 +233,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemConeHalfAngle" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemConeHalfAngle" )]
 		public float ConeHalfAngle
 		{
 			get { return m_fConeHalfAngle; }
@@ -245,8 +245,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmissionRadius" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmissionRadius" )]
 		public float EmissionRadius
 		{
 			get { return m_fEmissionRadius; }
@@ -257,8 +257,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmissionRadiusVariance" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmissionRadiusVariance" )]
 		public float EmissionRadiusVariance
 		{
 			get { return m_fEmissionRadiusVariance; }
@@ -269,7 +269,7 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
 		[Description("")]
 		public float AngularVelocity
 		{
@@ -281,7 +281,7 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
 		[Description("")]
 		public float StartAngleVariance
 		{
@@ -293,7 +293,7 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
 		[Description("")]
 		public float LifetimeVariance
 		{
@@ -306,8 +306,8 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[TypeConverter(typeof(Vector3TypeConverter))]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "Velocity" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "Velocity" )]
 		public Vector3 Velocity
 		{
 			get { return m_cVelocity; }
@@ -318,8 +318,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Appearance" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemFlowType" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Appearance" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemFlowType" )]
 		public NWN2_FLOW_TYPE FlowType
 		{
 			get { return m_eFlowType; }
@@ -330,8 +330,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemControlType" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemControlType" )]
 		public NWN2_CONTROL_TYPE ControlType
 		{
 			get { return m_eControlType; }
@@ -342,8 +342,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemStartTheta" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemStartTheta" )]
 		public float StartTheta
 		{
 			get { return m_fStartTheta; }
@@ -354,8 +354,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemStartPhi" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemStartPhi" )]
 		public float StartPhi
 		{
 			get { return m_fStartPhi; }
@@ -366,8 +366,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemDisk" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemDisk" )]
 		public bool Disk
 		{
 			get { return m_bDisk; }
@@ -378,8 +378,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemGravitateTowardsCenter" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemGravitateTowardsCenter" )]
 		public bool GravitateTowardsCenter
 		{
 			get { return m_bGravitateTowardsCenter; }
@@ -390,8 +390,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemOrientationType" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemOrientationType" )]
 		public NWN2_ORIENTATION_TYPE OrientationType
 		{
 			get { return m_eOrientationType; }
@@ -407,8 +407,8 @@ namespace DaltaVex.NetDisplay
 		/// the renderer.
 		/// </summary>
 		[Browsable( false )]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmitFromMesh" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmitFromMesh" )]
 		public bool EmitFromMesh
 		{
 			get { return m_bEmitFromMesh; }
@@ -420,8 +420,8 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Browsable( false )]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmissionSlot" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemEmissionSlot" )]
 		public NWN2_GameModelEnums.NWN2_BodyPieceSlot EmissionSlot
 		{
 			get { return m_eEmissionSlot; }
@@ -433,8 +433,8 @@ namespace DaltaVex.NetDisplay
 		}
 
 		[Browsable( false )]
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemModelForEmission" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemModelForEmission" )]
 		public NetDisplayModel ModelForEmission
 		{
 			get { return m_cModelForEmission; }
@@ -445,8 +445,8 @@ namespace DaltaVex.NetDisplay
 			}
 		}
 
-		[TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
-		[TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemSystemRelative" )]
+		[OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" )]
+		[OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayParticleSystemSystemRelative" )]
 		public bool SystemRelative
 		{
 			get { return m_bSystemRelative; }

@@ -283,17 +283,17 @@ namespace DaltaVex.NetDisplay
             m_cSEFManager.Scene = this ;
 
             // Add event handlers to our object collection
-            m_cObjects.Inserted += new DaltaVex.Utils.TORMERENCollectionWithEvents.ChangeHandler( HandleObjectInserted );
-            m_cObjects.Removed += new DaltaVex.Utils.TORMERENCollectionWithEvents.ChangeHandler( HandleObjectRemoved );
+            m_cObjects.Inserted += new DaltaVex.Utils.OEICollectionWithEvents.ChangeHandler( HandleObjectInserted );
+            m_cObjects.Removed += new DaltaVex.Utils.OEICollectionWithEvents.ChangeHandler( HandleObjectRemoved );
             // Clearing fires before the collection empties, so the handler can still enumerate
             // Objects.
-            m_cObjects.Clearing += new DaltaVex.Utils.TORMERENCollectionWithEvents.ClearHandler( HandleObjectsClearing );
+            m_cObjects.Clearing += new DaltaVex.Utils.OEICollectionWithEvents.ClearHandler( HandleObjectsClearing );
 
             // Add event handlers to our selection collection
-            m_cSelection.Inserted += new DaltaVex.Utils.TORMERENCollectionWithEvents.ChangeHandler( HandleSelectionInserted );
-            m_cSelection.Removed += new DaltaVex.Utils.TORMERENCollectionWithEvents.ChangeHandler( HandleSelectionRemoved );
+            m_cSelection.Inserted += new DaltaVex.Utils.OEICollectionWithEvents.ChangeHandler( HandleSelectionInserted );
+            m_cSelection.Removed += new DaltaVex.Utils.OEICollectionWithEvents.ChangeHandler( HandleSelectionRemoved );
             // Cleared fires after emptying, so the manager is sent the empty selection.
-            m_cSelection.Cleared += new DaltaVex.Utils.TORMERENCollectionWithEvents.ClearHandler( HandleSelectionCleared );
+            m_cSelection.Cleared += new DaltaVex.Utils.OEICollectionWithEvents.ClearHandler( HandleSelectionCleared );
 
             // Instantiate day/night cycle stages
             Array values = Enum.GetValues (typeof (DayNightStageType));
@@ -355,13 +355,13 @@ namespace DaltaVex.NetDisplay
         /// Expects only NetDisplayObjects. Scene is set before AddObject, so the object already
         /// points at this scene when the manager adds it.
         /// </summary>
-        private void HandleObjectInserted( DaltaVex.Utils.TORMERENCollectionWithEvents cList, int index, object value)
+        private void HandleObjectInserted( DaltaVex.Utils.OEICollectionWithEvents cList, int index, object value)
         {
             NetDisplayObject cObject = value as NetDisplayObject;
             cObject.Scene = this;
             NetDisplayManager.Instance.AddObject(this, cObject);
         }
-        private void HandleObjectRemoved( DaltaVex.Utils.TORMERENCollectionWithEvents cList, int index, object value)
+        private void HandleObjectRemoved( DaltaVex.Utils.OEICollectionWithEvents cList, int index, object value)
         {
             NetDisplayObject cObject = value as NetDisplayObject;
             // Dropping it from the selection first fires HandleSelectionRemoved, so the manager
@@ -373,7 +373,7 @@ namespace DaltaVex.NetDisplay
             cObject.Scene = null;
         }
 
-        private void HandleObjectsClearing( DaltaVex.Utils.TORMERENCollectionWithEvents cList )
+        private void HandleObjectsClearing( DaltaVex.Utils.OEICollectionWithEvents cList )
         {
             // Clear the selection first so no selection entry refers to an object being destroyed.
             m_cSelection.Clear();
@@ -401,21 +401,21 @@ namespace DaltaVex.NetDisplay
         /// <summary>
         /// The three selection handlers resend the whole selection, not just the change.
         /// </summary>
-        private void HandleSelectionInserted( DaltaVex.Utils.TORMERENCollectionWithEvents cList, int index, object value)
+        private void HandleSelectionInserted( DaltaVex.Utils.OEICollectionWithEvents cList, int index, object value)
         {
             // Send the selection to the manager
             if ( !m_bInSetSelection )
                 NetDisplayManager.Instance.Select(this, m_cSelection);
         }
 
-        private void HandleSelectionRemoved( DaltaVex.Utils.TORMERENCollectionWithEvents cList, int index, object value)
+        private void HandleSelectionRemoved( DaltaVex.Utils.OEICollectionWithEvents cList, int index, object value)
         {
             // Send the selection to the manager
             if ( !m_bInSetSelection )
                 NetDisplayManager.Instance.Select(this, m_cSelection);            
         }
 
-        private void HandleSelectionCleared( DaltaVex.Utils.TORMERENCollectionWithEvents cList)
+        private void HandleSelectionCleared( DaltaVex.Utils.OEICollectionWithEvents cList)
         {
             // Send the selection to the manager
             if ( !m_bInSetSelection )

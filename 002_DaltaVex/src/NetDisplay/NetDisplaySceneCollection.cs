@@ -7,7 +7,7 @@ namespace DaltaVex.NetDisplay
 	/// <summary>
 	/// A class to keep track of NetDisplayScenes - in a type-safe manner of course.
 	/// </summary>
-	public class NetDisplaySceneCollection: TORMERENCollectionWithEvents
+	public class NetDisplaySceneCollection: OEICollectionWithEvents
 	{
         #region Properties
 		//

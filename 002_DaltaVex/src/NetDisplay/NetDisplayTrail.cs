@@ -6,7 +6,7 @@ using System;
 using DaltaVex.IO;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 using ManagedElectron;
 
@@ -41,8 +41,8 @@ namespace DaltaVex.NetDisplay
         #endregion
 
         #region Properties
-        [ TORMERENCategory( typeof( DaltaVexResourceDummy ), "Color" ) ]
-        [ TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayTrailTrailColor" ) ]
+        [ OEICategory( typeof( DaltaVexResourceDummy ), "Color" ) ]
+        [ OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayTrailTrailColor" ) ]
         [ Editor( typeof( Sano.PersonalProjects.ColorPicker.Controls.ColorPanelUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) ) ]
         public Color TrailColor
         {
@@ -55,8 +55,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [ TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" ) ]
-        [ TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayTrailUpdateFrequency" ) ]
+        [ OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" ) ]
+        [ OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayTrailUpdateFrequency" ) ]
         public float UpdateFrequency
         {
             get { return m_fUpdateFrequency; }
@@ -67,8 +67,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [ TORMERENCategory( typeof( DaltaVexResourceDummy ), "Behavior" ) ]
-        [ TORMERENDescription( typeof( DaltaVexResourceDummy ), "NetDisplayTrailFadeoutTime" ) ]
+        [ OEICategory( typeof( DaltaVexResourceDummy ), "Behavior" ) ]
+        [ OEIDescription( typeof( DaltaVexResourceDummy ), "NetDisplayTrailFadeoutTime" ) ]
         public float FadeoutTime
         {
             get { return m_fFadeoutTime; }

@@ -7,7 +7,7 @@ using ManagedElectron;
 using DaltaVex.UI;
 using DaltaVex.IO;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.NetDisplay
 {
@@ -30,8 +30,8 @@ namespace DaltaVex.NetDisplay
         #endregion
         #region Public Properties
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Blend")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningSourceBlend")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Blend")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningSourceBlend")]
         public NWN2_BLEND_MODE SourceBlend
         {
             get { return m_eSourceBlend; }
@@ -41,8 +41,8 @@ namespace DaltaVex.NetDisplay
                 NetDisplayManager.Instance.VisualEffectParameters(this, NWN2_VisualEffectParameterType.SrcBlendMode, new object[] { SourceBlend });
             }
         }
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Blend")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningDestinationBlend")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Blend")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningDestinationBlend")]
         public NWN2_BLEND_MODE DestinationBlend
         {
             get { return m_eDestBlend; }
@@ -55,8 +55,8 @@ namespace DaltaVex.NetDisplay
 
 
         [Editor(typeof(TextureFileNameEditor), typeof(UITypeEditor))]
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningTexture")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningTexture")]
         public string Texture
         {
             get { return m_sTexture; }
@@ -87,8 +87,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningTextureType")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningTextureType")]
         public NWN2_TEXTURE_TYPE TextureType
         {
             get { return m_eTextureType; }
@@ -103,8 +103,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningTextureAnimationSpeed")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningTextureAnimationSpeed")]
         public float TextureAnimationSpeed
         {
             get { return m_fTextureAnimationSpeed; }
@@ -114,8 +114,8 @@ namespace DaltaVex.NetDisplay
                 NetDisplayManager.Instance.VisualEffectParameters(this, NWN2_VisualEffectParameterType.TextureSpeed, new object[] { TextureAnimationSpeed });
             }
         }
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningFrameBufferEffect")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningFrameBufferEffect")]
         public bool FrameBufferEffect
         {
             get { return m_bFrameBufferEffect; }
@@ -126,8 +126,8 @@ namespace DaltaVex.NetDisplay
             }
         }
 
-        [TORMERENCategory(typeof(DaltaVexResourceDummy), "Appearance")]
-        [TORMERENDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningFrameBufferPixelDisplacement")]
+        [OEICategory(typeof(DaltaVexResourceDummy), "Appearance")]
+        [OEIDescription(typeof(DaltaVexResourceDummy), "NetDisplayLightningFrameBufferPixelDisplacement")]
         public float FrameBufferPixelDisplacement
         {
             get { return m_fFrameBufferPixelDisplacement; }
@@ -218,7 +218,7 @@ namespace DaltaVex.NetDisplay
         /// </summary>
         private static bool IsCubeMapTexture(string sTexture)
         {
-            TORMERENResRef cResRef = new TORMERENResRef(Path.GetFileNameWithoutExtension(sTexture));
+            OEIResRef cResRef = new OEIResRef(Path.GetFileNameWithoutExtension(sTexture));
             IResourceEntry cEntry = ResourceManager.Instance.GetEntry(cResRef, ObleLorTypes.GetResourceType("DDS"));
 
             //quick bail for missing entries

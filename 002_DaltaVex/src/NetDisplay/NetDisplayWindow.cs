@@ -75,7 +75,7 @@ namespace DaltaVex.NetDisplay
     /// <summary>
     /// Represents a collection of windows.
     /// </summary>
-    public class NetDisplayWindowCollection : TORMERENCollectionWithEvents
+    public class NetDisplayWindowCollection : OEICollectionWithEvents
     {
         #region Public Properties
         /// <summary>

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Drawing;
 using System.Numerics;
 
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 
 using ManagedElectron;

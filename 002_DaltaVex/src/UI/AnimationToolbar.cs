@@ -66,18 +66,18 @@ namespace DaltaVex.UI
             InitializeComponent();
 
             m_cAnimationList = new TD.SandBar.ComboBoxItem();
-            m_cAnimationList.Text = TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cAnimationList_Text");
+            m_cAnimationList.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cAnimationList_Text");
             m_cAnimationList.MinimumControlWidth = 200;
             m_cLoopButton = new TD.SandBar.ButtonItem();
-            m_cLoopButton.Text = TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cLoopButton_Text");
+            m_cLoopButton.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cLoopButton_Text");
             m_cAnimateButton = new TD.SandBar.ButtonItem();
-            m_cAnimateButton.Text = TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cAnimateButton_Text");
+            m_cAnimateButton.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cAnimateButton_Text");
             m_cStanceList = new TD.SandBar.ComboBoxItem();
-            m_cStanceList.Text = TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cStanceList_Text");
+            m_cStanceList.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cStanceList_Text");
             m_cStanceList.BeginGroup = true;
             m_cStanceList.MinimumControlWidth = 200;
             m_cSetStanceButton = new TD.SandBar.ButtonItem();
-            m_cSetStanceButton.Text = TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cSetStanceButton_Text");
+            m_cSetStanceButton.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_AnimationToolbar_AnimationToolbar_m_cSetStanceButton_Text");
 
             // The order of the Add calls sets the left-to-right order of the items. BeginGroup on
             // the stance list starts a new group.
@@ -234,12 +234,12 @@ namespace DaltaVex.UI
         /// Insert and remove share this handler; the index and value are ignored because only the
         /// count matters.
         /// </summary>
-        private void HandleSelectionChanged(DaltaVex.Utils.TORMERENCollectionWithEvents cList, int iIndex, object oValue)
+        private void HandleSelectionChanged(DaltaVex.Utils.OEICollectionWithEvents cList, int iIndex, object oValue)
         {
             UpdateButtonEnableStates();
         }
 
-        private void HandleSelectionCleared(DaltaVex.Utils.TORMERENCollectionWithEvents cList)
+        private void HandleSelectionCleared(DaltaVex.Utils.OEICollectionWithEvents cList)
         {
             UpdateButtonEnableStates();
         }

@@ -477,7 +477,7 @@ namespace DaltaVex.UI
 			catch (System.Exception f)
 			{
 				// A setup failure is shown to the user instead of escaping the Load event.
-				MessageBox.Show(TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_ElectronPanel_MousePanel_Load_MessageBox") + f.ToString());
+				MessageBox.Show(OEILocalization.RMManager.GetString(this.GetType(), "ES_ElectronPanel_MousePanel_Load_MessageBox") + f.ToString());
 			}
 		}
 

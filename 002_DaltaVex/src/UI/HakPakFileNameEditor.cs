@@ -6,7 +6,7 @@ using System;
 using System.IO;
 using System.Security.Permissions;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 using DaltaVex.IO;
 
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 
 namespace DaltaVex.UI
 {

@@ -481,7 +481,7 @@ namespace DaltaVex.UI
         /// Handles a filter collection being cleared by removing all the corresponding tree items.
         /// </summary>
         /// <param name="cList">The filter collection that was cleared.</param>
-        private void HandleFilterCollectionCleared(TORMERENCollectionWithEvents cList)
+        private void HandleFilterCollectionCleared(OEICollectionWithEvents cList)
         {
             // Clearing the top-level collection empties the whole tree, root node included.
             // HandleClear relies on UpdateFilters to build it again.
@@ -501,7 +501,7 @@ namespace DaltaVex.UI
         /// <param name="cList">The filter collection that was inserted into.</param>
         /// <param name="iIndex">The index of the inserted element.</param>
         /// <param name="value">The new filter.</param>
-        private void HandleFilterCollectionInserted(TORMERENCollectionWithEvents cList, int iIndex, object value)
+        private void HandleFilterCollectionInserted(OEICollectionWithEvents cList, int iIndex, object value)
         {
             GTLTreeNode cNewNode = new GTLTreeNode();
 
@@ -529,7 +529,7 @@ namespace DaltaVex.UI
         /// <param name="cList">The filter collection that was removed from.</param>
         /// <param name="iIndex">The index of the removed element.</param>
         /// <param name="value">The removed filter.</param>
-        private void HandleFilterCollectionRemoved(TORMERENCollectionWithEvents cList, int iIndex, object value)
+        private void HandleFilterCollectionRemoved(OEICollectionWithEvents cList, int iIndex, object value)
         {
             // The parent is captured before Remove detaches the node, because its text has to be
             // refreshed afterwards. For a top-level filter the parent is the root node.

@@ -159,9 +159,9 @@ namespace DaltaVex.UI
                 comboBoxOperator.Items.Add(PropertyFilterOperator.NotEquals);
             }
             else if (m_cExpression.Property.PropertyType == typeof(string) || 
-                     m_cExpression.Property.PropertyType == typeof(TORMERENExoLocString) ||
+                     m_cExpression.Property.PropertyType == typeof(OEIExoLocString) ||
                      m_cExpression.Property.PropertyType == typeof(TORMERENExoString) ||
-                     m_cExpression.Property.PropertyType == typeof(TORMERENResRef))
+                     m_cExpression.Property.PropertyType == typeof(OEIResRef))
             {
                 comboBoxOperator.Items.Add(PropertyFilterOperator.Contains);
                 comboBoxOperator.Items.Add(PropertyFilterOperator.Equals);

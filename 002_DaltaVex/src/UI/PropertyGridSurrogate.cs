@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Reflection;
 using DaltaVex.Utils;
-using TORMERENLocalization;
+using OEILocalization;
 using System.Collections.Generic;
 using System.Drawing.Design;
 

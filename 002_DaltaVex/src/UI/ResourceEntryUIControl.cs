@@ -193,7 +193,7 @@ namespace DaltaVex.UI
 				else
 				{
 					// Find the item
-					IResourceEntry cEntry = ResourceManager.Instance.GetEntry(new TORMERENResRef(textBox.Text), ResourceType);
+					IResourceEntry cEntry = ResourceManager.Instance.GetEntry(new OEIResRef(textBox.Text), ResourceType);
 					// Text that names no existing entry leaves Resource unchanged, so a partly
 					// typed name does not clear it. Only empty text does.
 					if (cEntry != null && !(cEntry is MissingResourceEntry))

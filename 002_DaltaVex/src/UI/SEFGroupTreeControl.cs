@@ -431,9 +431,9 @@ namespace DaltaVex.UI
 		private void AddEventHandlers()
 		{
 			// Groups collection
-			Groups.Inserted		+= new TORMERENCollectionWithEvents.ChangeHandler( HandleGroupInserted );
-			Groups.Removed		+= new TORMERENCollectionWithEvents.ChangeHandler( HandleGroupRemoved );
-			Groups.Clearing		+= new TORMERENCollectionWithEvents.ClearHandler( HandleGroupsClearing );
+			Groups.Inserted		+= new OEICollectionWithEvents.ChangeHandler( HandleGroupInserted );
+			Groups.Removed		+= new OEICollectionWithEvents.ChangeHandler( HandleGroupRemoved );
+			Groups.Clearing		+= new OEICollectionWithEvents.ClearHandler( HandleGroupsClearing );
 
 			// Groups themselves
 			foreach ( SEFGroup cGroup in Groups )
@@ -450,9 +450,9 @@ namespace DaltaVex.UI
 			}
 
 			// Groups collection
-			Groups.Inserted		-= new TORMERENCollectionWithEvents.ChangeHandler( HandleGroupInserted );
-			Groups.Removed		-= new TORMERENCollectionWithEvents.ChangeHandler( HandleGroupRemoved );
-			Groups.Clearing		-= new TORMERENCollectionWithEvents.ClearHandler( HandleGroupsClearing );
+			Groups.Inserted		-= new OEICollectionWithEvents.ChangeHandler( HandleGroupInserted );
+			Groups.Removed		-= new OEICollectionWithEvents.ChangeHandler( HandleGroupRemoved );
+			Groups.Clearing		-= new OEICollectionWithEvents.ClearHandler( HandleGroupsClearing );
 
 			// Groups themselves
 			foreach ( SEFGroup cGroup in Groups )
@@ -463,23 +463,23 @@ namespace DaltaVex.UI
 
 		private void AddEventHandlersForGroup( SEFGroup cGroup )
 		{
-			cGroup.Events.Inserted	+= new TORMERENCollectionWithEvents.ChangeHandler( HandleEventInserted );
-			cGroup.Events.Removed	+= new TORMERENCollectionWithEvents.ChangeHandler( HandleEventRemoved );
-			cGroup.Events.Clearing	+= new TORMERENCollectionWithEvents.ClearHandler( HandleEventsClearing );
+			cGroup.Events.Inserted	+= new OEICollectionWithEvents.ChangeHandler( HandleEventInserted );
+			cGroup.Events.Removed	+= new OEICollectionWithEvents.ChangeHandler( HandleEventRemoved );
+			cGroup.Events.Clearing	+= new OEICollectionWithEvents.ClearHandler( HandleEventsClearing );
 		}
 
 		private void RemoveEventHandlersForGroup( SEFGroup cGroup )
 		{
-			cGroup.Events.Inserted	-= new TORMERENCollectionWithEvents.ChangeHandler( HandleEventInserted );
-			cGroup.Events.Removed	-= new TORMERENCollectionWithEvents.ChangeHandler( HandleEventRemoved );
-			cGroup.Events.Clearing	-= new TORMERENCollectionWithEvents.ClearHandler( HandleEventsClearing );
+			cGroup.Events.Inserted	-= new OEICollectionWithEvents.ChangeHandler( HandleEventInserted );
+			cGroup.Events.Removed	-= new OEICollectionWithEvents.ChangeHandler( HandleEventRemoved );
+			cGroup.Events.Clearing	-= new OEICollectionWithEvents.ClearHandler( HandleEventsClearing );
 		}
 
 		/// <summary>
 		/// Relies on top-level node order matching Groups order, since index is used directly as
 		/// the tree position.
 		/// </summary>
-		private void HandleGroupInserted( TORMERENCollectionWithEvents cList, int index, object oValue )
+		private void HandleGroupInserted( OEICollectionWithEvents cList, int index, object oValue )
 		{
 			try
 			{
@@ -503,7 +503,7 @@ namespace DaltaVex.UI
 			}
 		}
 
-		private void HandleGroupRemoved( TORMERENCollectionWithEvents cList, int index, object oValue )
+		private void HandleGroupRemoved( OEICollectionWithEvents cList, int index, object oValue )
 		{
 			try
 			{
@@ -523,7 +523,7 @@ namespace DaltaVex.UI
 			}
 		}
 
-		private void HandleGroupsClearing( TORMERENCollectionWithEvents cList )
+		private void HandleGroupsClearing( OEICollectionWithEvents cList )
 		{
 			try
 			{
@@ -548,7 +548,7 @@ namespace DaltaVex.UI
 		/// cList.Tag must be the owning SEFGroup, and that group must already have a node; the
 		/// event index is used as the child position.
 		/// </summary>
-		private void HandleEventInserted( TORMERENCollectionWithEvents cList, int index, object oValue )
+		private void HandleEventInserted( OEICollectionWithEvents cList, int index, object oValue )
 		{
 			try
 			{
@@ -571,7 +571,7 @@ namespace DaltaVex.UI
 			}
 		}
 
-		private void HandleEventRemoved( TORMERENCollectionWithEvents cList, int index, object oValue )
+		private void HandleEventRemoved( OEICollectionWithEvents cList, int index, object oValue )
 		{
 			try
 			{
@@ -605,7 +605,7 @@ namespace DaltaVex.UI
 			}
 		}
 
-		private void HandleEventsClearing( TORMERENCollectionWithEvents cList )
+		private void HandleEventsClearing( OEICollectionWithEvents cList )
 		{
 			try
 			{

@@ -29,7 +29,7 @@ namespace DaltaVex.UI
 		private string m_sMessageText = string.Empty;
 		private string m_sCaption = string.Empty;
 		private TORMERENMessageBoxButtons m_eButtonStyle;
-		private TORMERENMessageBoxResult m_eResult;
+		private OEIMessageBoxResult m_eResult;
 		private int m_iDefaultButton;
 
 		#region Public Properties
@@ -71,7 +71,7 @@ namespace DaltaVex.UI
 			}
 		}
 		[Browsable( false )]
-		public TORMERENMessageBoxResult Result
+		public OEIMessageBoxResult Result
 		{
 			get {
 				return m_eResult;
@@ -215,66 +215,66 @@ namespace DaltaVex.UI
 			switch( m_eButtonStyle ) {
 				case TORMERENMessageBoxButtons.OK:
 					button1.Visible = true;
-					button1.Tag = TORMERENMessageBoxResult.OK;
-					button1.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_OK" );
+					button1.Tag = OEIMessageBoxResult.OK;
+					button1.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_OK" );
 					break;
 				case TORMERENMessageBoxButtons.OKCancel:
 					button1.Visible = true;
-					button1.Tag = TORMERENMessageBoxResult.OK;
-					button1.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_OK" );
+					button1.Tag = OEIMessageBoxResult.OK;
+					button1.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_OK" );
 					button2.Visible = true;
-					button2.Tag = TORMERENMessageBoxResult.Cancel;
-					button2.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_Cancel" );
+					button2.Tag = OEIMessageBoxResult.Cancel;
+					button2.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_Cancel" );
 					break;
 				case TORMERENMessageBoxButtons.YesNo:
 					button1.Visible = true;
-					button1.Tag = TORMERENMessageBoxResult.Yes;
-					button1.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
+					button1.Tag = OEIMessageBoxResult.Yes;
+					button1.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
 					button2.Visible = true;
-					button2.Tag = TORMERENMessageBoxResult.No;
-					button2.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
+					button2.Tag = OEIMessageBoxResult.No;
+					button2.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
 					break;
 				case TORMERENMessageBoxButtons.YesNoCancel:
 					button1.Visible = true;
-					button1.Tag = TORMERENMessageBoxResult.Yes;
-					button1.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
+					button1.Tag = OEIMessageBoxResult.Yes;
+					button1.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
 					button2.Visible = true;
-					button2.Tag = TORMERENMessageBoxResult.No;
-					button2.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
+					button2.Tag = OEIMessageBoxResult.No;
+					button2.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
 					button3.Visible = true;
-					button3.Tag = TORMERENMessageBoxResult.Cancel;
-					button3.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_Cancel" );
+					button3.Tag = OEIMessageBoxResult.Cancel;
+					button3.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_Cancel" );
 					break;
 				case TORMERENMessageBoxButtons.YesAllNoAll:
 					button1.Visible = true;
-					button1.Tag = TORMERENMessageBoxResult.Yes;
-					button1.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
+					button1.Tag = OEIMessageBoxResult.Yes;
+					button1.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
 					button2.Visible = true;
-					button2.Tag = TORMERENMessageBoxResult.YesToAll;
-					button2.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_YesToAll" );
+					button2.Tag = OEIMessageBoxResult.YesToAll;
+					button2.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_YesToAll" );
 					button3.Visible = true;
-					button3.Tag = TORMERENMessageBoxResult.No;
-					button3.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
+					button3.Tag = OEIMessageBoxResult.No;
+					button3.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
 					button4.Visible = true;
-					button4.Tag = TORMERENMessageBoxResult.NoToAll;
-					button4.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_NoToAll" );
+					button4.Tag = OEIMessageBoxResult.NoToAll;
+					button4.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_NoToAll" );
 					break;
 				case TORMERENMessageBoxButtons.YesAllNoAllCancel:
 					button1.Visible = true;
-					button1.Tag = TORMERENMessageBoxResult.Yes;
-					button1.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
+					button1.Tag = OEIMessageBoxResult.Yes;
+					button1.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_Yes" );
 					button2.Visible = true;
-					button2.Tag = TORMERENMessageBoxResult.YesToAll;
-					button2.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_YesToAll" );
+					button2.Tag = OEIMessageBoxResult.YesToAll;
+					button2.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_YesToAll" );
 					button3.Visible = true;
-					button3.Tag = TORMERENMessageBoxResult.No;
-					button3.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
+					button3.Tag = OEIMessageBoxResult.No;
+					button3.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_No" );
 					button4.Visible = true;
-					button4.Tag = TORMERENMessageBoxResult.NoToAll;
-					button4.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_NoToAll" );
+					button4.Tag = OEIMessageBoxResult.NoToAll;
+					button4.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_NoToAll" );
 					button5.Visible = true;
-					button5.Tag = TORMERENMessageBoxResult.Cancel;
-					button5.Text = TORMERENLocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_Cancel" );
+					button5.Tag = OEIMessageBoxResult.Cancel;
+					button5.Text = OEILocalization.RMManager.GetString( this.GetType(), "ES_Generic_MessageBox_Cancel" );
 					break;
 				default:
 					// An unlisted style throws, which surfaces during Load.
@@ -366,7 +366,7 @@ namespace DaltaVex.UI
 		{
 			Control cControl = sender as Control;
 			// Tag must already hold a result, which SetupButtons sets on every visible button.
-			m_eResult = (TORMERENMessageBoxResult)cControl.Tag;
+			m_eResult = (OEIMessageBoxResult)cControl.Tag;
 			Close();
 		}
 		#endregion

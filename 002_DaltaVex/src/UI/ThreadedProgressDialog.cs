@@ -116,7 +116,7 @@ namespace DaltaVex.UI
 			}
 		}
 
-		private TORMERENWaitCursor		m_cWaitCursor;
+		private OEIWaitCursor		m_cWaitCursor;
 
 		private string				m_sMessage = "";
 		private string				m_sSubMessage = "";
@@ -222,7 +222,7 @@ namespace DaltaVex.UI
 				}
 
 				// Wait cursor
-				m_cWaitCursor = new TORMERENWaitCursor();
+				m_cWaitCursor = new OEIWaitCursor();
 
 				// Worker thread
 				m_cWorkerThread = new Thread( new ParameterizedThreadStart( FireWorkerDelegate ) );

@@ -98,7 +98,7 @@ namespace DaltaVex.Utils
 		}
 	}
 
-	class AnimationEventCollection : TORMERENCollectionWithEvents
+	class AnimationEventCollection : OEICollectionWithEvents
 	{
 		public int Add( AnimationEvent cEvent )
 		{

@@ -7,8 +7,8 @@ namespace DaltaVex.Utils
 	{
 		#region BWLanguage enum
 
-		[TypeConverter( typeof( TORMERENLocalization.LocalizedEnumTypeConverter ) )]
-		[Editor( typeof( TORMERENLocalization.LocalizedEnumUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
+		[TypeConverter( typeof( OEILocalization.LocalizedEnumTypeConverter ) )]
+		[Editor( typeof( OEILocalization.LocalizedEnumUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
 		public enum BWLanguage
 		{
 			English = 0,
@@ -32,8 +32,8 @@ namespace DaltaVex.Utils
 
 		#region Gender enum
 
-		[TypeConverter( typeof( TORMERENLocalization.LocalizedEnumTypeConverter ) )]
-		[Editor( typeof( TORMERENLocalization.LocalizedEnumUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
+		[TypeConverter( typeof( OEILocalization.LocalizedEnumTypeConverter ) )]
+		[Editor( typeof( OEILocalization.LocalizedEnumUITypeEditor ), typeof( System.Drawing.Design.UITypeEditor ) )]
 		public enum Gender
 		{
 			Male = 0,

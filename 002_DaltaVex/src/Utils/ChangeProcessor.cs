@@ -91,7 +91,7 @@ namespace DaltaVex.Utils
 		{
 			foreach( System.Reflection.PropertyInfo cPropertyInfo in cType.GetProperties() )
 			{
-				if( string.Compare( TORMERENLocalization.RMManager.GetLocalizedPropertyName( cType, cPropertyInfo.Name ), sLocalizedName ) == 0 )
+				if( string.Compare( OEILocalization.RMManager.GetLocalizedPropertyName( cType, cPropertyInfo.Name ), sLocalizedName ) == 0 )
 				{
 					return cPropertyInfo;
 				}

@@ -516,13 +516,13 @@ namespace DaltaVex.Utils
         /// <param name="sFilename">filename to convert</param>
         /// <param name="cResRef">(out) resulting resource reference</param>
         /// <param name="usResourceType">(out) resulting resource type</param>
-        public static void ConvertFilenameToResRefAndType(string sFilename, out TORMERENResRef cResRef, out ushort usResourceType)
+        public static void ConvertFilenameToResRefAndType(string sFilename, out OEIResRef cResRef, out ushort usResourceType)
         {
             // "foo.utc" yields ResRef "foo" and a lookup of "UTC". A name with no extension looks
             // up an empty type string.
             string sResourceType = Path.GetExtension(sFilename).TrimStart('.');
 
-            cResRef = new TORMERENResRef(Path.GetFileNameWithoutExtension(sFilename));
+            cResRef = new OEIResRef(Path.GetFileNameWithoutExtension(sFilename));
             usResourceType = ObleLorTypes.GetResourceType(sResourceType.ToUpper());
         }
 
@@ -532,7 +532,7 @@ namespace DaltaVex.Utils
         /// <param name="cResRef">ResRef of the file</param>
         /// <param name="usResourceType">resource type of the file</param>
         /// <returns></returns>
-        public static string ConvertResRefAndTypeToFilename(TORMERENResRef cResRef, ushort usResourceType)
+        public static string ConvertResRefAndTypeToFilename(OEIResRef cResRef, ushort usResourceType)
         {
             // Inverse of ConvertFilenameToResRefAndType; the extension's case is whatever
             // GetFileExtension returns.

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TORMERENLocalization;
+using OEILocalization;
 using DaltaVex.Utils;
 using DaltaVex.UI;
 
@@ -196,7 +196,7 @@ namespace DaltaVex.Utils
 		/// </summary>
 		private void buttonFindNext_Click(object sender, System.EventArgs e)
 		{
-			using( TORMERENWaitCursor c = new TORMERENWaitCursor() )
+			using( OEIWaitCursor c = new OEIWaitCursor() )
 			{
 				uint uiStart = 0;
 

@@ -9,8 +9,8 @@ namespace DaltaVex.Utils
 	/// <summary>
 	/// Typed accessors over the base collection's List, holding TORMERENExoString items.
 	/// </summary>
-	[ Serializable, TORMERENCollectionType( typeof(TORMERENExoString), null ) ]
-	public class ExoStringCollection	:	TORMERENCollectionWithEvents
+	[ Serializable, OEICollectionType( typeof(TORMERENExoString), null ) ]
+	public class ExoStringCollection	:	OEICollectionWithEvents
 	{
 		#region Overrides
 		public TORMERENExoString this[int iIndex]

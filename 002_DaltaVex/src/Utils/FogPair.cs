@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using System.Drawing.Design;
 using Sano.PersonalProjects.ColorPicker.Controls;
 using System.Windows.Forms;
-using TORMERENLocalization;
+using OEILocalization;
 using DaltaVex.Utils;
 
 namespace DaltaVex.Utils
@@ -32,9 +32,9 @@ namespace DaltaVex.Utils
 		public EventHandler ValueChanged;
 		#endregion
 		#region Properties
-		[ TORMERENLocalization.TORMERENCategory( typeof(DaltaVexResourceDummy), "Fog" ), 
+		[ OEILocalization.OEICategory( typeof(DaltaVexResourceDummy), "Fog" ), 
 		  Editor( typeof( ColorPanelUITypeEditor ), typeof(UITypeEditor) ),
-		  TORMERENLocalization.TORMERENDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogColor") ]
+		  OEILocalization.OEIDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogColor") ]
 		public Color FogColor
 		{
 			get { return m_cColor; }
@@ -46,8 +46,8 @@ namespace DaltaVex.Utils
 			}
 		}
 
-		[ TORMERENLocalization.TORMERENCategory( typeof(DaltaVexResourceDummy), "Fog" ),
-		  TORMERENLocalization.TORMERENDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogClip") ]
+		[ OEILocalization.OEICategory( typeof(DaltaVexResourceDummy), "Fog" ),
+		  OEILocalization.OEIDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogClip") ]
 		public float FarClip
 		{
 			get { return m_fFarClip; }
@@ -59,8 +59,8 @@ namespace DaltaVex.Utils
 			}
 		}
 
-		[ TORMERENLocalization.TORMERENCategory( typeof(DaltaVexResourceDummy), "Fog" ),
-		  TORMERENLocalization.TORMERENDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogStart") ]
+		[ OEILocalization.OEICategory( typeof(DaltaVexResourceDummy), "Fog" ),
+		  OEILocalization.OEIDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogStart") ]
 		public float FogStart
 		{
 			get { return m_fFogStart; }
@@ -72,8 +72,8 @@ namespace DaltaVex.Utils
 			}
 		}
 
-		[ TORMERENLocalization.TORMERENCategory( typeof(DaltaVexResourceDummy), "Fog" ),
-		  TORMERENLocalization.TORMERENDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogEnd") ]
+		[ OEILocalization.OEICategory( typeof(DaltaVexResourceDummy), "Fog" ),
+		  OEILocalization.OEIDescription( typeof(DaltaVexResourceDummy), "Description_Effects_Utils_FogPair_FogEnd") ]
 		public float FogEnd
 		{
 			get { return m_fFogEnd; }

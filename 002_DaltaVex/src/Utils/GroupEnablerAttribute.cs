@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections;
 using System.Reflection;
-using TORMERENLocalization;
+using OEILocalization;
 using DaltaVex.Utils;
 using DaltaVex.UI;
 

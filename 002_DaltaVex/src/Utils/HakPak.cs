@@ -45,8 +45,8 @@ namespace DaltaVex.Utils
 	#endregion
 	#region HakPakCollection
 
-	[ Serializable(), TORMERENCollectionType( typeof(HakPak), new object[] {} ) ]
-	public class HakPakCollection	:	TORMERENCollectionWithEvents
+	[ Serializable(), OEICollectionType( typeof(HakPak), new object[] {} ) ]
+	public class HakPakCollection	:	OEICollectionWithEvents
 	{
 		#region Overrides
 		public HakPak this[int iIndex]

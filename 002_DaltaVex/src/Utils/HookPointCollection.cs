@@ -5,40 +5,40 @@ using System.Windows.Forms.Design;
 
 namespace DaltaVex.Utils
 {
-	[ Serializable(), TORMERENCollectionType( typeof(TORMERENHookPoint), null ) ]
-	public class HookPointCollection	:	TORMERENCollectionWithEvents
+	[ Serializable(), OEICollectionType( typeof(OEIHookPoint), null ) ]
+	public class HookPointCollection	:	OEICollectionWithEvents
 	{
 		#region Operations
-		public TORMERENHookPoint this[int iIndex]
+		public OEIHookPoint this[int iIndex]
 		{
 			get
 			{
-				return (TORMERENHookPoint)List[iIndex]; 
+				return (OEIHookPoint)List[iIndex]; 
 			}
 		}
 
 		/// <summary>
 		/// Returns the first point whose name matches, ignoring case. A miss returns a new, empty
-		/// TORMERENHookPoint that is not in the list, never null.
+		/// OEIHookPoint that is not in the list, never null.
 		/// </summary>
-		public TORMERENHookPoint this[string sName]
+		public OEIHookPoint this[string sName]
 		{
 			get
 			{
-				foreach( TORMERENHookPoint cPoint in this )
+				foreach( OEIHookPoint cPoint in this )
 					if( String.Compare( cPoint.Name, sName, true ) == 0 )
 						return cPoint;
 
-				return new TORMERENHookPoint();
+				return new OEIHookPoint();
 			}
 		}
 
-		public int Add( TORMERENHookPoint cPoint )
+		public int Add( OEIHookPoint cPoint )
 		{
 			return List.Add( cPoint );
 		}
 
-		public TORMERENHookPoint Remove( TORMERENHookPoint cPoint )
+		public OEIHookPoint Remove( OEIHookPoint cPoint )
 		{
 			if( List.Contains( cPoint ) )
 				List.Remove( cPoint );
@@ -49,16 +49,16 @@ namespace DaltaVex.Utils
 		/// <summary>
 		/// An out-of-range index throws on the read before anything is removed.
 		/// </summary>
-		public TORMERENHookPoint Remove( int iIndex )
+		public OEIHookPoint Remove( int iIndex )
 		{
-			TORMERENHookPoint cPoint = this[iIndex];
+			OEIHookPoint cPoint = this[iIndex];
 
 			List.RemoveAt( iIndex );
 
 			return cPoint;
 		}
 
-		public bool Contains( TORMERENHookPoint cPoint )
+		public bool Contains( OEIHookPoint cPoint )
 		{
 			return List.Contains( cPoint );
 		}

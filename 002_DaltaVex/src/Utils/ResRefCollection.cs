@@ -7,14 +7,14 @@ namespace DaltaVex.Utils
 	/// Summary description for ResRefCollection.
 	/// </summary>
 	[Serializable]
-	public class ResRefCollection : TORMERENCollectionWithEvents
+	public class ResRefCollection : OEICollectionWithEvents
 	{
 
-		public TORMERENResRef this[int iIndex]
+		public OEIResRef this[int iIndex]
 		{
 			get
 			{
-				return this.List[iIndex] as TORMERENResRef;
+				return this.List[iIndex] as OEIResRef;
 			}
 			set
 			{
@@ -28,7 +28,7 @@ namespace DaltaVex.Utils
 			// "a, b", and an empty collection gives "".
 			string sResult = "";
 
-			foreach (TORMERENResRef cRef in this.InnerList)
+			foreach (OEIResRef cRef in this.InnerList)
 			{
 				sResult += cRef.Value + ", ";
 			}
@@ -39,7 +39,7 @@ namespace DaltaVex.Utils
 			return sResult;
 		}
 	
-		public int Add(TORMERENResRef cResRef)
+		public int Add(OEIResRef cResRef)
 		{
 			return this.List.Add(cResRef);
 		}
@@ -47,7 +47,7 @@ namespace DaltaVex.Utils
 		/// <summary>
 		/// Returns the argument whether or not it was in the list.
 		/// </summary>
-		public TORMERENResRef Remove(TORMERENResRef cResRef)
+		public OEIResRef Remove(OEIResRef cResRef)
 		{
 			if (this.List.Contains(cResRef))
 				this.List.Remove(cResRef);	
@@ -55,15 +55,15 @@ namespace DaltaVex.Utils
 			return cResRef;
 		}
 		
-		public TORMERENResRef Remove(int iIndex)
+		public OEIResRef Remove(int iIndex)
 		{
-			TORMERENResRef cResRef = this[iIndex];
+			OEIResRef cResRef = this[iIndex];
 			this.List.RemoveAt(iIndex);
 
 			return cResRef;
 		}
 		
-		public bool Contains(TORMERENResRef cResRef)
+		public bool Contains(OEIResRef cResRef)
 		{
 			return this.List.Contains(cResRef);		
 		}

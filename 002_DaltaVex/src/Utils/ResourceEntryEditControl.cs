@@ -425,7 +425,7 @@ namespace DaltaVex.Utils
 
 		private void RefreshListViewFromFilter()
 		{
-			using (new TORMERENWaitCursor())
+			using (new OEIWaitCursor())
 			{
                 // remember what was picked, so a refresh of the filter keeps the pick
                 ListBoxItem cLastSelectedEntry = null;
@@ -439,7 +439,7 @@ namespace DaltaVex.Utils
 
 				// This row has no Tag, so picking it yields a null resource. In grouped mode it
 				// always stays first.
-				ListBoxItem cNoneListItem = new ListBoxItem(TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_Generic_NoneWithParens"));
+				ListBoxItem cNoneListItem = new ListBoxItem(OEILocalization.RMManager.GetString(this.GetType(), "ES_Generic_NoneWithParens"));
 
 				cEntries.Add(cNoneListItem);
 

@@ -144,9 +144,9 @@ namespace DaltaVex.Utils
                     return;
                 // Tries a TGA resource first, then DDS. If both are missing the picture box stays
                 // empty.
-                IResourceEntry cEntry = ResourceManager.Instance.GetEntry(new TORMERENResRef(sImageName), ObleLorTypes.GetResourceType("TGA"));
+                IResourceEntry cEntry = ResourceManager.Instance.GetEntry(new OEIResRef(sImageName), ObleLorTypes.GetResourceType("TGA"));
                 if (cEntry is MissingResourceEntry)
-                    cEntry = ResourceManager.Instance.GetEntry(new TORMERENResRef(sImageName), ObleLorTypes.GetResourceType("DDS"));
+                    cEntry = ResourceManager.Instance.GetEntry(new OEIResRef(sImageName), ObleLorTypes.GetResourceType("DDS"));
                 if (!(cEntry is MissingResourceEntry))
                 {
                     // Each name is decoded once. Later rows with the same name share one Image

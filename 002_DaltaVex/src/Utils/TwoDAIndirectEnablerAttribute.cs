@@ -56,7 +56,7 @@ namespace DaltaVex.Utils
 
             // The property is found by its localized name. For a surrogate, the wrapped object's
             // type is used.
-            string enablingPropertyName = TORMERENLocalization.RMManager.GetLocalizedPropertyName(
+            string enablingPropertyName = OEILocalization.RMManager.GetLocalizedPropertyName(
                 (oInstance is PropertyGridSurrogate && (oInstance as PropertyGridSurrogate).OriginalObject != null) ?
                 (oInstance as PropertyGridSurrogate).OriginalObject.GetType() :
                 oInstance.GetType(), 

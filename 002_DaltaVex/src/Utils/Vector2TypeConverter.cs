@@ -85,8 +85,8 @@ namespace DaltaVex.Utils
     /// "VectorData".
     /// </summary>
     [Serializable]
-    [TORMERENCollectionType(typeof(Vector3), null)]
-    public class Vector3Collection : TORMERENCollectionWithEvents, System.Runtime.Serialization.ISerializable
+    [OEICollectionType(typeof(Vector3), null)]
+    public class Vector3Collection : OEICollectionWithEvents, System.Runtime.Serialization.ISerializable
     {
         public Vector3 this[int iIndex]
         {

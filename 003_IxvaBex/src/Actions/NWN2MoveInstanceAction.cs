@@ -4,9 +4,8 @@ using DaltaVex.Actions;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
 using DaltaVex.NetDisplay;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using System.Numerics;
-using IxvaBex.NWN2.Data.Areas;
 using DaltaVex.Utils;
 
 namespace IxvaBex.Actions

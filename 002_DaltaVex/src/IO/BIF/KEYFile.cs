@@ -266,7 +266,7 @@ namespace DaltaVex.IO.BIF
 
 		public KEYFileTableEntry FindResource(String sFilename)
 		{
-			TORMERENResRef cNewResRef = null;
+			OEIResRef cNewResRef = null;
 			ushort usNewResourceType = 0;
 
 			CommonUtils.ConvertFilenameToResRefAndType(sFilename, out cNewResRef, out usNewResourceType);
@@ -277,7 +277,7 @@ namespace DaltaVex.IO.BIF
 		/// <summary>
 		/// Returns null if the name is unknown or has no entry of that type.
 		/// </summary>
-		public KEYFileTableEntry FindResource(TORMERENResRef cResRef, ushort usResourceType)
+		public KEYFileTableEntry FindResource(OEIResRef cResRef, ushort usResourceType)
 		{
 			Hashtable cResTypeHash = (Hashtable)m_cFileNameHash[cResRef];
 			if (cResTypeHash != null)
@@ -402,7 +402,7 @@ namespace DaltaVex.IO.BIF
 			}
 		}
 
-		public void RemoveResource(TORMERENResRef cResRef, ushort usResourceType)
+		public void RemoveResource(OEIResRef cResRef, ushort usResourceType)
 		{
 			KEYFileTableEntry kEYFileTableEntry = FindResource(cResRef, usResourceType);
 			if (kEYFileTableEntry != null)
@@ -443,7 +443,7 @@ namespace DaltaVex.IO.BIF
 
 		public byte[] GetResource(String sFilename)
 		{
-			TORMERENResRef cNewResRef = null;
+			OEIResRef cNewResRef = null;
 			ushort usNewResourceType = 0;
 
 			CommonUtils.ConvertFilenameToResRefAndType(sFilename, out cNewResRef, out usNewResourceType);
@@ -451,7 +451,7 @@ namespace DaltaVex.IO.BIF
 			return GetResource(cNewResRef, usNewResourceType);
 		}
 
-		public byte[] GetResource(TORMERENResRef cResRef, ushort usResourceType)
+		public byte[] GetResource(OEIResRef cResRef, ushort usResourceType)
 		{
 			KEYFileTableEntry kEYFileTableEntry = FindResource(cResRef, usResourceType);
 			if (kEYFileTableEntry != null)
@@ -482,7 +482,7 @@ namespace DaltaVex.IO.BIF
             }
 		}
 
-		public void ExtractResource(TORMERENResRef cResRef, ushort usResourceType, string sDestination)
+		public void ExtractResource(OEIResRef cResRef, ushort usResourceType, string sDestination)
 		{
 			byte[] abResourceData = GetResource(cResRef, usResourceType);
 			if (abResourceData != null)
@@ -500,7 +500,7 @@ namespace DaltaVex.IO.BIF
 			return (cFileEntry != null && (m_cBifTable[cFileEntry.BifIndex] as KEYBifTableEntry).BifFile.IsResourceLoaded(cFileEntry.ResourceID));
 		}
 
-		public bool IsResourceLoaded(TORMERENResRef cResRef, ushort usResourceType)
+		public bool IsResourceLoaded(OEIResRef cResRef, ushort usResourceType)
 		{
 			KEYFileTableEntry cFileEntry = FindResource(cResRef, usResourceType);
 
@@ -524,7 +524,7 @@ namespace DaltaVex.IO.BIF
 			}
 		}
 
-		public void FlushResource(TORMERENResRef cResRef, ushort usResourceType)
+		public void FlushResource(OEIResRef cResRef, ushort usResourceType)
 		{
 			KEYFileTableEntry cFileEntry = FindResource(cResRef, usResourceType);
 

@@ -6,7 +6,7 @@ namespace DaltaVex.IO.BIF
 {
 	public class KEYFileTableEntry
 	{
-		public TORMERENResRef ResRef = new TORMERENResRef();
+		public OEIResRef ResRef = new OEIResRef();
 		public ushort ResourceType;
 		public ResourceIDChangedEventHandler ResourceIDChanged;
 		private uint m_uiResourceID;

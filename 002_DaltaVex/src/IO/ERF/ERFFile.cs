@@ -16,12 +16,12 @@ namespace DaltaVex.IO.ERF
 		/// </summary>
 		internal class ERFKeyInfo
 		{
-			private DaltaVex.Utils.TORMERENResRef m_cResRef = new DaltaVex.Utils.TORMERENResRef();
+			private DaltaVex.Utils.OEIResRef m_cResRef = new DaltaVex.Utils.OEIResRef();
 			private uint m_uiResourceID;
 			private ushort m_usResourceType;
 			private byte[] m_bUnused = new byte[2];
 
-			public DaltaVex.Utils.TORMERENResRef ResRef
+			public DaltaVex.Utils.OEIResRef ResRef
 			{
 				get { return m_cResRef; }
 				set { m_cResRef = value; }
@@ -453,7 +453,7 @@ namespace DaltaVex.IO.ERF
 		/// <summary>
 		/// Replaces all descriptions with one entry for every BWLanguage value.
 		/// </summary>
-		public void SetDescriptions( TORMERENExoLocString sDescriptions )
+		public void SetDescriptions( OEIExoLocString sDescriptions )
 		{
 			this.m_cLocalizedStrings.Clear();
 			foreach ( BWLanguage eLanguage in Enum.GetValues( typeof( BWLanguage ) ) )

@@ -11,7 +11,7 @@ namespace DaltaVex.IO.ERF
 	/// </summary>
 	public class ERFResource
 	{
-		private DaltaVex.Utils.TORMERENResRef m_cResRef = new DaltaVex.Utils.TORMERENResRef();
+		private DaltaVex.Utils.OEIResRef m_cResRef = new DaltaVex.Utils.OEIResRef();
 		private ushort m_usResourceType;
 		private uint m_uiResourceOffset;
 		private uint m_uiResourceSize;
@@ -20,7 +20,7 @@ namespace DaltaVex.IO.ERF
 		private byte[] m_pData;
 		private ERFFile m_pFile;
 
-		public DaltaVex.Utils.TORMERENResRef ResRef
+		public DaltaVex.Utils.OEIResRef ResRef
 		{
 			get { return m_cResRef; }
 			set { m_cResRef = value; }

@@ -5,7 +5,7 @@ using DaltaVex.Utils;
 
 namespace DaltaVex.IO.ERF
 {
-	public class ERFResourceCollection : TORMERENCollectionWithEvents
+	public class ERFResourceCollection : OEICollectionWithEvents
 	{
 		public ERFResource this[ int iIndex ]
 		{
@@ -20,7 +20,7 @@ namespace DaltaVex.IO.ERF
 		/// <summary>
 		/// Returns the first match by ResRef equality and exact type, or null when there is none.
 		/// </summary>
-		public ERFResource this[ TORMERENResRef cResRef, ushort usResourceType ]
+		public ERFResource this[ OEIResRef cResRef, ushort usResourceType ]
 		{
 			get
 			{

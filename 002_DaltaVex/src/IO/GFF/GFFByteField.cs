@@ -182,7 +182,7 @@ namespace DaltaVex.IO.GFF
         /// Reference, localized string, binary, struct and list views don't apply to this field:
         /// getters return null and setters discard their input.
         /// </summary>
-        public override TORMERENResRef ValueCResRef
+        public override OEIResRef ValueCResRef
         {
             get
             {
@@ -193,7 +193,7 @@ namespace DaltaVex.IO.GFF
             }
         }
 
-        public override TORMERENExoLocString ValueCExoLocString
+        public override OEIExoLocString ValueCExoLocString
         {
             get
             {

@@ -111,8 +111,8 @@ namespace DaltaVex.IO.GFF
 		public abstract float ValueFloat { get; set; }
 		public abstract double ValueDouble { get; set; }
 		public abstract TORMERENExoString ValueCExoString { get; set; }
-		public abstract TORMERENResRef ValueCResRef { get; set; }
-		public abstract TORMERENExoLocString ValueCExoLocString { get; set; }
+		public abstract OEIResRef ValueCResRef { get; set; }
+		public abstract OEIExoLocString ValueCExoLocString { get; set; }
 		public abstract byte[] ValueVoidData { get; set; }
 		public abstract GFFStruct ValueStruct { get; set; }
 		public abstract GFFList ValueList { get; set; }
@@ -217,11 +217,11 @@ namespace DaltaVex.IO.GFF
 			{
 				cField = new GFFOEIExoStringField();
 			}
-			else if (oValue is TORMERENExoLocString)
+			else if (oValue is OEIExoLocString)
 			{
 				cField = new GFFOEIExoLocStringField();
 			}
-			else if (oValue is TORMERENResRef)
+			else if (oValue is OEIResRef)
 			{
 				cField = new GFFResRefField();
 			}

@@ -352,12 +352,12 @@ namespace DaltaVex.IO.GFF
                             cField.ValueCExoString = cExoString;
                             break;
                         case GFFFieldType.CResRef:
-                            TORMERENResRef cResRef = new TORMERENResRef();
+                            OEIResRef cResRef = new OEIResRef();
                             cResRef.Load(cFieldDataReader, true, false);
                             cField.ValueCResRef = cResRef;
                             break;
                         case GFFFieldType.CExoLocString:
-                            TORMERENExoLocString cExoLocString = new TORMERENExoLocString();
+                            OEIExoLocString cExoLocString = new OEIExoLocString();
                             cExoLocString.Load(cFieldDataReader);
                             cField.ValueCExoLocString = cExoLocString;
                             break;
@@ -685,10 +685,10 @@ namespace DaltaVex.IO.GFF
                         cMetrics.FieldDataSize += 4 + ((TORMERENExoString)oOuterFlddddd.Value).ByteLength;
                         break;
                     case (GFFFieldType.CResRef):
-                        cMetrics.FieldDataSize += 1 + ((TORMERENResRef)oOuterFlddddd.Value).Value.Length;
+                        cMetrics.FieldDataSize += 1 + ((OEIResRef)oOuterFlddddd.Value).Value.Length;
                         break;
                     case (GFFFieldType.CExoLocString):
-                        cMetrics.FieldDataSize += ((TORMERENExoLocString)oOuterFlddddd.Value).SaveSize;
+                        cMetrics.FieldDataSize += ((OEIExoLocString)oOuterFlddddd.Value).SaveSize;
                         break;
                     case (GFFFieldType.VoidData):
                         cMetrics.FieldDataSize += 4 + ((byte[])oOuterFlddddd.Value).Length;
@@ -873,7 +873,7 @@ namespace DaltaVex.IO.GFF
                                                     cData.FieldDataPointer,
                                                     cData.FieldData.Length - (int)cData.FieldDataPointer)))
                         {
-                            ((TORMERENResRef)oOuterFlddddd.Value).Save(cWriter5, true, false);
+                            ((OEIResRef)oOuterFlddddd.Value).Save(cWriter5, true, false);
                             cData.FieldDataPointer += (int)cWriter5.BaseStream.Position;
                         }
                         break;
@@ -884,7 +884,7 @@ namespace DaltaVex.IO.GFF
                                                     cData.FieldDataPointer,
                                                     cData.FieldData.Length - (int)cData.FieldDataPointer)))
                         {
-                            ((TORMERENExoLocString)oOuterFlddddd.Value).Save(cWriter6);
+                            ((OEIExoLocString)oOuterFlddddd.Value).Save(cWriter6);
                             cData.FieldDataPointer += (int)cWriter6.BaseStream.Position;
                         }
                         break;

@@ -179,7 +179,7 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
@@ -190,7 +190,7 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{

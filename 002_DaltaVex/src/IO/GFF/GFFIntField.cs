@@ -177,7 +177,7 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
@@ -188,7 +188,7 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{

@@ -155,21 +155,21 @@ namespace DaltaVex.IO.GFF
 			{}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
-				return new TORMERENResRef();
+				return new OEIResRef();
 			}
 			set
 			{}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{
-				return new TORMERENExoLocString();
+				return new OEIExoLocString();
 			}
 			set
 			{}

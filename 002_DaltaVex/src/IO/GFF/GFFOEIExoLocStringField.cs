@@ -11,7 +11,7 @@ namespace DaltaVex.IO.GFF
 	/// </summary>
 	public class GFFOEIExoLocStringField : GFFField
 	{
-		private TORMERENExoLocString m_Value;
+		private OEIExoLocString m_Value;
 
 		public override GFFFieldType Type
 		{
@@ -30,11 +30,11 @@ namespace DaltaVex.IO.GFF
 			}
 			set
 			{
-				// Only TORMERENExoLocString is accepted. Null or any other type keeps the current
+				// Only OEIExoLocString is accepted. Null or any other type keeps the current
 				// value.
-				if (value is TORMERENExoLocString)
+				if (value is OEIExoLocString)
 				{
-					this.m_Value = (TORMERENExoLocString)value;
+					this.m_Value = (OEIExoLocString)value;
 				}
 			}
 		}
@@ -162,18 +162,18 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
-				return new TORMERENResRef();
+				return new OEIResRef();
 			}
 			set
 			{
 			}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{

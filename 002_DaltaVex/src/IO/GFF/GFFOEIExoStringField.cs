@@ -182,13 +182,13 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
 				// Builds a new resource reference from the current text, so a null m_Value throws
 				// here.
-				return new TORMERENResRef(this.m_Value.Value);
+				return new OEIResRef(this.m_Value.Value);
 			}
 			set
 			{
@@ -196,13 +196,13 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{
 				// A new empty localized string is returned on every read. The setter stores
 				// value.ToString(), so the result depends on that type's override.
-				return new TORMERENExoLocString();
+				return new OEIExoLocString();
 			}
 			set
 			{

@@ -12,7 +12,7 @@ namespace DaltaVex.IO.GFF
 	/// </summary>
 	public class GFFResRefField : GFFField
 	{
-		private TORMERENResRef m_Value;
+		private OEIResRef m_Value;
 
 		public override GFFFieldType Type
 		{
@@ -31,11 +31,11 @@ namespace DaltaVex.IO.GFF
 			}
 			set
 			{
-				// Only TORMERENResRef is accepted. Null or any other type keeps the current
+				// Only OEIResRef is accepted. Null or any other type keeps the current
 				// reference.
-				if (value is TORMERENResRef)
+				if (value is OEIResRef)
 				{
-					this.m_Value = (TORMERENResRef)value;
+					this.m_Value = (OEIResRef)value;
 				}
 			}
 		}
@@ -161,11 +161,11 @@ namespace DaltaVex.IO.GFF
 			{
 				// Replaces the stored reference with a new one built from the text. The previous
 				// instance is left untouched.
-				this.m_Value = new TORMERENResRef(value.Value);
+				this.m_Value = new OEIResRef(value.Value);
 			}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
@@ -177,12 +177,12 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{
 				// Returns a fresh empty instance on each read, and writes are discarded.
-				return new TORMERENExoLocString();
+				return new OEIExoLocString();
 			}
 			set
 			{

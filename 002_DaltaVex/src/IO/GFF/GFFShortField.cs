@@ -178,7 +178,7 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENResRef ValueCResRef
+		public override OEIResRef ValueCResRef
 		{
 			get
 			{
@@ -189,7 +189,7 @@ namespace DaltaVex.IO.GFF
 			}
 		}
 
-		public override TORMERENExoLocString ValueCExoLocString
+		public override OEIExoLocString ValueCExoLocString
 		{
 			get
 			{

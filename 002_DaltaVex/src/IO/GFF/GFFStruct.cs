@@ -186,7 +186,7 @@ namespace DaltaVex.IO.GFF
         /**
          * Get LocString of field named sIndex but detect and handle errors.  Return the 'safe' default on error.
          */
-        public TORMERENExoLocString GetExoLocStringSafe(string sIndex)
+        public OEIExoLocString GetExoLocStringSafe(string sIndex)
         {
             GFFField cField = this[sIndex];
             if (cField != null && cField.Type == GFFFieldType.CExoLocString)
@@ -194,13 +194,13 @@ namespace DaltaVex.IO.GFF
                 return cField.ValueCExoLocString;
             }
 
-            return new TORMERENExoLocString();
+            return new OEIExoLocString();
         }
 
         /**
          * Get ResRef of field named sIndex but detect and handle errors.  Return the 'safe' default on error.
          */
-        public TORMERENResRef GetResRefSafe(string sIndex)
+        public OEIResRef GetResRefSafe(string sIndex)
         {
             GFFField cField = this[sIndex];
             if (cField != null && cField.Type == GFFFieldType.CResRef)
@@ -208,7 +208,7 @@ namespace DaltaVex.IO.GFF
                 return cField.ValueCResRef;
             }
 
-            return new TORMERENResRef();
+            return new OEIResRef();
         }
 
         /**

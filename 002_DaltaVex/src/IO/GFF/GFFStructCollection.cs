@@ -6,7 +6,7 @@ namespace DaltaVex.IO.GFF
     /*
 	 * Collection of Structures.  
 	 */
-    public class GFFStructCollection : TORMERENCollectionWithEvents
+    public class GFFStructCollection : OEICollectionWithEvents
     {
         // Public API
         #region API

@@ -90,15 +90,15 @@ namespace DaltaVex.IO.GFF
             set { }
         }
 
-        public override TORMERENResRef ValueCResRef
+        public override OEIResRef ValueCResRef
         {
-            get { return new TORMERENResRef(); }
+            get { return new OEIResRef(); }
             set { }
         }
 
-        public override TORMERENExoLocString ValueCExoLocString
+        public override OEIExoLocString ValueCExoLocString
         {
-            get { return new TORMERENExoLocString(); }
+            get { return new OEIExoLocString(); }
             set { }
         }
 

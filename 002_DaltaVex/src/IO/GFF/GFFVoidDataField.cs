@@ -42,9 +42,9 @@ namespace DaltaVex.IO.GFF
 
         public override TORMERENExoString ValueCExoString { get { return new TORMERENExoString(); } set { } }
 
-        public override TORMERENResRef ValueCResRef { get { return new TORMERENResRef(); } set { } }
+        public override OEIResRef ValueCResRef { get { return new OEIResRef(); } set { } }
 
-        public override TORMERENExoLocString ValueCExoLocString { get { return new TORMERENExoLocString(); } set { } }
+        public override OEIExoLocString ValueCExoLocString { get { return new OEIExoLocString(); } set { } }
 
         public override byte[] ValueVoidData { get { return m_Value; } set { m_Value = value; } }
 

@@ -55,9 +55,9 @@ namespace DaltaVex.IO.GFF
         /// Returns null here, unlike the struct and void-data fields, which return new empty
         /// objects.
         /// </summary>
-        public override TORMERENResRef ValueCResRef { get { return null; } set { } }
+        public override OEIResRef ValueCResRef { get { return null; } set { } }
 
-        public override TORMERENExoLocString ValueCExoLocString { get { return null; } set { } }
+        public override OEIExoLocString ValueCExoLocString { get { return null; } set { } }
 
         public override byte[] ValueVoidData { get { return null; } set { } }
 

@@ -46,8 +46,8 @@ namespace DaltaVex.IO.GFF
         float ValueFloat { get; set; }
         double ValueDouble { get; set; }
         TORMERENExoString ValueCExoString { get; set; }
-        TORMERENResRef ValueCResRef { get; set; }
-        TORMERENExoLocString ValueCExoLocString { get; set; }
+        OEIResRef ValueCResRef { get; set; }
+        OEIExoLocString ValueCExoLocString { get; set; }
         byte[] ValueVoidData { get; set; }
         GFFStruct ValueStruct { get; set; }
         GFFList ValueList { get; set; }

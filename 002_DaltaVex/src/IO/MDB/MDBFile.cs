@@ -178,9 +178,9 @@ namespace DaltaVex.IO.MDB
 		public MDBFile(string sFileName, MDBFileLoadFlags eFlags) { Open(sFileName, eFlags, null); }
 		public MDBFile(string sFileName, MDBFileLoadFlags eFlags, FourCC[] cPacketTypesToLoad) { Open( sFileName, eFlags, cPacketTypesToLoad ); }
 		
-		public MDBFile(TORMERENResRef cResRef, MDBFileLoadFlags eFlags) { Open( cResRef, eFlags ); }
+		public MDBFile(OEIResRef cResRef, MDBFileLoadFlags eFlags) { Open( cResRef, eFlags ); }
 		
-		public MDBFile(TORMERENResRef cResRef, MDBFileLoadFlags eFlags, FourCC[] cPacketTypesToLoad) { Open( cResRef, eFlags, cPacketTypesToLoad ); }
+		public MDBFile(OEIResRef cResRef, MDBFileLoadFlags eFlags, FourCC[] cPacketTypesToLoad) { Open( cResRef, eFlags, cPacketTypesToLoad ); }
         		
 		public void Dispose()
 		{
@@ -198,7 +198,7 @@ namespace DaltaVex.IO.MDB
 			Packets.Clear();
 		}
 
-		public void Open(TORMERENResRef cResRef, MDBFileLoadFlags eFlags)
+		public void Open(OEIResRef cResRef, MDBFileLoadFlags eFlags)
 		{
 			m_sBaseName = cResRef.Value.ToLower();
 			// A missing resource returns early, leaving the current packets untouched even though
@@ -215,7 +215,7 @@ namespace DaltaVex.IO.MDB
 			}
 		}
 
-		public void Open(TORMERENResRef cResRef, MDBFileLoadFlags eFlags, FourCC[] cPacketTypesToLoad)
+		public void Open(OEIResRef cResRef, MDBFileLoadFlags eFlags, FourCC[] cPacketTypesToLoad)
 		{
 			m_sBaseName = cResRef.Value.ToLower();
 			IResourceEntry cResEntry = ResourceManager.Instance.GetEntry(cResRef, ObleLorTypes.GetResourceType("MDB"));
@@ -830,7 +830,7 @@ namespace DaltaVex.IO.MDB
 		}
 	}
 
-	public class MDBPacketCollection : TORMERENCollectionWithEvents
+	public class MDBPacketCollection : OEICollectionWithEvents
 	{
 		public MDBPacket this[string sName, FourCC cType]
 		{

@@ -114,7 +114,7 @@ namespace DaltaVex.IO.MDB
                 string sModelFilename = String.Format(sFileFormatString, sModelPartPrefix, sModelPart);
                 bool bFoundVariation = false;
 
-                IResourceEntry cMDBEntry = ResourceManager.Instance.GetEntry(new TORMERENResRef(sModelFilename), ObleLorTypes.GetResourceType("MDB"));
+                IResourceEntry cMDBEntry = ResourceManager.Instance.GetEntry(new OEIResRef(sModelFilename), ObleLorTypes.GetResourceType("MDB"));
 
                 if (cMDBEntry != null && cMDBEntry is MissingResourceEntry == false)
                 {

@@ -40,8 +40,8 @@ namespace DaltaVex.IO.SSF
 	}
 
     [Serializable]
-    [TORMERENCollectionType(typeof(SSFEntry))]
-    public class SSFEntryCollection : TORMERENCollectionWithEvents
+    [OEICollectionType(typeof(SSFEntry))]
+    public class SSFEntryCollection : OEICollectionWithEvents
     {
         public SSFEntry this[int iIndex]
         {
@@ -172,7 +172,7 @@ namespace DaltaVex.IO.SSF
             {
                 cReader.BaseStream.Seek(nStartOffset + uiResRefPointer[n], SeekOrigin.Begin);
 
-                TORMERENResRef cSound = new TORMERENResRef();
+                OEIResRef cSound = new OEIResRef();
                 cSound.Load(cReader, false, bLegacy);
 
                 uint uiStringRef = cReader.ReadUInt32();
@@ -217,7 +217,7 @@ namespace DaltaVex.IO.SSF
             {
                 // Each record must come out at exactly 36 bytes or the pointers written above no
                 // longer match.
-                TORMERENResRef cResRef = ResourceEntry.SafeResRef(Entries[n].Resource);
+                OEIResRef cResRef = ResourceEntry.SafeResRef(Entries[n].Resource);
                 cResRef.Save(cWriter, false, false);
                 cWriter.Write(Entries[n].StringRef);
             }

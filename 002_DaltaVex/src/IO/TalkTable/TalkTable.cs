@@ -375,7 +375,7 @@ namespace DaltaVex.IO.TalkTable
         private UInt32 m_uiOffsetToString = 0;
         private UInt32 m_uiStringLength = 0;
         private float m_fSoundLength = 0;
-        private TORMERENResRef m_cSound = null;
+        private OEIResRef m_cSound = null;
 
         private bool m_bTextLoaded = false;
         private BinaryReader m_cReader = null;
@@ -491,7 +491,7 @@ namespace DaltaVex.IO.TalkTable
             }
         }
 
-        public TORMERENResRef Sound
+        public OEIResRef Sound
         {
             get
             {
@@ -553,7 +553,7 @@ namespace DaltaVex.IO.TalkTable
             m_cReader = cReader;
 
             UInt32 uiFlags = cReader.ReadUInt32();
-            m_cSound = new TORMERENResRef();
+            m_cSound = new OEIResRef();
             m_cSound.Load(cReader, false, true);
             m_uiVolumeVariance = cReader.ReadUInt32();
             m_uiPitchVariance = cReader.ReadUInt32();
@@ -603,7 +603,7 @@ namespace DaltaVex.IO.TalkTable
             }
             else
             {
-                TORMERENResRef resRef = new TORMERENResRef();
+                OEIResRef resRef = new OEIResRef();
                 resRef.Save(cWriter, false, true);
             }
 
@@ -641,7 +641,7 @@ namespace DaltaVex.IO.TalkTable
         }
     }
 
-	public class TalkTableElementCollection : TORMERENCollectionWithEvents
+	public class TalkTableElementCollection : OEICollectionWithEvents
 	{
 		/// <summary>
 		/// An out-of-range read returns a new detached element instead of throwing. The setter has
@@ -752,7 +752,7 @@ namespace DaltaVex.IO.TalkTable
         {
             // Parent must be set on every inserted element, because LoadString needs the parent's
             // OffsetToStrings.
-            m_cElements.Inserted += new TORMERENCollectionWithEvents.ChangeHandler(HandleElementInserted);
+            m_cElements.Inserted += new OEICollectionWithEvents.ChangeHandler(HandleElementInserted);
         }
 
         public void Dispose()
@@ -925,7 +925,7 @@ namespace DaltaVex.IO.TalkTable
             cStream.Flush();
         }
 
-        private void HandleElementInserted(TORMERENCollectionWithEvents cList, int index, object value)
+        private void HandleElementInserted(OEICollectionWithEvents cList, int index, object value)
         {
             (value as TalkTableElement).Parent = this;
         }

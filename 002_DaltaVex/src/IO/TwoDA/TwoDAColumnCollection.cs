@@ -5,7 +5,7 @@ namespace DaltaVex.IO.TwoDA
     /// <summary>
     /// Ordered list of 2DA columns, addressable by index or by title.
     /// </summary>
-    public class TwoDAColumnCollection : TORMERENCollectionWithEvents
+    public class TwoDAColumnCollection : OEICollectionWithEvents
     {
         public TwoDAColumn this[int iIndex]
         {

@@ -27,7 +27,7 @@ namespace DaltaVex.IO.TwoDA
 			m_cResRefToFile.Clear();
 		}
 
-		public void Flush( TORMERENResRef cResRef )
+		public void Flush( OEIResRef cResRef )
 		{
 			string sResRef = cResRef.Value;
 			
@@ -38,7 +38,7 @@ namespace DaltaVex.IO.TwoDA
 			}
 		}
 
-		public TwoDAFile Get (TORMERENResRef cResRef)
+		public TwoDAFile Get (OEIResRef cResRef)
 		{
 			string sResRef = cResRef.Value;
 			return Get(sResRef);
@@ -52,7 +52,7 @@ namespace DaltaVex.IO.TwoDA
 				return m_cResRefToFile[sResRef];
 			}
 			// If not find it on the BDB
-			IResourceEntry cEntry = ResourceManager.Instance.GetEntry(new TORMERENResRef(sResRef), ObleLorTypes.GetResourceType("2DA"));
+			IResourceEntry cEntry = ResourceManager.Instance.GetEntry(new OEIResRef(sResRef), ObleLorTypes.GetResourceType("2DA"));
 			// Missing resources are not cached, so each call repeats the lookup.
 			if (cEntry == null)
 			{

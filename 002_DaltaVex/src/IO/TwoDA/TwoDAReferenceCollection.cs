@@ -11,7 +11,7 @@ namespace DaltaVex.IO.TwoDA
 	/// </summary>
 	[Serializable()]
 	[Editor(typeof(TwoDAReferenceCollectionUITypeEditor), typeof(UITypeEditor))]
-	public class TwoDAReferenceCollection : TORMERENCollectionWithEvents
+	public class TwoDAReferenceCollection : OEICollectionWithEvents
 	{
 		#region variables and properties
 		new public TwoDAReference this[int iIndex]

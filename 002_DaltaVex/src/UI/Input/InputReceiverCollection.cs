@@ -6,7 +6,7 @@ namespace DaltaVex.UI.Input
     /// <summary>
     /// Contains a list of input receivers.
     /// </summary>
-    public class InputReceiverCollection : TORMERENCollectionWithEvents
+    public class InputReceiverCollection : OEICollectionWithEvents
     {
         #region Properties
         /// <summary>

@@ -9,7 +9,7 @@ namespace DaltaVex.Utils.Filter
     /// A list of filters combined in list order. Each child's And flag says whether it joins the
     /// running result by AND or by OR, and this collection's Not inverts the outcome.
     /// </summary>
-    public class PropertyFilterCollection : TORMERENCollectionWithEvents, IPropertyFilter
+    public class PropertyFilterCollection : OEICollectionWithEvents, IPropertyFilter
     {
         #region Private Fields
         private bool m_bAnd = true;
@@ -117,9 +117,9 @@ namespace DaltaVex.Utils.Filter
                     sResults.Append('(');
 
                 if (i > 0)
-                    sResults.Append(cFilter.And ? TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_Generic_AND") + " " : TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_Generic_OR"));
+                    sResults.Append(cFilter.And ? OEILocalization.RMManager.GetString(this.GetType(), "ES_Generic_AND") + " " : OEILocalization.RMManager.GetString(this.GetType(), "ES_Generic_OR"));
 
-                sResults.Append(cFilter.Not ? TORMERENLocalization.RMManager.GetString(this.GetType(), "ES_PropertyFilterCollection_ToString_MessageBox") + " " : "");
+                sResults.Append(cFilter.Not ? OEILocalization.RMManager.GetString(this.GetType(), "ES_PropertyFilterCollection_ToString_MessageBox") + " " : "");
 
                 sResults.Append(cFilter.ToString());
 

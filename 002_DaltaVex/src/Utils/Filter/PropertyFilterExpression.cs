@@ -304,7 +304,7 @@ namespace DaltaVex.Utils.Filter
         #region Private Methods
         /// <summary>
         /// Case-insensitive substring match using ToLower under the current culture. It handles
-        /// strings, TORMERENResRef, TORMERENExoString and TORMERENExoLocString in the current
+        /// strings, OEIResRef, TORMERENExoString and OEIExoLocString in the current
         /// language, and any other type never matches. m_oValue must be a string, or the ToLower
         /// call on it throws.
         /// </summary>
@@ -319,9 +319,9 @@ namespace DaltaVex.Utils.Filter
             }
             else
             {
-                if (oValue is TORMERENResRef)
+                if (oValue is OEIResRef)
                 {
-                    string sString = ((TORMERENResRef)oValue).Value;
+                    string sString = ((OEIResRef)oValue).Value;
                     string sComparison = m_oValue as string;
                     if (sString.ToLower().IndexOf(sComparison.ToLower()) >= 0)
                         return (true);
@@ -337,9 +337,9 @@ namespace DaltaVex.Utils.Filter
                     }
                     else
                     {
-                        if (oValue is TORMERENExoLocString)
+                        if (oValue is OEIExoLocString)
                         {
-                            string sString = ((TORMERENExoLocString)oValue)[BWLanguages.CurrentLanguage];
+                            string sString = ((OEIExoLocString)oValue)[BWLanguages.CurrentLanguage];
                             string sComparison = m_oValue as string;
                             if (sString.ToLower().IndexOf(sComparison.ToLower()) >= 0)
                                 return (true);

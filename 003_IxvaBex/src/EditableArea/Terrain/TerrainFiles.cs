@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading;
+using IxvaBex.NWN2.IO;
 
 namespace IxvaBex.EditableArea.Terrain
 {

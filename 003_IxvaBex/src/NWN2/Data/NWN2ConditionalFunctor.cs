@@ -1,5 +1,4 @@
 using System.Text;
-using IxvaBex.NWN2.Data.ScriptData;
 using DaltaVex.IO.GFF;
 using OEILocalization;
 

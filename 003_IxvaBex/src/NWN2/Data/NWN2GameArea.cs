@@ -21,7 +21,7 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.NetDisplay;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using VisualHint.SmartPropertyGrid;
 using System.Drawing;

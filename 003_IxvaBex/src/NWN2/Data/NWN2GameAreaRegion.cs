@@ -1,7 +1,6 @@
 using System.IO;
 using System.Numerics;
 using IxvaBex.Data;
-using IxvaBex.Views.Controls;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;

@@ -11,13 +11,12 @@ using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO.MDB;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.WalkMeshGeneration;
 using IxvaBex.NWN2.Groups;
 using RectangleF = System.Drawing.RectangleF;
 

@@ -6,7 +6,6 @@ using IxvaBex.NWN2.Data.Journal;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.IO;
-using IxvaBex.Toolset.Data;
 using OEILocalization;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
@@ -796,8 +795,8 @@ namespace IxvaBex.NWN2.Data
 			int iWaypointsAdded = 0;
 			int iPlacedEffectsAdded = 0;
 
-			OEIGenericCollectionWithEvents<IResourceEntry> cEntriesToLoad = new OEIGenericCollectionWithEvents<IResourceEntry>();
-			OEIGenericCollectionWithEvents<IResourceEntry> cEntriesToVerify = new OEIGenericCollectionWithEvents<IResourceEntry>();
+			TORMERENGenericCollectionWithEvents<IResourceEntry> cEntriesToLoad = new TORMERENGenericCollectionWithEvents<IResourceEntry>();
+			TORMERENGenericCollectionWithEvents<IResourceEntry> cEntriesToVerify = new TORMERENGenericCollectionWithEvents<IResourceEntry>();
 
 			// Pass one copies each entry into the module. An entry counts as a duplicate when the
 			// module repository already has one with the same resource type and resref; this scan

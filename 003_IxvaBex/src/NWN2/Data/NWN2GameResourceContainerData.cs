@@ -346,26 +346,26 @@ namespace IxvaBex.NWN2.Data
 		{
 			if (Repository != null)
 			{
-				((ResourceRepository)Repository).Resources.Inserted += new OEIGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceAdded);
-				((ResourceRepository)Repository).Resources.Removed += new OEIGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceRemoved);
-				((ResourceRepository)Repository).Resources.Cleared += new OEIGenericCollectionWithEvents<IResourceEntry>.ClearHandler(HandleRepositoryResourcesCleared);
+				((ResourceRepository)Repository).Resources.Inserted += new TORMERENGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceAdded);
+				((ResourceRepository)Repository).Resources.Removed += new TORMERENGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceRemoved);
+				((ResourceRepository)Repository).Resources.Cleared += new TORMERENGenericCollectionWithEvents<IResourceEntry>.ClearHandler(HandleRepositoryResourcesCleared);
 			}
 		}
 		private void RemoveRepositoryEventHandlers()
 		{
 			if (Repository != null)
 			{
-				((ResourceRepository)Repository).Resources.Inserted -= new OEIGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceAdded);
-				((ResourceRepository)Repository).Resources.Removed -= new OEIGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceRemoved);
-				((ResourceRepository)Repository).Resources.Cleared -= new OEIGenericCollectionWithEvents<IResourceEntry>.ClearHandler(HandleRepositoryResourcesCleared);
+				((ResourceRepository)Repository).Resources.Inserted -= new TORMERENGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceAdded);
+				((ResourceRepository)Repository).Resources.Removed -= new TORMERENGenericCollectionWithEvents<IResourceEntry>.ChangeHandler(HandleRepositoryResourceRemoved);
+				((ResourceRepository)Repository).Resources.Cleared -= new TORMERENGenericCollectionWithEvents<IResourceEntry>.ClearHandler(HandleRepositoryResourcesCleared);
 			}
 		}
 
-		private void HandleRepositoryResourceAdded(OEIGenericCollectionWithEvents<IResourceEntry> cList, int iIndex, IResourceEntry oValue)
+		private void HandleRepositoryResourceAdded(TORMERENGenericCollectionWithEvents<IResourceEntry> cList, int iIndex, IResourceEntry oValue)
 		{
 
 		}
-		private void HandleRepositoryResourceRemoved(OEIGenericCollectionWithEvents<IResourceEntry> cList, int iIndex, IResourceEntry oValue)
+		private void HandleRepositoryResourceRemoved(TORMERENGenericCollectionWithEvents<IResourceEntry> cList, int iIndex, IResourceEntry oValue)
 		{
 
 		}
@@ -373,7 +373,7 @@ namespace IxvaBex.NWN2.Data
 		/// Clears the lists only; files are untouched. Each Clear raises Clearing, which is
 		/// forwarded as ResourcesClearing.
 		/// </summary>
-		private void HandleRepositoryResourcesCleared(OEIGenericCollectionWithEvents<IResourceEntry> cList)
+		private void HandleRepositoryResourcesCleared(TORMERENGenericCollectionWithEvents<IResourceEntry> cList)
 		{
 			Areas.Clear();
 			Conversations.Clear();

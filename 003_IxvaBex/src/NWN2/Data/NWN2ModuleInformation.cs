@@ -13,7 +13,7 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TalkTable;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 
@@ -315,7 +315,7 @@ namespace IxvaBex.NWN2.Data
 	/// <summary>
 	/// List of haks to be loaded at module start.
 	/// </summary>
-	[Editor(typeof(OEICollectionUITypeEditor), typeof(UITypeEditor))]
+	[Editor(typeof(TORMERENCollectionUITypeEditor), typeof(UITypeEditor))]
 	[OEIDescription(typeof(IxvaBexResourceDummy), "Description_IxvaBex_NWN2_Data_NWN2ModuleInformation_HakPaks")]
 	public HakPakCollection HakPaks
 	{

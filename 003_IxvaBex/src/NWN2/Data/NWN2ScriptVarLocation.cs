@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using DaltaVex.IO.GFF;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using System.Numerics;
 
 namespace IxvaBex.NWN2.Data

@@ -5,7 +5,7 @@ using System.IO;
 using System.Numerics;
 
 using OEILocalization;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
@@ -24,7 +24,7 @@ namespace IxvaBex.NWN2.Groups
 /// A grouping for NWN2Instances.
 /// </summary>
 [Serializable()]
-public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, IOEISerializable, INWN2Exportable, INWN2Object
+public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, IOEISerializable, INWN2Exportable, INWN2Object, INWN2Group
 {
 	#region Properties
 	[OEICategoryAttribute(typeof(IxvaBexResourceDummy),"Basics")]
@@ -65,8 +65,8 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 	[OEIDescriptionAttribute(typeof(IxvaBexResourceDummy),"Description_NWN2Group_Tag")]
 	public string Tag{ get{ return m_cObjectData.Tag; } set{ string cOldName = m_cObjectData.Tag; m_cObjectData.Tag = value; if (NameChanged != null) NameChanged(this, new NameChangedEventArgs(this, cOldName, value)); if (ClassificationChanged != null) ClassificationChanged(this, EventArgs.Empty); } }
 
-	public static event DaltaVex.OEIMath.PositionChangedHandler  StaticPositionChanged;
-	public static event DaltaVex.OEIMath.OrientationChangedHandler  StaticOrientationChanged;
+	public static event DaltaVex.TORMERENMath.PositionChangedHandler  StaticPositionChanged;
+	public static event DaltaVex.TORMERENMath.OrientationChangedHandler  StaticOrientationChanged;
 	public static event LockPropertiesChangedHandler  StaticLockPropertiesChanged;
 
 	/// <summary>

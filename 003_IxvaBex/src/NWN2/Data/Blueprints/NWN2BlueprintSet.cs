@@ -14,7 +14,6 @@ using DaltaVex.IO.GFF;
 using DaltaVex.IO;
 using OEILocalization;
 using System.Threading.Tasks;
-using IxvaBex.Windows;
 
 namespace IxvaBex.NWN2.Data.Blueprints
 {

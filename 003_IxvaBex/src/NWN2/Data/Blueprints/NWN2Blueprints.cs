@@ -7,12 +7,10 @@ using System.Runtime.Serialization.Formatters.Binary;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.Enums.GFF;
 
 using DaltaVex.UI;
 
 using OEILocalization;
-using IxvaBex.NWN2.Enums;
 using IxvaBex.NWN2.Data.Templates;
 
 namespace IxvaBex.NWN2.Data.Blueprints

@@ -10,7 +10,6 @@ using OEILocalization;
 using IxvaBex.NWN2.Data.Factions;
 using IxvaBex.NWN2.Data.TypedCollections;
 using NWN2Game;
-using IxvaBex.NWN2.IO.BIF;
 using IxvaBex.NWN2.Data.Templates;
 
 using Microsoft.VisualBasic;

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TLK;
 using IxvaBex.NWN2.Data.Templates;
 
 

@@ -12,13 +12,14 @@ using DaltaVex.Utils;
 
 using OEILocalization;
 
+using IxvaBex.Data;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Data.Blueprints;
+using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Journal;
 using IxvaBex.NWN2.Views;
 using IxvaBex.Plugins;
-using DotNetMagic.Forms;
 
 namespace IxvaBex.NWN2.Data.Campaign
 {
@@ -354,12 +355,12 @@ namespace IxvaBex.NWN2.Data.Campaign
 
 		[OEILocalization.OEICategoryAttribute(typeof(IxvaBexResourceDummy), "Behavior"),
 		OEILocalization.OEIDescriptionAttribute(typeof(IxvaBexResourceDummy), "Description_IxvaBex_NWN2_Data_NNW2Campaign_GameStateVariableName")]
-		public OEIExoString GameStateVariableName
+		public TORMERENExoString GameStateVariableName
 		{
 			get { return m_GameStateVariableName; }
 			set { m_GameStateVariableName = value; }
 		}
-		public OEIExoString m_GameStateVariableName;
+		public TORMERENExoString m_GameStateVariableName;
 
 		[OEILocalization.OEICategoryAttribute(typeof(IxvaBexResourceDummy), "Behavior"),
 		OEILocalization.OEIDescriptionAttribute(typeof(IxvaBexResourceDummy), "Description_IxvaBex_NWN2_Data_NNW2Campaign_LoaderTipMax")]

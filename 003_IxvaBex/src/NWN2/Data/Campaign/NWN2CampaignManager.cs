@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using IxvaBex.Dialogs;
 using DaltaVex.IO;
 using DaltaVex.Utils;
 using IxvaBex.Data;

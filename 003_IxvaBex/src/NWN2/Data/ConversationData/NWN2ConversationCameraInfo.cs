@@ -4,7 +4,7 @@ using System.ComponentModel;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 using DaltaVex.UI;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using IxvaBex.NWN2.Data.Templates;
 
 namespace IxvaBex.NWN2.Data.ConversationData

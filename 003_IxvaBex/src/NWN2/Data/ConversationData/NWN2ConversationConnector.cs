@@ -12,7 +12,6 @@ using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
 using OEILocalization;
-using IxvaBex.Types;
 using System.Windows.Forms;
 using IxvaBex.NWN2.Views;
 using System.Drawing.Design;

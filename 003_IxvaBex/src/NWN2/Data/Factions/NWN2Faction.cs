@@ -1,7 +1,6 @@
 using DaltaVex.Utils;
 using DaltaVex.IO.GFF;
 using System;
-using IxvaBex.Localization;
 using System.ComponentModel;
 using DaltaVex;
 using DaltaVex.IO;

@@ -3,10 +3,8 @@ using System.Collections;
 using System.ComponentModel;
 
 using DaltaVex.IO;
-using DaltaVex.IO.UTM;
 using DaltaVex.Utils;
 
-using IxvaBex.NWN2.Data.Areas;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Templates;

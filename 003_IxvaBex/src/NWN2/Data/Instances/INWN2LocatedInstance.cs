@@ -1,4 +1,4 @@
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Groups;
 using OEILocalization;

@@ -12,7 +12,7 @@ using IxvaBex.NWN2.Views;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using VisualHint.SmartPropertyGrid;
 using OEILocalization;
 using NWN2Game;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Numerics;
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.BWTemplateEditors;
-using IxvaBex.NWN2.Data.Collections.Generic;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Groups;
@@ -13,7 +11,7 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.MDB;
 using DaltaVex.NetDisplay;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using OEILocalization;
 

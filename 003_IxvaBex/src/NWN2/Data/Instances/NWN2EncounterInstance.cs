@@ -8,13 +8,10 @@ using System.Security.Cryptography;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using OEILocalization;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.Templates.Frames;
-using IxvaBex.NWN2.Globals;
-using IxvaBex.NWN2.ObjectActions;
 using IxvaBex.NWN2.NetDisplay;
 
 namespace IxvaBex.NWN2.Data.Instances

@@ -12,7 +12,7 @@ using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using OEILocalization;
 using IxvaBex.NWN2.Groups;
 

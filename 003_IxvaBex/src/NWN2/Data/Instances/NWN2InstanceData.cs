@@ -6,7 +6,7 @@ using DaltaVex.Utils;
 
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Factions;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 using IxvaBex;
 

@@ -7,7 +7,7 @@ using System.IO;
 
 using DaltaVex.Utils;
 using OEILocalization;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 

@@ -6,7 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Numerics;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.MDB;

@@ -7,9 +7,10 @@ using System.Numerics;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using OEILocalization;
 using IxvaBex.NWN2.Data.Blueprints;
+using IxvaBex.NWN2.Data.Templates;
 
 
 namespace IxvaBex.NWN2.Data.Instances

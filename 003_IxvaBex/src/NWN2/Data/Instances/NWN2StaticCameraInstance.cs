@@ -10,7 +10,7 @@ using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.UI;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 using OEILocalization;
 
@@ -396,9 +396,9 @@ namespace IxvaBex.NWN2.Data.Instances
 		}
 		// I know this looks redundant, but it allows us to have both the static camera instance and  a static camera in a group.
         [Browsable(false)]
-        public static event DaltaVex.OEIMath.PositionChangedHandler StaticPositionChanged;
+        public static event DaltaVex.TORMERENMath.PositionChangedHandler StaticPositionChanged;
         [Browsable(false)]
-        public static event DaltaVex.OEIMath.OrientationChangedHandler StaticOrientationChanged;
+        public static event DaltaVex.TORMERENMath.OrientationChangedHandler StaticOrientationChanged;
         [Browsable(false)]
         public static event LockPropertiesChangedHandler StaticLockPropertiesChanged;
 

@@ -6,7 +6,7 @@ using IxvaBex.NWN2.Data.Templates;
 using OEILocalization;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Instances;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 using OEILocalization;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;

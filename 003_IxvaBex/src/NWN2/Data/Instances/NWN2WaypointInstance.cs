@@ -7,7 +7,7 @@ using DaltaVex;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Templates;

@@ -1,7 +1,7 @@
 #region Using Directives
 
 using DaltaVex.IO.MDB;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 
 using IxvaBex.NWN2.Data.TypedCollections;

@@ -6,7 +6,6 @@ using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.UI;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI.Design;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates
@@ -27,7 +26,7 @@ namespace IxvaBex.NWN2.Data.Templates
 		/// Overrides base implementation, returns stored Item
 		/// </summary>
 		/// <value>Reference to blueprint UTI file</value>
-		[BlueprintResource(IxvaBex.NWN2.Data.Blueprints.NWN2ObjectType.Item)]
+		[BlueprintResource(IxvaBex.NWN2.Data.Templates.NWN2ObjectType.Item)]
 		[Editor(typeof(IxvaBex.NWN2.UI.BlueprintResourceEntryUITypeEditor), typeof(UITypeEditor))]
 		[TypeConverter(typeof(IxvaBex.NWN2.UI.BlueprintResourceEntryTypeConverter))]
 		public DaltaVex.IO.IResourceEntry	Item

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using DaltaVex.Utils;
 using DaltaVex.UI;
-using DaltaVex.UI.Design;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,7 +1,6 @@
 using System;
 using DaltaVex.Utils;
 using DaltaVex.UI;
-using DaltaVex.UI.Design;
 using System.Windows.Forms;
 
 

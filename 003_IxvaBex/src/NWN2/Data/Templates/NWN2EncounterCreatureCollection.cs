@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.Utils.Attributes;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

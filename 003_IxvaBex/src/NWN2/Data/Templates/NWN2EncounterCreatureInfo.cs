@@ -7,7 +7,6 @@ using DaltaVex.Utils;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.TypedBlueprints;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -7,7 +7,7 @@ using IxvaBex.NWN2.Groups;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

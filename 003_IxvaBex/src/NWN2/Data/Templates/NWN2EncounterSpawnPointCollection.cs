@@ -1,9 +1,8 @@
 using System;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
-using DaltaVex.Utils.Attributes;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -6,7 +6,6 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.IO.Templates;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Templates

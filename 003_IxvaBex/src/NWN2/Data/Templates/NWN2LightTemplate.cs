@@ -7,7 +7,6 @@ using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.IO.Templates;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Templates

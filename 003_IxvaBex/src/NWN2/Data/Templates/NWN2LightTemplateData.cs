@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.IO.Templates;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

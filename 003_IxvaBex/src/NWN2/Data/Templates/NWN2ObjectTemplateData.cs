@@ -1,7 +1,6 @@
 using System;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.Data.ScriptFile;
 namespace IxvaBex.NWN2.Data.Templates
 {
     [Serializable]

@@ -9,7 +9,6 @@ using IxvaBex.NWN2.Data.Instances;
 
 using DaltaVex.IO;
 using DaltaVex.Utils;
-using DaltaVex.Utils.Marshalling;
 
 namespace IxvaBex.NWN2.Data.Templates
 {
@@ -175,7 +174,7 @@ namespace IxvaBex.NWN2.Data.Templates
 			cFile.XmlResolver = null;
 			XmlDocument cXmlDoc = new XmlDocument();
 			cXmlDoc.Load(cFile);
-			OEIXmlReader cReader = new OEIXmlReader(cXmlDoc, cXmlDoc.DocumentElement);
+			TORMERENXmlReader cReader = new TORMERENXmlReader(cXmlDoc, cXmlDoc.DocumentElement);
 
 			// Set reader to the correct spot
 			cReader.EnterGroup("ExportedProperties");
@@ -224,7 +223,7 @@ namespace IxvaBex.NWN2.Data.Templates
 		}
 
 		// Description: Imports an individual object property from an XML file
-		static private void ImportProperty(object oValue, XmlNode cNode, OEIXmlReader cReader, NWN2ExportablePropertyType eType)
+		static private void ImportProperty(object oValue, XmlNode cNode, TORMERENXmlReader cReader, NWN2ExportablePropertyType eType)
 		{
 			// Get the right property
 			PropertyInfo cProperty = oValue.GetType().GetProperty(cNode.Name);

@@ -2,7 +2,7 @@ using System;
 using System.Numerics;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.Data.TlkTable;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Templates

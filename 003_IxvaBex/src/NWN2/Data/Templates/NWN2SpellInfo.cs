@@ -2,7 +2,6 @@ using System;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.Data.TlkTable;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Templates

@@ -6,7 +6,7 @@ using DaltaVex.IO;
 using DaltaVex.IO.MDB;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;

@@ -7,7 +7,7 @@ using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 using DaltaVex.UI;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using OEILocalization;
 
 using IxvaBex;

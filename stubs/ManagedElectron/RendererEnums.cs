@@ -1,0 +1,157 @@
+// Stand-in for the game's ManagedElectron renderer assembly: the renderer enums that the code names, with only the members it names.
+namespace ManagedElectron
+{
+	/// <summary>
+	/// An attachment point of a display model. NetDisplayModel holds one attachment list for each
+	/// of the values 0 to 27; 0 is the model itself (no attachment point).
+	/// </summary>
+	public enum NWN2_Attach
+	{
+		None = 0,
+		NONE = 0,
+		ATTACH_NONE = 0,
+		Invalid = 0,
+		Root = 0,
+		Attach_Root = 0,
+		Attach_Weapon_R = 1,
+		Attach_Weapon_L = 2,
+		Attach_Quiver = 3,
+		NW_ModelTag = 4,
+		Full = 5
+	}
+
+	/// <summary>
+	/// A blend factor, numbered as Direct3D numbers its blend factors.
+	/// </summary>
+	public enum NWN2_BLEND_MODE
+	{
+		NWN2_BLEND_MODE_ZERO = 1,
+		NWN2_BLEND_MODE_ONE = 2,
+		NWN2_BLEND_MODE_SRCCOLOR = 3,
+		NWN2_BLEND_SRCALPHA = 5,
+		SRC_ALPHA = 5,
+		NWN2_BLEND_INVSRCALPHA = 6,
+		INV_SRC_ALPHA = 6,
+		NWN2_BLEND_MODE_DSTCOLOR = 9
+	}
+
+	public enum NWN2_TEXTURE_TYPE
+	{
+		DDS,
+		CUBE
+	}
+
+	public enum NWN2_ORIENTATION_TYPE
+	{
+		ORIENTATION_TYPE_CAMERA,
+		ORIENT_SCREENAXIS
+	}
+
+	public enum NWN2_CONTROL_TYPE
+	{
+		CONTROL_TYPE_DIRECTIONAL,
+		FIXED_POINT
+	}
+
+	public enum NWN2_FLOW_TYPE
+	{
+		FLOW_TYPE_NONE
+	}
+
+	public enum NWN2_EXPLICIT_ORIENTATION_MODE
+	{
+	}
+
+	public enum NWN2_ProjectionType
+	{
+	}
+
+	public enum NWN2_LightFlickerType
+	{
+	}
+
+	public enum NWN2_ProceduralPosition
+	{
+	}
+
+	public enum NWN2_AnimationStance
+	{
+		NWN2_AnimationStance_Idle,
+		NWN2_AnimationStance_Unarmed,
+		NWN2_AnimationStance_Weapon_1,
+		NWN2_AnimationStance_Weapon_2,
+		NWN2_AnimationStance_Shield,
+		NWN2_AnimationStance_Bow,
+		NWN2_AnimationStance_XBow,
+		NWN2_AnimationStance_Launcher,
+		NWN2_AnimationStance_Spear,
+		DualWield,
+		kStanceRun
+	}
+
+	/// <summary>
+	/// An animation; 0, the value of a conversation line with no animation set, is Anim_01_Hello.
+	/// </summary>
+	public enum NWN2_AnimType
+	{
+		Anim_01_Hello = 0
+	}
+
+	public enum NWN2_ConversationAnimType
+	{
+		ConversationFidget
+	}
+
+	public enum NWN2_AnimationEventType
+	{
+		LASER_ON,
+		SWOOSH,
+		DODGE,
+		BLUNT_CONSTANT,
+		BLUNT_START,
+		BLUNT_END,
+		BLUNT_OPTIONAL_END,
+		CONJURE,
+		HIT,
+		BLOOD_SPURT
+	}
+
+	[System.Flags]
+	public enum NWN2_AnimPlaybackFlags
+	{
+		NWN2ANIMFLAG_NONE = 0,
+		Play = 0x1,
+		Pause = 0x2,
+		Resume = 0x4,
+		Lock = 0x8,
+		DeleteOnCompletion = 0x10,
+		Loop = 0x20,
+		Forward = 0x40,
+		NotifyEvents = 0x80,
+		UsePauser = 0x100,
+		kAnimPlaybackFlags_Default = Play | Forward
+	}
+}
+
+namespace ManagedElectron.GraphicsOptions
+{
+	public enum NWN2_GraphicsOptionsSelector
+	{
+		NWN2_DN_TIME_SCALE
+	}
+
+	public enum NWN2_SceneOptionsSelector
+	{
+		BACKGROUND_COLOR,
+		BACKGROUND_COLOR_VALUE,
+		SELECTED_OBJECT_COLOR_VALUE,
+		SELECTED_OBJECT_COLOR,
+		MARQUEE_IS_ADDITIVE,
+		WATER_OPACITY,
+		R_NSO_REAL_TIME_HOUR,
+		NWN2_ShowGroundPlane,
+		NWN2_GroundPlaneColor,
+		NWN2_ShowSky,
+		NWN2_SkyboxColor
+	}
+}
