@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 
 using DaltaVex.Utils;
@@ -12,10 +9,7 @@ using GlacialComponents.Controls.GlacialTreeList;
 
 using IxvaBex;
 using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;
-
-using DaltaVex.IO;
 
 using OEILocalization;
 

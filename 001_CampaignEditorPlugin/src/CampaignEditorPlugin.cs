@@ -1,15 +1,7 @@
 using System;
-using System.Windows.Forms;
 
 using NWN2Plugins = IxvaBex.Plugins;
 using TD.SandBar;
-
-using DaltaVex.Utils;
-
-using IxvaBex;
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.Plugins;
 
 using OEILocalization;
 

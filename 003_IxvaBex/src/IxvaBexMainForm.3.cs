@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -17,6 +18,7 @@ using IxvaBex.Plugins;
 using IxvaBex.NWN2;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Data.ScriptFunctions;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.TypedCollections;
@@ -153,7 +155,7 @@ namespace IxvaBex
             INWN2GameResourceContainer cContainer = NWN2ResourceTree.AskWhere(this);
             if (cContainer != null)
             {
-                NWN2GameResource cResource = cTree.AddTo(cContainer, null);
+                INWN2FileResource cResource = cTree.AddTo(cContainer, null);
                 ShowResource(cResource);
             }
 
@@ -330,9 +332,9 @@ namespace IxvaBex
 
                 m_bAutosaveTemporarilyDisabled = true;
 
-                // An empty name or unknown location means the module has never been saved, so it
-                // goes through Save As.
-                if (m_cModule.Name == String.Empty || m_cModule.LocationType == ModuleLocationType.Unknown)
+                // An empty name or a temporary location means the module has never been saved, so
+                // it goes through Save As.
+                if (m_cModule.Name == String.Empty || m_cModule.LocationType == ModuleLocationType.Temporary)
                 {
                     return DoMenuFileSaveAs();
                 }
@@ -904,6 +906,135 @@ namespace IxvaBex
                 IxvaBexPreferences.Instance.Shutdown(App.m_cDockingManager);
 				Application.Exit();
 			}
+        }
+
+        /// <summary>
+        /// Stages the module's client content for download through the shared content dialog.
+        /// </summary>
+        private void menuFileStageSharedContent_Click(object sender, EventArgs e)
+        {
+            new IxvaBex.NWN2.Dialogs.Autodownloader.NWN2StageClientContentDialog(m_contentManager, Module).ShowDialog(this);
+        }
+
+        private void menuFileManageDownloadServers_Activate(object sender, EventArgs e)
+        {
+            new IxvaBex.NWN2.Dialogs.Autodownloader.NWN2DownloadServerSetupDialog(m_contentManager).ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Reads the module's and the active campaign's content lists behind a progress dialog,
+        /// then opens the server staging dialog.
+        /// </summary>
+        private void menuFileStageServerContent_Click(object sender, EventArgs e)
+        {
+            NWN2Campaign cCampaign = NWN2CampaignManager.Instance.ActiveCampaign;
+            ThreadedProgressDialog cThreadDialog = new ThreadedProgressDialog();
+            cThreadDialog.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_menuFileStageServerContent_Click_cProgressDialog_Text");
+            cThreadDialog.Message = OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_menuFileStageServerContent_Click_cProgressDialog_Message");
+            cThreadDialog.WorkerThread = delegate()
+            {
+                m_contentManager.InitializeModule(Module.Repository);
+                m_contentManager.InitializeCampaign((cCampaign == null) ? null : cCampaign.Repository);
+            };
+            cThreadDialog.ShowDialog(this);
+
+            new IxvaBex.NWN2.Dialogs.Autodownloader.NWN2StageServerContentDialog(m_contentManager, Module).ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Opens a conversation, script or area that the resource manager knows, picked in the
+        /// session's open resource dialog.
+        /// </summary>
+        private void menuButtonOpenConvoScript_Activate(object sender, EventArgs e)
+        {
+            if (pOpenResxDlg.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            ArrayList cNames = new ArrayList();
+            foreach (IResourceEntry cEntry in pOpenResxDlg.SelectedResources)
+            {
+                DirectoryResourceEntry cFileEntry = cEntry as DirectoryResourceEntry;
+                cNames.Add((cFileEntry != null) ? cFileEntry.Filename : cEntry.FullName);
+            }
+            ShowResources(cNames);
+        }
+
+        /// <summary>
+        /// Compiles every script of the module and lists the failures in the verify output.
+        /// </summary>
+        private void menuFileCompileAll_Activate(object sender, EventArgs e)
+        {
+            SaveAllViewers(false);
+            List<NWN2GameScript> cScripts = new List<NWN2GameScript>();
+            foreach (NWN2GameScript cScript in Module.Scripts.Values)
+            {
+                cScripts.Add(cScript);
+            }
+            CompileScripts(cScripts);
+        }
+
+        /// <summary>
+        /// Compiles the scripts open in script viewers.
+        /// </summary>
+        private void menuFileCompileOpen_Activate(object sender, EventArgs e)
+        {
+            List<NWN2GameScript> cScripts = new List<NWN2GameScript>();
+            foreach (INWN2Viewer cViewer in GetAllViewers())
+            {
+                NWN2ScriptViewer cScriptViewer = cViewer as NWN2ScriptViewer;
+                if (cScriptViewer != null)
+                {
+                    cScriptViewer.SaveContents(false, OEIMessageBoxResult.YES);
+                    cScripts.Add(cScriptViewer.Script);
+                }
+            }
+            CompileScripts(cScripts);
+        }
+
+        /// <summary>
+        /// Each script is compiled in the folder that holds it, else the module's folder. Every
+        /// result goes to the verify output: an error line for a failure, one line for a success.
+        /// </summary>
+        private void CompileScripts(List<NWN2GameScript> cScripts)
+        {
+            using (new OEIWaitCursor())
+            {
+                m_cDockingManager.ShowContent(m_cVerifyContent);
+                m_cVerifyOutput.ClearVerifyOutput();
+                foreach (NWN2GameScript cScript in cScripts)
+                {
+                    string sMessage = Compile(cScript.Name, ScriptFolder(cScript, Module.Repository.DirectoryName));
+                    if (sMessage == string.Empty)
+                    {
+                        m_cVerifyOutput.AddResult(NWN2VerifyOutputType.Information, cScript.Name);
+                    }
+                    else
+                    {
+                        m_cVerifyOutput.AddResult(NWN2VerifyOutputType.Error, cScript.Name + ": " + sMessage);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Makes the content manager that stages shared content, with the staging folders of the
+        /// general preferences. A manager that can't make those folders is reported and made in
+        /// the temporary folder instead.
+        /// </summary>
+        private void loadContentManager()
+        {
+            IxvaBexGeneralPreferences cGeneral = IxvaBexPreferences.Instance.General;
+            try
+            {
+                m_contentManager = new DaltaVex.Downloader.ContentManager(cGeneral.ClientContentStagingPath, cGeneral.ServerContentStagingPath);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_ContentManagerLoadError_Message") + Environment.NewLine + e.Message, OEILocalization.RMManager.GetString(this.GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                string sTemp = Path.Combine(Path.GetTempPath(), "LAMB");
+                m_contentManager = new DaltaVex.Downloader.ContentManager(Path.Combine(sTemp, "client"), Path.Combine(sTemp, "server"));
+            }
         }
 
         #endregion

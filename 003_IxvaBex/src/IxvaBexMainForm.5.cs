@@ -636,6 +636,184 @@ namespace IxvaBex
 		}
 
 		/// <summary>
+		/// Shows every kind of instance; the filter menu is checked to match when it next opens.
+		/// </summary>
+		private void menuFilterShowAll_Activate(object sender, EventArgs e)
+		{
+			NWN2NetDisplayManager.Instance.SetSpawnPointVisibility(true);
+			NWN2NetDisplayManager.Instance.InstanceFilter = NWN2InstanceFilter.All;
+		}
+
+		/// <summary>
+		/// Hides every kind of instance, with the light spheres that go with the lights.
+		/// </summary>
+		private void menuFilterHideAll_Activate(object sender, EventArgs e)
+		{
+			NWN2NetDisplayManager.Instance.ShowLightSpheres = false;
+			NWN2NetDisplayManager.Instance.SetSpawnPointVisibility(false);
+			NWN2NetDisplayManager.Instance.InstanceFilter = NWN2InstanceFilter.None;
+		}
+
+		private void menuFilterHookPoints_Activate(object sender, EventArgs e)
+		{
+			menuFilterHookPoints.Checked = !menuFilterHookPoints.Checked;
+			NWN2NetDisplayManager.Instance.ShowHookPoints = menuFilterHookPoints.Checked;
+		}
+
+		private void menuFilterLightSpheres_Activate(object sender, EventArgs e)
+		{
+			menuFilterLightSpheres.Checked = !menuFilterLightSpheres.Checked;
+			NWN2NetDisplayManager.Instance.ShowLightSpheres = menuFilterLightSpheres.Checked;
+		}
+
+		private void dropDownSelection_Activate(object sender, EventArgs e)
+		{
+			dropDownSelection.Show();
+		}
+
+		/// <summary>
+		/// Checks off the kinds of instance that the selection filter lets through.
+		/// </summary>
+		private void dropDownSelection_BeforePopup(object sender, MenuPopupEventArgs e)
+		{
+			NWN2InstanceFilter filter = NWN2NetDisplayManager.Instance.SelectionFilter;
+			foreach (KeyValuePair<MenuButtonItem, NWN2InstanceFilter> cPair in SelectionFilterItems())
+			{
+				cPair.Key.Checked = (filter & cPair.Value) != 0;
+			}
+		}
+
+		/// <summary>
+		/// All and None set every kind at once; any other item toggles its own kind.
+		/// </summary>
+		private void menuChangedSelectionFilter(object sender, EventArgs e)
+		{
+			bool bAll = (sender == menuButtonSelectionAll);
+			bool bNone = (sender == menuButtonSelectionNone);
+			NWN2InstanceFilter uiFilter = NWN2InstanceFilter.None;
+			foreach (KeyValuePair<MenuButtonItem, NWN2InstanceFilter> cPair in SelectionFilterItems())
+			{
+				if (bAll || bNone)
+				{
+					cPair.Key.Checked = bAll;
+				}
+				else if (cPair.Key == sender)
+				{
+					cPair.Key.Checked = !cPair.Key.Checked;
+				}
+				if (cPair.Key.Checked)
+				{
+					uiFilter |= cPair.Value;
+				}
+			}
+			NWN2NetDisplayManager.Instance.SelectionFilter = uiFilter;
+		}
+
+		private List<KeyValuePair<MenuButtonItem, NWN2InstanceFilter>> SelectionFilterItems()
+		{
+			List<KeyValuePair<MenuButtonItem, NWN2InstanceFilter>> cItems = new List<KeyValuePair<MenuButtonItem, NWN2InstanceFilter>>();
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionCreatures, NWN2InstanceFilter.Creature));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionDoors, NWN2InstanceFilter.Door));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionEncounters, NWN2InstanceFilter.Encounter));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionItems, NWN2InstanceFilter.Item));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionPlaceables, NWN2InstanceFilter.Placeable));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionSounds, NWN2InstanceFilter.Sound));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionStaticCameras, NWN2InstanceFilter.StaticCamera));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionStores, NWN2InstanceFilter.Store));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionTriggers, NWN2InstanceFilter.Trigger));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionWaypoints, NWN2InstanceFilter.Waypoint));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionTrees, NWN2InstanceFilter.Tree));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionEnvironmentObjects, NWN2InstanceFilter.Environment));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionLights, NWN2InstanceFilter.Light));
+			cItems.Add(new KeyValuePair<MenuButtonItem, NWN2InstanceFilter>(menuButtonSelectionPlacedEffects, NWN2InstanceFilter.PlacedEffect));
+			return cItems;
+		}
+
+		/// <summary>
+		/// Turns drag selection on or off; the button follows through HandleDragSelectionSettingChanged.
+		/// </summary>
+		private void buttonDragSelection_Activate(object sender, EventArgs e)
+		{
+			IxvaBexPreferences.Instance.General.DragSelectEnabled = !buttonDragSelection.Checked;
+		}
+
+		private void HandleDragSelectionSettingChanged(object sender, EventArgs e)
+		{
+			buttonDragSelection.Checked = DaltaVex.UI.Input.NWN1InputSelectionReceiver.DragSelectionEnabled;
+		}
+
+		/// <summary>
+		/// Ctrl+wheel over a selected object scales the selection of the active area, one scale
+		/// step a wheel notch.
+		/// </summary>
+		private void HandleSelectionScaleChanged(object sender, EventArgs e)
+		{
+			DaltaVex.UI.Input.EPMouseEventArgs cArgs = e as DaltaVex.UI.Input.EPMouseEventArgs;
+			NWN2AreaViewer cViewer = GetActiveViewer() as NWN2AreaViewer;
+			if (cArgs == null || cViewer == null)
+			{
+				return;
+			}
+			int iNotches = IxvaBex.NWN2.Views.Input.LambWheel.TakeNotches(ref m_iScaleWheelCarried, cArgs.Delta);
+			if (iNotches != 0)
+			{
+				IxvaBex.NWN2.Views.Input.AreaViewerKeysInputReceiver.ScaleSelection(cViewer, IxvaBex.NWN2.Views.Input.AreaViewerKeysInputReceiver.ScalableSelection(cViewer), iNotches);
+			}
+		}
+		private int m_iScaleWheelCarried;
+
+		/// <summary>
+		/// The drag selection button and the autosave interval follow the general preferences.
+		/// </summary>
+		private void HandleGeneralPreferencesChanged(object sender, EventArgs e)
+		{
+			buttonDragSelection.Checked = IxvaBexPreferences.Instance.General.DragSelectEnabled;
+			ms_cLastAutoSaveTime = ms_cCurrentDateTime;
+		}
+
+		/// <summary>
+		/// The blueprints chosen in the blueprint view become the ghost objects that every area
+		/// viewer paints with. A choice turns on Paint Objects; an empty one turns it off again.
+		/// </summary>
+		private void UpdateGhostObjectAndMouseMode()
+		{
+			object[] aSelection = m_cBlueprintView.Selection;
+			foreach (NWN2AreaViewer cViewer in GetAllAreaViewers())
+			{
+				List<INWN2Object> cGhosts = new List<INWN2Object>();
+				List<INWN2Blueprint> cBlueprints = new List<INWN2Blueprint>();
+				foreach (object oSelected in aSelection)
+				{
+					INWN2Blueprint cBlueprint = oSelected as INWN2Blueprint;
+					if (oSelected is NWN2Group)
+					{
+						cGhosts.Add(oSelected as NWN2Group);
+					}
+					else if (cBlueprint != null)
+					{
+						cBlueprints.Add(cBlueprint);
+						cGhosts.Add((INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(cBlueprint));
+					}
+				}
+				cViewer.PaintObjectInput.MouseGhostObjects = cGhosts;
+				cViewer.PaintObjectInput.MouseGhostBlueprints = cBlueprints;
+			}
+
+			if (aSelection.Length > 0)
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
+			}
+			else if (NWN2AreaViewer.MouseMode == MouseMode.PaintObjects)
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
+			}
+			else
+			{
+				HandleMouseModeChanged(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
 		/// Make sure all of the script compiler preferences are loaded
 		/// </summary>
 		private void SetupScriptCompilerPreferences()

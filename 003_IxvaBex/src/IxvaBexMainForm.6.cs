@@ -23,8 +23,6 @@ namespace IxvaBex
         private delegate void ChangeNameDelegate(String sTitle);
         private delegate void RunVerificationDelegate(NWN2ModuleVerificationType cType);
 
-        public IxvaBex.NWN2.Data.NWN2GameModule Module { get; set; }
-
         private void menuButtonItemMakeClientMod_Activate(object sender, System.EventArgs e)
         {
             try
@@ -194,6 +192,40 @@ namespace IxvaBex
             {
                 cArea.Release();
             }
+        }
+
+        /// <summary>
+        /// Makes sure the area has the baked walkmesh (.trx) beside it that clients need: an area
+        /// without one is opened, baked and closed again. Returns that file's path, or null when
+        /// the area still has none.
+        /// </summary>
+        public string ForceRequiredBake(IxvaBex.NWN2.Data.NWN2GameArea cArea)
+        {
+            string sTrx = System.IO.Path.Combine(cArea.GameResourceContainer.Repository.DirectoryName, cArea.Name + ".trx");
+            if (File.Exists(sTrx))
+            {
+                return sTrx;
+            }
+
+            IxvaBex.NWN2.Views.NWN2AreaViewer cAreaViewer = GetViewerForResource(cArea) as IxvaBex.NWN2.Views.NWN2AreaViewer;
+            bool bOpenedHere = false;
+            if (cAreaViewer == null)
+            {
+                ShowResource(cArea);
+                cAreaViewer = GetViewerForResource(cArea) as IxvaBex.NWN2.Views.NWN2AreaViewer;
+                bOpenedHere = true;
+            }
+            if (cAreaViewer == null)
+            {
+                return null;
+            }
+
+            cAreaViewer.BakeContents();
+            if (bOpenedHere)
+            {
+                CloseViewer(cAreaViewer, true);
+            }
+            return File.Exists(sTrx) ? sTrx : null;
         }
 
         private void MakeGUIDGff()

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.Serialization.Formatters.Binary;
 using DaltaVex.IO;
 using DaltaVex.Utils;
-using SmartPropertyGrid;
 using IxvaBex.Plugins;
 using System.Windows.Forms;
 using System.Xml.Serialization;

@@ -1,14 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using IxvaBex;
 using IxvaBex.NWN2.Views;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using TD.SandBar;
 
 namespace VFXEditorPlugin
 {
@@ -212,7 +209,7 @@ namespace VFXEditorPlugin
             }
 
             // prepare view
-            NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cGenericEffect), ChangeType.Touch, false, new System.Numerics.Vector3(100, 100, 0));
+            NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cGenericEffect), ChangeType.Absolute, false, new System.Numerics.Vector3(100, 100, 0));
             // This uses the same point as MoveObjects so the camera frames the effect at its new
             // spot, not at the origin used on first load.
             this.electronPanel1.FocusOn(new System.Numerics.Vector3(100, 100, 0));

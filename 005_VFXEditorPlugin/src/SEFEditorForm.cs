@@ -2,14 +2,11 @@ namespace VFXEditorPlugin
 {
 	using System;
 	using System.IO;
-	using System.ComponentModel;
 	using System.Drawing;
 	using System.Numerics;
-	using System.Runtime.InteropServices;
 	using System.Windows.Forms;
 	using System.Xml;
 
-	using Crownwood.DotNetMagic.Common;
 	using Crownwood.DotNetMagic.Docking;
 	using OEILocalization;
 	using DaltaVex.Effects;
@@ -18,7 +15,6 @@ namespace VFXEditorPlugin
 	using DaltaVex.TORMERENMath;
 	using DaltaVex.Utils;
 
-	using IxvaBex;
 	using IxvaBex.NWN2.NetDisplay;
 	using IxvaBex.NWN2.Views;
 	using IxvaBex.NWN2.Data.Instances;
@@ -659,9 +655,9 @@ namespace VFXEditorPlugin
 
             // The position and orientation set above are passed through the display manager. Only
             // the first dummy is rotated, so only it gets RotateObjects.
-            NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cDummyNDO1), DaltaVex.NetDisplay.ChangeType.Normal, false, m_cDummyNDO1.Position);
-            NWN2NetDisplayManager.Instance.RotateObjects(new NetDisplayObjectCollection(m_cDummyNDO1), DaltaVex.NetDisplay.ChangeType.Normal, m_cDummyNDO1.Orientation); 
-            NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cDummyNDO2), DaltaVex.NetDisplay.ChangeType.Normal, false, m_cDummyNDO2.Position);
+            NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cDummyNDO1), DaltaVex.NetDisplay.ChangeType.Absolute, false, m_cDummyNDO1.Position);
+            NWN2NetDisplayManager.Instance.RotateObjects(new NetDisplayObjectCollection(m_cDummyNDO1), DaltaVex.NetDisplay.ChangeType.Absolute, m_cDummyNDO1.Orientation); 
+            NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cDummyNDO2), DaltaVex.NetDisplay.ChangeType.Absolute, false, m_cDummyNDO2.Position);
 
             electronPanel1.FocusOn(new Vector3(100.0f, 100.0f, 0.0f));
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Reflection;
-using System.Collections.Generic;
 
 using DaltaVex.TORMERENMath;
 using DaltaVex.NetDisplay;
@@ -13,7 +12,6 @@ using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.NetDisplay;
-using DaltaVex.Utils;
 
 namespace VFXEditorPlugin
 {
@@ -478,7 +476,7 @@ namespace VFXEditorPlugin
 
 			// Create Creature NDO
 			m_cDummyCreatureNDO = NWN2NetDisplayManager.Instance.CreateNDOForInstance(cDummyCreature, electronPanel1.NDWindow.Scene, 0) as NetDisplayObject;
-			NWN2NetDisplayManager.Instance.HandleAppearanceChange(cDummyCreature, AppearanceChangeType.Row);
+			NWN2NetDisplayManager.Instance.HandleAppearanceChange(cDummyCreature, AppearanceChangeType.Appearance);
 			// The item's display object is looked up by the item instance, only after the
 			// creature's display object has been built and its appearance applied.
 			m_cDummyItemNDO = NetDisplayManager.Instance.Objects.GetObjectByTag(m_cDummyItem);
@@ -488,9 +486,9 @@ namespace VFXEditorPlugin
 			// This is a half turn, PI radians, about Z.
 			m_cDummyCreatureNDO.Orientation = RHQuaternion.RotationZ((float)System.Math.PI);
 			// Position and orientation are set on the object first, then pushed with
-			// ChangeType.Set so the manager applies them.
-			NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cDummyCreatureNDO), DaltaVex.NetDisplay.ChangeType.Set, false, m_cDummyCreatureNDO.Position);
-			NWN2NetDisplayManager.Instance.RotateObjects(new NetDisplayObjectCollection(m_cDummyCreatureNDO), DaltaVex.NetDisplay.ChangeType.Set, m_cDummyCreatureNDO.Orientation);
+			// ChangeType.Absolute so the manager applies them.
+			NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(m_cDummyCreatureNDO), DaltaVex.NetDisplay.ChangeType.Absolute, false, m_cDummyCreatureNDO.Position);
+			NWN2NetDisplayManager.Instance.RotateObjects(new NetDisplayObjectCollection(m_cDummyCreatureNDO), DaltaVex.NetDisplay.ChangeType.Absolute, m_cDummyCreatureNDO.Orientation);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 #region Using Directives
 using Crownwood.DotNetMagic.Controls;
 using IxvaBex.NWN2.Views;
-using DaltaVex;
 using DaltaVex.Actions;
 using DaltaVex.IO;
 using DaltaVex.NetDisplay;
@@ -9,11 +8,7 @@ using DaltaVex.UI;
 using DaltaVex.Utils;
 using System;
 using System.Collections;
-using System.ComponentModel;
-using System.Drawing;
 using System.IO;
-using System.Resources;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using TD.SandBar;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;

@@ -209,6 +209,13 @@ namespace Crownwood.DotNetMagic.Controls
 		/// <summary>Fired when another page becomes the selected one.</summary>
 		public event EventHandler SelectionChanged;
 
+		/// <summary>Fired before the shown page gives way to another; the sender is the tab control, whose
+		/// SelectedTab is still the page that goes.</summary>
+		public event EventHandler PageLostFocus;
+
+		/// <summary>Fired after a page is shown; the sender is the page's control (the page when it has none).</summary>
+		public event EventHandler PageGotFocus;
+
 		/// <summary>Fired when the close button of the header is clicked.</summary>
 		internal event Action<TabPage> ClosePressed;
 
@@ -330,12 +337,16 @@ namespace Crownwood.DotNetMagic.Controls
 			if (cPage == m_cSelected)
 				return;
 			TabPage cOld = m_cSelected;
+			if (cOld != null)
+				PageLostFocus?.Invoke(this, EventArgs.Empty);
 			m_cSelected = cPage;
 			if (cPage != null)
 				cPage.Visible = true;
 			if (cOld != null && cOld.Owner == this)
 				cOld.Visible = false;
 			m_cHeader.Invalidate();
+			if (cPage != null)
+				PageGotFocus?.Invoke((object)cPage.Control ?? cPage, EventArgs.Empty);
 			OnSelectionChanged(EventArgs.Empty);
 		}
 

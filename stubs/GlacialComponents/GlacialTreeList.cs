@@ -23,6 +23,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		private readonly ArrayList m_cSelected = new ArrayList();
 		private readonly List<GTLTreeNode> m_cRows = new List<GTLTreeNode>();
 		private readonly Dictionary<GTLSubItem, Control> m_cEmbedded = new Dictionary<GTLSubItem, Control>();
+		private readonly Dictionary<Control, string> m_cCommittedText = new Dictionary<Control, string>();
 		private readonly VScrollBar m_cVScroll = new VScrollBar();
 		private readonly HScrollBar m_cHScroll = new HScrollBar();
 		private bool m_bRowsDirty = true;
@@ -63,7 +64,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		[Browsable(false)]
 		public ArrayList SelectedNodes { get { return new ArrayList(m_cSelected); } }
 
-		/// <summary>The node that has the keyboard focus; setting it selects it alone.</summary>
+		/// <summary>The node that has the keyboard focus (the arrow keys move from it); setting it brings it into view.</summary>
 		[Browsable(false)]
 		public GTLTreeNode FocusedNode
 		{
@@ -71,11 +72,9 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			set
 			{
 				m_cFocusedNode = value;
-				if (value != null)
-				{
-					SelectOnly(value);
-					value.EnsureVisible();
-				}
+				m_cAnchorNode = value;
+				value?.EnsureVisible();
+				LayoutEmbedded();
 				Invalidate();
 			}
 		}
@@ -565,6 +564,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 					EmbeddedControlShow?.Invoke(this, cArgs);
 					if (cArgs.Text != cPair.Key.Text)
 						cControl.Text = cArgs.Text;
+					m_cCommittedText[cControl] = cControl.Text;
 					GTLSubItem cEdited = cPair.Key;
 					if (IsEditor(cControl))
 						cControl.Leave += delegate { CommitEdit(cEdited); };
@@ -595,12 +595,16 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			return !(cControl is Button) && !(cControl is PictureBox) && !(cControl is Label);
 		}
 
-		/// <summary>Raises AfterCellEdit and, unless a handler moved the value, puts the control's text in the cell.</summary>
+		/// <summary>When the control's text changed since it was shown or last committed: raises AfterCellEdit and, unless a handler moved the value, puts the text in the cell.</summary>
 		private void CommitEdit(GTLSubItem cItem)
 		{
 			Control cControl;
+			string sCommitted;
 			if (cItem.Node == null || !m_cEmbedded.TryGetValue(cItem, out cControl))
 				return;
+			if (m_cCommittedText.TryGetValue(cControl, out sCommitted) && sCommitted == cControl.Text)
+				return;
+			m_cCommittedText[cControl] = cControl.Text;
 			GTLEmbeddedControlEventArgs cArgs = new GTLEmbeddedControlEventArgs(cControl, cItem.Node, cItem.Node.SubItems.IndexOf(cItem), cControl.Text);
 			AfterCellEdit?.Invoke(this, cArgs);
 			if (!cArgs.TransferHandled && cItem.Text != cControl.Text)
@@ -626,6 +630,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			cItem.Control = null;
 			if (m_cActiveCell == cItem)
 				m_cActiveCell = null;
+			m_cCommittedText.Remove(cControl);
 			Controls.Remove(cControl);
 			cControl.Dispose();
 		}

@@ -732,6 +732,7 @@ namespace IxvaBex.NWN2.Rules
 		public static IntPtr new_CNWItem() => New();
 		public static void CNWItem_SetBaseItemID(HandleRef a, int b) { }
 		public static void CNWItem_SetArmorRulesType(HandleRef a, byte b) { }
+		public static int CNWItem_IsBaseTypeValidMonkWeapon(HandleRef a) => default;
 		public static IntPtr CNWItem_GetArmorSet(HandleRef a) => Child(a.Handle, "CNWItem_GetArmorSet");
 		public static void delete_CNWRace(HandleRef a) => Delete(a);
 		public static IntPtr new_CNWRace(HandleRef a) => New();
@@ -1407,6 +1408,16 @@ namespace IxvaBex.NWN2.Rules
 		public static uint FAMILIAR_LOSE_POSSESSION_WARNING_TIME_get() => default;
 		public static int REPUTATION_BUMP_THRESHOLD_get() => default;
 		public static int CBKGD_NUM_ORPREREQCLASSES_get() => default;
+		public static int TRUE_get() => default;
+		public static int FALSE_get() => default;
+		public static int CNUMMULTICLASS_get() => default;
+		public static int CNWSPELL_NUM_LEVELS_get() => default;
+		public static int SPELL_NUMBER_OF_LEVELS_get() => default;
+		public static int NWCREATURE_SIZE_MEDIUM_get() => default;
+		public static int CRULES_ARMOR_CLASS_BASE_get() => default;
+		public static short DMGREDUCTION_FLAG_USES_OR_LOGIC_get() => default;
+		public static int CNWITEM_PROPERTY_AC_BONUS_get() => default;
+		public static int CNWITEM_PROPERTY_DECREASE_AC_get() => default;
 		public static void InitializeRulesLib() { }
 		public static IntPtr GetInstance_CNWRules() => Child(IntPtr.Zero, "GetInstance_CNWRules");
 		public static int CalcStatModifier(byte a) => default;

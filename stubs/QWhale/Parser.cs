@@ -23,7 +23,20 @@ namespace QWhale.Syntax
 		public event EventHandler TextReparsed;
 
 		public SyntaxTree SyntaxTree { get; } = new SyntaxTree();
-		public SyntaxOptions Options { get; set; }
+		private SyntaxOptions m_eOptions;
+
+		/// <summary>How the parser runs; turning AutoParse on for an editor's parser parses its text soon after.</summary>
+		public SyntaxOptions Options
+		{
+			get { return m_eOptions; }
+			set
+			{
+				bool bStart = (value & SyntaxOptions.AutoParse) != 0 && (m_eOptions & SyntaxOptions.AutoParse) == 0;
+				m_eOptions = value;
+				if (bStart)
+					m_cEdit?.ScheduleReparse();
+			}
+		}
 		public IIncludeSource IncludeSource { get; set; }
 
 		/// <summary>The scheme file last loaded, or null.</summary>

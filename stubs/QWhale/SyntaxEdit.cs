@@ -92,6 +92,17 @@ namespace QWhale.Editor
 			}
 		}
 
+		/// <summary>Moves the caret to a column and line (both from 0) and into view.</summary>
+		public void MoveTo(int nColumn, int nLine)
+		{
+			Position = new Point(nColumn, nLine);
+		}
+
+		public void MoveTo(Point cPosition)
+		{
+			Position = cPosition;
+		}
+
 		/// <summary>The character index of a column and line, kept to come back to it after the text is reloaded.</summary>
 		public int StorePosition(Point cPosition)
 		{
@@ -120,11 +131,15 @@ namespace QWhale.Editor
 		{
 			m_cSource.TextChanged();
 			if (m_cLexer is Parser && (((Parser)m_cLexer).Options & SyntaxOptions.AutoParse) != 0)
-			{
-				m_cParseTimer.Stop();
-				m_cParseTimer.Start();
-			}
+				ScheduleReparse();
 			base.OnTextChanged(e);
+		}
+
+		/// <summary>Reparses the text with the lexer a little later (once for a burst of changes).</summary>
+		internal void ScheduleReparse()
+		{
+			m_cParseTimer.Stop();
+			m_cParseTimer.Start();
 		}
 
 		protected override void OnKeyUp(KeyEventArgs e)
@@ -152,6 +167,14 @@ namespace QWhale.Editor
 				case Keys.Control | Keys.A:
 					SelectAll();
 					return true;
+				case Keys.Enter:
+					if (!ReadOnly)
+					{
+						// Lines break as "\r\n", as the scripts on disk do; the indent of the line is kept when asked for.
+						m_cSource.Insert("\r\n" + ((IndentOptions & (IndentOptions.AutoIndent | IndentOptions.SmartIndent)) != 0 ? LeadingSpace() : ""));
+						return true;
+					}
+					break;
 				case Keys.Tab:
 					if (!ReadOnly && Lines.UseSpaces)
 					{
@@ -161,6 +184,17 @@ namespace QWhale.Editor
 					break;
 			}
 			return base.ProcessCmdKey(ref msg, keyData);
+		}
+
+		private string LeadingSpace()
+		{
+			string sText = Text;
+			int nCaret = Math.Min(SelectionStart, sText.Length);
+			int nStart = nCaret > 0 ? sText.LastIndexOf('\n', nCaret - 1) + 1 : 0;
+			int nEnd = nStart;
+			while (nEnd < nCaret && (sText[nEnd] == ' ' || sText[nEnd] == '\t'))
+				nEnd++;
+			return sText.Substring(nStart, nEnd - nStart);
 		}
 
 		private void Reparse()

@@ -352,7 +352,12 @@ namespace TD.SandBar
 		private void Resize()
 		{
 			int iLabel = m_cLabel.Text.Length == 0 ? 0 : m_cLabel.PreferredWidth + 2;
-			StripItem.Size = new Size(iLabel + m_iMinimumControlWidth, m_cComboBox.PreferredHeight);
+			Size cSize = new Size(iLabel + m_iMinimumControlWidth, m_cComboBox.PreferredHeight);
+			// The strip lays the host out at its control's preferred size, which the minimum size bounds.
+			m_cPanel.MinimumSize = cSize;
+			m_cPanel.Size = cSize;
+			if (StripItem != null)
+				StripItem.Size = cSize;
 		}
 	}
 

@@ -3,7 +3,6 @@ using System.IO;
 
 using QWhale.Syntax;
 using QWhale.Editor;
-using QWhale.Editor.Dialogs;
 
 namespace DaltaVex.CodeEditor
 {

@@ -275,9 +275,9 @@ namespace DaltaVex.Effects
 			ISEFEvent cEvent = (sender as ISEFEvent);
 
 			// get the objecst for the event
-			NetDisplayObject cFirstObject = (cEvent.FirstAttachmentObject == NetDisplayObjectType.Source) ?
+			NetDisplayObject cFirstObject = (cEvent.FirstAttachmentObject == SEFTargetType.STT_SOURCE) ?
 				this.m_cFirstObject : this.m_cSecondObject;
-			NetDisplayObject cSecondObject = (cEvent.SecondAttachmentObject == NetDisplayObjectType.Source) ?
+			NetDisplayObject cSecondObject = (cEvent.SecondAttachmentObject == SEFTargetType.STT_SOURCE) ?
 				this.m_cFirstObject : this.m_cSecondObject;
 
 			// Manager must be set before an event triggers, since its Scene is read here.

@@ -1,7 +1,6 @@
 using ManagedElectron;
-using ManagedElectron.GraphicsOptions;
+using static ManagedElectron.GraphicsOptions;
 using NWN2_GameModelEnums;
-using DaltaVex.Network;
 using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using System;

@@ -217,7 +217,7 @@ namespace DaltaVex.NetDisplay
         {
             // EffectType is written for readers of the file but is not read back below. Element
             // names must match the reader's, including "FadeOutTime".
-            XmlUtils.WriteValue(cDocument, cParent, "EffectType", (int)EffectType.Trail);
+            XmlUtils.WriteValue(cDocument, cParent, "EffectType", (int)NetDisplayType.NETDISPLAY_TYPE_TRAIL);
             XmlUtils.WriteColor(cDocument, cParent, "Color", TrailColor);
             XmlUtils.WriteValue(cDocument, cParent, "UpdateFrequency", UpdateFrequency);
             XmlUtils.WriteValue(cDocument, cParent, "FadeOutTime", FadeoutTime);

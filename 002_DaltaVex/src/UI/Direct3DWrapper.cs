@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DaltaVex.Utils;
-using DaltaVex.Specialized;
 using DaltaVex.IO;
 using Sano.PersonalProjects.ColorPicker.Controls;
 

@@ -4,13 +4,11 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Drawing;
 using Sano.PersonalProjects.ColorPicker.Controls;
-using DaltaVex.Specialized;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.TORMERENMath;
 using DaltaVex.UI.Input;
-using DaltaVex.UI.CustomProperties;
 using DaltaVex.NetDisplay;
 using System.Numerics;
 

@@ -4,7 +4,7 @@ using System.Timers;
 
 namespace DaltaVex.UI
 {
-	public delegate void MouseDragHandler( object sender, ref bool bUpdate );
+	public delegate void MouseDragHandler( MousePanel sender, ref bool bUpdate );
 
 	/// <summary>
 	/// Reports mouse position with Y counted up from the bottom of the display rectangle. While a

@@ -191,14 +191,14 @@ namespace DaltaVex.UI
 		private void buttonAdd_Click(object sender, System.EventArgs e)
 		{
 
-			// The element type comes from TORMERENCollectionTypeAttribute on the list type,
+			// The element type comes from OEICollectionTypeAttribute on the list type,
 			// inherited ones included. The first attribute whose constructor exists and returns
 			// non-null wins; if none does, Add does nothing.
-			object[] typeAttribs = List.GetType().GetCustomAttributes( typeof(DaltaVex.Utils.TORMERENCollectionTypeAttribute), true );
+			object[] typeAttribs = List.GetType().GetCustomAttributes( typeof(DaltaVex.Utils.OEICollectionTypeAttribute), true );
 			object cNew = null;
 
 			if( typeAttribs != null ) {
-				foreach( DaltaVex.Utils.TORMERENCollectionTypeAttribute cTypeAttrib in typeAttribs ) {
+				foreach( DaltaVex.Utils.OEICollectionTypeAttribute cTypeAttrib in typeAttribs ) {
 					System.Reflection.ConstructorInfo cConst = null;
 
 					if( cTypeAttrib.ConstructorParamTypes == null ) {

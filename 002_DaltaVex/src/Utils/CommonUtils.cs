@@ -956,7 +956,7 @@ namespace DaltaVex.Utils
         /// <param name="cFoundValue">The Found Control</param>
         /// <param name="cType">The Type to look for</param>
         /// <returns></returns>
-        public static bool DoesFocusChainContainTypes(Control cControl, out Control cFoundValue, params Type[] cTypes)
+        public static bool DoesFocusChainContainTypes(Control cControl, ref Control cFoundValue, params Type[] cTypes)
         {
             // cFoundValue is null whenever false is returned. The focused child is searched first,
             // so the deepest match wins over an outer one.
@@ -977,7 +977,7 @@ namespace DaltaVex.Utils
                 if (cChild.ContainsFocus == true)
                 {
                     // Whoa! Found something lower in the chain, let's drop down into that one and see if it finds anything
-                    if (CommonUtils.DoesFocusChainContainTypes(cChild, out cFoundValue, cTypes) == true)
+                    if (CommonUtils.DoesFocusChainContainTypes(cChild, ref cFoundValue, cTypes) == true)
                     {
                         return true;
                     }
@@ -1658,7 +1658,7 @@ namespace DaltaVex.Utils
         /// <param name="cControl"></param>
         /// <param name="bCanCut"></param>
         /// <returns></returns>
-        public static bool HandleDefaultCanCut(Control cControl, out bool bCanCut)
+        public static bool HandleDefaultCanCut(Control cControl, ref bool bCanCut)
         {
             // The out flag always equals the return value, as in the copy and paste variants. Both
             // are true whenever a focused TextBox is found, whatever its selection, read-only
@@ -1680,7 +1680,7 @@ namespace DaltaVex.Utils
         /// <param name="cControl"></param>
         /// <param name="bCanCopy"></param>
         /// <returns></returns>
-        public static bool HandleDefaultCanCopy(Control cControl, out bool bCanCopy)
+        public static bool HandleDefaultCanCopy(Control cControl, ref bool bCanCopy)
         {
             TextBox cTextBox = CommonUtils.FindDefaultClipboardControl(cControl) as TextBox;
             bCanCopy = false;
@@ -1699,7 +1699,7 @@ namespace DaltaVex.Utils
         /// <param name="cControl"></param>
         /// <param name="bCanPaste"></param>
         /// <returns></returns>
-        public static bool HandleDefaultCanPaste(Control cControl, out bool bCanPaste)
+        public static bool HandleDefaultCanPaste(Control cControl, ref bool bCanPaste)
         {
             TextBox cTextBox = CommonUtils.FindDefaultClipboardControl(cControl) as TextBox;
             bCanPaste = false;

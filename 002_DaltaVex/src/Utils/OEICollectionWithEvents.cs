@@ -34,6 +34,14 @@ namespace DaltaVex.Utils
 			set { m_oTag = value; }
 		}
 
+		/// <summary>
+		/// The object to lock while the list is read or changed from several threads.
+		/// </summary>
+		public object SyncRoot
+		{
+			get { return InnerList.SyncRoot; }
+		}
+
 		public int IndexOf( object oValue )
 		{
 			return List.IndexOf( oValue );

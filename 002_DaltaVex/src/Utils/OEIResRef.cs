@@ -51,9 +51,9 @@ namespace DaltaVex.Utils
 			}
 		}
 
-		public bool IsEmpty
+		public bool IsEmpty()
 		{
-			get { return m_sValue.Length == 0; }
+			return m_sValue.Length == 0;
 		}
 
 		public object Clone()

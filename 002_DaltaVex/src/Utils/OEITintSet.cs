@@ -36,6 +36,23 @@ namespace DaltaVex.Utils
 			set { m_cColor3 = value; OnTintChanged(); }
 		}
 
+		/// <summary>
+		/// The colours by number from 0: Color1, Color2, Color3.
+		/// </summary>
+		public Color this[int iIndex]
+		{
+			get
+			{
+				switch( iIndex )
+				{
+					case 0: return m_cColor1;
+					case 1: return m_cColor2;
+					case 2: return m_cColor3;
+					default: throw new ArgumentOutOfRangeException( "iIndex" );
+				}
+			}
+		}
+
 		public void CopyFrom( OEITintSet cOther )
 		{
 			m_cColor1 = cOther.m_cColor1;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using QuestWorks;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO;
 using DaltaVex.UI;

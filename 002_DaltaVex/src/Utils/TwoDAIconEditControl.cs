@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Design;
 using GlacialComponents.Controls.GlacialTreeList;
 using GlacialComponents.Controls.GTLCommon;
-using QuestWorks;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO;
 using DaltaVex.UI;

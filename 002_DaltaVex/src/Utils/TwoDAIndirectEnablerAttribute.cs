@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 
-using QuestWorks;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
 using DaltaVex.IO;

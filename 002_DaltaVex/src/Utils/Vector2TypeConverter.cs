@@ -1,4 +1,3 @@
-using QuestWorks;
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;

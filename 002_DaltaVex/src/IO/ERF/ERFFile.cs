@@ -4,7 +4,7 @@ using System.Collections;
 using System.Diagnostics;
 
 using DaltaVex.Utils;
-using DaltaVex.Utils.BWLanguages;
+using static DaltaVex.Utils.BWLanguages;
 
 namespace DaltaVex.IO.ERF
 {

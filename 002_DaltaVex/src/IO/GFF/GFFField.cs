@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using DaltaVex.UI;
-using DaltaVex.UI.ObjectHandlerControls;
 using DaltaVex.Utils;
 
 namespace DaltaVex.IO.GFF

@@ -5,7 +5,6 @@ using System.Windows.Forms.Design;
 using DaltaVex.Utils;
 using DaltaVex.UI;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.RepositoryTree;
 using System.Numerics;
 namespace DaltaVex.IO.MDB
 {

@@ -87,7 +87,7 @@ namespace IxvaBex.NWN2.Data
 
                 // The stored name is the sanitized one, so Name can differ from the value that was
                 // assigned.
-                string sSanitizedName = value.StripIllegalPathChars();
+                string sSanitizedName = CommonUtils.StripIllegalPathChars(value);
                 if (sSanitizedName == string.Empty)
                 {
                     if (NameChanged != null)
@@ -1593,11 +1593,11 @@ namespace IxvaBex.NWN2.Data
             cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("ModSpotCheck", m_cAreaData.ModSpotCheck));
             cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("Name", m_cAreaData.Name));
             cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("NoRest", (byte) (m_cAreaData.NoRest ? 1 : 0)));
-            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnEnter", m_cAreaData.OnEnterScript.SafeResRef()));
-            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnClientEnter", m_cAreaData.OnClientEnterScript.SafeResRef()));
-            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnExit", m_cAreaData.OnExitScript.SafeResRef()));
-            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnHeartbeat", m_cAreaData.HeartbeatScript.SafeResRef()));
-            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnUserDefined", m_cAreaData.UserDefinedScript.SafeResRef()));
+            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnEnter", ResourceEntry.SafeResRef(m_cAreaData.OnEnterScript)));
+            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnClientEnter", ResourceEntry.SafeResRef(m_cAreaData.OnClientEnterScript)));
+            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnExit", ResourceEntry.SafeResRef(m_cAreaData.OnExitScript)));
+            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnHeartbeat", ResourceEntry.SafeResRef(m_cAreaData.HeartbeatScript)));
+            cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("OnUserDefined", ResourceEntry.SafeResRef(m_cAreaData.UserDefinedScript)));
             cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("PlayerVsPlayer", m_cAreaData.PVPSetting.RowByte));
             // ResRef is written from Name, not from the resource entry.
             cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("ResRef", new OEIResRef(Name)));
@@ -1633,7 +1633,7 @@ namespace IxvaBex.NWN2.Data
                 }
                 NWN2CreatureBlueprint oCreature = oBlueprint as NWN2CreatureBlueprint;
                 cEntryStruct.Fields.Add(GFFField.CreateGFFField("Appearance", oCreature.AppearanceType.Row));
-                cEntryStruct.Fields.Add(GFFField.CreateGFFField("ResRef", cEntry.SafeResRef()));
+                cEntryStruct.Fields.Add(GFFField.CreateGFFField("ResRef", ResourceEntry.SafeResRef(cEntry)));
                 cCreatureCacheList.StructList.Add(cEntryStruct);
             }
             cFile.TopLevelStruct.Fields.Add(GFFField.CreateGFFField("CreatureCache", cCreatureCacheList));
@@ -1772,7 +1772,7 @@ namespace IxvaBex.NWN2.Data
             UseDayNightFogColor = cFile.TopLevelStruct.GetByteSafe("UseDayNightFog", 0) != 0;
             
             Vector3 vNorthDir = Vector3.Zero;
-            vNorthDir = cFile.TopLevelStruct.GetStructSafe("NorthDirection").GetVector3("x", "y", "z");
+            vNorthDir = GFFStruct.GetVector3(cFile.TopLevelStruct.GetStructSafe("NorthDirection"), "x", "y", "z");
             // A missing or zero NorthDirection struct means +Y. A stored (0, 0, z) with nonzero z
             // is not replaced here. It becomes a zero Vector2, the setter ignores it, and the
             // previous direction stays.
@@ -2242,7 +2242,7 @@ namespace IxvaBex.NWN2.Data
             {
                 return;
             }
-            ListChangeAction cAction = new ListChangeAction(cList, cInstance, iIndex, ListChangeType.added);
+            ListChangeAction cAction = new ListChangeAction(cList, cInstance, iIndex, ListChangeType.Insert);
             // With a composite action the step joins it; otherwise it becomes its own undo step.
             if (cSteps != null)
             {
@@ -2262,7 +2262,7 @@ namespace IxvaBex.NWN2.Data
                 NWN2InstanceCollection cList = GetInstancesForInstanceType(cInstance);
                 // The index must be taken before RemoveInstance. The undo step records where the
                 // instance sat so it can be put back there.
-                cSteps.Actions.Add(new ListChangeAction(cList, cInstance, cList.IndexOf(cInstance), ListChangeType.removed));
+                cSteps.Actions.Add(new ListChangeAction(cList, cInstance, cList.IndexOf(cInstance), ListChangeType.Remove));
                 RemoveInstance(cInstance);
             }
 

@@ -70,6 +70,11 @@ namespace IxvaBex.NWN2.Data
 				private TileOrientation m_cOrientation;
 				private int m_cVariation;
 				private bool m_bIsMetaTile;
+				/// <summary>
+				/// The side of a tile in metres; tile (x, y) covers x * TILE_WIDHT to (x + 1) * TILE_WIDHT.
+				/// </summary>
+				public const float TILE_WIDHT = 9.0f;
+
 				public static TwoDAReference ms_cDefaultAppearance = null;
 				private bool m_bHasWalkmesh;
 

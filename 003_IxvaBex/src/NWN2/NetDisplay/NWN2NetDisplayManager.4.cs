@@ -4,7 +4,6 @@ using System.IO;
 using System.Numerics;
 using System.Drawing;
 using ManagedElectron;
-using ManagedElectron.ResourceInterface;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Misc;

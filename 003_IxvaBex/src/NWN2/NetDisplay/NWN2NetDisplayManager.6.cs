@@ -99,7 +99,7 @@ namespace IxvaBex.NWN2.NetDisplay
 										cArmorItem.AccessoryType == NWN2Game.NWN2_CreatureAccessory.a_Cuff_R ||
 										cArmorItem.AccessoryType == NWN2Game.NWN2_CreatureAccessory.a_Cuff_R2 );
 
-					InventoryItemCollectionWithSlots feetInventory = cInstance.EquippedItems[ NWN2Game.InventorySlot.Boots ];
+					NWN2EquipmentSlot feetInventory = cInstance.EquippedItems[ NWN2Game.InventorySlot.Boots ];
 					NWN2InventoryItem feetItem = feetInventory.Item;
 
 					// Bracers and cuffs show only when the creature has no boots at all: HasBoots

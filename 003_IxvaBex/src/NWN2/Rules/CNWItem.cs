@@ -73,6 +73,10 @@ public class CNWItem : IDisposable {
     NWN2RulesLibPINVOKE.CNWItem_SetArmorRulesType(swigCPtr, nArmorRulesType);
   }
 
+  public int IsBaseTypeValidMonkWeapon() {
+    return NWN2RulesLibPINVOKE.CNWItem_IsBaseTypeValidMonkWeapon(swigCPtr);
+  }
+
   /// <summary>
   /// The set belongs to the item and lives as long as it.
   /// </summary>

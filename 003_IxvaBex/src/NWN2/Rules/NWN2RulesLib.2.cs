@@ -13,6 +13,16 @@ public partial class NWN2RulesLib {
   public static uint FAMILIAR_LOSE_POSSESSION_WARNING_TIME { get { return NWN2RulesLibPINVOKE.FAMILIAR_LOSE_POSSESSION_WARNING_TIME_get(); } }
   public static int REPUTATION_BUMP_THRESHOLD { get { return NWN2RulesLibPINVOKE.REPUTATION_BUMP_THRESHOLD_get(); } }
   public static int CBKGD_NUM_ORPREREQCLASSES { get { return NWN2RulesLibPINVOKE.CBKGD_NUM_ORPREREQCLASSES_get(); } }
+  public static int TRUE { get { return NWN2RulesLibPINVOKE.TRUE_get(); } }
+  public static int FALSE { get { return NWN2RulesLibPINVOKE.FALSE_get(); } }
+  public static int CNUMMULTICLASS { get { return NWN2RulesLibPINVOKE.CNUMMULTICLASS_get(); } }
+  public static int CNWSPELL_NUM_LEVELS { get { return NWN2RulesLibPINVOKE.CNWSPELL_NUM_LEVELS_get(); } }
+  public static int SPELL_NUMBER_OF_LEVELS { get { return NWN2RulesLibPINVOKE.SPELL_NUMBER_OF_LEVELS_get(); } }
+  public static int NWCREATURE_SIZE_MEDIUM { get { return NWN2RulesLibPINVOKE.NWCREATURE_SIZE_MEDIUM_get(); } }
+  public static int CRULES_ARMOR_CLASS_BASE { get { return NWN2RulesLibPINVOKE.CRULES_ARMOR_CLASS_BASE_get(); } }
+  public static short DMGREDUCTION_FLAG_USES_OR_LOGIC { get { return NWN2RulesLibPINVOKE.DMGREDUCTION_FLAG_USES_OR_LOGIC_get(); } }
+  public static int CNWITEM_PROPERTY_AC_BONUS { get { return NWN2RulesLibPINVOKE.CNWITEM_PROPERTY_AC_BONUS_get(); } }
+  public static int CNWITEM_PROPERTY_DECREASE_AC { get { return NWN2RulesLibPINVOKE.CNWITEM_PROPERTY_DECREASE_AC_get(); } }
   public static void InitializeRulesLib() {
     NWN2RulesLibPINVOKE.InitializeRulesLib();
   }

@@ -152,7 +152,7 @@ namespace IxvaBex.NWN2.Search
             List<GFFField> aLists = new List<GFFField>();
             foreach (GFFField cField in cGit.Fields.Values)
             {
-                if (cField.Type == GFFFieldType.List)
+                if (cField.Type == GFFFieldType.GFFList)
                 {
                     aLists.Add(cField);
                 }

@@ -17,7 +17,6 @@ using DaltaVex.Utils;
 using GlacialComponents.Controls;
 using DaltaVex.UI;
 using GlacialComponents.Controls.GlacialTreeList;
-using GlacialComponents.Controls.GlacialTreeList.Rendering;
 
 namespace IxvaBex.NWN2.UI
 {

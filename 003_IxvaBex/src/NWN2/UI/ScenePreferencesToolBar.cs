@@ -17,7 +17,7 @@ namespace IxvaBex.NWN2.UI
 	/// Toolbar that toggles the ground plane and sky of a NetDisplayScene and opens colour dialogs
 	/// for the ground plane and backdrop. The two toggles stay disabled until Scene is set.
 	/// </summary>
-	public class ScenePreferencesToolBar : ToolBar
+	public class ScenePreferencesToolBar : TD.SandBar.ToolBar
 	{
 		public ScenePreferencesToolBar()
 		{

@@ -34,7 +34,16 @@ namespace IxvaBex.NWN2.UI
         static bool ToolsetIsForeground()
         {
             uint processId;
-            GetWindowThreadProcessId(GetForegroundWindow(), out processId);
+            try
+            {
+                GetWindowThreadProcessId(GetForegroundWindow(), out processId);
+            }
+            catch (DllNotFoundException)
+            {
+                // Without user32 (Mono off Windows) the toolset owns the foreground when one of
+                // its forms is active.
+                return Form.ActiveForm != null;
+            }
             return (int)processId == Process.GetCurrentProcess().Id;
         }
     }

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.IO;
 using VisualHint.SmartPropertyGrid;
-using VisualHint.SmartPropertyGrid.PropertyGridVS;
 using Crownwood.DotNetMagic.Controls;
 using MWC;
 using IxvaBex.NWN2.Data;

@@ -16,7 +16,6 @@ using Microsoft.VisualBasic;
 using System.ComponentModel.Design;
 using System.ComponentModel;
 
-using IRenderer64;
 using IxvaBex.NWN2.IO;
 using System.Windows.Forms;
 

@@ -11,7 +11,6 @@ using Microsoft.VisualBasic;
 using System.ComponentModel.Design;
 using System.ComponentModel;
 
-using IRenderer64;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.IO;
 using NWN2Game;

@@ -24,8 +24,8 @@ namespace IxvaBex.NWN2.Data.ConversationData
 
             private NWN2ConversationCameraOverrideMode m_eMode = NWN2ConversationCameraOverrideMode.None;
             private string m_sStaticCameraTag = "";
-            private NWN2ConversationCameraShotType m_eShotType = NWN2ConversationCameraShotType.Normal;
-            private NWN2ConversationCameraMovementType m_eMovementType = NWN2ConversationCameraMovementType.Normal;
+            private NWN2ConversationCameraShotType m_eShotType = NWN2ConversationCameraShotType.CloseUp;
+            private NWN2ConversationCameraMovementType m_eMovementType = NWN2ConversationCameraMovementType.None;
             /// <summary>
             /// Offsets and orientation are skipped by .NET binary serialization; the GFF struct
             /// round-trips them. After binary deserialization field initializers do not run, so

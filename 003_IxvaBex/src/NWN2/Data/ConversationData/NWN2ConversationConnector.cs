@@ -48,7 +48,7 @@ namespace IxvaBex.NWN2.Data.ConversationData
         /// </summary>
         NWN2ConversationConnectorID m_cLinkFixupID = null;
         NWN2ConversationConnectorID m_cID = new NWN2ConversationConnectorID();
-        NWN2ConversationShowOnceType m_eShowOnce = NWN2ConversationShowOnceType.DontShow;
+        NWN2ConversationShowOnceType m_eShowOnce = NWN2ConversationShowOnceType.Always;
         bool m_bAutomaticallyCreated = false;
 
         NWN2ConversationLine m_cLine = null;
@@ -199,14 +199,14 @@ namespace IxvaBex.NWN2.Data.ConversationData
                 // line as its original, so an edit here changes both. With no line, setters do
                 // nothing and getters return fixed defaults.
                 if (m_cLine != null)
-                    return m_cLine.Animation;
+                    return (NWN2_ConversationAnimType)m_cLine.Animation;
 
                 return NWN2_ConversationAnimType.ConversationFidget;
             }
             set
             {
                 if (m_cLine != null)
-                    m_cLine.Animation = value;
+                    m_cLine.Animation = (NWN2_AnimType)value;
             }
         }
         [OEICategory(typeof(IxvaBexResourceDummy), "Line"), OEIDescription(typeof(IxvaBexResourceDummy), "Description_IxvaBex_NWN2_Data_ConversationData_NWN2ConversationConnector_Comment")]

@@ -525,14 +525,14 @@ namespace IxvaBex.NWN2.Data.ConversationData
             // The GUID is taken only from a Void (byte) field. Otherwise the line keeps the
             // Guid.NewGuid() from its field initializer, so such a line gets a different GUID on
             // every load until it is saved.
-            if (cStruct.Contains("GUID") && cStruct["GUID"].Type == GFFFieldType.Void)
+            if (cStruct.Contains("GUID") && cStruct["GUID"].Type == GFFFieldType.VoidData)
             {
                 cLine.LineGuid = new Guid((byte[])cStruct["GUID"].Value);
             }
 
             // When "MQNGUID" is absent, the link stays Guid.Empty. Saving skips Empty in the same
             // way, so both sides agree.
-            if (cStruct.Contains("MQNGUID") && cStruct["MQNGUID"].Type == GFFFieldType.Void)
+            if (cStruct.Contains("MQNGUID") && cStruct["MQNGUID"].Type == GFFFieldType.VoidData)
             {
                 cLine.MainQuestionNodeLink = new Guid((byte[])cStruct["MQNGUID"].Value);
             }

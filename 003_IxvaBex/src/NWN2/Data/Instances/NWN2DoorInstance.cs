@@ -283,21 +283,21 @@ namespace IxvaBex.NWN2.Data.Instances
 			{
 				Vector3 cAxis = System.Numerics.Vector3.Zero;
 				float fAngle = 0.0f;
-				RHQuaternion.ToAxisAngle(this.m_cSituatedData.Orientation, out cAxis, out fAngle);
+				RHQuaternion.ToAxisAngle(this.m_cSituatedData.Orientation, ref cAxis, ref fAngle);
 				// ToAxisAngle can report a turn about -Z as a positive angle. Negating it keeps
 				// the sign. For example, axis (0,0,-1) with 90 degrees reads as a heading of -90.
 				if (cAxis.Z < 0.0f)
 				{
 					fAngle = -fAngle;
 				}
-				return (Utils.Math.RadiansToDegrees(fAngle));
+				return (fAngle * CommonUtils.RadToDegMulitplier);
 			}
 			set
 			{
 				// The result is always a rotation about +Z alone, so any tilt in the previous
 				// orientation is lost. It goes through Orientation so the change events still
 				// fire.
-				this.Orientation = RHQuaternion.RotationAxis(new Vector3(0.0f, 0.0f, 1.0f), Utils.Math.DegreesToRadians(value));
+				this.Orientation = RHQuaternion.RotationAxis(new Vector3(0.0f, 0.0f, 1.0f), value * CommonUtils.DegToRadMultiplier);
 			}
 		}
 
@@ -708,7 +708,7 @@ namespace IxvaBex.NWN2.Data.Instances
 			cBlueprint.TemplateResRef = cInstance.Template.ResRef;
 			cBlueprint.Comment = cInstance.Comment;
 
-			ResourceTypes eRes = cBlueprint.ResourceType;
+			ushort eRes = cBlueprint.ResourceType;
 			OEIResRef cResRef = bNewName ? cRepository.GetTempResRef(cInstance.Template.ResRef, eRes) : cInstance.Template.ResRef;
 			cBlueprint.Resource = cRepository.CreateResource(cResRef, eRes);
 

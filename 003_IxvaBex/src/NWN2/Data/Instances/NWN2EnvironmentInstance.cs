@@ -290,7 +290,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				System.Numerics.Vector3 vAxis = System.Numerics.Vector3.Zero;
 				float fAngle = 0.0f;
 
-				RHQuaternion.ToAxisAngle( m_cSituatedData.Orientation, out vAxis, out fAngle );
+				RHQuaternion.ToAxisAngle( m_cSituatedData.Orientation, ref vAxis, ref fAngle );
 
 				if ( vAxis.Z < 0.0f )
 				{

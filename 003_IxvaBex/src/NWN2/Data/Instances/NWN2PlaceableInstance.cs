@@ -750,9 +750,9 @@ namespace IxvaBex.NWN2.Data.Instances
 
 			// Only the placeable, object and situated-object data are compared; instance,
 			// situated-instance and hook data are not.
-			CommonUtils.ReflectionPropertyEquals(this.m_cPlaceableData, cPlaceableBlueprint.PlaceableData, ref cDiffList);
-			CommonUtils.ReflectionPropertyEquals(this.m_cObjectData, cPlaceableBlueprint.ObjectData, ref cDiffList);
-			CommonUtils.ReflectionPropertyEquals(this.m_cSituatedObjectData, cPlaceableBlueprint.SituatedObjectData, ref cDiffList);
+			CommonUtils.ReflectionPropertyEquals(this.m_cPlaceableData, cPlaceableBlueprint.m_cPlaceableData, ref cDiffList);
+			CommonUtils.ReflectionPropertyEquals(this.m_cObjectData, cPlaceableBlueprint.m_cObjectData, ref cDiffList);
+			CommonUtils.ReflectionPropertyEquals(this.m_cSituatedObjectData, cPlaceableBlueprint.m_cSituatedObjectData, ref cDiffList);
 			return cDiffList;
 		}
 		#endregion

@@ -23,7 +23,7 @@ namespace IxvaBex.NWN2.Data.Instances
 	/// A static camera instance
 	/// </summary>
 	[Serializable()]	
-	public class NWN2StaticCameraInstance : NWN2StaticCameraTemplate, INWN2Instance
+	public class NWN2StaticCameraInstance : NWN2StaticCameraTemplate, INWN2Instance, INWN2SituatedInstance
 	{
 		#region INWN2Instance values
 		
@@ -314,7 +314,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				float fPitch = 0.0f;
 				float fRoll = 0.0f;
 
-				this.m_cSituatedData.Orientation.GetYawPitchRoll(ref fYaw, ref fPitch, ref fRoll);				
+				this.m_cSituatedData.Orientation.GetYawPitchRoll(out fYaw, out fPitch, out fRoll);				
 
 				// convert our value to degrees from radians
 				return fPitch * 180.0f / AuroraMath.PI;				 			
@@ -326,7 +326,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				float fPitch = 0.0f;
 				float fRoll = 0.0f;
 
-				this.m_cSituatedData.Orientation.GetYawPitchRoll(ref fYaw, ref fPitch, ref fRoll);
+				this.m_cSituatedData.Orientation.GetYawPitchRoll(out fYaw, out fPitch, out fRoll);
 				// Yaw and roll are read back from the current orientation and kept. Only pitch is
 				// replaced, so the other two survive a round trip through the quaternion. Example:
 				// 45 degrees becomes about 0.785 radians.
@@ -347,7 +347,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				float fPitch = 0.0f;
 				float fRoll = 0.0f;
 
-				this.m_cSituatedData.Orientation.GetYawPitchRoll(ref fYaw, ref fPitch, ref fRoll);				
+				this.m_cSituatedData.Orientation.GetYawPitchRoll(out fYaw, out fPitch, out fRoll);				
 
 				// convert our value to degrees from radians
 				return fRoll * 180.0f / AuroraMath.PI;				 			
@@ -359,7 +359,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				float fPitch = 0.0f;
 				float fRoll = 0.0f;
 
-				this.m_cSituatedData.Orientation.GetYawPitchRoll(ref fYaw, ref fPitch, ref fRoll);
+				this.m_cSituatedData.Orientation.GetYawPitchRoll(out fYaw, out fPitch, out fRoll);
 				fRoll = value * AuroraMath.PI / 180.0f; 
 
 				this.Orientation = RHQuaternion.RotationYawPitchRoll(fYaw, fPitch, fRoll);

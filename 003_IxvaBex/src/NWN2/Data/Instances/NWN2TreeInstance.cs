@@ -22,7 +22,7 @@ namespace IxvaBex.NWN2.Data.Instances
 	/// Represents a tree instance.
 	/// </summary>
 	[Serializable]
-	public class NWN2TreeInstance: NWN2TreeTemplate, INWN2Instance
+	public class NWN2TreeInstance: NWN2TreeTemplate, INWN2Instance, INWN2SituatedInstance
 	{
 		/// <summary>
 		/// These static events are shared by every tree instance. A change to any tree notifies all

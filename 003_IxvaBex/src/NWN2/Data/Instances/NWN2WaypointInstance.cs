@@ -216,7 +216,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				Vector3 cAxis = Vector3.Zero;
 				float fAngle = 0.0f;
 
-				RHQuaternion.ToAxisAngle(m_cSituatedData.Orientation, out cAxis, out fAngle);
+				RHQuaternion.ToAxisAngle(m_cSituatedData.Orientation, ref cAxis, ref fAngle);
 
 				// The angle is negated when the axis points down, so turns in either direction
 				// come out signed rather than both positive.

@@ -13,7 +13,7 @@ namespace IxvaBex.NWN2.Data.Templates
         {
             // A missing ModelScale, or one stored as a different field type, leaves Scale
             // unchanged. A new object keeps 1, 1, 1.
-            if (cStruct.Contains("ModelScale") && cStruct["ModelScale"].Type == GFFFieldType.Struct)
+            if (cStruct.Contains("ModelScale") && cStruct["ModelScale"].Type == GFFFieldType.GFFStruct)
             {
                 Scale = (Vector3Ser)GFFStruct.GetVector3(cStruct.GetStructSafe("ModelScale"), "x", "y", "z");
             }

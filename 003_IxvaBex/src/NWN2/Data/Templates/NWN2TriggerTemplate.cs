@@ -546,7 +546,7 @@ namespace IxvaBex.NWN2.Data.Templates
            if (NWN2TriggerTemplate.AppearanceChanged == null)
              return;
 
-             NWN2TriggerTemplate.AppearanceChanged((INWN2Object) this, AppearanceChangeType.AffectsWalkmesh);
+             NWN2TriggerTemplate.AppearanceChanged((INWN2Template) this, AppearanceChangeType.AffectsWalkmesh);
 
           
          }
@@ -717,7 +717,7 @@ namespace IxvaBex.NWN2.Data.Templates
          this.m_bUpdateAppearance = true;
          if (NWN2TriggerTemplate.AppearanceChanged == null)
            return;
-         NWN2TriggerTemplate.AppearanceChanged((INWN2Object) this, AppearanceChangeType.All);
+         NWN2TriggerTemplate.AppearanceChanged((INWN2Template) this, AppearanceChangeType.All);
        }
 
        public bool CanUpdateAppearance()

@@ -1149,8 +1149,8 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				cCreatureObject.Orientation = DaltaVex.OEIMath.RHQuaternion.RotationZ((float)Math.PI);
 
 				//put it in the scene
-				NWN2NetDisplayManager.Instance.MoveObjects(additions, DaltaVex.NetDisplay.ChangeType.Set, false, System.Numerics.Vector3.Zero);
-				NWN2NetDisplayManager.Instance.RotateObject(cCreatureObject, DaltaVex.NetDisplay.ChangeType.Set, DaltaVex.OEIMath.RHQuaternion.Identity);
+				NWN2NetDisplayManager.Instance.MoveObjects(additions, DaltaVex.NetDisplay.ChangeType.Absolute, false, System.Numerics.Vector3.Zero);
+				NWN2NetDisplayManager.Instance.RotateObject(cCreatureObject, DaltaVex.NetDisplay.ChangeType.Absolute, DaltaVex.OEIMath.RHQuaternion.Identity);
 
 				//focus the camera on it
 				electronPanel.FocusOn(new System.Numerics.Vector3(0, 0, 1f));

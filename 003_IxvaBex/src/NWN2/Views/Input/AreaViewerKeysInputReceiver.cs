@@ -339,7 +339,7 @@ namespace IxvaBex.NWN2.Views.Input
         {
             // Acts only in Edit mouse mode and only when the held modifiers map the wheel to value
             // editing. Otherwise the event is left unhandled.
-            if (NWN2AreaViewer.MouseMode != EMouseMode.Edit || LambWheel.TargetFor(Control.ModifierKeys) != LambWheel.Target.Value)
+            if (NWN2AreaViewer.MouseMode != MouseMode.SelectObjects || LambWheel.TargetFor(Control.ModifierKeys) != LambWheel.Target.Value)
                 return;
 
             NWN2AreaViewer viewer = IxvaBexMainForm.App.GetActiveViewer() as NWN2AreaViewer;
@@ -365,7 +365,7 @@ namespace IxvaBex.NWN2.Views.Input
         /// Selected instances that are not INWN2ScalableObject are skipped, so the result may be
         /// empty.
         /// </summary>
-        private static List<INWN2ScalableObject> ScalableSelection(NWN2AreaViewer cViewer)
+        internal static List<INWN2ScalableObject> ScalableSelection(NWN2AreaViewer cViewer)
         {
             var scalables = new List<INWN2ScalableObject>();
             foreach (INWN2Instance instance in cViewer.SelectedInstances)
@@ -377,7 +377,7 @@ namespace IxvaBex.NWN2.Views.Input
             return scalables;
         }
 
-        private static void ScaleSelection(NWN2AreaViewer cViewer, List<INWN2ScalableObject> cScalables, int iNotches)
+        internal static void ScaleSelection(NWN2AreaViewer cViewer, List<INWN2ScalableObject> cScalables, int iNotches)
         {
             var actions = new List<IEditAction>();
             foreach (INWN2ScalableObject scalable in cScalables)
