@@ -19,7 +19,6 @@ using IxvaBex.NWN2;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.NWN2.Data.ScriptFunctions;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Data.Templates;
@@ -28,13 +27,10 @@ using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.Wizards;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.Data;
-using DaltaVex.ColorPicker;
 using DaltaVex.Actions;
 using DaltaVex.IO.ERF;
 using DaltaVex.IO;
 using DaltaVex.UI;
-using DaltaVex.UI.Options;
-using DaltaVex.UI.PropertyGridControls;
 using DaltaVex.Utils;
 using System.Xml.Serialization;
 using QWhale.Syntax;
@@ -985,7 +981,7 @@ namespace IxvaBex
                 NWN2ScriptViewer cScriptViewer = cViewer as NWN2ScriptViewer;
                 if (cScriptViewer != null)
                 {
-                    cScriptViewer.SaveContents(false, OEIMessageBoxResult.YES);
+                    cScriptViewer.SaveContents(false, OEIMessageBoxResult.Yes);
                     cScripts.Add(cScriptViewer.Script);
                 }
             }

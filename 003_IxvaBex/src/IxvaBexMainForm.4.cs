@@ -522,7 +522,7 @@ namespace IxvaBex
 			}
 			// One answer is passed from viewer to viewer, starting at YES, so a choice made at one
 			// viewer's save prompt carries over to every viewer saved after it.
-			OEIMessageBoxResult result = OEIMessageBoxResult.YES;
+			OEIMessageBoxResult result = OEIMessageBoxResult.Yes;
 			while (tabGroupLeaf != null)
 			{
 				foreach (object obj in tabGroupLeaf.TabPages)

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Crownwood.DotNetMagic.Core;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
@@ -10,24 +9,16 @@ using IxvaBex;
 using IxvaBex.Plugins;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Scripting;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Dialogs;
-using IxvaBex.NWN2.VerifyChecks;
 using IxvaBex.NWN2.IO;
-using IxvaBex.NWN2.IO.IxvaNia;
-using DaltaVex.Crashes;
 using DaltaVex.IO;
-using DaltaVex.IO.ERFFile;
 using DaltaVex.UI;
 using DaltaVex;
 using DaltaVex.Utils;
-using DaltaVex.Utils.SaveGame;
 using OEILocalization;
 using ManagedNWScript;
-using DaltaVex.IO.NWScript;
 using DaltaVex.Downloader;
-using DaltaVex.RichPresence;
 
 namespace IxvaBex
 {

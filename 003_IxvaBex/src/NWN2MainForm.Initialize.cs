@@ -13,10 +13,8 @@ using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO.TalkTable;
 using DaltaVex.NetDisplay;
-using DaltaVex.CodeEditor.NWScript;
 
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Areas;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Campaign;

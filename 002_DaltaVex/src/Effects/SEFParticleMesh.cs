@@ -20,7 +20,7 @@ namespace DaltaVex.Effects
     {
         public override NWN2_GameModelEnums.NWN2_SpecialEffectType EffectType
         {
-            get { return NWN2_GameModelEnums.NWN2_SpecialEffectType.Mesh; }
+            get { return NWN2_GameModelEnums.NWN2_SpecialEffectType.ParticleMesh; }
         }
 
         [ResourceEntry("PFX")]

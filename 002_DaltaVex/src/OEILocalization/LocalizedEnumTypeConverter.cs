@@ -17,18 +17,19 @@ namespace OEILocalization
 		/// <summary>
 		/// The shown name of one enum value.
 		/// </summary>
-		public static string GetLocalizedName( Type cEnumType, object oValue )
+		public static string GetLocalizedEnumString( Enum eValue )
 		{
-			string sName = Enum.GetName( cEnumType, oValue );
+			Type cEnumType = eValue.GetType();
+			string sName = Enum.GetName( cEnumType, eValue );
 			if( sName == null )
-				return oValue.ToString();
+				return eValue.ToString();
 			return RMManager.FindString( cEnumType, RMManager.GetTypeKey( cEnumType ) + "_" + sName ) ?? sName;
 		}
 
 		public override object ConvertTo( ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType )
 		{
 			if( destinationType == typeof(string) && value != null && value.GetType() == EnumType )
-				return GetLocalizedName( EnumType, value );
+				return GetLocalizedEnumString( (Enum)value );
 			return base.ConvertTo( context, culture, value, destinationType );
 		}
 
@@ -39,7 +40,7 @@ namespace OEILocalization
 			{
 				foreach( object oValue in Enum.GetValues( EnumType ) )
 				{
-					if( GetLocalizedName( EnumType, oValue ) == sText )
+					if( GetLocalizedEnumString( (Enum)oValue ) == sText )
 						return oValue;
 				}
 			}

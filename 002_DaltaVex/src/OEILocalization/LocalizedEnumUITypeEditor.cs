@@ -19,7 +19,7 @@ namespace OEILocalization
 			public EnumItem( Type cType, object oValue )
 			{
 				Value = oValue;
-				m_sText = LocalizedEnumTypeConverter.GetLocalizedName( cType, oValue );
+				m_sText = LocalizedEnumTypeConverter.GetLocalizedEnumString( (Enum)oValue );
 			}
 
 			public override string ToString()

@@ -64,6 +64,12 @@ namespace DaltaVex.Utils
 
         public static Control InvokeControl;
 
+        /// <summary>
+        /// Multiply radians by this to get degrees, degrees by the other to get radians.
+        /// </summary>
+        public const float RadToDegMulitplier = (float)(180.0 / Math.PI);
+        public const float DegToRadMultiplier = (float)(Math.PI / 180.0);
+
         #endregion
 
         /// <summary>

@@ -27,6 +27,32 @@ namespace DaltaVex.Utils
 			return Dictionary.Contains( oKey );
 		}
 
+		/// <summary>
+		/// True when a string key equal to sKey but for case is held.
+		/// </summary>
+		public bool ContainsCaseInsensitive( string sKey )
+		{
+			foreach( object oKey in Dictionary.Keys )
+			{
+				if( string.Equals( oKey as string, sKey, StringComparison.OrdinalIgnoreCase ) )
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Moves the value under sOldKey to sNewKey without raising any event; nothing happens
+		/// when sOldKey is not held.
+		/// </summary>
+		public void Rename( string sOldKey, string sNewKey )
+		{
+			if( !InnerHashtable.ContainsKey( sOldKey ) )
+				return;
+			object oValue = InnerHashtable[sOldKey];
+			InnerHashtable.Remove( sOldKey );
+			InnerHashtable[sNewKey] = oValue;
+		}
+
 		public ICollection Keys
 		{
 			get { return Dictionary.Keys; }

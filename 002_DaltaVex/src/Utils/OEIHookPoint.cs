@@ -62,6 +62,18 @@ namespace DaltaVex.Utils
 			set { m_eHookSize = value; }
 		}
 
+		/// <summary>
+		/// The template hooked on this point by default, from a 2DA cell naming it; "" when the
+		/// cell is empty ("" or "****").
+		/// </summary>
+		public string GetDefaultHookableThingNameForHookPoint( string sColumnValue )
+		{
+			if( sColumnValue == null )
+				return string.Empty;
+			string sName = sColumnValue.Trim();
+			return sName == "****" ? string.Empty : sName;
+		}
+
 		public override string ToString()
 		{
 			return m_sName;

@@ -18,6 +18,17 @@ namespace DaltaVex.Utils
 		[field: NonSerialized]
 		public event EventHandler TintChanged;
 
+		public OEITintSet()
+		{
+		}
+
+		public OEITintSet( Color cColor1, Color cColor2, Color cColor3 )
+		{
+			m_cColor1 = cColor1;
+			m_cColor2 = cColor2;
+			m_cColor3 = cColor3;
+		}
+
 		public Color Color1
 		{
 			get { return m_cColor1; }

@@ -17,6 +17,17 @@ namespace DaltaVex.Utils
 		[field: NonSerialized]
 		public event EventHandler UVScrollChanged;
 
+		public OEIUVScrollSet()
+		{
+		}
+
+		public OEIUVScrollSet( float fU, float fV, bool bScroll )
+		{
+			m_fU = fU;
+			m_fV = fV;
+			m_bScroll = bScroll;
+		}
+
 		public bool Scroll
 		{
 			get { return m_bScroll; }

@@ -13,5 +13,13 @@ namespace DaltaVex.Utils
         {
             Extension = sExtension;
         }
+
+        /// <summary>
+        /// The first extension of the list is the one used.
+        /// </summary>
+        public ResourceEntryAttribute(string[] sExtensions)
+        {
+            Extension = sExtensions.Length > 0 ? sExtensions[0] : "";
+        }
     }
 }

@@ -3,7 +3,6 @@ using DaltaVex.UI;
 
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.NWN2.Data.Module;
 using IxvaBex.Plugins;
 
 namespace IxvaBex.Plugins

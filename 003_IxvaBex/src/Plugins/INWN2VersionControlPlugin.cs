@@ -1,12 +1,10 @@
 using System;
 
 using DaltaVex.IO;
-using DaltaVex.IO.DiffControl;
 using DaltaVex.UI;
 
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.NWN2.Data.Module;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views;
 

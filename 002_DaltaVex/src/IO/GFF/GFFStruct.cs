@@ -67,7 +67,7 @@ namespace DaltaVex.IO.GFF
         /**
          * Get byte of field named sIndex but detect and handle errors.  Return the supplied 'safe' bDefault value on error.
          */
-        public byte GetByteSafe(string sIndex, byte bDefault)
+        public byte GetByteSafe(string sIndex, byte bDefault = 0)
         {
             // The default applies only when the label is absent. A field of another type returns
             // whatever its own accessor gives: 0 for a struct or void-data field, and a Convert
@@ -103,7 +103,7 @@ namespace DaltaVex.IO.GFF
         /**
          * Get dword of field named sIndex but detect and handle errors.  Return the supplied 'safe' dwDefault value on error.
          */
-        public uint GetDwordSafe(string sIndex, uint bDefault)
+        public uint GetDwordSafe(string sIndex, uint bDefault = 0)
         {
             return (this[sIndex])?.ValueDword ?? bDefault;
         }
@@ -111,7 +111,7 @@ namespace DaltaVex.IO.GFF
         /**
          * Get int of field named sIndex but detect and handle errors.  Return the supplied 'safe' iDefault value on error.
          */
-        public int GetIntSafe(string sIndex, int bDefault)
+        public int GetIntSafe(string sIndex, int bDefault = 0)
         {
             return (this[sIndex])?.ValueInt ?? bDefault;
         }
@@ -135,7 +135,7 @@ namespace DaltaVex.IO.GFF
         /**
          * Get float of field named sIndex but detect and handle errors.  Return the supplied 'safe' fDefault value on error.
          */
-        public float GetFloatSafe(string sIndex, float bDefault)
+        public float GetFloatSafe(string sIndex, float bDefault = 0)
         {
             return (this[sIndex])?.ValueFloat ?? bDefault;
         }

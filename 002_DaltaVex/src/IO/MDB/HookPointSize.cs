@@ -8,5 +8,8 @@ namespace DaltaVex.IO.MDB
         StandardDoor = 0,
         LargeDoor = 1,
         GateDoor = 2,
+        None = 3,
+        Any = 4,
+        Default = 5,
     }
 }

@@ -8,5 +8,11 @@ namespace DaltaVex.IO.MDB
         Door = 0,
         Accessory = 1,
         None = 2,
+        HookPointSurface = 3,
+        Any = 4,
+        Default = 5,
+        Strict = 6,
+        Free = 7,
+        Attached = 8,
     }
 }

@@ -11,6 +11,12 @@ namespace DaltaVex.IO.MDB
     {
         None = 0,
         NeedToBeAbleToResave = 1,
-        Minimal = 2
+        Minimal = 2,
+        BoundsOnly = 4,
+        ExternalReference = 8,
+        HookPoints = 16,
+        HookPointsOnly = 32,
+        LoadModelNodes = 64,
+        Meshes = 128
     }
 }

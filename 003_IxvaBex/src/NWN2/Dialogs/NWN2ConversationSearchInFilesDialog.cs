@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.Views.ConversationEditor;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;

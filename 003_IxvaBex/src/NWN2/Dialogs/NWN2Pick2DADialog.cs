@@ -136,8 +136,8 @@ namespace IxvaBex.NWN2.Dialogs
 
 		private void Populate()
 		{
-			// 2DA entries only, with DLG, NCS and NSS files left out of the search.
-			foreach (IResourceEntry cEntry in DaltaVex.IO.ResourceManager.Instance.FindEntriesByType(ObleLorTypes.GetResourceType("2DA"), ResourceSearchRestriction.NoDLGFiles | ResourceSearchRestriction.NoNCSFiles | ResourceSearchRestriction.NoNSSFiles))
+			// 2DA entries only, from every kind of repository.
+			foreach (IResourceEntry cEntry in DaltaVex.IO.ResourceManager.Instance.FindEntriesByType(ObleLorTypes.GetResourceType("2DA"), ResourceSearchRestriction.All))
 			{
 				listBoxTwoDAs.Items.Add(cEntry);
 			}

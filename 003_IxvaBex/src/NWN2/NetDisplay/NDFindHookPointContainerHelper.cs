@@ -5,13 +5,10 @@ using System.Numerics;
 
 using DaltaVex.Windows;
 using DaltaVex.Utils;
-using DaltaVex.IO.NWScript;
-using DaltaVex.Threading;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.NetDisplay;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.ScriptDebugger;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.TypedCollections;
@@ -400,7 +397,7 @@ namespace IxvaBex.NWN2.NetDisplay
 						NWN2NetDisplayManager cManager = NWN2NetDisplayManager.Instance;
 						cManager.BeginSynchronizedOperation();
 						int id = ((NetDisplayManager)cManager).PlaceTile(m_cWindow, m_iX, m_iY);
-						cManager.WaitForMessageSynchronous(NetDisplayMessageType.Placetile_Response, out m_cTile, id);
+						cManager.WaitForMessageSynchronous(NetDisplayMessageType.PlaceTileAck, out m_cTile, id);
 						cManager.EndSynchronizedOperation();
 					}
 
@@ -417,7 +414,7 @@ namespace IxvaBex.NWN2.NetDisplay
 				NWN2NetDisplayManager cManager = NWN2NetDisplayManager.Instance;
 				cManager.BeginSynchronizedOperation();
 				int id = ((NetDisplayManager)cManager).Pick(cWindow, iX, iY, true);
-				cManager.WaitForMessageSynchronous(NetDisplayMessageType.Pick_Response, out m_cObjects, id);
+				cManager.WaitForMessageSynchronous(NetDisplayMessageType.PickResults, out m_cObjects, id);
 				cManager.EndSynchronizedOperation();
 			}
 		}

@@ -12,7 +12,7 @@ using IxvaBex.NWN2.IO;
 using DaltaVex;
 using DaltaVex.NetDisplay;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 

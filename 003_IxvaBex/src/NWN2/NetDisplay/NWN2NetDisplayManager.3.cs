@@ -8,7 +8,6 @@ using ManagedElectron;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.GameIntegration;
 using IxvaBex.NWN2.Views;
 
 using DaltaVex.Utils;
@@ -16,9 +15,8 @@ using DaltaVex.NetDisplay;
 using DaltaVex.IO.TwoDA;
 using IE = ManagedElectron.GraphicsOptions.NWN2_GraphicsOptionsSelector;
 using SO = ManagedElectron.GraphicsOptions.NWN2_SceneOptionsSelector;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using IxvaBex.NWN2.IO;
-using IxvaBex.Rendering;
 
 namespace IxvaBex.NWN2.NetDisplay
 {
@@ -155,7 +153,7 @@ namespace IxvaBex.NWN2.NetDisplay
                 {
                     aPreviousSequenceNumbers.Add
                     (
-                        this.SendMoveObjects(cMove.Objects, ChangeType.Single, cMove.Change.SnapToWalkmesh, cMove.Change.NewPosition)
+                        this.SendMoveObjects(cMove.Objects, ChangeType.Absolute, cMove.Change.SnapToWalkmesh, cMove.Change.NewPosition)
                     );
                 }
 
@@ -206,7 +204,7 @@ namespace IxvaBex.NWN2.NetDisplay
 
             // The move is sent to the display, and the local position is set right away so the
             // editor does not wait for the network copy.
-            MoveObjects(cObjects, ChangeType.Single, e.SnapToWalkmesh, e.NewPosition);
+            MoveObjects(cObjects, ChangeType.Absolute, e.SnapToWalkmesh, e.NewPosition);
 
             foreach (DaltaVex.NetDisplay.NetDisplayObject cObject in cObjects)
             {
@@ -224,7 +222,7 @@ namespace IxvaBex.NWN2.NetDisplay
                 return;
 
             NetDisplayObjectCollection cObjects = Objects.GetObjectsByTag(templateInfo);
-            RotateObjects(cObjects, ChangeType.Single, templateInfo.Orientation);
+            RotateObjects(cObjects, ChangeType.Absolute, templateInfo.Orientation);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ using DaltaVex.IO.TwoDA;
 using NWN2Game;
 
 using DaltaVex.NetDisplay;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
@@ -385,7 +385,7 @@ namespace IxvaBex.NWN2.NetDisplay
 
                 // A quiver is filed under Attach_Quiver, where the removal loop finds it on the
                 // next refresh.
-                cNDM.Attachments[(int)eAttachType].Add(new AttachmentObjectMatrixTuple(cLeftNDM, DaltaVex.OEIMath.RHMatrix.Identity ));
+                cNDM.Attachments[(int)eAttachType].Add(new AttachmentObjectMatrixTuple(cLeftNDM, DaltaVex.TORMERENMath.RHMatrix.Identity ));
 
                 cLeftNDM.Scale = weapon_scale;
             }    
@@ -410,7 +410,7 @@ namespace IxvaBex.NWN2.NetDisplay
                 UpdateAppearanceForItem(cRightHandInstance, cRightNDM, true);
 
                 // The right hand always goes to Attach_Weapon_R, with no quiver check.
-                cNDM.Attachments[ (int)NWN2_Attach.Attach_Weapon_R ].Add( new AttachmentObjectMatrixTuple( cRightNDM, DaltaVex.OEIMath.RHMatrix.Identity ) );
+                cNDM.Attachments[ (int)NWN2_Attach.Attach_Weapon_R ].Add( new AttachmentObjectMatrixTuple( cRightNDM, DaltaVex.TORMERENMath.RHMatrix.Identity ) );
 
                 cRightNDM.Scale = weapon_scale;
             }
@@ -536,7 +536,7 @@ namespace IxvaBex.NWN2.NetDisplay
                     cNDM.Scene.Objects.Add( cSEF );
 
                 SetUpNetDisplaySEF( cInstance.AppearanceSEF, cSEF, cNDM );
-                AttachObject( cSEF, cNDM, NWN2_Attach.Attach_Root, DaltaVex.OEIMath.RHMatrix.Identity );
+                AttachObject( cSEF, cNDM, NWN2_Attach.Attach_Root, DaltaVex.TORMERENMath.RHMatrix.Identity );
                 // Subscribed each time an effect is created; balanced by the removal at the start
                 // of every refresh.
                 cNDM.PositionChanged += new PositionChangedHandler( HandleCreatureWithSpecialEffectsPositionChanged );
@@ -576,7 +576,7 @@ namespace IxvaBex.NWN2.NetDisplay
                     // Each effect is snapped to the creature's position whenever the creature
                     // moves, then passed to MoveObjects with that position as the desired one.
                     cSEF.Position = cCreature.Position;
-                    MoveObjects( new NetDisplayObjectCollection() { cSEF }, DaltaVex.NetDisplay.ChangeType.GetOutsideCollidersFromModelHooksAndAdjustDesiredPos, false, cSEF.Position );
+                    MoveObjects( new NetDisplayObjectCollection() { cSEF }, DaltaVex.NetDisplay.ChangeType.Absolute, false, cSEF.Position );
                 }
             }
         }

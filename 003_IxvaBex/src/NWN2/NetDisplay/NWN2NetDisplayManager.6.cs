@@ -12,7 +12,6 @@ using DaltaVex.IO.TwoDA;
 using DaltaVex.IO.MDB;
 
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.Properties;
 using IxvaBex.NWN2.Data.Instances;
 
 namespace IxvaBex.NWN2.NetDisplay

@@ -12,35 +12,19 @@ using ManagedNWScript;
 
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
-using DaltaVex.NDB;
 using DaltaVex.Utils;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI.ColorPickerTDA;
 using OEILocalization;
-using DaltaVex.StringTableUtils;
 
 using IxvaBex;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.LayerEffects;
 using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.Messages;
-using IxvaBex.NWN2.Helpers;
 using IxvaBex.NWN2.Groups;
-using IxvaBex.NWN2.NDB;
-using IxvaBex.NWN2.NDB.Conversations;
-using IxvaBex.NWN2.NDB.Scripts;
-using IxvaBex.NWN2.Global;
-using IxvaBex.NWN2.Helpers.Messages;
-using IxvaBex.GFFTree;
-using IxvaBex.NWN2.Worlds;
-using IxvaBex.NWN2.Views.PlaceableGlobalSpawn;
-using IxvaBex.NWN2.Views.GameObjectInspector;
-using IxvaBex.NWN2.Blueprints;
 
 namespace IxvaBex.NWN2.NetDisplay
 {
@@ -265,7 +249,7 @@ namespace IxvaBex.NWN2.NetDisplay
 
             // The display is told to move first, then the local NDO positions are brought into
             // line with the tile.
-            MoveObjects(cNDMs, DaltaVex.NetDisplay.ChangeType.Position, false, cTile.Position);
+            MoveObjects(cNDMs, DaltaVex.NetDisplay.ChangeType.Absolute, false, cTile.Position);
 
             foreach (NetDisplayObject cNDM in cNDMs)
             {
@@ -503,7 +487,7 @@ namespace IxvaBex.NWN2.NetDisplay
                             // A placed effect is shown in two parts. The helper model follows
                             // PlacedEffectHelper, while the effect itself follows PlacedEffect,
                             // whichever bit caused the change.
-                            if (cObject.GetDisplayType() == NetDisplayType.SEF)
+                            if (cObject.GetDisplayType() == NetDisplayType.NETDISPLAY_TYPE_SEF)
                             {
                                 cObject.Visible = (eNewFilter & NWN2InstanceFilter.PlacedEffectHelper) != 0;
                                 (cObject as NetDisplaySEF).SetVisibleOnSEF((eNewFilter & NWN2InstanceFilter.PlacedEffect) != 0);
@@ -701,7 +685,7 @@ namespace IxvaBex.NWN2.NetDisplay
 
             BeginSynchronizedOperation();
             Int32 iMessageNumber = TestIsValidWalkmeshLocation(cNDO);
-            WaitForMessageSynchronous(NetDisplayMessageType.TestIsValidWalkmeshLocation, out aReturn, iMessageNumber);
+            WaitForMessageSynchronous(NetDisplayMessageType.IsValidWalkmehsLocation, out aReturn, iMessageNumber);
             EndSynchronizedOperation();
 
             // The reply's first four bytes are read as a little-endian Int32, and only 1 means

@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using DaltaVex.NetDisplay;
 using IxvaBex.NWN2.Data.Instances;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using IxvaBex.NWN2.Data;
 using System.Windows.Forms;
 using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.IO.BIF;
-using DaltaVex.IO.KeyList;
 using System.Drawing;
 using System.Resources;
 

@@ -120,7 +120,7 @@ namespace IxvaBex.NWN2.UI
                             NetDisplayObjectCollection ListToMove = new NetDisplayObjectCollection();
                             ListToMove.Add(cViewer.StartLocation);
 
-                            NWN2NetDisplayManager.Instance.MoveObjects(ListToMove, ChangeType.Complete, false, cViewer.StartLocation.Position);
+                            NWN2NetDisplayManager.Instance.MoveObjects(ListToMove, ChangeType.Absolute, false, cViewer.StartLocation.Position);
                         }
                     }
 

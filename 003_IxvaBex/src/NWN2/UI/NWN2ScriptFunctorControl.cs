@@ -110,7 +110,7 @@ namespace IxvaBex.NWN2.UI
 			resources.ApplyResources(this.resourceEntryUIControl1, "resourceEntryUIControl1");
 			this.resourceEntryUIControl1.Name = "resourceEntryUIControl1";
 			this.resourceEntryUIControl1.Resource = null;
-			this.resourceEntryUIControl1.ResourceRestriction = DaltaVex.IO.ResourceSearchRestriction.Normal;
+			this.resourceEntryUIControl1.ResourceRestriction = DaltaVex.IO.ResourceSearchRestriction.All;
 			this.resourceEntryUIControl1.ResourceType = 0;
 			this.resourceEntryUIControl1.ResourceChanged += new System.EventHandler(this.resourceEntryUIControl1_ResourceChanged);
 			// 

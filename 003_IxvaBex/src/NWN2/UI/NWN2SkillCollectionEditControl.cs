@@ -11,7 +11,6 @@ using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 using GlacialComponents.Controls.GTLCommon;
-using IxvaBex.Common;
 using OEILocalization;
 using IxvaBex.NWN2.Data;
 using System.Globalization;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using IxvaBex.NWN2.Data.Fields;
 using DaltaVex.Utils;
 using OEILocalization;
 using IxvaBex.NWN2.Data.Templates;

@@ -4,10 +4,8 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using DaltaVex.IO.IFF;
 using DaltaVex.Utils;
 using WMPLib;
-using IxvaBex.Common;
 using OEILocalization;
 using IxvaBex.NWN2.Data;
 

@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using DaltaVex.IO.IFF;
 using DaltaVex.IO.SSF;
 using OEILocalization;
 using IxvaBex.NWN2.Data;

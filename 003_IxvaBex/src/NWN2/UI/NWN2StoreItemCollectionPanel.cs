@@ -10,7 +10,6 @@ using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.Campaigns;
 using IxvaBex.NWN2.Data.TypedCollections;
 using DaltaVex.Utils;
 

@@ -81,7 +81,7 @@ namespace IxvaBex.NWN2.UI
         public event EventHandler TagChosen;
         private bool m_bLoaded = false;
         private bool m_bFilterByType = false;
-        private NWN2ObjectType m_eFilterType = NWN2ObjectType.None;
+        private NWN2ObjectType m_eFilterType = default(NWN2ObjectType);
         private System.Windows.Forms.Panel panel1;
         private TextBox textBoxTag;
             #endregion

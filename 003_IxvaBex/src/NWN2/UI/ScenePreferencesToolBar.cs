@@ -8,7 +8,6 @@ using TD.SandBar;
 
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
-using DaltaVex.UI.Design;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.UI

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Specialized;
 
 using DaltaVex.UI;
-using DaltaVex.UI.Design;
 using DaltaVex.Utils;
 
 
@@ -44,7 +43,7 @@ namespace IxvaBex.NWN2.UI
             // 
             // flowPanel1
             // 
-            this.flowPanel1.FlowDirection = DaltaVex.UI.FlowPanelDirection.TopDown;
+            this.flowPanel1.FlowDirection = DaltaVex.UI.FlowPanelDirection.TopToBottom;
             resources.ApplyResources(this.flowPanel1, "flowPanel1");
             this.flowPanel1.Name = "flowPanel1";
             this.flowPanel1.Spacing = 2;

@@ -9,8 +9,6 @@ using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Views.Property_Inspectors;
-using DaltaVex.Utils.Graph;
 using IxvaBex.NWN2.NetDisplay;
 
 namespace IxvaBex.NWN2.Views

@@ -14,7 +14,7 @@ using Crownwood.DotNetMagic.Controls;
 
 using DaltaVex.NetDisplay;
 using DaltaVex.Actions;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
 using DaltaVex.Utils;

@@ -1360,7 +1360,7 @@ namespace IxvaBex.NWN2.Views
 				// that is not found in the list, with index -1, gets no undo entry.
 				int index = hoInstanceList.IndexOf(hoNewInstance);
 				if (index != -1)
-					ActionManager.Manager.AddAction(new ListChangeAction(hoInstanceList, hoNewInstance, index, ListChangeType.Addition));
+					ActionManager.Manager.AddAction(new ListChangeAction(hoInstanceList, hoNewInstance, index, ListChangeType.Insert));
 			}
 
 			return hoNewInstance;
@@ -1424,7 +1424,7 @@ namespace IxvaBex.NWN2.Views
 					// instance per step.
 					int index = hoInstanceList.IndexOf(hoNewInstance);
 					if (index != -1)
-						ActionManager.Manager.AddAction(new ListChangeAction(hoInstanceList, hoNewInstance, index, ListChangeType.Addition));
+						ActionManager.Manager.AddAction(new ListChangeAction(hoInstanceList, hoNewInstance, index, ListChangeType.Insert));
 				}
 
 				// Turn off the floaty height of the new display objects.
@@ -2358,7 +2358,7 @@ namespace IxvaBex.NWN2.Views
 								
 								// The undo entry records the current index, so it must be added
 								// before the blueprint is removed from the list.
-								ActionManager.Manager.AddAction(new ListChangeAction(hoList, item, hoList.IndexOf(item),ListChangeType.Delete));
+								ActionManager.Manager.AddAction(new ListChangeAction(hoList, item, hoList.IndexOf(item),ListChangeType.Remove));
 
 								string resFileName = Path.Combine(dir.DirectoryName, item.Resource.FullName);
 								// A missing file, or an error while deleting, is ignored. The

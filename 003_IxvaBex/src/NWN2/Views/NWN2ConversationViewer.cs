@@ -18,7 +18,6 @@ using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Dialogs;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views;
-using IxvaBex.Properties;
 using OEILocalization;
 using DaltaVex.Actions;
 using DaltaVex.IO;
@@ -1086,7 +1085,7 @@ namespace IxvaBex.NWN2.Views
             // textEdit
             // 
             resources.ApplyResources(this.textEdit, "textEdit");
-            this.textEdit.GenderType = DaltaVex.Utils.BWLanguages.Gender.Masculine_Feminine;
+            this.textEdit.GenderType = DaltaVex.Utils.BWLanguages.Gender.Male;
             this.textEdit.LocalizedText = null;
             this.textEdit.Multiline = true;
             this.textEdit.Name = "textEdit";
@@ -2150,7 +2149,7 @@ namespace IxvaBex.NWN2.Views
 
 			OEIExoLocString cLocString = new OEIExoLocString();
 			string sDefaultText = TalkTable.Instance[10336].String;
-			cLocString.Add(BWLanguages.CurrentLanguage, BWLanguages.Gender.Masculine_Feminine).Value = sDefaultText;
+			cLocString.Add(BWLanguages.CurrentLanguage, BWLanguages.Gender.Male).Value = sDefaultText;
 			cDialog.LocalizedText = cLocString;
 
 			if(cParent == null)
@@ -2159,9 +2158,9 @@ namespace IxvaBex.NWN2.Views
 			}
 			else
 			{
-				// The prompt text depends on where the line goes: the top level, under a Flow or
+				// The prompt text depends on where the line goes: the top level, under an Entry or
 				// StartingEntry connector, or under anything else.
-				if(cParent.Type == NWN2ConversationConnectorType.Flow || cParent.Type == NWN2ConversationConnectorType.StartingEntry)
+				if(cParent.Type == NWN2ConversationConnectorType.Entry || cParent.Type == NWN2ConversationConnectorType.StartingEntry)
 				{
 					cDialog.labelPrompt.Text = TalkTable.Instance[67056].String;
 				}
@@ -2220,11 +2219,11 @@ namespace IxvaBex.NWN2.Views
 					return;
 				}
 
-				// Rejected pairs are: parent and destination of the same type; a Flow or
+				// Rejected pairs are: parent and destination of the same type; an Entry or
 				// StartingEntry parent with a StartingEntry destination; a StartingEntry parent
-				// with a Flow or StartingEntry destination. For example, a Reply parent may link
-				// to a Flow line but not to another Reply.
-				if(cParent.Type == cLinkDestination.OwningConnector.Type || ((cParent.Type == NWN2ConversationConnectorType.Flow || cParent.Type == NWN2ConversationConnectorType.StartingEntry) && cLinkDestination.OwningConnector.Type == NWN2ConversationConnectorType.StartingEntry) || ((cLinkDestination.OwningConnector.Type == NWN2ConversationConnectorType.Flow || cLinkDestination.OwningConnector.Type == NWN2ConversationConnectorType.StartingEntry) && cParent.Type == NWN2ConversationConnectorType.StartingEntry))
+				// with an Entry or StartingEntry destination. For example, a Reply parent may link
+				// to an Entry line but not to another Reply.
+				if(cParent.Type == cLinkDestination.OwningConnector.Type || ((cParent.Type == NWN2ConversationConnectorType.Entry || cParent.Type == NWN2ConversationConnectorType.StartingEntry) && cLinkDestination.OwningConnector.Type == NWN2ConversationConnectorType.StartingEntry) || ((cLinkDestination.OwningConnector.Type == NWN2ConversationConnectorType.Entry || cLinkDestination.OwningConnector.Type == NWN2ConversationConnectorType.StartingEntry) && cParent.Type == NWN2ConversationConnectorType.StartingEntry))
 				{
 					MessageBox.Show(RMManager.GetString(GetType(), "ES_NWN2ConversationViewer_InsertLink_MessageBox"), RMManager.GetString(GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;

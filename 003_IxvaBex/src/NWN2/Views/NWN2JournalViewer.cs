@@ -13,9 +13,6 @@ namespace IxvaBex.NWN2.Views
 	using IxvaBex.NWN2.Data;
 	using IxvaBex.NWN2.Data.Journal;
 	using IxvaBex.NWN2.Data.Blueprints;
-	using IxvaBex.NWN2.Data.ModuleProperties;
-	using IxvaBex.NWN2.Data.ScriptDebugger;
-	using IxvaBex.NWN2.World;
 	using DaltaVex.UI;
 	using DaltaVex.Utils;
 	using DaltaVex.Actions;

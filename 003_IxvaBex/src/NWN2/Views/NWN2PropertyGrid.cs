@@ -7,7 +7,6 @@ using System.Xml;
 using System.IO;
 using VisualHint.SmartPropertyGrid;
 using Crownwood.DotNetMagic.Controls;
-using MWC;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Instances;
@@ -18,7 +17,7 @@ using DaltaVex.Actions;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 using DaltaVex.NetDisplay;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.IO;
 using System.Numerics;
 using ButtonItem = TD.SandBar.ButtonItem;
@@ -1720,6 +1719,19 @@ namespace IxvaBex.NWN2.Views
 		{
 			if(this.propertyGrid.Visible)
 				this.propertyGrid.Refresh();
+		}
+
+		/// <summary>
+		/// A text editor shown in place of a value starts with its whole text selected, so typing
+		/// replaces the value.
+		/// </summary>
+		private void smartPropertyGrid_InPlaceCtrlVisible(object sender, VisualHint.SmartPropertyGrid.InPlaceCtrlVisibleEventArgs e)
+		{
+			TextBoxBase cTextBox = e.InPlaceCtrl as TextBoxBase;
+			if (cTextBox != null)
+			{
+				cTextBox.SelectAll();
+			}
 		}
 
         /// <summary>

@@ -9,11 +9,11 @@ using System.Text;
 using System.Windows.Forms;
 
 using IxvaBex;
-using IxvaBex.ZALMETRA.Data;
-using IxvaBex.ZALMETRA.Data.Blueprints;
-using IxvaBex.ZALMETRA.Data.TypedCollections;
-using IxvaBex.ZALMETRA.Wizards;
-using IxvaBex.ZALMETRA.UI;
+using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.Blueprints;
+using IxvaBex.NWN2.Data.TypedCollections;
+using IxvaBex.NWN2.Wizards;
+using IxvaBex.NWN2.UI;
 
 using DaltaVex.IO.BIF;
 using DaltaVex.UI;
@@ -22,16 +22,11 @@ using ResourceTypes = DaltaVex.UI.ResourceTypes;
 using ModuleResourceType = IxvaBex.Data.ModuleResourceType;
 using DaltaVex;
 using DaltaVex.IO;
-using IxvaBex.ZALMETRA.Data.ScriptSources;
-using IxvaBex.ZALMETRA.Views.PropertyGridSetters;
 using OEILocalization;
-using DaltaVex.Threading;
 using System.Linq;
-using IxvaBex.ZALMETRA.Data.Satchels;
-using IxvaBex.ComponentModel;
 
 
-namespace IxvaBex.ZALMETRA.Views
+namespace IxvaBex.NWN2.Views
 {
 	/// <summary>
 	/// A list of areas in a module.
@@ -671,7 +666,7 @@ namespace IxvaBex.ZALMETRA.Views
 				return;
 			}
 
-			OEIMessageBoxResult eBoxResult = OEIMessageBoxResult.YesAll;
+			OEIMessageBoxResult eBoxResult = OEIMessageBoxResult.YesToAll;
 
 
 

@@ -5,8 +5,6 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 	using OEILocalization;
 	using DaltaVex.IO;
 	using DaltaVex.IO.TalkTable;
-	using IxvaBex.NWN2.Dialogs.NewAreaWizard;
-	using IxvaBex.NWN2.Dialogs.ContentTagging;
 	using System.Threading;
 
 	using System;
@@ -25,7 +23,6 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 	using IxvaBex.NWN2.Data;
 
 	using IxvaBex.NWN2.Data.Campaign;
-	using IxvaBex.NWN2.UI.ContainerControls;
 
 	/// <summary>
 	/// Scans the module, talk table, haks, campaign and music into a ContentManager, then stages
@@ -175,17 +172,17 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 					string sAreaTRXName = System.IO.Path.Combine(m_module.Repository.DirectoryName, area.Name + ".trx");
 					if (System.IO.File.Exists(sAreaTRXName))
 					{
-						m_manager.AddFile(true, sAreaTRXName, DownloadableResource.FileType.FileType_Module);
+						m_manager.AddFile(true, sAreaTRXName, DownloadableResource.FileType.DirectoryEntry);
 					}
 				}
-				m_manager.AddDirectoryRepositoryContents(true, m_module.Repository, DownloadableResource.FileType.FileType_Module);
+				m_manager.AddDirectoryRepositoryContents(true, m_module.Repository, DownloadableResource.FileType.DirectoryEntry);
 			}
 
 			// A custom talk file is added only when its name is non-null and non-empty. Its path
 			// is relative to the talk table's custom directory.
 			if (null != m_module.ModuleInfo.CustomTalkFile && m_module.ModuleInfo.CustomTalkFile.Length > 0)
 			{
-				m_manager.AddFile(true, Path.Combine(TalkTable.Instance.CustomTalkTableDirectory, m_module.ModuleInfo.CustomTalkFile), DownloadableResource.FileType.FileType_CustomTalk);
+				m_manager.AddFile(true, Path.Combine(TalkTable.Instance.CustomTalkTableDirectory, m_module.ModuleInfo.CustomTalkFile), DownloadableResource.FileType.Tlk);
 			}
 
 			if (!m_bSkipHak)
@@ -196,7 +193,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 					ERFResourceRepository rep = erf as ERFResourceRepository;
 					if (rep != null)
 					{
-						m_manager.AddFile(true, rep.Name, DownloadableResource.FileType.FileType_Hak);
+						m_manager.AddFile(true, rep.Name, DownloadableResource.FileType.Hak);
 					}
 				}
 			}
@@ -209,7 +206,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 					DirectoryResourceRepository dir_rep = cam_rep as DirectoryResourceRepository;
 					if (dir_rep != null)
 					{
-						m_manager.AddDirectoryRepositoryContents(false, dir_rep, DownloadableResource.FileType.FileType_Module);
+						m_manager.AddDirectoryRepositoryContents(false, dir_rep, DownloadableResource.FileType.DirectoryEntry);
 					}
 				}
 			}
@@ -332,7 +329,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 					sMusicResource = sMusicResource + ".bmu";
 					if (File.Exists(sMusicResource))
 					{
-						m_manager.AddFile(true, sMusicResource, DownloadableResource.FileType.FileType_Music);
+						m_manager.AddFile(true, sMusicResource, DownloadableResource.FileType.Music);
 					}
 				}
 			}
@@ -407,7 +404,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 				// 1) We are not overloading the main thread with unnecessary events
 				// 2) We are not leaving the UI unresponsive for long periods of time while the
 				//    main thread is processing notifications.
-				if (eType == ContentManager.NotificationType.BytesComplete)
+				if (eType == ContentManager.NotificationType.ProgressCompress)
 				{
 					if (Environment.TickCount - m_shortTickCount < 250)
 					{
@@ -420,7 +417,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 			}
 			switch (eType)
 			{
-				case ContentManager.NotificationType.Begin:
+				case ContentManager.NotificationType.BeginCompress:
 					labelCurrentAction.Text = m_manager.CancelAction ? RMManager.GetString(this.GetType(), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_CancelingMessage") : RMManager.GetString(this.GetType(), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_StagingLabel") + sName;
 					progressCurrent.Maximum = (int)Math.Min(lSize, (long)Int32.MaxValue);
 					progressCurrent.Value = 0;
@@ -428,7 +425,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 					m_nCurrentFileCompleteBytes = 0;
 					m_sCurrentFile = sName;
 					break;
-				case ContentManager.NotificationType.BytesComplete:
+				case ContentManager.NotificationType.ProgressCompress:
 					// Total bar runs in KB to match the Maximum set in completeScan and
 					// btnStage_Click.
 					progressTotal.Value = (int)Math.Min(m_nBytesDone / 1024, (long)Int32.MaxValue);

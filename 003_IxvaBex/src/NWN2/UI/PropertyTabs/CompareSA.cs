@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DaltaVex.IO.TalkTable;
-using IxvaBex.NWN2.Data.Rules;
 
 namespace IxvaBex.NWN2.UI.PropertyTabs
 {

@@ -1,7 +1,6 @@
 #region Using Directives
 
 
-using IxvaBex.NWN2.UI.Panels;
 using IxvaBex.NWN2.Views;
 
 #endregion //Using Directives

@@ -7,15 +7,10 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using DaltaVex.Utils;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.Data;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
-using DaltaVex.Graphics.Electron;
 using DaltaVex.NetDisplay;
-using DaltaVex.Graphics;
-using DaltaVex.Graphics.Textures;
-using DaltaVex.OEIMath;
-using DaltaVex.Install;
+using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
@@ -1146,11 +1141,11 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				NetDisplayObjectCollection additions = new NetDisplayObjectCollection();
 				additions.Add(cCreatureObject);
 				cCreatureObject.Position = new System.Numerics.Vector3(0f, 0f, 0f);
-				cCreatureObject.Orientation = DaltaVex.OEIMath.RHQuaternion.RotationZ((float)Math.PI);
+				cCreatureObject.Orientation = DaltaVex.TORMERENMath.RHQuaternion.RotationZ((float)Math.PI);
 
 				//put it in the scene
 				NWN2NetDisplayManager.Instance.MoveObjects(additions, DaltaVex.NetDisplay.ChangeType.Absolute, false, System.Numerics.Vector3.Zero);
-				NWN2NetDisplayManager.Instance.RotateObject(cCreatureObject, DaltaVex.NetDisplay.ChangeType.Absolute, DaltaVex.OEIMath.RHQuaternion.Identity);
+				NWN2NetDisplayManager.Instance.RotateObject(cCreatureObject, DaltaVex.NetDisplay.ChangeType.Absolute, DaltaVex.TORMERENMath.RHQuaternion.Identity);
 
 				//focus the camera on it
 				electronPanel.FocusOn(new System.Numerics.Vector3(0, 0, 1f));

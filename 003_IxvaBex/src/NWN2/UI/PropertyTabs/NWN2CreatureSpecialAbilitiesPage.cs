@@ -24,7 +24,6 @@ using TD.SandBar;
 using GlacialComponents.Controls.GlacialTreeList;
 using GlacialComponents.Controls.GTLCommon;
 
-using IxvaBex.Common;
 using RM = OEILocalization.RMManager;
 #endregion
 

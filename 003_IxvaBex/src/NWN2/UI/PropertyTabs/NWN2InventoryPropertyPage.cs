@@ -1,4 +1,3 @@
-using ManagedViews;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;

@@ -1,4 +1,3 @@
-using ManagedViews;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Views;
 using DaltaVex.Utils;

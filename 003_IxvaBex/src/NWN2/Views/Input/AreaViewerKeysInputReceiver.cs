@@ -17,8 +17,7 @@ using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.Actions;
 using DaltaVex.IO;
 using DaltaVex.NetDisplay;
-using DaltaVex.OEIMath;
-using DaltaVex.StringTable;
+using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
 
 namespace IxvaBex.NWN2.Views.Input
@@ -300,7 +299,7 @@ namespace IxvaBex.NWN2.Views.Input
 				}
 
                 NetDisplayManager.Instance.SetFloatyHeight(ndoc, true);
-				NetDisplayManager.Instance.MoveObjects(ndoc,ChangeType.Decrementing,true, new Vector3(0,0,0));
+				NetDisplayManager.Instance.MoveObjects(ndoc,ChangeType.Relative,true, new Vector3(0,0,0));
 
 			}
 		}

@@ -88,7 +88,7 @@ namespace IxvaBex.NWN2.Views.Input
 
                 int nSequence = NWN2NetDisplayManager.Instance.Pick(m_cPanel.NDWindow, eArgs.X, eArgs.Y, false);
 
-                NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.PickResult, out arPickResults, nSequence);
+                NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.PickResults, out arPickResults, nSequence);
                 NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
                 if (arPickResults != null)

@@ -17,7 +17,6 @@ using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Groups;
 using IxvaBex.NWN2.Views.Input;
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.NetDisplay.NI;
 using System.Numerics;
 
 namespace IxvaBex.NWN2.Views.Input
@@ -530,7 +529,7 @@ namespace IxvaBex.NWN2.Views.Input
                                 NWN2NetDisplayManager.Instance.SetFloatyHeight(toUpdate, true);
                                 if (cCopy is INWN2SituatedInstance)
                                 {
-                                    NetDisplayManager.Instance.MoveObjects(toUpdate, ChangeType.ABSOLUTE, false, (Vector3)(cCopy as INWN2SituatedInstance).Position);
+                                    NetDisplayManager.Instance.MoveObjects(toUpdate, ChangeType.Absolute, false, (Vector3)(cCopy as INWN2SituatedInstance).Position);
                                 }
                             }
                         }
@@ -853,7 +852,7 @@ namespace IxvaBex.NWN2.Views.Input
                     if ( cSituatedInstance != null )
                     {
                         cNDO.Position = (Vector3)cSituatedInstance.Position;
-                        NetDisplayManager.Instance.MoveObjects( new NetDisplayObjectCollection( cNDO ), ChangeType.ABSOLUTE, false, (Vector3)cSituatedInstance.Position );
+                        NetDisplayManager.Instance.MoveObjects( new NetDisplayObjectCollection( cNDO ), ChangeType.Absolute, false, (Vector3)cSituatedInstance.Position );
                     }
                 }
             }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DaltaVex.UI;
 using IxvaBex.NWN2.NetDisplay;
 using DaltaVex.UI.Input;
-using IxvaBex.NWN2.Controllers;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data;
@@ -45,7 +44,7 @@ namespace IxvaBex.NWN2.Views.Input
 				// nothing changes.
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int nRequestID = NWN2NetDisplayManager.Instance.TerrainPick(this.m_cPanel.NDWindow, eArgs.X, eArgs.Y);
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TERRAIN_PICK_RESULT, out array, nRequestID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out array, nRequestID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 				if (array != null)
 				{
@@ -307,7 +306,7 @@ namespace IxvaBex.NWN2.Views.Input
 							NWN2NetDisplayManager.Instance.SetFloatyHeight(objects, true);
 							// A zero delta leaves the objects where they are; this call directly
 							// follows SetFloatyHeight on the same objects.
-							NetDisplayManager.Instance.MoveObjects(objects, DaltaVex.NetDisplay.ChangeType.delta, true, new System.Numerics.Vector3(0, 0, 0));
+							NetDisplayManager.Instance.MoveObjects(objects, DaltaVex.NetDisplay.ChangeType.Relative, true, new System.Numerics.Vector3(0, 0, 0));
 						}
 					}
 				}

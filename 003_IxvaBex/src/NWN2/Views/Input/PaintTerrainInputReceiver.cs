@@ -2,18 +2,15 @@ using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.IO;
-using IxvaBex.NWN2.Data.Campaigns;
 
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
 using DaltaVex.NetDisplay;
-using SkySword.SceneSting.ModelEvents;
 
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.UI.Forms;
 using IxvaBex.Actions;
 using DaltaVex.Actions;
 using System.Numerics;
@@ -134,7 +131,7 @@ namespace IxvaBex.NWN2.Views.Input
 		{
 			// With no modifier mapped to a target, the wheel is left unhandled for other handlers.
 			LambWheel.Target eTarget = LambWheel.TargetFor(Control.ModifierKeys);
-			if (eTarget == LambWheel.Target.Nothing)
+			if (eTarget == LambWheel.Target.None)
 				return;
 
 			int iNotches = LambWheel.TakeNotches(ref m_iWheelCarried, ((MouseEventArgs)eArgs).Delta);
@@ -182,14 +179,14 @@ namespace IxvaBex.NWN2.Views.Input
 					// inside Begin/EndSynchronizedOperation.
 					NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 					int iMessageID = NWN2NetDisplayManager.Instance.PlanePick(m_cPanel.NDWindow, cPanel.MouseX, cPanel.MouseY, IxvaBexMainForm.App.TerrainEditor.TerrainValue);
-					NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainPickResult, out cReply, iMessageID);
+					NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out cReply, iMessageID);
 					NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 				}
 				else
 				{
 					NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 					int iMessageID = NWN2NetDisplayManager.Instance.TerrainPick(m_cPanel.NDWindow, cPanel.MouseX, cPanel.MouseY);
-					NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainPickResult, out cReply, iMessageID);
+					NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out cReply, iMessageID);
 					NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 				}
 
@@ -228,7 +225,7 @@ namespace IxvaBex.NWN2.Views.Input
 			{
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int iMessageID = NWN2NetDisplayManager.Instance.PlanePick(m_cPanel.NDWindow, cPanel.MouseX, cPanel.MouseY, IxvaBexMainForm.App.TerrainEditor.TerrainValue);
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainPickResult, out cReply, iMessageID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out cReply, iMessageID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 				// Freezing applies only to the non-water modes; water picks always use the live
 				// position.
@@ -254,7 +251,7 @@ namespace IxvaBex.NWN2.Views.Input
 
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int iMessageID = NWN2NetDisplayManager.Instance.TerrainPick(m_cPanel.NDWindow, cPanel.MouseX, cPanel.MouseY);
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainPickResult, out cReply, iMessageID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out cReply, iMessageID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 			}
 
@@ -316,7 +313,7 @@ namespace IxvaBex.NWN2.Views.Input
 				// These coordinates come from the attached panel's MousePanel, not from the sender
 				// passed to the caller.
 				int iMessageID = NWN2NetDisplayManager.Instance.PlanePick(m_cPanel.NDWindow, m_cPanel.MousePanel.MouseX, m_cPanel.MousePanel.MouseY, 0);
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainPickResult, out cReply, iMessageID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out cReply, iMessageID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if (cReply != null)
@@ -345,7 +342,7 @@ namespace IxvaBex.NWN2.Views.Input
 			{
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int iMessageID = NWN2NetDisplayManager.Instance.TerrainSelection(m_cPanel.NDWindow.Scene, new Vector3(fPickX, fPickY, fPickZ));
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainSelectionResult, out cResult, iMessageID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainSelectResults, out cResult, iMessageID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if (cResult != null)
@@ -399,7 +396,7 @@ namespace IxvaBex.NWN2.Views.Input
 			{
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int iMessageID = NWN2NetDisplayManager.Instance.TerrainSelection(m_cPanel.NDWindow.Scene, new Vector3(fPickX, fPickY, fPickZ));
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainSelectionResult, out cResult, iMessageID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainSelectResults, out cResult, iMessageID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if (cResult != null)
@@ -448,7 +445,7 @@ namespace IxvaBex.NWN2.Views.Input
 
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int iMessageID = NWN2NetDisplayManager.Instance.PlanePick(m_cPanel.NDWindow, m_cPanel.MousePanel.MouseX, m_cPanel.MousePanel.MouseY, 0);
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainPickResult, out cReply, iMessageID);
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out cReply, iMessageID);
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if (cReply != null)
@@ -488,7 +485,7 @@ namespace IxvaBex.NWN2.Views.Input
 			// terrain.
 			NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 			int iMessageID2 = NWN2NetDisplayManager.Instance.TerrainSelection(m_cPanel.NDWindow.Scene, new Vector3(fPickX, fPickY, fPickZ));
-			NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.kTerrainSelectionResult, out cResult, iMessageID2);
+			NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainSelectResults, out cResult, iMessageID2);
 			NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 			if (cResult != null)

@@ -6,7 +6,7 @@ using System.IO;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 namespace IxvaBex.NWN2.Views.Input
 {
@@ -149,7 +149,7 @@ namespace IxvaBex.NWN2.Views.Input
 
 						cManager.BeginSynchronizedOperation();
 						int nRequest = NetDisplayManager.Instance.TerrainPick( m_cPanel.NDWindow, cPanel.MouseX, cPanel.MouseY );
-						cManager.WaitForMessageSynchronous( NetDisplayMessageType.TerrainPickHitResults, out cBytes, nRequest );
+						cManager.WaitForMessageSynchronous( NetDisplayMessageType.TerrainPickResults, out cBytes, nRequest );
 						cManager.EndSynchronizedOperation();
 
 						if (cBytes != null)

@@ -63,7 +63,7 @@ namespace IxvaBex.NWN2.Views.Input
 
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int nRequest = NWN2NetDisplayManager.Instance.TerrainPick( m_cPanel.NDWindow, eArgs.X, eArgs.Y );
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.TerrainPickHitResults, out cBytes, nRequest );
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.TerrainPickResults, out cBytes, nRequest );
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if (cBytes != null)
@@ -179,7 +179,7 @@ namespace IxvaBex.NWN2.Views.Input
 			{
                 NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
                 int nRequest = NWN2NetDisplayManager.Instance.WaterSelection( m_cPanel.NDWindow.Scene, new Vector3( fX, fY, fZ ) );
-                NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.WaterSelectionResult, out cPickResultBytes, nRequest );
+                NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.WaterSelectionResults, out cPickResultBytes, nRequest );
                 NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if( cPickResultBytes != null )
@@ -191,7 +191,7 @@ namespace IxvaBex.NWN2.Views.Input
 			{
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int nRequest = NWN2NetDisplayManager.Instance.TerrainSelection( m_cPanel.NDWindow.Scene, new Vector3( fX, fY, fZ ) );
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.TerrainSelectionResult, out cPickResultBytes, nRequest );
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.TerrainSelectResults, out cPickResultBytes, nRequest );
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if( cPickResultBytes != null )

@@ -5,7 +5,7 @@ using System.IO;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Data;
@@ -60,7 +60,7 @@ namespace IxvaBex.NWN2.Views.Input
 
 				NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
 				int nRequest = NWN2NetDisplayManager.Instance.TerrainPick( m_cPanel.NDWindow, eArgs.X, eArgs.Y );
-				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.TerrainPickHitResults, out cBytes, nRequest );
+				NWN2NetDisplayManager.Instance.WaitForMessageSynchronous( NetDisplayMessageType.TerrainPickResults, out cBytes, nRequest );
 				NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
 				if (cBytes != null)

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
-using DaltaVex.OEIMath;
+using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 
 using IxvaBex.NWN2.Data.Instances;

@@ -1,7 +1,6 @@
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.NetDisplay;
-using DaltaVex.ObjectModel;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
 using DaltaVex.Utils;
