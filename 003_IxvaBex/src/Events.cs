@@ -1,4 +1,3 @@
-using DaltaVex.UI;
 
 namespace IxvaBex
 {

@@ -1,15 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using OEILocalization;
 using System.Drawing;
 using System.Xml.Serialization;
-using System.Drawing.Design;
 using System.Collections;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using DaltaVex.UI;
 using System.Windows.Forms;
 
 namespace IxvaBex

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Drawing;
-using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.NetDisplay;
 using System.Drawing.Design;
 using Sano.PersonalProjects.ColorPicker.Controls;

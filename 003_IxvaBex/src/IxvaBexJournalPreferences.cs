@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
-using IxvaBex.NWN2.Views;
 using System.Windows.Forms;
 
 namespace IxvaBex

@@ -459,7 +459,7 @@ namespace IxvaBex
             }
             catch (Exception cDobbyDidIt)
             {
-                DaltaVex.IO.OEIExceptionLogger.LogException(cDobbyDidIt);
+                DaltaVex.IO.TORMERENExceptionLogger.LogException(cDobbyDidIt);
                 return false;
             }
             finally
@@ -805,10 +805,10 @@ namespace IxvaBex
 
             if (IxvaBexPreferences.Instance.General.BakeWarning)
             {
-                OEIMessageBox cWarningBox = new OEIMessageBox();
+                TORMERENMessageBox cWarningBox = new TORMERENMessageBox();
                 cWarningBox.MessageText = OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_BakeWarning_MessageBox1");
                 cWarningBox.MessageBoxCaption = OEILocalization.RMManager.GetString(this.GetType(), "ES_Generic_MessageBox_Caption");
-                cWarningBox.Buttons = OEIMessageBoxButtons.OKCancel;
+                cWarningBox.Buttons = TORMERENMessageBoxButtons.OKCancel;
                 cWarningBox.CheckBox1.Visible = true;
                 cWarningBox.CheckBox1.Text = OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_BakeWarning_CheckBox1");
                 cWarningBox.ShowDialog();

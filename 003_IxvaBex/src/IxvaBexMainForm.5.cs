@@ -22,6 +22,7 @@ using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
+using IxvaBex.NWN2.Groups;
 using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Views;
@@ -490,6 +491,22 @@ namespace IxvaBex
 		}
 
 		/// <summary>
+		/// Brings up the docked conversation search results, which the search has just filled.
+		/// </summary>
+		public void ShowConversationSearchResults()
+		{
+			m_cDockingManager.ShowContent(m_cConversationSearchContent);
+		}
+
+		/// <summary>
+		/// Brings up the docked script search results, which the search has just filled.
+		/// </summary>
+		public void ShowScriptSearchResults()
+		{
+			m_cDockingManager.ShowContent(m_cScriptSearchContent);
+		}
+
+		/// <summary>
 		/// Handles changing the filter of what is visible in the toolset.
 		/// </summary>
 		private void menuChangeInstanceFilter(object sender, EventArgs e)
@@ -759,10 +776,25 @@ namespace IxvaBex
 		/// <summary>
 		/// The blueprints chosen in the blueprint view become the ghost objects that every area
 		/// viewer paints with. A choice turns on Paint Objects; an empty one turns it off again.
+		/// The mode is set first: a mode change detaches the paint receivers, which drops their
+		/// ghosts.
 		/// </summary>
 		private void UpdateGhostObjectAndMouseMode()
 		{
 			object[] aSelection = m_cBlueprintView.Selection;
+			if (aSelection.Length > 0)
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
+			}
+			else if (NWN2AreaViewer.MouseMode == MouseMode.PaintObjects)
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
+			}
+			else
+			{
+				HandleMouseModeChanged(this, EventArgs.Empty);
+			}
+
 			foreach (NWN2AreaViewer cViewer in GetAllAreaViewers())
 			{
 				List<INWN2Object> cGhosts = new List<INWN2Object>();
@@ -783,19 +815,21 @@ namespace IxvaBex
 				cViewer.PaintObjectInput.MouseGhostObjects = cGhosts;
 				cViewer.PaintObjectInput.MouseGhostBlueprints = cBlueprints;
 			}
+		}
 
-			if (aSelection.Length > 0)
+		/// <summary>
+		/// Pasted instances follow the mouse in the active area, in Paint Objects mode, until a
+		/// click places copies of them.
+		/// </summary>
+		public void AttachInstancesToMouse(List<INWN2Object> cInstances)
+		{
+			NWN2AreaViewer cViewer = GetActiveViewer() as NWN2AreaViewer;
+			if (cViewer == null || cInstances.Count == 0)
 			{
-				NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
+				return;
 			}
-			else if (NWN2AreaViewer.MouseMode == MouseMode.PaintObjects)
-			{
-				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
-			}
-			else
-			{
-				HandleMouseModeChanged(this, EventArgs.Empty);
-			}
+			NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
+			cViewer.PaintObjectInput.MouseGhostObjects = new List<INWN2Object>(cInstances);
 		}
 
 		/// <summary>

@@ -87,7 +87,7 @@ namespace IxvaBex
             catch (System.Exception exc)
             {
                 System.Windows.Forms.MessageBox.Show(OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_MainForm_menuFileClickMakeClientModule_Error") + " - " + exc.Message, OEILocalization.RMManager.GetString(this.GetType(), "NWN2_Generic_MessageBox_Caption"), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                DaltaVex.IO.OEIExceptionLogger.LogException(exc);
+                DaltaVex.IO.TORMERENExceptionLogger.LogException(exc);
             }
         }
 

@@ -7,9 +7,6 @@ namespace IxvaBex {
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
     internal partial class IxvaBexResources {
-        
-        internal IxvaBexResources() {
-        }
 
         internal static string IxvaBex_NWN2_Data_WeatherChance_Rarely {
             get {

@@ -1,11 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Runtime.Serialization.Formatters.Binary;
-using DaltaVex.IO;
-using DaltaVex.Utils;
-using IxvaBex.Plugins;
-using System.Windows.Forms;
 using System.Xml.Serialization;
 
 

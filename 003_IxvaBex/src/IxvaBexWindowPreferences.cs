@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -16,6 +17,8 @@ namespace IxvaBex
 		private Size m_cWindowSize = new Size(1024, 768);
 		private Point m_cWindowPosition = new Point(0, 0);
 		private FormWindowState m_eFormState = FormWindowState.Maximized;
+		private Rectangle m_cInventoryEditBounds = new Rectangle(100, 100, 800, 600);
+		private List<GenericWindowPref> m_cGenericWindowPrefs = new List<GenericWindowPref>();
 
 		public IxvaBexWindowPreferences()
 		{
@@ -45,6 +48,67 @@ namespace IxvaBex
 		{
 			get { return m_eFormState; }
 			set { m_eFormState = value; }
+		}
+
+		/// <summary>
+		/// Where the inventory editor was last shown.
+		/// </summary>
+		[Browsable(false)]
+		public Rectangle InventoryEditBounds
+		{
+			get { return m_cInventoryEditBounds; }
+			set { m_cInventoryEditBounds = value; }
+		}
+
+		/// <summary>
+		/// Where other windows were last shown, each under its own name.
+		/// </summary>
+		[Browsable(false)]
+		public List<GenericWindowPref> GenericWindowPrefs
+		{
+			get { return m_cGenericWindowPrefs; }
+			set { m_cGenericWindowPrefs = value ?? new List<GenericWindowPref>(); }
+		}
+
+		public bool ContainsGenericWindowPref(string sName)
+		{
+			return FindGenericWindowPref(sName) != null;
+		}
+
+		/// <summary>
+		/// The bounds kept under the name; an empty rectangle when none are.
+		/// </summary>
+		public Rectangle GetGenericWindowPref(string sName)
+		{
+			GenericWindowPref cPref = FindGenericWindowPref(sName);
+			return (cPref == null) ? Rectangle.Empty : cPref.Bounds;
+		}
+
+		public void SetGenericWindowPref(string sName, Rectangle cBounds)
+		{
+			GenericWindowPref cPref = FindGenericWindowPref(sName);
+			if (cPref == null)
+			{
+				cPref = new GenericWindowPref();
+				cPref.Name = sName;
+				m_cGenericWindowPrefs.Add(cPref);
+			}
+			cPref.Bounds = cBounds;
+		}
+
+		private GenericWindowPref FindGenericWindowPref(string sName)
+		{
+			return m_cGenericWindowPrefs.Find(c => c.Name == sName);
+		}
+
+		/// <summary>
+		/// One window's bounds under its name.
+		/// </summary>
+		[Serializable]
+		public class GenericWindowPref
+		{
+			public string Name;
+			public Rectangle Bounds;
 		}
 	}
 }

@@ -150,7 +150,7 @@ namespace IxvaBex
 				NWN2CampaignManager.Instance.ActiveCampaignChanged += new ActiveCampaignChangedHandler( HandleActiveCampaignChanged );
 
 				// Reset the log file
-				OEIExceptionLogger.Instance.ResetLogFile();
+				TORMERENExceptionLogger.Instance.ResetLogFile();
 
 				NWN2SplashScreenForm.Instance.LoadStatusText = OEILocalization.RMManager.GetString(this.GetType(), "ES_IxvaBex_Initialize_NWN2SplashScreenForm_Instance_LoadStatusText4");
 

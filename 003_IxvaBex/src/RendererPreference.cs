@@ -1,4 +1,3 @@
-using OEILocalization;
 
 namespace IxvaBex
 {

@@ -11,10 +11,20 @@ namespace OEILocalization
 	public class OEICategoryAttribute : CategoryAttribute
 	{
 		private readonly Type m_cResourceType;
+		private readonly string m_sKey;
 
 		public OEICategoryAttribute( Type cResourceType, string sKey ) : base( sKey )
 		{
 			m_cResourceType = cResourceType;
+			m_sKey = sKey;
+		}
+
+		/// <summary>
+		/// The category's resource key, the same in every language.
+		/// </summary>
+		public string Key
+		{
+			get { return m_sKey; }
 		}
 
 		protected override string GetLocalizedString( string sKey )

@@ -5,7 +5,8 @@ namespace OEILocalization
 {
 	/// <summary>
 	/// A property grid description read from the resources of the given type's assembly: under
-	/// "Description_Namespace_Type_Key", else under the key as given, else the key itself.
+	/// "Description_Namespace_Type_Key", else "Description_Type_Key", else under the key as given,
+	/// else the key itself.
 	/// </summary>
 	[AttributeUsage( AttributeTargets.All )]
 	public class OEIDescriptionAttribute : DescriptionAttribute
@@ -24,6 +25,7 @@ namespace OEILocalization
 			get
 			{
 				return RMManager.FindString( m_cResourceType, "Description_" + RMManager.GetTypeKey( m_cResourceType ) + "_" + m_sKey )
+					?? RMManager.FindString( m_cResourceType, "Description_" + m_cResourceType.Name + "_" + m_sKey )
 					?? RMManager.GetString( m_cResourceType, m_sKey );
 			}
 		}

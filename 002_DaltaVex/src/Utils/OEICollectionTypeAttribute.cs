@@ -6,7 +6,7 @@ namespace DaltaVex.Utils
 	/// Names the type of the items a collection holds and the arguments a new item is built
 	/// with, for the collection editor.
 	/// </summary>
-	[AttributeUsage( AttributeTargets.Class | AttributeTargets.Property, AllowMultiple = true, Inherited = true )]
+	[AttributeUsage( AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = true, Inherited = true )]
 	public class OEICollectionTypeAttribute : Attribute
 	{
 		private readonly Type m_cCollectionType;

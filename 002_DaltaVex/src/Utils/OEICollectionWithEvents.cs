@@ -42,6 +42,14 @@ namespace DaltaVex.Utils
 			get { return InnerList.SyncRoot; }
 		}
 
+		/// <summary>
+		/// The items in list order.
+		/// </summary>
+		public object[] ToArray()
+		{
+			return InnerList.ToArray();
+		}
+
 		public int IndexOf( object oValue )
 		{
 			return List.IndexOf( oValue );

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -56,6 +58,7 @@ namespace DaltaVex.Utils
 	/// languages and genders.
 	/// </summary>
 	[Serializable]
+	[TypeConverter( typeof(OEIExoLocStringTypeConverter) )]
 	public class OEIExoLocString : ICloneable
 	{
 		/// <summary>
@@ -195,6 +198,36 @@ namespace DaltaVex.Utils
 		public override string ToString()
 		{
 			return this[BWLanguages.CurrentLanguage];
+		}
+	}
+
+	/// <summary>
+	/// Lets a property grid show a localized string as its text in the current language and
+	/// edit that text; the other languages and the talk table reference are kept.
+	/// </summary>
+	public class OEIExoLocStringTypeConverter : TypeConverter
+	{
+		public override bool CanConvertFrom( ITypeDescriptorContext context, Type sourceType )
+		{
+			return sourceType == typeof(string) || base.CanConvertFrom( context, sourceType );
+		}
+
+		public override object ConvertFrom( ITypeDescriptorContext context, CultureInfo culture, object value )
+		{
+			string sText = value as string;
+			if( sText == null )
+				return base.ConvertFrom( context, culture, value );
+			// With several objects selected the grid hands in all of them; the first one's string
+			// is the one shown.
+			object oInstance = context == null ? null : context.Instance;
+			if( oInstance is object[] )
+				oInstance = ( (object[])oInstance ).Length > 0 ? ( (object[])oInstance )[0] : null;
+			OEIExoLocString cOld = oInstance != null && context.PropertyDescriptor != null
+				? context.PropertyDescriptor.GetValue( oInstance ) as OEIExoLocString
+				: null;
+			OEIExoLocString cNew = cOld != null ? (OEIExoLocString)cOld.Clone() : new OEIExoLocString();
+			cNew[BWLanguages.CurrentLanguage] = sText;
+			return cNew;
 		}
 	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -14,6 +16,7 @@ namespace DaltaVex.Utils
 	/// without regard to case.
 	/// </summary>
 	[Serializable]
+	[TypeConverter( typeof(OEIResRefTypeConverter) )]
 	public class OEIResRef : ICloneable
 	{
 		/// <summary>
@@ -116,6 +119,23 @@ namespace DaltaVex.Utils
 		public override string ToString()
 		{
 			return m_sValue;
+		}
+	}
+
+	/// <summary>
+	/// Lets a property grid edit a resref as its name.
+	/// </summary>
+	public class OEIResRefTypeConverter : TypeConverter
+	{
+		public override bool CanConvertFrom( ITypeDescriptorContext context, Type sourceType )
+		{
+			return sourceType == typeof(string) || base.CanConvertFrom( context, sourceType );
+		}
+
+		public override object ConvertFrom( ITypeDescriptorContext context, CultureInfo culture, object value )
+		{
+			string sName = value as string;
+			return sName != null ? new OEIResRef( sName.Trim() ) : base.ConvertFrom( context, culture, value );
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.Serialization.Formatters.Binary;
 
 using DaltaVex.Utils;
 using DaltaVex.Actions;

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System;
 using DaltaVex.Actions;
 using IxvaBex.NWN2.Data.Instances;

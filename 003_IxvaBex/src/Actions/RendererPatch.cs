@@ -1,4 +1,3 @@
-using System;
 
 namespace IxvaBex.Actions
 {

@@ -1,5 +1,4 @@
 using DaltaVex.IO;
-using OEILocalization;
 
 namespace IxvaBex.Data
 {

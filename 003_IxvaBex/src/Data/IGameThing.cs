@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using DaltaVex.IO;
-using OEILocalization;
 
 namespace IxvaBex.Data
 {

@@ -475,7 +475,9 @@ namespace DaltaVex.IO.TalkTable
             }
             set
             {
+                // Text set here counts as loaded, so a later load from the file does not replace it.
                 m_sString = value;
+                m_bTextLoaded = true;
             }
         }
 
@@ -610,7 +612,7 @@ namespace DaltaVex.IO.TalkTable
             cWriter.Write(m_uiVolumeVariance);
             cWriter.Write(m_uiPitchVariance);
             cWriter.Write(m_uiOffsetToString);
-            cWriter.Write((UInt32)m_sString.Length);
+            cWriter.Write((UInt32)CommonUtils.GetMBCSLength(m_sString));
             cWriter.Write(m_fSoundLength);
         }
 
@@ -777,6 +779,8 @@ namespace DaltaVex.IO.TalkTable
         public void Open(Stream cStream, bool bVirtualized)
         {
             m_bVirtualized = bVirtualized;
+            // A virtualized table reads its text from this stream later; Close releases it.
+            m_cStream = bVirtualized ? cStream : null;
 
             BinaryReader cReader = new BinaryReader(cStream);
 

@@ -242,11 +242,9 @@ namespace DaltaVex.IO.TwoDA
 					for (int i = 0 ; i < Columns.Count ; i++)
 					{
 						// The leading row-index cell is skipped. Cells past the last column are
-						// ignored, and a short line leaves the later columns one cell shorter.
-						if (sCells.Count > (i+1))
-						{
-							Columns[i].Add(sCells[i+1]);
-						}
+						// ignored, and the cells a short line lacks are empty ("****"), so every
+						// column keeps one value per row.
+						Columns[i].Add(sCells.Count > (i+1) ? sCells[i+1] : "****");
 					}
 				}
 			}

@@ -1,5 +1,4 @@
 using System;
-using OEILocalization;
 
 namespace IxvaBex.NWN2.Data
 {

@@ -1,7 +1,4 @@
-using DaltaVex.Utils;
 
-using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Data.Templates;
 
 namespace IxvaBex.NWN2.Data
 {

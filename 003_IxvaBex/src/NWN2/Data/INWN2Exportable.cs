@@ -1,5 +1,4 @@
 using DaltaVex.IO;
-using DaltaVex.IO.TwoDA;
 
 namespace IxvaBex.NWN2.Data
 {

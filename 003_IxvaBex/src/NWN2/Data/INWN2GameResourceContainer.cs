@@ -1,4 +1,3 @@
-using DaltaVex;
 using DaltaVex.IO;
 
 using IxvaBex.Data;

@@ -1,4 +1,3 @@
-using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.ConversationData;
 
 namespace IxvaBex.NWN2.Data

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using IxvaBex.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.EditStubs;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Groups;
@@ -1791,7 +1790,7 @@ namespace IxvaBex.NWN2.Data
                 GFFList cCreatureCacheList = cFile.TopLevelStruct["CreatureCache"].Value as GFFList;
                 foreach (GFFStruct cEntryStruct in cCreatureCacheList.StructList)
                 {
-                    string sResRef = cEntryStruct.GetResRefSafe("ResRef");
+                    OEIResRef sResRef = cEntryStruct.GetResRefSafe("ResRef");
                     IResourceEntry cResourceEntry = ResourceManager.Instance.GetEntry(sResRef, ObleLorTypes.GetResourceType("UTC"));
                     CreatureCache.Add(cResourceEntry);
                 }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Numerics;
 using System.Xml;
-using IxvaBex.NWN2.IO;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.NetDisplay;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.IO;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data
 {

@@ -1,9 +1,6 @@
 using System.IO;
-using System.Numerics;
 using IxvaBex.Data;
 using DaltaVex.IO;
-using DaltaVex.IO.GFF;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data
 {

@@ -1,24 +1,20 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Globalization;
 using System.Numerics;
 using OEILocalization;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO.MDB;
 using DaltaVex.Utils;
 using DaltaVex.TORMERENMath;
-using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Groups;
-using RectangleF = System.Drawing.RectangleF;
 
 namespace IxvaBex.NWN2.Data
 {

@@ -1,9 +1,7 @@
-using IxvaBex;
 using IxvaBex.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Factions;
 using IxvaBex.NWN2.Data.Journal;
-using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.IO;
 using OEILocalization;
@@ -11,7 +9,6 @@ using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 using System;
-using System.Collections;
 using System.IO;
 
 using System.Windows.Forms;
@@ -403,7 +400,7 @@ namespace IxvaBex.NWN2.Data
 		/// </summary>
 		public void OEISerialize(Stream cStream)
 		{
-			throw new OEIIOException(OEIIOExceptionCause.InvalidOperation);
+			throw new OEIIOException(OEIIOExceptionCause.InvalidCall);
 		}
 
 
@@ -452,7 +449,7 @@ namespace IxvaBex.NWN2.Data
 		/// </summary>
 		public void OEIUnserialize(Stream cStream)
 		{
-			throw new OEIIOException(OEIIOExceptionCause.InvalidOperation);
+			throw new OEIIOException(OEIIOExceptionCause.InvalidCall);
 		}
 
 

@@ -1,6 +1,4 @@
 using IxvaBex.Data;
-using DaltaVex.Utils;
-using DaltaVex.IO;
 
 namespace IxvaBex.NWN2.Data
 {

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Text;
 using IxvaBex.Data;
 using DaltaVex.Utils;
 using System.IO;

@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.Text;
 using System.ComponentModel;
 using System.IO;
-using ManagedNWScript;
 using IxvaBex.Data;
 
 using DaltaVex.IO;

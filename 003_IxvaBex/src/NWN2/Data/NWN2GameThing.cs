@@ -1,6 +1,5 @@
 using System;
 using IxvaBex.Data;
-using DaltaVex.Utils;
 using System.IO;
 
 namespace IxvaBex.NWN2.Data

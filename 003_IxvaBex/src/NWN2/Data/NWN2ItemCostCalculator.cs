@@ -1,6 +1,5 @@
 using System;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.Utils;
 using System.Globalization;
 using IxvaBex.NWN2.Data.Templates;
 namespace IxvaBex.NWN2.Data

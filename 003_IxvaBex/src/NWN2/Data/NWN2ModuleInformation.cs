@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Drawing.Design;
 using System.IO;
 using System.Windows.Forms;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.UI;
 using OEILocalization;

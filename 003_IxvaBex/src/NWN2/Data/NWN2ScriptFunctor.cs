@@ -4,8 +4,6 @@ using OEILocalization;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using DaltaVex.IO.TwoDA;
-using IxvaBex;
 
 namespace IxvaBex.NWN2.Data
 {

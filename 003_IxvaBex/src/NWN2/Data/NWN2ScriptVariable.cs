@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data

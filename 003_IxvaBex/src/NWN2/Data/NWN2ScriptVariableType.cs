@@ -1,4 +1,3 @@
-using System;
 using System.ComponentModel;
 
 namespace IxvaBex.NWN2.Data

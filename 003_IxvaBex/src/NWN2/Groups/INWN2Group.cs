@@ -1,4 +1,3 @@
-using System;
 
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;

@@ -9,7 +9,6 @@ using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;

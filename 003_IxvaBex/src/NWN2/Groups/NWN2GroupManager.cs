@@ -1,10 +1,8 @@
-using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
 using DaltaVex.Utils;
 
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using DaltaVex.IO;
@@ -368,7 +367,7 @@ namespace IxvaBex.NWN2.IO
 		public void Save(string sFilename)
 		{
 			if (!Directory.Exists(m_sDirectoryName))
-				throw new OEIIOException(OEIIOExceptionCause.FilePath);
+				throw new OEIIOException(OEIIOExceptionCause.DirectoryDoesNotExist);
 
 			switch (LocationType)
 			{

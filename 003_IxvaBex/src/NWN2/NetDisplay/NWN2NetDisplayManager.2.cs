@@ -8,6 +8,7 @@ using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.IO;
+using IxvaBex.EditableArea.Terrain;
 
 using DaltaVex;
 using DaltaVex.NetDisplay;
@@ -312,7 +313,7 @@ namespace IxvaBex.NWN2.NetDisplay
 						{
 							foreach (INWN2Instance iInstance in collection)
 							{
-								NetDisplayObject ndo = CreateNDOForInstance(iInstance, cArea);
+								NetDisplayObject ndo = CreateNDOForInstance(iInstance, cArea, 0);
 								placeables.Add(ndo);
 							}
 						}
@@ -326,7 +327,7 @@ namespace IxvaBex.NWN2.NetDisplay
 				{
 					foreach (NWN2GameAreaTileData iTile in cArea.Tiles)
 					{
-						CreateNDOForTile(iTile, cArea, true, false);
+						CreateNDOForTile(iTile, cArea, true, false, 0);
 					}
 				}
 

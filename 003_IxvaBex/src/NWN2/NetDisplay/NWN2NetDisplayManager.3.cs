@@ -395,7 +395,7 @@ namespace IxvaBex.NWN2.NetDisplay
         {
             DaltaVex.NetDisplay.NetDisplayObjectCollection cNDOC = Objects.GetObjectsByTag(cInstance);
 
-            IxvaBex.NWN2.Data.Templates.NWN2ClothingOptions appear = cInstance.Chest;
+            IxvaBex.NWN2.Data.Templates.INWN2ArmorPieceWithAccessories appear = cInstance.Chest;
 
             // Slots left null here are not retinted, so they keep their current tint.
             OEITintSet[] aTintSets = new OEITintSet[(int)NWN2_GameModelEnums.NWN2_BodyPieceSlot.NW_NUM_APPEARANCE_SLOTS];
@@ -575,7 +575,7 @@ namespace IxvaBex.NWN2.NetDisplay
                     NetDisplayModel cNDMHook = new NetDisplayModel();
 
                     // Hook point positions are relative to the placeable
-                    Vector3 vAdjustedHookPos =  cPlaceable.Position + cPlaceable.HookPoints[i1].Position;
+                    Vector3 vAdjustedHookPos =  (Vector3)cPlaceable.Position + (Vector3)cPlaceable.HookPoints[i1].Position;
                     cNDMHook.Position = vAdjustedHookPos;
                     cNDMHook.ID = NetDisplayManager.Instance.NextObjectID;
                     cNDMHook.DisplayName = "hook" + cNDMHook.ID.ToString();

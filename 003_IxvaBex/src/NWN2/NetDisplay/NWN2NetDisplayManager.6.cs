@@ -182,6 +182,108 @@ namespace IxvaBex.NWN2.NetDisplay
 			cTints[6] = cInstance.Tint;
 			cUVs[6] = cInstance.UVScroll;
 		}
+		/// <summary>
+		/// Builds a creature's whole look from its parts and sends it to the display model: the
+		/// skeleton of its appearance row; head, hair and the body and helm of the armor it wears
+		/// (the equipped chest item's when bWornArmor is set and armor is shown, else its own);
+		/// extra pieces, wings, tail and armor accessories; then the tint and UV scroll of every
+		/// slot that has them. A '?' in an appearance model name stands for the gender, as in
+		/// NWN2CreatureTemplate.GetModelPartPrefix.
+		/// </summary>
+		private void UpdateAppearanceForMultiMeshChunkedCreature( NWN2CreatureInstance cInstance, NetDisplayModel cNDM, bool bWornArmor )
+		{
+			int iSlots = (int)NWN2_GameModelEnums.NWN2_BodyPieceSlot.NW_NUM_APPEARANCE_SLOTS;
+			NetDisplayModelSlot[] cNewModels = new NetDisplayModelSlot[ iSlots ];
+			NetDisplaySkeletonSlot[] cNewSkeletons = new NetDisplaySkeletonSlot[ (int)NWN2_GameModelEnums.NWN2SkeletonSlot.NW_SKELETON_SLOT_SIZE ];
+			OEITintSet[] cTints = new OEITintSet[ iSlots ];
+			OEIUVScrollSet[] cUVs = new OEIUVScrollSet[ iSlots ];
+
+			TwoDAFile cAppearance = TwoDAManager.Instance.Get( "appearance" );
+			string sSkeleton = AppearancePart( cAppearance, "NWN2_Skeleton_File", cInstance );
+			string sBodyBase = AppearancePart( cAppearance, "NWN2_Model_Body", cInstance );
+			string sHelmBase = AppearancePart( cAppearance, "NWN2_Model_Helm", cInstance );
+			string sHeadBase = AppearancePart( cAppearance, "NWN2_Model_Head", cInstance );
+			string sHairBase = AppearancePart( cAppearance, "NWN2_Model_Hair", cInstance );
+
+			if( sSkeleton != string.Empty )
+			{
+				cNewSkeletons[ (int)NWN2_GameModelEnums.NWN2SkeletonSlot.SKELETON_SLOT_PRIMARY ] = new NetDisplaySkeletonSlot( sSkeleton, false, string.Empty, 1, string.Empty, string.Empty );
+			}
+
+			NWN2InstanceInventoryItem cChestItem = bWornArmor ? cInstance.EquippedItems[ NWN2Game.InventorySlot.Chest ].Item as NWN2InstanceInventoryItem : null;
+			INWN2ArmorAccessorySet cArmor = ( cChestItem != null && cChestItem.Item != null && cInstance.NeverShowArmor == false ) ? (INWN2ArmorAccessorySet)cChestItem.Item : cInstance;
+
+			if( sHeadBase != string.Empty )
+			{
+				string sHead = sHeadBase + "_Head" + ( cInstance.AppearanceHead + 1 ).ToString( "00" );
+				SetCreaturePiece( cNewModels, cTints, cUVs, NWN2_GameModelEnums.NWN2_BodyPieceSlot.NW_APPEAR_SLOT_HEAD_MODEL, sHead, cInstance.TintHead, cInstance.UVScroll );
+			}
+			if( sHairBase != string.Empty )
+			{
+				string sHair = sHairBase + "_Hair" + ( cInstance.AppearanceHair + 1 ).ToString( "00" );
+				SetCreaturePiece( cNewModels, cTints, cUVs, NWN2_GameModelEnums.NWN2_BodyPieceSlot.NW_APPEAR_SLOT_HAIR_FRONT, sHair, cInstance.TintHair, cInstance.UVScroll );
+			}
+			if( sBodyBase != string.Empty )
+			{
+				SetArmorPiece( cNewModels, cTints, cUVs, NWN2_GameModelEnums.NWN2_BodyPieceSlot.NW_APPEAR_SLOT_BODY_PART_CHEST, sBodyBase, "_Body", cArmor.Chest, cInstance );
+				SetupCreatureExtraPieces( cInstance, cNewModels, cTints, cUVs, sBodyBase );
+			}
+			if( sHelmBase != string.Empty && cArmor.HasHelm )
+			{
+				SetArmorPiece( cNewModels, cTints, cUVs, NWN2_GameModelEnums.NWN2_BodyPieceSlot.kBodyPieceSlot_Helm, sHelmBase, "_Helm", cArmor.Helm, cInstance );
+			}
+
+			UpdateWingForCreatureAppearance( cInstance, cNewSkeletons, cNewModels, cTints, cUVs );
+			UpdateTailForCreatureAppearance( cInstance, cNewSkeletons, cNewModels, cTints, cUVs );
+			UpdateAppearanceForArmorAccessories( cChestItem, cInstance, cNewSkeletons, cNewModels, cTints, cUVs );
+
+			cNDM.Update( cNewModels, cNewSkeletons );
+
+			for( int i = 0; i < iSlots; ++i )
+			{
+				if( cTints[i] != null )
+				{
+					AppearanceTint( cNDM, (NWN2_GameModelEnums.NWN2_BodyPieceSlot)i, cTints[i] );
+				}
+				if( cUVs[i] != null )
+				{
+					AppearanceUV( cNDM, (NWN2_GameModelEnums.NWN2_BodyPieceSlot)i, cUVs[i] );
+				}
+			}
+		}
+
+		/// <summary>
+		/// The appearance row's cell of the named column, with '?' made the creature's gender; empty
+		/// when the table or the column is missing.
+		/// </summary>
+		private static string AppearancePart( TwoDAFile cAppearance, string sColumn, NWN2CreatureInstance cInstance )
+		{
+			TwoDAColumn cColumn = ( cAppearance == null ) ? null : cAppearance[ sColumn ];
+			return ( cColumn == null ) ? string.Empty : cInstance.GetModelPartPrefix( sColumn );
+		}
+
+		private static void SetCreaturePiece( NetDisplayModelSlot[] cNewModels, OEITintSet[] cTints, OEIUVScrollSet[] cUVs, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, string sModel, OEITintSet cTint, OEIUVScrollSet cUV )
+		{
+			cNewModels[ (int)eSlot ] = new NetDisplayModelSlot( sModel, sModel, NWN2_GameModelEnums.NWN2_AnimatableSlot.Root, NWN2_GameModelEnums.ModelPacketType.LOD0, ManagedElectron.NWN2_Attach.Invalid );
+			cTints[ (int)eSlot ] = cTint;
+			cUVs[ (int)eSlot ] = cUV;
+		}
+
+		/// <summary>
+		/// An armor piece's model, &lt;base&gt;_&lt;prefix&gt;&lt;suffix&gt;&lt;variation&gt; as GetArmorModelFileName finds it
+		/// (the variation is stored one less than the model's number), tinted with the piece.
+		/// </summary>
+		private void SetArmorPiece( NetDisplayModelSlot[] cNewModels, OEITintSet[] cTints, OEIUVScrollSet[] cUVs, NWN2_GameModelEnums.NWN2_BodyPieceSlot eSlot, string sBaseName, string sSuffix, INWN2ArmorPiece cPiece, NWN2CreatureInstance cInstance )
+		{
+			if( cPiece == null )
+			{
+				return;
+			}
+			string sModel = string.Empty;
+			string sActualBaseName = string.Empty;
+			GetArmorModelFileName( sBaseName, cPiece.ArmorVisualType.Row, sSuffix, cPiece.ArmorVariation + 1, ref sModel, ref sActualBaseName );
+			SetCreaturePiece( cNewModels, cTints, cUVs, eSlot, sModel, cPiece.BaseTint ?? cInstance.Tint, cInstance.UVScroll );
+		}
 		#endregion
 
 		#region Triggers/Animations

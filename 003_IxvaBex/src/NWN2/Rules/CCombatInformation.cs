@@ -1,6 +1,4 @@
 namespace IxvaBex.NWN2.Rules {
-    using System;
-    using System.Runtime.InteropServices;
     
     
     /// <summary>

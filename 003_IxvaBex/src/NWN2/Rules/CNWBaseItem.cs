@@ -520,6 +520,7 @@ public class CNWBaseItem : IDisposable {
   /// </summary>
   public enum WeaponWieldType {
     WWT_NON_WEAPON = 1,
+    WWT_ARROW_QUIVER = 2,
     WWT_POLE_WEAPON = 4,
     WWT_BOW_WEAPON = 5,
     WWT_XBOW_WEAPON = 6,

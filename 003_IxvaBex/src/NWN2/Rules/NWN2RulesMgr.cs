@@ -1,5 +1,4 @@
 namespace IxvaBex.NWN2.Rules {
-using System;
 
 /// <summary>
 /// Holds the one rules instance of the native rules library for the toolset. Initialize sets up

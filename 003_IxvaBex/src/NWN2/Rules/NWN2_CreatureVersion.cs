@@ -1,7 +1,6 @@
 #region Using Directives
 
 
-using OEILocalization;
 
 #endregion //Using Directives
 

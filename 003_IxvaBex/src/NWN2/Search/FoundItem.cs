@@ -2,10 +2,7 @@
 
 using System;
 
-using DaltaVex.IO;
-using DaltaVex.IO.GFF;
 
-using IxvaBex.NWN2.Data;
 
 #endregion //Using Directives
 

@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using System.Windows.Forms;
 
-using Microsoft.Win32;
 
-using IxvaBex.NWN2.Data.Templates;
 
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 
 

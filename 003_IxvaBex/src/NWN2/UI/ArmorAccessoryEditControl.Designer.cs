@@ -1,4 +1,4 @@
-namespace IxvaBex.NWN2.UI
+namespace IxvaBex.NWN2.UI.PropertyTabs
 {
 	partial class ArmorAccessoryEditControl
 	{

@@ -5,7 +5,7 @@ using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 
-namespace IxvaBex.NWN2.UI
+namespace IxvaBex.NWN2.UI.PropertyTabs
 {
 	/// <summary>
 	/// A control for editing creature accessories.

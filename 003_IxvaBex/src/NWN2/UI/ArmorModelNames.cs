@@ -48,7 +48,7 @@ namespace IxvaBex.NWN2.UI
             // contains regex metacharacters (Escape changes it).
             if (s_nSetups == 0 || Regex.Escape(sStart) != sStart)
             {
-                OEIGenericCollectionWithEvents<IResourceEntry> cResources = ResourceManager.Instance.FindEntriesByRegex(cRegex, ObleLorTypes.GetResourceType("MDB"));
+                TORMERENGenericCollectionWithEvents<IResourceEntry> cResources = ResourceManager.Instance.FindEntriesByRegex(cRegex, ObleLorTypes.GetResourceType("MDB"));
                 foreach (IResourceEntry cEntry in cResources)
                     sResults.Add(cEntry.ResRef.Value);
                 return sResults;
@@ -73,7 +73,7 @@ namespace IxvaBex.NWN2.UI
             if (s_sNames != null)
                 return s_sNames;
 
-            OEIGenericCollectionWithEvents<IResourceEntry> cResources = ResourceManager.Instance.FindEntriesByType(ObleLorTypes.GetResourceType("MDB"));
+            TORMERENGenericCollectionWithEvents<IResourceEntry> cResources = ResourceManager.Instance.FindEntriesByType(ObleLorTypes.GetResourceType("MDB"));
             string[] sNames = new string[cResources.Count];
             for (int i = 0; i < sNames.Length; ++i)
             {

@@ -129,7 +129,7 @@ namespace IxvaBex.NWN2.UI
                         // The flag is set only when creation itself failed. A failure while
                         // setting the URL keeps the player for the next target.
                         ms_bNoPlayer = (m_cAudioPlayer == null);
-                        DaltaVex.IO.OEIExceptionLogger.LogException( exception );
+                        DaltaVex.IO.TORMERENExceptionLogger.LogException( exception );
 
                         MessageBox.Show(RMManager.GetString(this.GetType(),"ES_NWN2SoundPreviewer_PreviewTarget_Messagebox"),
                             RMManager.GetString(this.GetType(),"ES_Generic_MessageBox_Caption"),

@@ -7,6 +7,7 @@ using System.Xml.Serialization;
 
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
+using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data.Blueprints;

@@ -17,7 +17,7 @@ namespace IxvaBex.NWN2.UI
         /// previewer is set.
         /// </summary>
         private DaltaVex.Utils.IResourcePreviewer m_cPreviewer = null;
-        private OEIGenericCollectionWithEvents<IResourceEntry> m_cItems = null;
+        private TORMERENGenericCollectionWithEvents<IResourceEntry> m_cItems = null;
         private float m_fPreviewerSizePercentage = 0.4f;
         /// <summary>
         /// Set while FixBounds moves the control, so the LocationChanged and SizeChanged it raises
@@ -29,7 +29,7 @@ namespace IxvaBex.NWN2.UI
         /// </summary>
         private bool m_bRunningSearch = false;
 
-        public OEIGenericCollectionWithEvents<IResourceEntry> Items
+        public TORMERENGenericCollectionWithEvents<IResourceEntry> Items
         {
             set
             {

@@ -34,6 +34,7 @@ using IxvaBex.NWN2.Wizards;
 using IxvaBex.Plugins;
 
 using IxvaBex.Actions;
+using IxvaBex.EditableArea.Terrain;
 using IxvaBex.NWN2.Data.Blueprints;
 
 namespace IxvaBex.NWN2.Views

@@ -3409,7 +3409,7 @@ namespace IxvaBex.NWN2.Views
 				}
 				catch(Exception cException)
 				{
-					OEIExceptionLogger.LogException(cException);
+					TORMERENExceptionLogger.LogException(cException);
 					MessageBox.Show(RMManager.GetString(GetType(), "ES_NWN2SoundPreviewer_PreviewTarget_Messagebox"), RMManager.GetString(GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 			}

@@ -55,7 +55,7 @@ namespace IxvaBex.NWN2.Views
 		/// Only true when focus is inside a GlacialTreeList that has at least one selected node.
 		/// CanCopy shares this rule.
 		/// </summary>
-		public bool CanCut { get{ Control cFocusControl = null; if( !CommonUtils.DoesFocusChainContainTypes( this, out cFocusControl, typeof( GlacialTreeList ) ) ) { return false; } else if( ( cFocusControl as GlacialTreeList ).SelectedNodes.Count <= 0 ) { return false; } return true; } }
+		public bool CanCut { get{ Control cFocusControl = null; if( !CommonUtils.DoesFocusChainContainTypes( this, ref cFocusControl, typeof( GlacialTreeList ) ) ) { return false; } else if( ( cFocusControl as GlacialTreeList ).SelectedNodes.Count <= 0 ) { return false; } return true; } }
 		public bool CanCopy { get { return CanCut; } }
 
 		public bool CanPaste

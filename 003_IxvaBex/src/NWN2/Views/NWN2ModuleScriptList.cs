@@ -504,7 +504,7 @@ namespace IxvaBex.NWN2.Views
 
 				// Saves any open editor first so the copy includes unsaved changes. When no viewer
 				// is open there is nothing to save.
-				IxvaBexMainForm.App.GetViewerForResource(script)?.SaveContents(false);
+				IxvaBexMainForm.App.GetViewerForResource(script)?.SaveContents(false, OEIMessageBoxResult.None);
 
 				string sNewName = GameResourceContainer.GetTemporaryName(ModuleResourceType.Script, script.Name);
 				foreach (IResourceEntry exported in script.GetResourcesToExport())
@@ -686,7 +686,7 @@ namespace IxvaBex.NWN2.Views
             catch (Exception exc)
             {
                 // Any failure stops the remaining scripts; it is logged and then reported.
-                OEIExceptionLogger.LogException(exc);
+                TORMERENExceptionLogger.LogException(exc);
 
                 MessageBox.Show(RMManager.GetString(GetType(), "ES_NWN2ModuleScriptList_SaveAsTemplate_Error"), RMManager.GetString(GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

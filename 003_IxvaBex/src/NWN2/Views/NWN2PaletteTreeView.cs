@@ -1003,7 +1003,7 @@ namespace IxvaBex.NWN2.Views
 			{
 				uint uiRef = 0;
 
-				if (CommonUtils.TryParseValueFromDecOrHex(cMatch.Groups[1].Value, ref uiRef))
+				if (CommonUtils.TryParseValueFromDecOrHex(cMatch.Groups[1].Value, out uiRef))
 				{
 					string str = TalkTable.Instance[uiRef].String;
 

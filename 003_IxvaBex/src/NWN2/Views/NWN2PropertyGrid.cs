@@ -13,6 +13,7 @@ using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.UI.PropertyTabs;
+using IxvaBex.NWN2.NetDisplay;
 using DaltaVex.Actions;
 using DaltaVex.UI;
 using DaltaVex.Utils;
@@ -918,7 +919,7 @@ namespace IxvaBex.NWN2.Views
                     INWN2Blueprint cBlueprint = m_oSelectedObjects[x] as INWN2Blueprint;
                     // Global blueprints are read-only unless the preference allows editing them.
                     // Module and other blueprints are never marked read-only here.
-                    if (cBlueprint != null && cBlueprint.BlueprintLocation == BlueprintSelectionType.Global)
+                    if (cBlueprint != null && cBlueprint.BlueprintLocation == NWN2BlueprintLocationType.Global)
                     {
                         bool bReadOnly = !IxvaBexPreferences.Instance.General.AllowEditingGlobalBlueprints;
                         oSurrogates[x].ReadOnly = bReadOnly;
@@ -1211,6 +1212,59 @@ namespace IxvaBex.NWN2.Views
                     this.electronPanel.CameraOrientation = cCamera.Orientation;
                 }
             }
+        }
+
+        /// <summary>
+        /// Shows the first selected object in the preview panel. A static camera shows the active
+        /// area from where it stands; any other instance or blueprint is shown on its own in a
+        /// scene of the panel's, as a copy or as a new instance of the blueprint. With the preview
+        /// off, or nothing to show, the preview window is closed.
+        /// </summary>
+        private void CreateNewPreview()
+        {
+            object oObject = (m_oSelectedObjects != null && m_oSelectedObjects.Length > 0) ? m_oSelectedObjects[0] : null;
+            if (!m_bShowPreview || oObject == null)
+            {
+                this.electronPanel.CloseWindow();
+                return;
+            }
+
+            if (oObject is NWN2StaticCameraInstance)
+            {
+                NWN2AreaViewer cViewer = IxvaBexMainForm.App.GetActiveViewer() as NWN2AreaViewer;
+                if (cViewer == null || cViewer.AreaNetDisplayWindow == null)
+                {
+                    this.electronPanel.CloseWindow();
+                    return;
+                }
+                this.electronPanel.Scene = cViewer.AreaNetDisplayWindow.Scene;
+                this.electronPanel.OpenWindow();
+                UpdateStaticCameraPreview();
+                return;
+            }
+
+            INWN2Instance cInstance = (oObject is INWN2Blueprint) ? NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(oObject as INWN2Blueprint) : CommonUtils.SerializationClone(oObject) as INWN2Instance;
+            if (cInstance == null)
+            {
+                this.electronPanel.CloseWindow();
+                return;
+            }
+
+            // A scene of the panel's own takes the place of the last preview's.
+            this.electronPanel.Scene = null;
+            this.electronPanel.OpenWindow();
+            if (this.electronPanel.NDWindow == null)
+            {
+                return;
+            }
+
+            NetDisplayObject cObject = NWN2NetDisplayManager.Instance.CreateNDOForInstance(cInstance, this.electronPanel.NDWindow.Scene, 0);
+            if (cObject != null)
+            {
+                cObject.Position = Vector3.Zero;
+                NWN2NetDisplayManager.Instance.MoveObjects(new NetDisplayObjectCollection(cObject), ChangeType.Absolute, false, Vector3.Zero);
+            }
+            this.electronPanel.FocusOn(Vector3.Zero);
         }
 
 
@@ -1624,10 +1678,7 @@ namespace IxvaBex.NWN2.Views
         {
             if (this.spellPropertyPage.NeedsSaving)
             {
-                if (this.spellPropertyPage.PromptToSave() == false)
-                {
-                    return;
-                }
+                this.spellPropertyPage.PromptToSave();
             }
 
         }

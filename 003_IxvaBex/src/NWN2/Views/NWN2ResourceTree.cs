@@ -428,7 +428,7 @@ namespace IxvaBex.NWN2.Views {
 			try {
 				SaveAsTemplate( cScript );
 			} catch ( Exception cException ) {
-				OEIExceptionLogger.LogException( cException );
+				TORMERENExceptionLogger.LogException( cException );
 				MessageBox.Show( Say("ES_NWN2ModuleScriptList_SaveAsTemplate_Error"),Say("ES_Generic_MessageBox_Caption"),
 					MessageBoxButtons.OK,MessageBoxIcon.Error );
 			}

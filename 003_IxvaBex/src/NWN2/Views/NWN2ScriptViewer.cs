@@ -950,7 +950,7 @@ namespace IxvaBex.NWN2.Views
 			{
 				this.tabControlScript.SelectTab( tabPage1 );
 
-				NWN2GameModule pModule = m_cScript.Module;
+				NWN2GameModule pModule = m_cScript.Module as NWN2GameModule;
 				// Scripts outside a directory repository cannot be compiled in place. If the text
 				// was modified and the user does not answer No, a copy is made in the module
 				// directory and this viewer switches to it. An unmodified script is not compiled.
@@ -1019,7 +1019,7 @@ namespace IxvaBex.NWN2.Views
 				}
 				catch ( System.Exception ex )
 				{
-					OEIExceptionLogger.LogException( ex );
+					TORMERENExceptionLogger.LogException( ex );
 					// A failed save is logged and marks the result false, yet compiling still runs
 					// on the file as it is on disk.
 					bReturnValue = false;
@@ -1105,7 +1105,7 @@ namespace IxvaBex.NWN2.Views
 				}
 				catch( System.Exception errr )
 				{
-					OEIExceptionLogger.LogException( errr );
+					TORMERENExceptionLogger.LogException( errr );
 				}
 
 				// A message for this script highlights here. Messages for other scripts are opened
@@ -1140,7 +1140,7 @@ namespace IxvaBex.NWN2.Views
 				}
 				catch( System.Exception errr )
 				{
-					OEIExceptionLogger.LogException( errr );
+					TORMERENExceptionLogger.LogException( errr );
 				}
 
 				NWN2GameModule module = IxvaBexMainForm.App.Module;
@@ -1305,7 +1305,7 @@ namespace IxvaBex.NWN2.Views
 			}
 			catch( System.Exception ex )
 			{
-				OEIExceptionLogger.LogException( ex );
+				TORMERENExceptionLogger.LogException( ex );
 			}
 		}
 
@@ -1551,7 +1551,7 @@ namespace IxvaBex.NWN2.Views
 			}
 			catch( System.Exception err )
 			{
-				OEIExceptionLogger.LogException( err );
+				TORMERENExceptionLogger.LogException( err );
 				return false;
 			}
 			finally
@@ -2135,7 +2135,7 @@ namespace IxvaBex.NWN2.Views
 				}
 				catch ( System.Exception ex )
 				{
-					OEIExceptionLogger.LogException( ex );
+					TORMERENExceptionLogger.LogException( ex );
 				}
 			}
 		}

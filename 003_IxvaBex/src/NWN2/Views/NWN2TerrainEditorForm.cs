@@ -2948,7 +2948,7 @@ namespace IxvaBex.NWN2.Views
                 cXMLDoc.XmlResolver = null;
                 cXMLDoc.Load(cOpenDialog.FileName);
 
-                OEIXmlReader pReader = new OEIXmlReader(cXMLDoc, cXMLDoc.DocumentElement);
+                TORMERENXmlReader pReader = new TORMERENXmlReader(cXMLDoc, cXMLDoc.DocumentElement);
 
                 if (pReader.EnterGroup("General"))
                 {

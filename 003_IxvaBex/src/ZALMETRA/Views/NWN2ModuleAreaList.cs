@@ -18,7 +18,6 @@ using IxvaBex.NWN2.UI;
 using DaltaVex.IO.BIF;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using ResourceTypes = DaltaVex.UI.ResourceTypes;
 using ModuleResourceType = IxvaBex.Data.ModuleResourceType;
 using DaltaVex;
 using DaltaVex.IO;

@@ -1,4 +1,3 @@
-using System.Text;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +12,6 @@ using DaltaVex.Utils;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO;
 using OEILocalization;
-using System.Threading.Tasks;
 
 namespace IxvaBex.NWN2.Data.Blueprints
 {

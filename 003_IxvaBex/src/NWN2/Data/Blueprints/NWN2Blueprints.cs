@@ -2,13 +2,11 @@ using System;
 using System.IO;
 using System.ComponentModel;
 using System.Windows.Forms;
-using System.Runtime.Serialization.Formatters.Binary;
 
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 
-using DaltaVex.UI;
 
 using OEILocalization;
 using IxvaBex.NWN2.Data.Templates;

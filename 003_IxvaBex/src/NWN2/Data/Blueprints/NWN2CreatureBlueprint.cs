@@ -3,20 +3,14 @@ using System.IO;
 
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 
 using OEILocalization;
-using IxvaBex.NWN2.Data.Factions;
-using IxvaBex.NWN2.Data.TypedCollections;
 using NWN2Game;
 using IxvaBex.NWN2.Data.Templates;
 
-using Microsoft.VisualBasic;
-using System.ComponentModel.Design;
 using System.ComponentModel;
 
-using IxvaBex.NWN2.IO;
 using System.Windows.Forms;
 
 

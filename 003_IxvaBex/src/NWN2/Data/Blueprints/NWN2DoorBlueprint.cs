@@ -3,17 +3,12 @@ using System.IO;
 
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 using OEILocalization;
 
-using Microsoft.VisualBasic;
-using System.ComponentModel.Design;
 using System.ComponentModel;
 
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.IO;
-using NWN2Game;
 using System.Windows.Forms;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
-using System.Diagnostics.CodeAnalysis;
 using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.Utils;
 using DaltaVex.IO;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;

@@ -1,9 +1,4 @@
-using IxvaBex;
-using IxvaBex.NWN2;
 
-using DaltaVex.UI;
-using DaltaVex.Utils;
-using DaltaVex.IO;
 
 namespace IxvaBex.NWN2.Data.Campaign
 {

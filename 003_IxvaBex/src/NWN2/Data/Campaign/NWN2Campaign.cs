@@ -3,23 +3,17 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing.Design;
-using System.Windows.Forms;
 
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 
-using OEILocalization;
 
 using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Journal;
-using IxvaBex.NWN2.Views;
-using IxvaBex.Plugins;
 
 namespace IxvaBex.NWN2.Data.Campaign
 {

@@ -1,9 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 
 using DaltaVex.Utils;
-using DaltaVex.IO;
 
 namespace IxvaBex.NWN2.Data.Campaign
 {

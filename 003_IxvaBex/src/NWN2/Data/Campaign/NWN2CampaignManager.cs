@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using DaltaVex.IO;
 using DaltaVex.Utils;
 using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
 using System.IO;
 using Microsoft.VisualBasic.FileIO;
 using FileSystem = Microsoft.VisualBasic.FileIO.FileSystem;

@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using IxvaBex.NWN2.Data.TypedCollections;
 using DaltaVex.IO.GFF;
-using GlacialComponents.Controls;
 using GlacialComponents.Controls.GlacialTreeList;
 using ManagedElectron;
 using IxvaBex.NWN2.Data.Templates;
@@ -13,7 +11,6 @@ using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
 using OEILocalization;
 using System.Windows.Forms;
-using IxvaBex.NWN2.Views;
 using System.Drawing.Design;
 
 namespace IxvaBex.NWN2.Data.ConversationData

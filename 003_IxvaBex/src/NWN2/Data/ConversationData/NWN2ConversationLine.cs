@@ -1,14 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Collections;
-using System.Windows.Forms;
 using System.ComponentModel;
-using System.Xml.Serialization;
 
 
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using DaltaVex.IO.TwoDA;
 

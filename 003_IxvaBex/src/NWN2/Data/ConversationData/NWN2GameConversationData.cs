@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Drawing.Design;
-using System.Windows.Forms;
 
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 
-using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Data.Templates;
 
 

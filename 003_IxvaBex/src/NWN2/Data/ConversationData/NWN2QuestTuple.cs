@@ -1,11 +1,7 @@
 using System;
 
-using DaltaVex.IO;
-using DaltaVex.IO.GFF;
-using DaltaVex.Utils;
 
 
-using IxvaBex.NWN2.UI;
 
 
 namespace IxvaBex.NWN2.Data.ConversationData

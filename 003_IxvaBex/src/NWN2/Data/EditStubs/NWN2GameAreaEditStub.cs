@@ -1,7 +1,3 @@
-using IxvaBex.NWN2.Data;
-using System.Windows.Forms.Design;
-using System.ComponentModel.Design;
-using System.ComponentModel.Design.Serialization;
 using System.ComponentModel;
 
 

@@ -1,8 +1,6 @@
 using DaltaVex.Utils;
 using DaltaVex.IO.GFF;
-using System;
 using System.ComponentModel;
-using DaltaVex;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using System.Globalization;

@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 
 using DaltaVex.IO;
-using DaltaVex.Utils;
 
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.IO.GFF;
 

@@ -1,7 +1,6 @@
 using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Groups;
-using OEILocalization;
 using System.Numerics;
 
 namespace IxvaBex.NWN2.Data.Instances

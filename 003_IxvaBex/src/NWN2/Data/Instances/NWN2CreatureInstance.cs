@@ -4,11 +4,9 @@ using System.ComponentModel;
 using System.IO;
 using System.Numerics;
 
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Groups;
-using IxvaBex.NWN2.Views;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;

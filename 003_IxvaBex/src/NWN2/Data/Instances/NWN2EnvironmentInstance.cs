@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
-using System.Numerics;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.MDB;

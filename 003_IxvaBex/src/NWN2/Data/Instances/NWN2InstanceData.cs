@@ -4,13 +4,8 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.Factions;
-using DaltaVex.TORMERENMath;
 
-using IxvaBex;
 
-using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Instances
 {

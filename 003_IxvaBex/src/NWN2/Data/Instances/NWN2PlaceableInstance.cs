@@ -17,7 +17,6 @@ using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Groups;
 using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.IO.TwoDA;
-using System.Collections.Generic;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Instances                                  
@@ -959,7 +958,7 @@ namespace IxvaBex.NWN2.Data.Instances
 				// PositionNoSnap so the event is raised with the snap flag false. PositionLock and
 				// HeightLock still apply. Example: container (10,0,0) to (12,1,0) moves a child at
 				// (11,0,2) to (13,1,2).
-				this.PositionNoSnap = this.Position + eArgs.NewPosition - eArgs.OldPosition;
+				this.PositionNoSnap = (Vector3Ser)( (System.Numerics.Vector3)this.Position + (System.Numerics.Vector3)eArgs.NewPosition - (System.Numerics.Vector3)eArgs.OldPosition );
 			}
 		}
 

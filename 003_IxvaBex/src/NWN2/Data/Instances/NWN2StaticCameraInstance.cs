@@ -1,15 +1,11 @@
 using System;
-using System.Collections;
-using System.Drawing.Design;
 using System.ComponentModel;
 using System.IO;
-using System.Windows.Forms;
 using System.Numerics;
 
 using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI;
 using DaltaVex.TORMERENMath;
 
 using OEILocalization;

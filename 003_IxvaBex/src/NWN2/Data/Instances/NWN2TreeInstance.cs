@@ -1,19 +1,14 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Linq;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.TORMERENMath;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using OEILocalization;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Groups;
-using IxvaBex.NWN2.IO;
 using Vector3 = System.Numerics.Vector3;
 
 namespace IxvaBex.NWN2.Data.Instances

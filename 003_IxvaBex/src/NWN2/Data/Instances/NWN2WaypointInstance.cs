@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Text.RegularExpressions;
 
-using DaltaVex;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;

@@ -1,15 +1,11 @@
 using System;
 using System.IO;
-using System.Text;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DaltaVex.Utils;
 using DaltaVex.IO;
-using DaltaVex.IO.ERF;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI;
 using OEILocalization;
-using IxvaBex.NWN2.Data;
 
 namespace IxvaBex.NWN2.Data.Journal
 {

@@ -1,5 +1,4 @@
 using System;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

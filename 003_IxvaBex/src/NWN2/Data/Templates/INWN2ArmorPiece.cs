@@ -2,14 +2,11 @@
 
 using System;
 using System.ComponentModel;
-using System.ComponentModel.Design;
 
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 
-using SourceGrid2;
-using SourceGrid2.CellEditors;
 
 #endregion //Using Directives
 

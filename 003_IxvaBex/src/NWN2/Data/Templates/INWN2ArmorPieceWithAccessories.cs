@@ -2,10 +2,7 @@
 
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.ComponentModel.Design;
 
-using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 
 #endregion //Using Directives
 

@@ -1,6 +1,5 @@
 #region Using Directives
 
-using DaltaVex.IO.MDB;
 using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 

@@ -2,7 +2,6 @@
 
 using System;
 
-using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 

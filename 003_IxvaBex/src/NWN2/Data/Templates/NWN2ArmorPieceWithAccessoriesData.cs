@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.IO;
-using IxvaBex.NWN2.Views;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

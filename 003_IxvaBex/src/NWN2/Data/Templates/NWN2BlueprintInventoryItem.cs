@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.UI;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DaltaVex.Utils;
-using DaltaVex.UI;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,6 +1,5 @@
 using System;
 using DaltaVex.Utils;
-using DaltaVex.UI;
 using System.Windows.Forms;
 
 

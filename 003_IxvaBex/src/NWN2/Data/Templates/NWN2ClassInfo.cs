@@ -1,11 +1,8 @@
 using System;
 using System.ComponentModel;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.UI;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

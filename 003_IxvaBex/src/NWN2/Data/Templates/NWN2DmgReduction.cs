@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using DaltaVex.Utils;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using DaltaVex.Utils;
-using DaltaVex.IO;
-using DaltaVex.IO.GFF;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -5,7 +5,6 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.UI;
-using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data.Blueprints;
 
 namespace IxvaBex.NWN2.Data.Templates

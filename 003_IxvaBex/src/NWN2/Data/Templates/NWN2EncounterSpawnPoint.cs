@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel;
-using System.Drawing.Design;
 using System.Numerics;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Groups;
 using DaltaVex.Utils;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.TORMERENMath;
 

@@ -1,7 +1,4 @@
 using System;
-using DaltaVex.IO;
-using DaltaVex.IO.GFF;
-using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates

@@ -5,14 +5,8 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Views;
 using OEILocalization;
-using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,6 +1,4 @@
-using System;
 using DaltaVex.IO.GFF;
-using IxvaBex.Data;
 using DaltaVex.IO.TwoDA;
 
 namespace IxvaBex.NWN2.Data.Templates

@@ -4,8 +4,6 @@ using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using System.ComponentModel;
 

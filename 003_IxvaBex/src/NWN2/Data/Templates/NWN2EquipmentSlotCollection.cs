@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using DaltaVex.IO.GFF;
-using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates

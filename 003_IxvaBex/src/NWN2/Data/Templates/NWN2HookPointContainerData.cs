@@ -1,6 +1,3 @@
-using System;
-using IxvaBex.NWN2.Views;
-using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates

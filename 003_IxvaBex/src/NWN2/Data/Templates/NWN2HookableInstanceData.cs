@@ -1,10 +1,7 @@
 using System;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using IxvaBex.Data;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Views;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,10 +1,6 @@
-using System;
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using IxvaBex.Data;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.Templates;
 using System.ComponentModel;
 
 namespace IxvaBex.NWN2.Data.Templates

@@ -1,9 +1,5 @@
-using System;
 using System.Windows.Forms;
 using DaltaVex.Utils;
-using IxvaBex.Data;
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Templates;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,8 +1,4 @@
-using System;
 using DaltaVex.IO.GFF;
-using IxvaBex.Data;
-using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.Templates;
 using System.ComponentModel;
 using DaltaVex.Utils;
 

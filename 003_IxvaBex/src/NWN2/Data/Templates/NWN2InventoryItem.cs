@@ -1,14 +1,7 @@
 using System;
-using System.Text;
 using System.ComponentModel;
 using System.Drawing;
-using DaltaVex.Utils;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI;
-using DaltaVex.IO.TwoDA;
-using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.UI;
 using OEILocalization;
 
 

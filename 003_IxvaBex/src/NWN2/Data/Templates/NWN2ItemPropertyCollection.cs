@@ -1,14 +1,7 @@
 using System;
 using System.Windows.Forms;
-using System.ComponentModel;
 using System.Drawing.Design;
-using DaltaVex.IO;
-using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using OEILocalization;
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.UI;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -4,10 +4,7 @@ using System.Text;
 using System.ComponentModel;
 using DaltaVex.Utils;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI;
 using DaltaVex.IO.TwoDA;
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.UI;
 
 
 

@@ -6,10 +6,7 @@ using DaltaVex.IO;
 using OEILocalization;
 using System.ComponentModel;
 using System.Drawing.Design;
-using IxvaBex;
-using IxvaBex.NWN2.Data;
 using IxvaBex.Data;
-using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Rules;
 

@@ -1,12 +1,10 @@
 using System;
 using System.ComponentModel;
-using System.ComponentModel.Design.Serialization;
 using System.Drawing.Design;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -4,8 +4,6 @@ using ManagedElectron;
 using IxvaBex.NWN2.Views;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using OEILocalization;
 

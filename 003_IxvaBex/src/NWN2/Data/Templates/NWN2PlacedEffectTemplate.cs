@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Drawing.Design;
 using IxvaBex.Data;
 
 using OEILocalization;

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
 
-using IxvaBex.NWN2.Data.Instances;
 
 using DaltaVex.IO;
 using DaltaVex.Utils;

@@ -1,7 +1,6 @@
 using System;
 using System.Numerics;
 using DaltaVex.Utils;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 
 namespace IxvaBex.NWN2.Data.Templates

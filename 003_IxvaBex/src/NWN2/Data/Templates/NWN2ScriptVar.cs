@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 
-using DaltaVex.IO.GFF;
 using OEILocalization;
 
 #endregion //Using Directives

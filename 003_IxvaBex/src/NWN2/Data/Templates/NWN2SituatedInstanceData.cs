@@ -1,6 +1,5 @@
 using System;
 using System.Numerics;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.TORMERENMath;
 using DaltaVex.Utils;

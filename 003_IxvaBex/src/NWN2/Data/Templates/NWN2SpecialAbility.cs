@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
-using OEILocalization;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,5 +1,4 @@
 using System;
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.Utils;
 using OEILocalization;

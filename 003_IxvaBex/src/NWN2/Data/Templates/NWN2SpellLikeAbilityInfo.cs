@@ -1,7 +1,6 @@
 using System;
 using DaltaVex.IO.TwoDA;
 using System.ComponentModel;
-using DaltaVex.Utils;
 using DaltaVex.IO.GFF;
 using OEILocalization;
 

@@ -5,7 +5,6 @@ using DaltaVex.Utils;
 using DaltaVex.IO;
 using DaltaVex.IO.MDB;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
 using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.Data.Blueprints;

@@ -1,19 +1,13 @@
 using System;
 using System.ComponentModel;
-using System.Windows.Forms;
 
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using DaltaVex.UI;
-using DaltaVex.TORMERENMath;
 using OEILocalization;
 
-using IxvaBex;
 using IxvaBex.Data;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.Instances;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
-using System.Windows.Forms;
-using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.UI;
-using IxvaBex.NWN2.Views;
 using DaltaVex.IO;
 using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;

@@ -1,9 +1,3 @@
-using System;
-using IxvaBex.NWN2.IO;
-using DaltaVex.IO;
-using DaltaVex.IO.GFF;
-using DaltaVex.IO.TwoDA;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

@@ -1,7 +1,3 @@
-using System;
-using IxvaBex.NWN2.Data;
-using DaltaVex.IO.GFF;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.Data.Templates
 {

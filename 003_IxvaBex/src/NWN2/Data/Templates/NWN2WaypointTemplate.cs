@@ -1,20 +1,10 @@
 using System;
 using System.ComponentModel;
-using System.Xml.Serialization;
-using System.Security.Cryptography;
 using DaltaVex.Utils;
 using DaltaVex.IO;
-using DaltaVex.IO.BIF;
-using DaltaVex.IO.ERF;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
 using DaltaVex.IO.GFF;
 using OEILocalization;
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.IO;
-using IxvaBex;
 
 using IxvaBex.Data;
 

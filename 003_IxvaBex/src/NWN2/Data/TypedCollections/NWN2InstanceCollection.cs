@@ -1,13 +1,7 @@
 using System;
-using System.Collections.Generic;
 using IxvaBex.NWN2.Data.Instances;
-using System.Runtime;
 using DaltaVex.Utils;
-using System.Numerics;
-using System.Xml.Xsl;
-using System.Xml.XPath;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 
 namespace IxvaBex.NWN2.Data.TypedCollections
 {

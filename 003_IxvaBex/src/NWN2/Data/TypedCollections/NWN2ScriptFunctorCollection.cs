@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Text;
-using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.Utils;
 using System.Windows.Forms;
 

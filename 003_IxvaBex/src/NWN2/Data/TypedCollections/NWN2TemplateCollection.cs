@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.Utils;
 

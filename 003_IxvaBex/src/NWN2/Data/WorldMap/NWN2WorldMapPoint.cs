@@ -1,13 +1,8 @@
-using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
 using System.IO;
 using System.Windows.Forms;
 
-using DaltaVex.IO;
 using DaltaVex.IO.GFF;
-using DaltaVex.UI;
 using DaltaVex.UI.ImageLoader;
 using DaltaVex.Utils;
 

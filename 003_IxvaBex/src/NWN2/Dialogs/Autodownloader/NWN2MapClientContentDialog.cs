@@ -215,7 +215,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
             List<DownloadableResource> badResources = m_manager.GetResourcesWithInvalidServer();
             if (badResources.Count > 0)
             {
-                int defaultServerId = m_manager.DownloadServers.DefaultServerId;
+                string defaultServerId = m_manager.DownloadServers.DefaultServerId;
                 foreach (DownloadableResource resource in badResources)
                 {
                     // Only resources with no server ids get the default server. Returned resources

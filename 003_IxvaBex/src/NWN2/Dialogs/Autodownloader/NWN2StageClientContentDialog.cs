@@ -576,7 +576,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 
 		private void btnEdit_Click(object sender, System.EventArgs e)
 		{
-			new NWN2ManageContentItemsDialog(m_module, m_manager).ShowDialog(this);
+			new NWN2MapClientContentDialog(m_module, m_manager).ShowDialog(this);
 		}
 
 		private void btnAssign_Click(object sender, System.EventArgs e)

@@ -773,7 +773,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             }
             catch (Exception e)
             {
-                OEIExceptionLogger.LogException(e);
+                TORMERENExceptionLogger.LogException(e);
                 return sText;
             }
         }

@@ -504,7 +504,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			}
 
 			//get the creatures spell object
-			NWN2.Data.Templates.NWN2SpellInfo[] creatureSpells = m_cTemplate.GetSpells(spell.Row);
+			System.Collections.Generic.List<NWN2.Data.Templates.NWN2SpellInfo> creatureSpells = m_cTemplate.GetSpells(spell.Row);
 			
 			//add all the spells to the list
 			foreach (NWN2.Data.Templates.NWN2SpellInfo creatureSpell in creatureSpells)
@@ -1141,7 +1141,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			}
 			catch (Exception ex)
 			{
-				DaltaVex.IO.OEIExceptionLogger.LogException(ex);
+				DaltaVex.IO.TORMERENExceptionLogger.LogException(ex);
 				return sText;
 			}
 		}

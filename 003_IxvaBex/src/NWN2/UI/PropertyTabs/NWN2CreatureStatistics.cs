@@ -592,7 +592,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 					for( int i = 0; i < 6; ++i )
 					{
 						byte nBase = oTemplate.GetAttribute( (ATTRIBUTE)i );
-						short nRacialModifier = oStatsCore.GetAttributeRaceAdj( (ATTRIBUTE)i );
+						int nRacialModifier = oStatsCore.GetAttributeRaceAdj( (ATTRIBUTE)i );
 						// Example: a base of 14 with a racial adjustment of +2 gives a total of
 						// 16. The bonus is looked up from that total.
 						int nAdjusted = nBase + nRacialModifier;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
 using IxvaBex.NWN2.Data.Instances;
+using IxvaBex.NWN2.Data.TypedCollections;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.Templates;
 using System.Numerics;

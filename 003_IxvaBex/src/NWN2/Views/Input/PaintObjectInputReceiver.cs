@@ -808,7 +808,7 @@ namespace IxvaBex.NWN2.Views.Input
                         {
                             // Attachment objects are removed along with the model that carries
                             // them.
-                            foreach (OEIGenericCollectionWithEvents<AttachmentObjectMatrixTuple> cAttachments in (cInstance as NetDisplayModel).Attachments)
+                            foreach (TORMERENGenericCollectionWithEvents<AttachmentObjectMatrixTuple> cAttachments in (cInstance as NetDisplayModel).Attachments)
                             {
                                 foreach (AttachmentObjectMatrixTuple cAttachment in cAttachments)
                                 {

@@ -1,0 +1,70 @@
+using System.IO;
+using DaltaVex.IO.GFF;
+using DaltaVex.Utils;
+using Xunit;
+
+namespace DaltaVex.Tests
+{
+	public class GFFTests
+	{
+		private static GFFFile SaveAndOpen( GFFFile cFile )
+		{
+			MemoryStream cStream = new MemoryStream();
+			cFile.Save( cStream );
+			return new GFFFile( cStream.ToArray() );
+		}
+
+		[Fact]
+		public void EveryFieldTypeComesBack()
+		{
+			GFFFile cFile = new GFFFile();
+			cFile.FileHeader.FileType = "UTC";
+			GFFStruct cTop = cFile.TopLevelStruct;
+			OEIExoLocString cLoc = new OEIExoLocString();
+			cLoc.StringRef = 42;
+			cLoc.Add( BWLanguages.BWLanguage.English, BWLanguages.Gender.Male ).Value = "Hello";
+			cLoc.Add( BWLanguages.BWLanguage.French, BWLanguages.Gender.Female ).Value = "Bonjour";
+			GFFStruct cInner = new GFFStruct();
+			cInner.StructType = 7;
+			cInner.Fields.Add( GFFField.CreateGFFField( "Inner", 5 ) );
+			GFFList cList = new GFFList();
+			for( int i = 0; i < 2; i++ )
+			{
+				GFFStruct cItem = new GFFStruct();
+				cItem.Fields.Add( GFFField.CreateGFFField( "Index", (ushort)i ) );
+				cList.StructList.Add( cItem );
+			}
+			object[] oValues = { (byte)200, (sbyte)-5, (ushort)60000, (short)-3000, 4000000000u, -7, 1UL << 40, -(1L << 40),
+				1.5f, 2.25, "text", new OEIResRef( "nw_c_goblin" ), cLoc, new byte[] { 1, 2, 3 }, cInner, cList };
+			for( int i = 0; i < oValues.Length; i++ )
+				cTop.Fields.Add( GFFField.CreateGFFField( "F" + i, oValues[i] ) );
+
+			GFFFile cRead = SaveAndOpen( cFile );
+			GFFStruct cBack = cRead.TopLevelStruct;
+
+			Assert.Equal( "UTC ", cRead.FileHeader.FileType );
+			Assert.Equal( (byte)200, cBack["F0"].ValueByte );
+			Assert.Equal( (sbyte)-5, cBack["F1"].ValueChar );
+			Assert.Equal( (ushort)60000, cBack["F2"].ValueWord );
+			Assert.Equal( (short)-3000, cBack["F3"].ValueShort );
+			Assert.Equal( 4000000000u, cBack["F4"].ValueDword );
+			Assert.Equal( -7, cBack["F5"].ValueInt );
+			Assert.Equal( 1UL << 40, cBack["F6"].ValueDword64 );
+			Assert.Equal( -(1L << 40), cBack["F7"].ValueInt64 );
+			Assert.Equal( 1.5f, cBack["F8"].ValueFloat );
+			Assert.Equal( 2.25, cBack["F9"].ValueDouble );
+			Assert.Equal( "text", cBack["F10"].ValueCExoString.Value );
+			Assert.Equal( "nw_c_goblin", cBack["F11"].ValueCResRef.Value );
+			OEIExoLocString cLocBack = cBack["F12"].ValueCExoLocString;
+			Assert.Equal( 42u, cLocBack.StringRef );
+			Assert.Equal( "Hello", cLocBack[BWLanguages.BWLanguage.English] );
+			Assert.Equal( "Bonjour", cLocBack.GetSafeString( BWLanguages.BWLanguage.French ).Value );
+			Assert.Equal( BWLanguages.Gender.Female, cLocBack.GetSafeString( BWLanguages.BWLanguage.French ).Gender );
+			Assert.Equal( new byte[] { 1, 2, 3 }, cBack["F13"].ValueVoidData );
+			Assert.Equal( 7u, cBack["F14"].ValueStruct.StructType );
+			Assert.Equal( 5, cBack["F14"].ValueStruct["Inner"].ValueInt );
+			Assert.Equal( 2, cBack["F15"].ValueList.StructList.Count );
+			Assert.Equal( (ushort)1, cBack["F15"].ValueList[1]["Index"].ValueWord );
+		}
+	}
+}

@@ -1,0 +1,125 @@
+using System.IO;
+using DaltaVex.IO;
+using DaltaVex.IO.ERF;
+using DaltaVex.Utils;
+using Xunit;
+
+namespace DaltaVex.Tests
+{
+	public class ResourceManagerTests
+	{
+		private static byte[] ReadAll( IResourceEntry cEntry )
+		{
+			try
+			{
+				MemoryStream cCopy = new MemoryStream();
+				cEntry.GetStream( false ).CopyTo( cCopy );
+				return cCopy.ToArray();
+			}
+			finally
+			{
+				cEntry.Release();
+			}
+		}
+
+		[Fact]
+		public void ResourceFoundInDirectoryRepository()
+		{
+			ResourceManager cManager = ToolsetResourceManager.Get();
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				File.WriteAllBytes( cFolder.File( "hello.nss" ), new byte[] { 7, 8, 9 } );
+				DirectoryResourceRepository cRepository = new DirectoryResourceRepository( cFolder.Path );
+				cManager.AddRepository( cRepository );
+				try
+				{
+					IResourceEntry cEntry = cManager.GetEntry( new OEIResRef( "hello" ), ObleLorTypes.GetResourceType( "NSS" ) );
+					Assert.IsNotType<MissingResourceEntry>( cEntry );
+					Assert.Same( cRepository, cEntry.Repository );
+					Assert.Equal( new byte[] { 7, 8, 9 }, ReadAll( cEntry ) );
+					Assert.False( cManager.Exists( "hello", ObleLorTypes.GetResourceType( "2DA" ) ) );
+				}
+				finally
+				{
+					cManager.RemoveRepository( cRepository );
+					cRepository.Dispose();
+				}
+			}
+		}
+
+		[Fact]
+		public void ResourceFoundInERFRepository()
+		{
+			ResourceManager cManager = ToolsetResourceManager.Get();
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				ERFFile cFile = new ERFFile();
+				cFile.FileHeader.FileType = "HAK ";
+				ERFResource cResource = new ERFResource();
+				cResource.ResRef = new OEIResRef( "weapons" );
+				cResource.ResourceType = ObleLorTypes.GetResourceType( "2DA" );
+				cResource.Data = new byte[] { 50, 51 };
+				cFile.Resources.Add( cResource );
+				cFile.Save( cFolder.File( "test.hak" ) );
+
+				ERFResourceRepository cRepository = new ERFResourceRepository( cFolder.File( "test.hak" ) );
+				cManager.AddRepository( cRepository );
+				try
+				{
+					IResourceEntry cEntry = cManager.GetEntry( new OEIResRef( "weapons" ), ObleLorTypes.GetResourceType( "2DA" ) );
+					Assert.Same( cRepository, cEntry.Repository );
+					Assert.Equal( new byte[] { 50, 51 }, ReadAll( cEntry ) );
+					Assert.IsType<MissingResourceEntry>( cManager.GetEntry( new OEIResRef( "armor" ), ObleLorTypes.GetResourceType( "2DA" ) ) );
+				}
+				finally
+				{
+					cManager.RemoveRepository( cRepository );
+					cRepository.Dispose();
+				}
+			}
+		}
+
+		[Fact]
+		public void ArchiveComesBeforeFolderAndNewestFirst()
+		{
+			ResourceManager cManager = ToolsetResourceManager.Get();
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				ushort usType = ObleLorTypes.GetResourceType( "2DA" );
+				File.WriteAllBytes( cFolder.File( "x.2da" ), new byte[] { 1 } );
+				ERFResourceRepository[] cArchives = new ERFResourceRepository[2];
+				for( int i = 0; i < 2; i++ )
+				{
+					ERFFile cFile = new ERFFile();
+					ERFResource cResource = new ERFResource();
+					cResource.ResRef = new OEIResRef( "x" );
+					cResource.ResourceType = usType;
+					cResource.Data = new byte[] { (byte)( 2 + i ) };
+					cFile.Resources.Add( cResource );
+					cFile.Save( cFolder.File( "t" + i + ".hak" ) );
+				}
+				DirectoryResourceRepository cDirectory = new DirectoryResourceRepository( cFolder.Path );
+				cArchives[0] = new ERFResourceRepository( cFolder.File( "t0.hak" ) );
+				cArchives[1] = new ERFResourceRepository( cFolder.File( "t1.hak" ) );
+				cManager.AddRepository( cArchives[0] );
+				cManager.AddRepository( cArchives[1] );
+				cManager.AddRepository( cDirectory );
+				try
+				{
+					Assert.Same( cArchives[1], cManager.GetEntry( new OEIResRef( "x" ), usType ).Repository );
+					Assert.Single( cManager.FindEntriesByType( usType, ResourceSearchRestriction.All | ResourceSearchRestriction.NoDuplicates ) );
+				}
+				finally
+				{
+					cManager.RemoveRepository( cDirectory );
+					cDirectory.Dispose();
+					foreach( ERFResourceRepository cArchive in cArchives )
+					{
+						cManager.RemoveRepository( cArchive );
+						cArchive.Dispose();
+					}
+				}
+			}
+		}
+	}
+}
