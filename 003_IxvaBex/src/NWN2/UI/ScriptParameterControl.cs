@@ -7,6 +7,7 @@ using System.Collections.Specialized;
 
 using DaltaVex.UI;
 using DaltaVex.Utils;
+using IxvaBex.NWN2.Data;
 
 
 namespace IxvaBex.NWN2.UI

@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using DaltaVex.IO.TalkTable;
+using IxvaBex;
+using IxvaBex.NWN2.UI;
+using Xunit;
+
+// The toolset keeps process-wide singletons (resource manager, campaign manager, main window).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace IxvaBex.Tests
+{
+	/// <summary>
+	/// The toolset started once for the test run as its start does it (main window, splash screen,
+	/// StartupWindow), on a window thread of its own, with a game folder, a settings folder and a
+	/// modules folder the fixture makes. Tests run their steps on that thread.
+	/// </summary>
+	public sealed class ToolsetFixture : IDisposable
+	{
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "ixvabex-tests-" + Guid.NewGuid().ToString("N"));
+		private readonly Thread m_cThread;
+		private Exception m_cStartFailure;
+
+		public ToolsetFixture()
+		{
+			string sGame = Folder("game");
+			// An installed game holds a Campaigns folder, which the campaign manager watches, and
+			// its talk table (here an empty one, written by the toolset's own writer).
+			Folder(Path.Combine("game", "Campaigns"));
+			new TalkTableFile().Save(Path.Combine(sGame, "dialog.tlk"));
+			string sModules = Folder("modules");
+			// The LAMB folder is the toolset dll's; Setup's record of the game folder goes there.
+			File.WriteAllText(Path.Combine(LambSettings.LambFolder, LambGameFolder.FileName), sGame);
+			// The settings folder, with general preferences that put the modules in the test's folder.
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder("config"));
+			Directory.CreateDirectory(LambSettings.Folder);
+			File.WriteAllText(Path.Combine(LambSettings.Folder, "GeneralPreferences.xml"),
+				"<?xml version=\"1.0\"?><IxvaBexGeneralPreferences><DefaultModulePath>" + sModules + "</DefaultModulePath></IxvaBexGeneralPreferences>");
+
+			ManualResetEvent cStarted = new ManualResetEvent(false);
+			m_cThread = new Thread(() =>
+			{
+				try
+				{
+					IxvaBexMainForm.App = new IxvaBexMainForm();
+					NWN2SplashScreenForm.Instance.Show();
+					IxvaBexMainForm.App.StartupWindow();
+				}
+				catch (Exception e)
+				{
+					m_cStartFailure = e;
+				}
+				cStarted.Set();
+				if (m_cStartFailure == null)
+				{
+					Application.Run(IxvaBexMainForm.App);
+				}
+			});
+			m_cThread.IsBackground = true;
+			m_cThread.SetApartmentState(ApartmentState.STA);
+			m_cThread.Start();
+			cStarted.WaitOne();
+		}
+
+		public string Folder(string sName)
+		{
+			string sPath = Path.Combine(Root, sName);
+			Directory.CreateDirectory(sPath);
+			return sPath;
+		}
+
+		/// <summary>
+		/// Runs the steps on the toolset's window thread; their failure fails the test.
+		/// </summary>
+		public void Run(Action cSteps)
+		{
+			Assert.True(m_cStartFailure == null, "the toolset did not start: " + m_cStartFailure);
+			Exception cFailure = null;
+			IxvaBexMainForm.App.Invoke((MethodInvoker)delegate
+			{
+				try
+				{
+					cSteps();
+				}
+				catch (Exception e)
+				{
+					cFailure = e;
+				}
+			});
+			if (cFailure != null)
+			{
+				throw new Exception("failed on the toolset's thread", cFailure);
+			}
+		}
+
+		public void Dispose()
+		{
+			try
+			{
+				Directory.Delete(Root, true);
+			}
+			catch (IOException)
+			{
+			}
+		}
+	}
+
+	[CollectionDefinition("Toolset")]
+	public class ToolsetCollection : ICollectionFixture<ToolsetFixture>
+	{
+	}
+}
