@@ -37,9 +37,19 @@ namespace IxvaBex.NWN2.UI
 
             // Sent on every handle creation because a recreated handle loses it; wParam 1 keeps
             // the cue shown while focused.
-            SendMessage(Handle, EM_SETCUEBANNER, (IntPtr)1,
-                RMManager.GetString(typeof(FilterBox), "ES_FilterBox_Cue"));
+            if (!ms_bNoCueBanner) {
+                try {
+                    SendMessage(Handle, EM_SETCUEBANNER, (IntPtr)1,
+                        RMManager.GetString(typeof(FilterBox), "ES_FilterBox_Cue"));
+                }
+                catch (Exception cEx) when (cEx is EntryPointNotFoundException || cEx is DllNotFoundException) {
+                    // Without user32 (Mono on Linux) the box goes without its cue.
+                    ms_bNoCueBanner = true;
+                }
+            }
         }
+
+        private static bool ms_bNoCueBanner;
 
         protected override void OnTextChanged(EventArgs e)
         {
