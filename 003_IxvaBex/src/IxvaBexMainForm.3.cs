@@ -168,7 +168,7 @@ namespace IxvaBex
                 DirectoryInfo cDirInfo = new DirectoryInfo(ModulesDirectory);
                 // Falls back to the modules folder under the user's documents when
                 // ModulesDirectory does not exist.
-                cOpenDialog.InitialDirectory = cDirInfo.Exists ? ModulesDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2\\modules");
+                cOpenDialog.InitialDirectory = cDirInfo.Exists ? ModulesDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2/modules");
                 cOpenDialog.Multiselect = false;
                 cOpenDialog.ValidateNames = true;
                 cOpenDialog.Filter = "Module files (*.mod)|*.mod|All files (*.*)|*.*";
@@ -252,7 +252,7 @@ namespace IxvaBex
                 m_bAutosaveTemporarilyDisabled = true;
                 FolderBrowserDialog cFolderDialog = new FolderBrowserDialog();
                 DirectoryInfo cDirInfo = new DirectoryInfo(ModulesDirectory);
-                cFolderDialog.SelectedPath = cDirInfo.Exists ? ModulesDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2\\modules");
+                cFolderDialog.SelectedPath = cDirInfo.Exists ? ModulesDirectory : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2/modules");
                 cFolderDialog.ShowNewFolderButton = false;
                 cFolderDialog.Description = "Select a module directory.";
                 if (cFolderDialog.ShowDialog(this) != DialogResult.OK)

@@ -311,7 +311,7 @@ namespace IxvaBex
 
         private void menuHelpHelp_Click(object sender, EventArgs e)
 		{
-			FileInfo helpFile = new FileInfo(Path.Combine(ResourceManager.Instance.BaseDirectory, "Documentation\\IxvaBexHelp.html"));
+			FileInfo helpFile = new FileInfo(Path.Combine(ResourceManager.Instance.BaseDirectory, "Documentation/IxvaBexHelp.html"));
 			if (helpFile.Exists)
 			{
 				Process.Start(helpFile.FullName);

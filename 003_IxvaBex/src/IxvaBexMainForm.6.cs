@@ -28,7 +28,7 @@ namespace IxvaBex
             try
             {
                 // get the destination to save them into
-                string strPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "Neverwinter Nights 2\\PWC");
+                string strPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "Neverwinter Nights 2/PWC");
                 string strModFile = System.IO.Path.Combine(strPath, Module.Name + ".pwc");
 
                 // CreateDirectory also creates any missing parent folders in the path.

@@ -462,7 +462,7 @@ namespace IxvaBex
         {
             // The result is always the base directory plus "IxvaBex\Templates". For example, a
             // base of "D:\Game" gives "D:\Game\IxvaBex\Templates".
-            get { return Path.Combine( ResourceManager.Instance.BaseDirectory, "IxvaBex\\Templates" ); }
+            get { return Path.Combine( ResourceManager.Instance.BaseDirectory, "IxvaBex/Templates" ); }
         }
 
         public static String ModulesDirectory
@@ -473,7 +473,7 @@ namespace IxvaBex
                 // null. The fallback is the "Neverwinter Nights 2\modules" folder under the user's
                 // Personal (My Documents) folder.
                 if (sPath == string.Empty || !Directory.Exists(sPath))
-                    sPath = Path.Combine( Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2\\modules");
+                    sPath = Path.Combine( Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2/modules");
                 // The trim happens after the existence check, so the check uses the path as it is
                 // stored.
                 return sPath.Trim();

@@ -12,20 +12,25 @@ namespace IRenderer
 	/// The renderer end of the display link. Each message on the wire is an Int32 size (the bytes
 	/// after the ID), an Int32 message ID, an Int32 type and the payload. For each message whose
 	/// type the owner listed, the renderer sends back a message of the listed answer type with
-	/// the same ID and payload; every other message is read and dropped, as there is nothing to
-	/// draw.
+	/// the same ID, and with the payload the owner gave for that answer type (the request's own
+	/// payload when none was given); every other message is read and dropped, as there is
+	/// nothing to draw.
 	/// </summary>
 	public class NetDisplayRenderer : INetDisplayRenderer, IDisposable
 	{
 		private readonly Dictionary<int, int> m_cAnswers;
+		private readonly Dictionary<int, byte[]> m_cAnswerPayloads;
 		private TcpClient m_cFromHost;
 		private TcpClient m_cToHost;
 		private Thread m_cThread;
 
 		/// <param name="cAnswers">request type -> type of the answer the renderer sends</param>
-		public NetDisplayRenderer(IDictionary<int, int> cAnswers)
+		/// <param name="cAnswerPayloads">answer type -> payload that answer carries; an answer type
+		/// not listed carries the request's payload</param>
+		public NetDisplayRenderer(IDictionary<int, int> cAnswers, IDictionary<int, byte[]> cAnswerPayloads)
 		{
 			m_cAnswers = new Dictionary<int, int>(cAnswers);
+			m_cAnswerPayloads = new Dictionary<int, byte[]>(cAnswerPayloads);
 		}
 
 		/// <summary>
@@ -69,10 +74,15 @@ namespace IRenderer
 					int iAnswer;
 					if (m_cAnswers.TryGetValue(iType, out iAnswer))
 					{
-						cWriter.Write(iSize);
+						byte[] aAnswerPayload;
+						if (!m_cAnswerPayloads.TryGetValue(iAnswer, out aAnswerPayload))
+						{
+							aAnswerPayload = aPayload;
+						}
+						cWriter.Write(aAnswerPayload.Length + 4);
 						cWriter.Write(iID);
 						cWriter.Write(iAnswer);
-						cWriter.Write(aPayload);
+						cWriter.Write(aAnswerPayload);
 						cWriter.Flush();
 					}
 				}

@@ -59,6 +59,15 @@ namespace NWN2_GameModelEnums
 	}
 
 	/// <summary>
+	/// The skeleton variant sent for a creature's wing and tail skeletons (a skeletal part);
+	/// the renderer stand-in keeps it and reads nothing from it.
+	/// </summary>
+	public enum NWN2_AppearanceFileFormat
+	{
+		SkeletalPart
+	}
+
+	/// <summary>
 	/// The kind of packet a model slot is loaded from.
 	/// </summary>
 	public enum ModelPacketType

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Xml;
 using Xunit;
@@ -31,9 +32,10 @@ public class ToolsetTests : IDisposable
 		start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
 		using (Process toolset = Process.Start(start))
 		{
-			string output = "";
-			toolset.OutputDataReceived += (s, e) => { lock (home) output += e.Data + "\n"; };
-			toolset.ErrorDataReceived += (s, e) => { lock (home) output += e.Data + "\n"; };
+			StringBuilder printed = new StringBuilder();
+			toolset.OutputDataReceived += (s, e) => { lock (printed) printed.AppendLine(e.Data); };
+			toolset.ErrorDataReceived += (s, e) => { lock (printed) printed.AppendLine(e.Data); };
+			Func<string> output = () => { lock (printed) return printed.ToString(); };
 			toolset.BeginOutputReadLine();
 			toolset.BeginErrorReadLine();
 			try
@@ -47,15 +49,15 @@ public class ToolsetTests : IDisposable
 					if (shown.Values.Any(n => n.StartsWith("LAMB"))) break;
 					Thread.Sleep(500);
 				}
-				Assert.False(toolset.HasExited, "the toolset ended at start:\n" + output);
+				Assert.False(toolset.HasExited, "the toolset ended at start:\n" + output());
 				Thread.Sleep(3000);
 				shown = X11Windows.Shown();
-				Assert.True(shown.Count == 1 && shown.Values.Single().StartsWith("LAMB"), "windows shown: " + string.Join(" | ", shown.Values) + "\n" + output);
+				Assert.True(shown.Count == 1 && shown.Values.Single().StartsWith("LAMB"), "windows shown: " + string.Join(" | ", shown.Values) + "\n" + output());
 
 				X11Windows.Close(shown.Keys.Single());
 				Assert.True(toolset.WaitForExit(60000), "the toolset did not end after its window closed");
 				toolset.WaitForExit();
-				Assert.True(toolset.ExitCode == 0, "exit code " + toolset.ExitCode + "\n" + output);
+				Assert.True(toolset.ExitCode == 0, "exit code " + toolset.ExitCode + "\n" + output());
 			}
 			finally
 			{
@@ -74,7 +76,8 @@ public class ToolsetTests : IDisposable
 		Assert.True(bars.Count(b => b.EndsWith(",True")) >= 3, "bars: " + string.Join(" | ", bars));
 
 		XmlDocument windows = new XmlDocument();
-		windows.Load(Path.Combine(settings, "WindowConfig.xml"));
+		// The layout sits in a folder named after the language shown, unless that is en-US.
+		windows.Load(Directory.GetFiles(settings, "WindowConfig.xml", SearchOption.AllDirectories).Single());
 		string Title(string key) => OEILocalization.RMManager.GetString(typeof(IxvaBex.IxvaBexMainForm), key);
 		string[] Shown(string state) => windows.SelectNodes("/DockingConfig/Zone[@State='" + state + "']//Content[@Visible='true']/@Title").Cast<XmlNode>().Select(n => n.Value).ToArray();
 		Assert.Contains(Title("ES_IxvaBex_CreateDefaultWindows_cAreaList"), Shown("DockLeft"));

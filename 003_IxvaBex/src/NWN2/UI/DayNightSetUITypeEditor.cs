@@ -14,7 +14,7 @@ namespace IxvaBex.NWN2.UI
         {
             openFileDialog.Filter = "DayNight Set Files  (*.DayNightSet)|*.DayNightSet|All files (*.*)|*.*";  // File types selectable from the dropdown
             // The presets folder is created if missing so the dialog always opens there.
-            string sPathName = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, @"IxvaBex\LightingPresets");
+            string sPathName = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/LightingPresets");
             if (!Directory.Exists(sPathName))
                 Directory.CreateDirectory(sPathName);
             openFileDialog.InitialDirectory = sPathName; ;  // Default directory

@@ -661,7 +661,7 @@ namespace IxvaBex.NWN2.Views
                         }
                         sFilename += ".nss";
 
-                        string sFilePath = Path.Combine(ResourceManager.Instance.BaseDirectory, @"IxvaBex\Templates");
+                        string sFilePath = Path.Combine(ResourceManager.Instance.BaseDirectory, "IxvaBex/Templates");
                         sFilePath = Path.Combine(sFilePath, sFilename);
 
                         NWN2GameScript script = listViewScripts.SelectedItems[i].Tag as NWN2GameScript;

@@ -1344,13 +1344,13 @@ namespace IxvaBex.NWN2.Views
             switch (eType)
             {
                 case NWN2ExportablePropertyType.Tint:
-                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\Tints");
+                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/Tints");
                     break;
                 case NWN2ExportablePropertyType.Variables:
-                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\VariableSets");
+                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/VariableSets");
                     break;
                 case NWN2ExportablePropertyType.Script:
-                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\ScriptSets");
+                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/ScriptSets");
                     break;
                 case NWN2ExportablePropertyType.Script | NWN2ExportablePropertyType.Spell:
                     break;
@@ -1382,13 +1382,13 @@ namespace IxvaBex.NWN2.Views
             switch (eType)
             {
                 case NWN2ExportablePropertyType.Tint:
-                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\Tints");
+                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/Tints");
                     break;
                 case NWN2ExportablePropertyType.Variables:
-                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\VariableSets");
+                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/VariableSets");
                     break;
                 case NWN2ExportablePropertyType.Script:
-                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\ScriptSets");
+                    ofd.InitialDirectory = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/ScriptSets");
                     break;
                 case NWN2ExportablePropertyType.Script | NWN2ExportablePropertyType.Spell:
                     break;
@@ -1893,7 +1893,7 @@ namespace IxvaBex.NWN2.Views
             odDialog.Filter = "Day/Night Set Files (*.DayNightSet)|*.DayNightSet";
 
             // The preset folder is created on demand so the dialog can open in it.
-            string presetPath = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\LightingPresets");
+            string presetPath = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/LightingPresets");
             if (!Directory.Exists(presetPath))
                 Directory.CreateDirectory(presetPath);
 
@@ -1993,7 +1993,7 @@ namespace IxvaBex.NWN2.Views
             SaveFileDialog odDialog = new SaveFileDialog();
             odDialog.Filter = "Day/Night Set Files (*.DayNightSet)|*.DayNightSet";
 
-            string presetPath = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex\\LightingPresets");
+            string presetPath = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex/LightingPresets");
             if (!Directory.Exists(presetPath))
                 Directory.CreateDirectory(presetPath);
 

@@ -443,7 +443,7 @@ namespace IxvaBex.NWN2.Views {
 			if ( sName == string.Empty )
 				return;
 			sName+= ".nss";
-			string sPath= Path.Combine( Path.Combine( ResourceManager.Instance.BaseDirectory,"IxvaBex\\Templates" ),sName );
+			string sPath= Path.Combine( Path.Combine( ResourceManager.Instance.BaseDirectory,"IxvaBex/Templates" ),sName );
 			// Only Yes overwrites an existing template; No and Cancel both keep it.
 			if ( File.Exists( sPath ) && MessageBox.Show( string.Format( Say("ES_NWN2ModuleScriptList_SaveAsTemplate_OverwritePrompt"),sName ),
 				Say("ES_Generic_MessageBox_Caption"),MessageBoxButtons.YesNoCancel,MessageBoxIcon.Warning ) != DialogResult.Yes )

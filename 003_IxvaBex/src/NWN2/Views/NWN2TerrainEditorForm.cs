@@ -966,7 +966,7 @@ namespace IxvaBex.NWN2.Views
             // last candidate is used even if it is missing.
             TwoDAColumn cTile = TwoDAManager.Instance.Get("terrainmaterials").Columns["Terrain"];
             
-            string sUserDir = Path.Combine ( Environment.GetFolderPath ( Environment.SpecialFolder.Personal ), "Neverwinter Nights 2\\IxvaBex\\" );
+            string sUserDir = Path.Combine ( Environment.GetFolderPath ( Environment.SpecialFolder.Personal ), "Neverwinter Nights 2/IxvaBex/" );
             
             listBoxTextureNames.Items.Clear();
             listBoxGrass.Items.Clear();
@@ -980,9 +980,9 @@ namespace IxvaBex.NWN2.Views
 
                 if(cTile.IsPopulatedValue(i))
                 {
-                    string sPath = Path.Combine( ResourceManager.Instance.BaseDirectory, "IxvaBex\\Terrain\\" + cTile[i] + ".bmp");
-                      string sPathX1 = Path.Combine ( ResourceManager.Instance.BaseDirectory, "IxvaBex_X1\\Terrain\\" + cTile[i] + ".bmp" );
-                       string sPathX2 = Path.Combine ( ResourceManager.Instance.BaseDirectory, "IxvaBex_X2\\Terrain\\" + cTile[i] + ".bmp" );
+                    string sPath = Path.Combine( ResourceManager.Instance.BaseDirectory, "IxvaBex/Terrain/" + cTile[i] + ".bmp");
+                      string sPathX1 = Path.Combine ( ResourceManager.Instance.BaseDirectory, "IxvaBex_X1/Terrain/" + cTile[i] + ".bmp" );
+                       string sPathX2 = Path.Combine ( ResourceManager.Instance.BaseDirectory, "IxvaBex_X2/Terrain/" + cTile[i] + ".bmp" );
                     string sUserPath = Path.Combine ( sUserDir + "Terrain", cTile[i] + ".bmp");
 
                     // Check user path first

@@ -138,7 +138,7 @@ namespace IxvaBex.NWN2.Views
 					continue;
 
 				
-				string sFileName = string.Format("IxvaBex\\Terrain\\{0:s}.bmp", column[i]);
+				string sFileName = string.Format("IxvaBex/Terrain/{0:s}.bmp", column[i]);
 
 				string sResourcePath = Path.Combine(ResourceManager.Instance.BaseDirectory, sFileName);
 				try
@@ -163,7 +163,7 @@ namespace IxvaBex.NWN2.Views
 				{
 					try
 					{
-						Bitmap temp = new Bitmap(Path.Combine(ResourceManager.Instance.BaseDirectory, String.Format("IxvaBex_X1\\Terrain\\{0:s}.bmp", column[i])));
+						Bitmap temp = new Bitmap(Path.Combine(ResourceManager.Instance.BaseDirectory, String.Format("IxvaBex_X1/Terrain/{0:s}.bmp", column[i])));
 						image = temp.Clone() as Bitmap;
 						temp.Dispose();
 					}
@@ -177,7 +177,7 @@ namespace IxvaBex.NWN2.Views
 				// leaves Initialize and the remaining rows are not added.
 				if (image == null)
 				{
-					Bitmap temp = new Bitmap(Path.Combine(ResourceManager.Instance.BaseDirectory, String.Format("IxvaBex_X2\\Terrain\\{0:s}.bmp", column[i])));
+					Bitmap temp = new Bitmap(Path.Combine(ResourceManager.Instance.BaseDirectory, String.Format("IxvaBex_X2/Terrain/{0:s}.bmp", column[i])));
 					image = temp.Clone() as Bitmap;
 					temp.Dispose();
 				}

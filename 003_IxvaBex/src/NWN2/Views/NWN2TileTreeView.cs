@@ -199,7 +199,7 @@ namespace IxvaBex.NWN2.Views
 				{
 					// Icon path is IxvaBex\Tiles\<TILE_TYPE>.bmp. If it fails to load, the
 					// type is shown as text instead.
-					Bitmap temp = new Bitmap(Path.Combine(ResourceManager.Instance.BaseDirectory, String.Format("IxvaBex\\Tiles\\{0:s}.bmp", columnTileType[i].ToString() )));
+					Bitmap temp = new Bitmap(Path.Combine(ResourceManager.Instance.BaseDirectory, String.Format("IxvaBex/Tiles/{0:s}.bmp", columnTileType[i].ToString() )));
 					bmTileType = temp.Clone() as Bitmap;
 					temp.Dispose();
 
