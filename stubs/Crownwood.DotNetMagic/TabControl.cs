@@ -53,7 +53,7 @@ namespace Crownwood.DotNetMagic.Controls
 			}
 		}
 
-		/// <summary>The control the page shows filling it.</summary>
+		/// <summary>The control the page shows filling it; a form is shown inside the page, without its border.</summary>
 		public Control Control
 		{
 			get { return m_cControl; }
@@ -64,6 +64,13 @@ namespace Crownwood.DotNetMagic.Controls
 				m_cControl = value;
 				if (value != null)
 				{
+					Form cForm = value as Form;
+					if (cForm != null && cForm.TopLevel)
+					{
+						cForm.TopLevel = false;
+						cForm.FormBorderStyle = FormBorderStyle.None;
+						cForm.Visible = true;
+					}
 					value.Dock = DockStyle.Fill;
 					Controls.Add(value);
 				}
@@ -321,9 +328,9 @@ namespace Crownwood.DotNetMagic.Controls
 
 		internal void PageRemoved(TabPage cPage, int iIndex)
 		{
+			// The page keeps its visibility: a page put back is shown again when it is selected.
 			cPage.Owner = null;
 			m_cBody.Controls.Remove(cPage);
-			cPage.Visible = true;
 			if (m_cSelected == cPage)
 			{
 				m_cSelected = null;

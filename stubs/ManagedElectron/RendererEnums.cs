@@ -179,6 +179,11 @@ namespace ManagedElectron
 			NWN2_GFX_OT_NET_OBJECTS_ORIENTATION_MODEL
 		}
 
+		/// <summary>
+		/// A scene option. The names the senders use are the same options as the names the
+		/// message writer (DaltaVex NetDisplayMessage.SceneOptions) knows, each pair taking one
+		/// value of one type: a flag, a colour, a flag, a colour, a flag, a float.
+		/// </summary>
 		public enum NWN2_SceneOptionsSelector
 		{
 			BACKGROUND_COLOR,
@@ -187,12 +192,12 @@ namespace ManagedElectron
 			SELECTED_OBJECT_COLOR,
 			MARQUEE_IS_ADDITIVE,
 			WATER_OPACITY,
-			R_NSO_REAL_TIME_HOUR,
-			NWN2_ShowGroundPlane,
-			NWN2_GroundPlaneColor,
-			NWN2_ShowSky,
-			NWN2_SkyboxColor,
-			NWN2_SO_TERRAIN_SHADOWED_DIRLIGHT
+			NWN2_ShowGroundPlane = BACKGROUND_COLOR,
+			NWN2_GroundPlaneColor = BACKGROUND_COLOR_VALUE,
+			NWN2_ShowSky = SELECTED_OBJECT_COLOR,
+			NWN2_SkyboxColor = SELECTED_OBJECT_COLOR_VALUE,
+			NWN2_SO_TERRAIN_SHADOWED_DIRLIGHT = MARQUEE_IS_ADDITIVE,
+			R_NSO_REAL_TIME_HOUR = WATER_OPACITY
 		}
 	}
 }

@@ -97,6 +97,38 @@ namespace TD.SandBar
 			set { m_bTearable = value; }
 		}
 
+		/// <summary>Lays out the items; under Mono an item back from the overflow menu can keep its place
+		/// there, over the first items, and one more layout puts it in its line.</summary>
+		protected override void OnLayout(LayoutEventArgs e)
+		{
+			base.OnLayout(e);
+			if (m_bRelayout)
+				return;
+			bool bHorizontal = Orientation == Orientation.Horizontal;
+			int iEnd = int.MinValue;
+			foreach (ToolStripItem cItem in base.Items)
+			{
+				if (cItem.Placement != ToolStripItemPlacement.Main || !cItem.Available || cItem.Alignment != ToolStripItemAlignment.Left)
+					continue;
+				if ((bHorizontal ? cItem.Bounds.Left : cItem.Bounds.Top) < iEnd)
+				{
+					m_bRelayout = true;
+					try
+					{
+						base.OnLayout(e);
+					}
+					finally
+					{
+						m_bRelayout = false;
+					}
+					return;
+				}
+				iEnd = bHorizontal ? cItem.Bounds.Right : cItem.Bounds.Bottom;
+			}
+		}
+
+		private bool m_bRelayout;
+
 		/// <summary>Items that find no room go to an overflow menu unless this is Never or None.</summary>
 		public ToolBarOverflow Overflow
 		{

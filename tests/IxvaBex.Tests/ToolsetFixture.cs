@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using DaltaVex.IO.TalkTable;
 using IxvaBex;
 using IxvaBex.NWN2.UI;
 using Xunit;
@@ -25,11 +24,15 @@ namespace IxvaBex.Tests
 
 		public ToolsetFixture()
 		{
+			// The game folder: a copy of the game folder stand-in, as the toolset's start uses it.
 			string sGame = Folder("game");
-			// An installed game holds a Campaigns folder, which the campaign manager watches, and
-			// its talk table (here an empty one, written by the toolset's own writer).
-			Folder(Path.Combine("game", "Campaigns"));
-			new TalkTableFile().Save(Path.Combine(sGame, "dialog.tlk"));
+			string sStandIn = Path.Combine(Path.GetDirectoryName(typeof(ToolsetFixture).Assembly.Location), "GameFolder");
+			foreach (string sFile in Directory.GetFiles(sStandIn, "*", SearchOption.AllDirectories))
+			{
+				string sCopy = Path.Combine(sGame, sFile.Substring(sStandIn.Length + 1));
+				Directory.CreateDirectory(Path.GetDirectoryName(sCopy));
+				File.Copy(sFile, sCopy);
+			}
 			string sModules = Folder("modules");
 			// The LAMB folder is the toolset dll's; Setup's record of the game folder goes there.
 			File.WriteAllText(Path.Combine(LambSettings.LambFolder, LambGameFolder.FileName), sGame);

@@ -81,6 +81,12 @@ namespace IxvaBex.Plugins
 				try
 				{
 					Assembly cAssembly = Assembly.LoadFrom(sFile);
+					// The libraries plugins bring along (they share the folder) don't reference the
+					// toolset and hold no plugin: they are passed over without a word.
+					if (!ReferencesToolset(cAssembly))
+					{
+						continue;
+					}
 					if (!IsAllowed(cAssembly, eSecurity))
 					{
 						MessageBox.Show(String.Format(OEILocalization.RMManager.GetString(GetType(), "ES_NWN2PluginHost_StartupPlugins_MessageBox2"), Path.GetFileName(sFile)), OEILocalization.RMManager.GetString(GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -136,6 +142,19 @@ namespace IxvaBex.Plugins
 				}
 			}
 			m_cPlugins.Clear();
+		}
+
+		private static bool ReferencesToolset(Assembly cAssembly)
+		{
+			string sToolset = typeof(INWN2Plugin).Assembly.GetName().Name;
+			foreach (AssemblyName cName in cAssembly.GetReferencedAssemblies())
+			{
+				if (string.Equals(cName.Name, sToolset, StringComparison.OrdinalIgnoreCase))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private bool HasPluginItem()

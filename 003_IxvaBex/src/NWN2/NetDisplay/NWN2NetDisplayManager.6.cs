@@ -10,6 +10,7 @@ using DaltaVex.NetDisplay;
 using DaltaVex.Utils;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO.MDB;
+using NWN2_GameModelEnums;
 
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Instances;

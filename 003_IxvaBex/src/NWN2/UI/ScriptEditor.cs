@@ -111,7 +111,7 @@ namespace IxvaBex.NWN2.UI
 				{
 					cGroups[ cRepo ] = new ResourcePickGroup( iOrder, sContainerFolder, false );
 				}
-				else if ( sDirFull.StartsWith( sContainerDirFull + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase ) )
+				else if ( sDirFull.StartsWith( sContainerDirFull + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase ) )
 				{
 					cGroups[ cRepo ] = new ResourcePickGroup( 1 + iOrder
 					  , sContainerFolder + sDirFull.Substring( sContainerDirFull.Length ), false );

@@ -38,7 +38,7 @@ namespace IxvaBex.NWN2.UI
             {
                 GetWindowThreadProcessId(GetForegroundWindow(), out processId);
             }
-            catch (DllNotFoundException)
+            catch (Exception cEx) when (cEx is DllNotFoundException || cEx is EntryPointNotFoundException)
             {
                 // Without user32 (Mono off Windows) the toolset owns the foreground when one of
                 // its forms is active.
