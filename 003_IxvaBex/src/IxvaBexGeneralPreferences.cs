@@ -1,12 +1,9 @@
 using System;
 using System.Xml.Serialization;
-using DaltaVex.UI;
 using DaltaVex.UI.Input;
 using OEILocalization;
 using System.ComponentModel;
-using System.Drawing.Design;
 using Sano.PersonalProjects.ColorPicker.Controls;
-using System.IO;
 using System.Linq;
 
 namespace IxvaBex

@@ -1,36 +1,23 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using System.Drawing.Design;
 using DaltaVex.Actions;
 using DaltaVex.Utils;
 using DaltaVex.UI;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.IO.GFF;
-using DaltaVex.NetDisplay;
 using OEILocalization;
-using IxvaBex.NWN2;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Factions;
-using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Dialogs;
 using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Data.Journal;
-using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
 using Crownwood.DotNetMagic.Controls;
-using SourceGrid2;
-using XPExplorerBar;
-using Plugins = IxvaBex.Plugins;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 
 namespace IxvaBex

@@ -1,39 +1,25 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
 using System.Diagnostics;
-using System.Drawing;
 using System.IO;
-using System.Media;
-using System.Timers;
 using System.Windows.Forms;
-using System.Text;
 
 
-using Crownwood.DotNetMagic.Docking;
-using Crownwood.DotNetMagic.Controls;
 using IxvaBex.Plugins;
-using IxvaBex.NWN2;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.Wizards;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.Data;
-using DaltaVex.Actions;
 using DaltaVex.IO.ERF;
 using DaltaVex.IO;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using System.Xml.Serialization;
-using QWhale.Syntax;
 
 
 namespace IxvaBex

@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using IxvaBex.NWN2.Data;
@@ -13,7 +10,6 @@ using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.Views;
 using IxvaBex.Plugins;
 using DaltaVex.Actions;
-using DaltaVex.Downloader;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.NetDisplay;

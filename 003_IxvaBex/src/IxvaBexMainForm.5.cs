@@ -1,35 +1,24 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
-using System.Linq;
 
-using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
-using System.Threading;
 
-using DaltaVex;
 using DaltaVex.Actions;
 using DaltaVex.IO;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using IxvaBex;
 using IxvaBex.Data;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Groups;
 using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.UI;
 using IxvaBex.Plugins;
-using Crownwood.DotNetMagic.Docking;
-using Crownwood.DotNetMagic.Controls;
 using TD.SandBar;
 
 #if RELEASE_TO_PUBLIC

@@ -1,14 +1,7 @@
 using IxvaBex.Plugins;
 using System;
-using System.Data;
 using System.Drawing;
 using System.IO;
-using System.IO.Compression;
-using System.Numerics;
-using System.Reflection;
-using System.Text;
-using System.Threading;
-using System.Windows.Forms;
 
 namespace IxvaBex
 {

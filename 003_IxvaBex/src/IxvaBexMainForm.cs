@@ -2,23 +2,13 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Crownwood.DotNetMagic.Controls;
-using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
-using IxvaBex;
 using IxvaBex.Plugins;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Dialogs;
-using IxvaBex.NWN2.IO;
 using DaltaVex.IO;
-using DaltaVex.UI;
-using DaltaVex;
-using DaltaVex.Utils;
-using OEILocalization;
-using ManagedNWScript;
-using DaltaVex.Downloader;
 
 namespace IxvaBex
 {

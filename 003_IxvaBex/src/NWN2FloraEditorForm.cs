@@ -1,5 +1,3 @@
-using System.Resources;
-using System.Windows.Forms;
 
 namespace IxvaBex
 {

@@ -24,7 +24,7 @@ namespace DaltaVex.Utils
 
 		public bool Contains( object oKey )
 		{
-			return Dictionary.Contains( oKey );
+			return oKey != null && Dictionary.Contains( oKey );
 		}
 
 		/// <summary>

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Blueprints;
 
 #endregion
 

@@ -1,9 +1,6 @@
 using DaltaVex.IO;
 using DaltaVex.UI;
 
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.Plugins;
 
 namespace IxvaBex.Plugins
 {

@@ -3,10 +3,6 @@ using System;
 using DaltaVex.IO;
 using DaltaVex.UI;
 
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.NWN2.UI;
-using IxvaBex.NWN2.Views;
 
 namespace IxvaBex.Plugins
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Drawing.Design;
 using System.ComponentModel;
-using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using Microsoft.Win32;
 
 namespace IxvaBex.Plugins
 {

@@ -1,12 +1,3 @@
-using OEILocalization;
-using System.ComponentModel;
-using System.Windows.Forms;
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.Instances;
-using QWhale.Syntax;
 
 namespace IxvaBex.NWN2.Dialogs
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 

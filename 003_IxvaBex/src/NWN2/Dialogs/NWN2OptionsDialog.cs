@@ -70,7 +70,7 @@ namespace IxvaBex.NWN2.Dialogs
 			this.buttonReset.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
 			this.buttonReset.Location = new System.Drawing.Point(12, 422);
 			this.buttonReset.Name = "buttonReset";
-			this.buttonReset.Size = new System.Drawing.Size(100, 23);
+			this.buttonReset.Size = new System.Drawing.Size(130, 23);
 			this.buttonReset.Click += new System.EventHandler(this.buttonReset_Click);
 			// 
 			// buttonOK
@@ -173,7 +173,7 @@ namespace IxvaBex.NWN2.Dialogs
 
 		private void treeViewCategories_AfterSelect(object sender, TreeViewEventArgs e)
 		{
-			propertyGridOptions.SelectedObject = PreferencesFor(e.Node);
+			ShowPreferences(e.Node);
 			buttonReset.Enabled = (e.Node.Tag is Category) && ((Category)e.Node.Tag != Category.Plugins);
 		}
 
@@ -203,7 +203,17 @@ namespace IxvaBex.NWN2.Dialogs
 				case Category.Graphics: cPreferences.ResetGraphicsPreferences(); break;
 				case Category.VersionControl: cPreferences.ResetVersionControlPreferences(); break;
 			}
-			propertyGridOptions.SelectedObject = PreferencesFor(cNode);
+			ShowPreferences(cNode);
+		}
+
+		/// <summary>
+		/// Shows a group's preferences in the grid under their localized names (the surrogate
+		/// edits the group itself).
+		/// </summary>
+		private void ShowPreferences(TreeNode cNode)
+		{
+			object oPreferences = PreferencesFor(cNode);
+			propertyGridOptions.SelectedObject = (oPreferences != null) ? new DaltaVex.UI.PropertyGridSurrogate(oPreferences) : null;
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)

@@ -1,25 +1,16 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Numerics;
 
-using DaltaVex.Windows;
 using DaltaVex.Utils;
 using DaltaVex.TORMERENMath;
 using DaltaVex.NetDisplay;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Dialogs;
 using IxvaBex.NWN2.Views;
-using IxvaBex;
-using DaltaVex.UI;
-using ManagedElectron;
-using Microsoft.Win32;
 
-using System.Windows.Forms;
 
 namespace IxvaBex.NWN2.NetDisplay
 {

@@ -2,7 +2,6 @@
 
 using System;
 
-using OEILocalization;
 
 #endregion //Using Directives
 

@@ -1,23 +1,16 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
 
-using IxvaBex;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.IO;
 using IxvaBex.EditableArea.Terrain;
 
-using DaltaVex;
 using DaltaVex.NetDisplay;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.TORMERENMath;
 using DaltaVex.UI;
-using DaltaVex.Utils;
 
-using ManagedElectron;
 
 namespace IxvaBex.NWN2.NetDisplay
 {

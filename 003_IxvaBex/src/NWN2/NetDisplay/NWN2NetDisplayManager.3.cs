@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Numerics;
 
 using ManagedElectron;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Views;
 
 using DaltaVex.Utils;
 using DaltaVex.NetDisplay;
@@ -16,7 +14,6 @@ using DaltaVex.IO.TwoDA;
 using IE = ManagedElectron.GraphicsOptions.NWN2_GraphicsOptionsSelector;
 using SO = ManagedElectron.GraphicsOptions.NWN2_SceneOptionsSelector;
 using DaltaVex.TORMERENMath;
-using IxvaBex.NWN2.IO;
 
 namespace IxvaBex.NWN2.NetDisplay
 {

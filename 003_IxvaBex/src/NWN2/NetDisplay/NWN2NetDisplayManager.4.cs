@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
-using System.Numerics;
 using System.Drawing;
-using ManagedElectron;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.Templates;
 using DaltaVex.IO;
-using DaltaVex.IO.GFF;
 using DaltaVex.IO.MDB;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.NetDisplay;

@@ -16,8 +16,6 @@ using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Rules;
 
 namespace IxvaBex.NWN2.NetDisplay
 {

@@ -2,7 +2,6 @@ using System;
 using System.Numerics;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Threading;
 
 using IxvaBex.NWN2.Data;
 

@@ -3,26 +3,19 @@ using System.IO;
 using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;
-using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Numerics;
 
 using ManagedElectron;
-using ManagedNWScript;
 
 using DaltaVex.NetDisplay;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using DaltaVex.TORMERENMath;
-using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using OEILocalization;
 
-using IxvaBex;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Groups;
 

@@ -4,11 +4,7 @@ using DaltaVex.NetDisplay;
 using IxvaBex.NWN2.Data.Instances;
 using DaltaVex.TORMERENMath;
 using IxvaBex.NWN2.Data;
-using System.Windows.Forms;
 using IxvaBex.NWN2.Data.Templates;
-using DaltaVex.IO.BIF;
-using System.Drawing;
-using System.Resources;
 
 namespace IxvaBex.NWN2.NetDisplay
 {

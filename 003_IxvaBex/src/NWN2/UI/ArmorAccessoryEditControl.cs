@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using IxvaBex.NWN2.Data.Templates;
-using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.UI.PropertyTabs

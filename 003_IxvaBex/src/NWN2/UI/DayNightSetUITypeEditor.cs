@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.IO;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;

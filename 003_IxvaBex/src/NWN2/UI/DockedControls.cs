@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Reflection;
 using System.Windows.Forms;
-using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Docking;
 
 namespace IxvaBex.NWN2.UI

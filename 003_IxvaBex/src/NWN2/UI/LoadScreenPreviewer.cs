@@ -1,7 +1,6 @@
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO;
 using DaltaVex.UI.ImageLoader;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using System.Windows.Forms;
 

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System;
-using System.Windows.Forms;
 
 #endregion //Using Directives
 

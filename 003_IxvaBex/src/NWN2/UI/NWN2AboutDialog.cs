@@ -1,7 +1,4 @@
-using System;
 using System.Windows.Forms;
-using System.Drawing;
-using System.Diagnostics;
 using System.Reflection;
 
 namespace IxvaBex.NWN2.UI

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.Resources;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -5,8 +5,6 @@ using System.Windows.Forms.Design;
 using System.Drawing.Design;
 using System.Drawing;
 
-using IxvaBex;
-using IxvaBex.NWN2;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
@@ -16,7 +14,6 @@ using IxvaBex.NWN2.NetDisplay;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using DaltaVex.Actions;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -1,15 +1,4 @@
-using System;
 using System.Windows.Forms;
-using System.ComponentModel;
-using DaltaVex.UI;
-using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data;
-using DaltaVex.IO;
-using IxvaBex.NWN2.Views;
-using DaltaVex.Utils;
-using IxvaBex;
-using IxvaBex.NWN2.Data.ConversationData;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.ComponentModel;
-using DaltaVex.UI;
 using IxvaBex.NWN2.Data;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.ConversationData;

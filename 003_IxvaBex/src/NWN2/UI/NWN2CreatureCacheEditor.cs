@@ -1,8 +1,6 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using System.Collections.Generic;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 using DaltaVex.UI;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.ComponentModel;
-using System.Drawing;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.Blueprints;

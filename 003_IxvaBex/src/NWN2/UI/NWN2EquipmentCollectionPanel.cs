@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using DaltaVex.Utils;
 using DaltaVex.UI;
-using OEILocalization;
 using DaltaVex.IO;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Blueprints;

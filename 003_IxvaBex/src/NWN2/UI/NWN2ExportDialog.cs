@@ -1,10 +1,5 @@
-using System;
-using System.ComponentModel;
-using System.Windows.Forms;
 
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.TypedCollections;
-using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -1,9 +1,6 @@
 #region Using Directives
 
-using System.ComponentModel.Design;
-using System.Windows.Forms;
 
-using TD.SandBar;
 
 #endregion //Using Directives
 

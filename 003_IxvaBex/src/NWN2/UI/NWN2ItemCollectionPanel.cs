@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using GlacialComponents.Controls.GlacialTreeList;
 using IxvaBex.NWN2.Data.Blueprints;

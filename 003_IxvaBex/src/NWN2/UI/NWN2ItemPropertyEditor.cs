@@ -1,9 +1,6 @@
-using System;
 using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
 using System.Collections;
-using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using GlacialComponents.Controls.GlacialTreeList;
 using DaltaVex.IO.TwoDA;

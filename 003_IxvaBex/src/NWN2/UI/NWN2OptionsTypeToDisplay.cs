@@ -1,7 +1,5 @@
 #region Using Directives
 
-using System.Drawing;
-using System.Windows.Forms;
 
 #endregion //Using Directives
 

@@ -1,8 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Text;
 using System.Windows.Forms;
-using System.ComponentModel;
 
 namespace IxvaBex.NWN2.UI
 {

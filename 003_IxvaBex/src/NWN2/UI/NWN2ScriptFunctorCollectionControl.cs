@@ -1,23 +1,17 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
-using System.Text;
 using System.Windows.Forms;
 
 using DaltaVex.Utils;
-using DaltaVex.UI;
 
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.TypedCollections;
 
 using GlacialComponents.Controls.GlacialTreeList;
-using GlacialComponents.Controls.GTLCommon;
 
 using OEILocalization;
 
-using Application = System.Windows.Forms.Application;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using DaltaVex.Utils;
@@ -10,7 +9,6 @@ using DaltaVex.IO;
 using OEILocalization;
 using IxvaBex.NWN2.Data;
 using QWhale.Syntax;
-using MyParser = QWhale.Syntax.CsParser;
 
 namespace IxvaBex.NWN2.UI
 {

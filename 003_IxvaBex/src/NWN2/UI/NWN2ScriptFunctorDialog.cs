@@ -1,7 +1,5 @@
 using System;
-using System.Drawing;
 using System.ComponentModel;
-using System.Windows.Forms;
 using IxvaBex.NWN2.Data;
 
 namespace IxvaBex.NWN2.UI

@@ -1,7 +1,5 @@
-using System;
 using System.ComponentModel;
 using System.Drawing.Design;
-using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using IxvaBex.NWN2.Data;
 

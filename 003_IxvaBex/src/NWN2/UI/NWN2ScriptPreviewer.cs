@@ -2,11 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
-using QWhale.Editor;
 using DaltaVex.IO;
 using DaltaVex.Utils;
 using DaltaVex.CodeEditor;
-using IxvaBex.NWN2.Data;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -1,8 +1,5 @@
-using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 
-using DaltaVex.IO;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Views;
 

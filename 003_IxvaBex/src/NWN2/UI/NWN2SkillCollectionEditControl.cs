@@ -1,23 +1,10 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Drawing.Design;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using GlacialComponents.Controls.GlacialTreeList;
-using IxvaBex.NWN2.Data.Instances;
-using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
-using GlacialComponents.Controls.GTLCommon;
-using OEILocalization;
-using IxvaBex.NWN2.Data;
 using System.Globalization;
-using WMPLib;
 using IxvaBex.NWN2.Data.Templates;
-using System.Xml.Serialization;
-using System.Diagnostics.CodeAnalysis;
 
 namespace IxvaBex.NWN2.UI
 {

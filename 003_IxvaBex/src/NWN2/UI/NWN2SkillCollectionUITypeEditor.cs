@@ -1,12 +1,8 @@
 using System;
 using System.ComponentModel;
-using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Design;
-using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using DaltaVex.Utils;
-using OEILocalization;
 using IxvaBex.NWN2.Data.Templates;
 
 namespace IxvaBex.NWN2.UI

@@ -1,13 +1,9 @@
 using System;
-using System.Xml.Serialization;
-using System.Drawing.Drawing2D;
-using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 using DaltaVex.Utils;
 using WMPLib;
 using OEILocalization;
-using IxvaBex.NWN2.Data;
 
 namespace IxvaBex.NWN2.UI
 {

@@ -1,12 +1,5 @@
 using System;
-using System.Xml.Serialization;
-using System.Drawing.Drawing2D;
-using System.ComponentModel;
-using System.Windows.Forms;
-using System.Diagnostics.CodeAnalysis;
 using DaltaVex.IO.SSF;
-using OEILocalization;
-using IxvaBex.NWN2.Data;
 using WMPLib;
 
 namespace IxvaBex.NWN2.UI

@@ -2,14 +2,10 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Text;
-using System.Xml.Serialization;
 
-using Crownwood.DotNetMagic.Common;
 using Crownwood.DotNetMagic.Controls;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 
-using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;

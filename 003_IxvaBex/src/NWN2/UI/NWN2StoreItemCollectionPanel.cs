@@ -2,18 +2,14 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
-using System.Data;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using DaltaVex.Utils;
 
-using GlacialComponents.Controls;
 using DaltaVex.UI;
 using GlacialComponents.Controls.GlacialTreeList;
 

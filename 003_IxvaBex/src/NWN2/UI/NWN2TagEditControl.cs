@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using GlacialComponents.Controls.GlacialTreeList;
 using GlacialComponents.Controls.GTLCommon;

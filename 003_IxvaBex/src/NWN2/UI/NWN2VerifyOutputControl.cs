@@ -1,9 +1,6 @@
 using System;
-using System.Drawing;
 using System.Collections;
-using System.ComponentModel;
 using System.Windows.Forms;
-using System.IO;
 using System.Text;
 using IxvaBex.Plugins;
 using IxvaBex.NWN2.Views;

@@ -1,4 +1,3 @@
-using System;
 
 namespace IxvaBex.NWN2.UI
 {

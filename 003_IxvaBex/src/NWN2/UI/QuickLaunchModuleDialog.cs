@@ -1,6 +1,5 @@
 namespace IxvaBex.NWN2.UI
 {
-    using System;
     using System.ComponentModel;
     using System.Windows.Forms;
     using DaltaVex.Utils;

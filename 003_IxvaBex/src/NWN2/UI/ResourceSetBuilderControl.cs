@@ -2,7 +2,6 @@ namespace IxvaBex.NWN2.UI
 {
     using System;
     using System.Collections;
-    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Windows.Forms;
     using IxvaBex.NWN2.Data;

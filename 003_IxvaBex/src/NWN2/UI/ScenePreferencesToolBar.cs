@@ -7,7 +7,6 @@ using Sano.PersonalProjects.ColorPicker.Controls;
 using TD.SandBar;
 
 using DaltaVex.NetDisplay;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 
 namespace IxvaBex.NWN2.UI

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 
-using DaltaVex.UI;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO.SSF;

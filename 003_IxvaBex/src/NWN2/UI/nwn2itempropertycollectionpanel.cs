@@ -1,14 +1,9 @@
 using System;
 using System.Windows.Forms;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.Templates;
 using System.Collections;
 using System.Drawing.Design;
-using IxvaBex.NWN2.Views;
-using GlacialComponents.Controls.GlacialTreeList;
-using System.Collections.Generic;
-using System.Resources;
 
 namespace IxvaBex.NWN2.UI
 {

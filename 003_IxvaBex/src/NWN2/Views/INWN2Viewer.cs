@@ -2,7 +2,6 @@
 
 using System;
 
-using IxvaBex.Plugins;
 
 using DaltaVex.UI;
 

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Numerics; 
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 
@@ -25,7 +23,6 @@ using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Groups;
-using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views.Input;

@@ -2,25 +2,12 @@
 
 using System;
 using System.Windows.Forms;
-using System.Text;
-using System.IO;
-using System.Collections.Generic;
 using IxvaBex.NWN2.Data.Factions;
-using DaltaVex.IO.GFF;
-using IxvaBex.NWN2.Data.Instances;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 using SourceGrid2;
-using SourceGrid2.VisualModels;
-using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
-using IxvaBex.NWN2.Data.Factions;
-using DaltaVex.IO.GFF;
-using IxvaBex.NWN2.Data.Instances;
-using DaltaVex.UI;
-using DaltaVex.Utils;
 using Cell = SourceGrid2.Cells.Real.Cell;
-using DataGrid = System.Windows.Forms.DataGrid;
 
 #endregion
 

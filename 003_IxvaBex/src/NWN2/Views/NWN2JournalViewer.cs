@@ -2,21 +2,15 @@ namespace IxvaBex.NWN2.Views
 {
 	using System;
 	using System.Collections;
-	using System.ComponentModel;
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Text;
-	using System.Xml.Serialization;
 
 	using GlacialComponents.Controls.GlacialTreeList;
-	using Crownwood.DotNetMagic.Controls;
-	using IxvaBex.NWN2.Data;
 	using IxvaBex.NWN2.Data.Journal;
-	using IxvaBex.NWN2.Data.Blueprints;
 	using DaltaVex.UI;
 	using DaltaVex.Utils;
 	using DaltaVex.Actions;
-	using DaltaVex.IO;
 	using IxvaBex.Actions;
 
 	public class NWN2JournalViewer : UserControl, INWN2Viewer, IClipboardSupport

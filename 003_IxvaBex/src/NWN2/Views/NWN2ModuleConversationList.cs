@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using DaltaVex.IO;
@@ -10,8 +9,6 @@ using IxvaBex.NWN2.Data;
 
 using System.Text;
 using OEILocalization;
-using IxvaBex;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
 using DaltaVex.UI;
 using IxvaBex.Data;

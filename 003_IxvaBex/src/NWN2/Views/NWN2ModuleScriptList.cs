@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -11,7 +10,6 @@ using DaltaVex.Utils;
 using IxvaBex.Data;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Views;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Views

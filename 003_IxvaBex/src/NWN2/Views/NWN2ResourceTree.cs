@@ -10,7 +10,6 @@ using OEILocalization;
 using DaltaVex.IO;
 using DaltaVex.UI;
 using DaltaVex.Utils;
-using IxvaBex;
 using IxvaBex.Data;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -7,7 +6,6 @@ using System.Threading;
 using System.Text;
 
 using System.Text.RegularExpressions;
-using QWhale.Editor.Base;
 using DaltaVex.IO;
 using DaltaVex.UI;
 using DaltaVex.Utils;
@@ -21,7 +19,6 @@ using TD.SandBar;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Dialogs;
-using IxvaBex.NWN2.UI;
 
 using IxvaBex.NWN2.IO;
 using IxvaBex.Data;

@@ -1,14 +1,6 @@
-using System;
-using System.Windows.Forms;
-using DaltaVex.IO.TwoDA;
-using DaltaVex.IO;
-using DaltaVex.Utils;
-using IxvaBex.NWN2.Views.Input;
-using IxvaBex.NWN2.Data;
 using IxvaBex.Actions;
 using DaltaVex.Actions;
 using IxvaBex.NWN2.NetDisplay;
-using DaltaVex.NetDisplay;
 
 namespace IxvaBex.NWN2.Views
 {

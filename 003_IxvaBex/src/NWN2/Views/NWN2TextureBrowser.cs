@@ -1,13 +1,9 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Windows.Forms;
 using System.IO;
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.IO;
 
 namespace IxvaBex.NWN2.Views
 {

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -7,11 +6,6 @@ using GlacialComponents.Controls.GlacialTreeList;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.IO;
 using DaltaVex.Utils;
-using IxvaBex.NWN2.Views.Input;
-using IxvaBex.NWN2.Data;
-using IxvaBex.Actions;
-using DaltaVex.Actions;
-using IxvaBex.NWN2.NetDisplay;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Views  

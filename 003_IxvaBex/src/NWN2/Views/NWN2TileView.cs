@@ -1,23 +1,13 @@
-using System;
-using System.Drawing;
-using System.ComponentModel;
-using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Common;
-using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
 using DaltaVex.Utils;
 using OEILocalization;
-using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.Data;
-using Control = System.Windows.Forms.Control;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 using GlacialComponents.Controls.GlacialTreeList;
-using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Views.Input;
 using System.Numerics;
-using IxvaBex.NWN2.Data.Factions;
 
 namespace IxvaBex.NWN2.Views
 {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 using Crownwood.DotNetMagic.Controls;
 using Crownwood.DotNetMagic.Forms;

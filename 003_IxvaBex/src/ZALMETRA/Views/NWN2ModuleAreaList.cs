@@ -1,28 +1,19 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
-using System.Drawing;
-using System.IO;
 using System.Text;
 using System.Windows.Forms;
 
-using IxvaBex;
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Wizards;
 using IxvaBex.NWN2.UI;
 
-using DaltaVex.IO.BIF;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 using ModuleResourceType = IxvaBex.Data.ModuleResourceType;
-using DaltaVex;
 using DaltaVex.IO;
 using OEILocalization;
-using System.Linq;
 
 
 namespace IxvaBex.NWN2.Views

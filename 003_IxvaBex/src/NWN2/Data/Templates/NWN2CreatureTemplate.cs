@@ -8,7 +8,6 @@ using Sano.PersonalProjects.ColorPicker.Controls;
 using NWN2Game;
 using IxvaBex.Data;
 using IxvaBex.NWN2.Rules;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.UI;
 using DaltaVex.IO;
@@ -16,7 +15,6 @@ using DaltaVex.IO.GFF;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.Utils;
 using OEILocalization;
-using IxvaBex;
 using VisualHint.SmartPropertyGrid;
 
 namespace IxvaBex.NWN2.Data.Templates

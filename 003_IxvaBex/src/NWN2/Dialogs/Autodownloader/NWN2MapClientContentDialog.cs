@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using DaltaVex.Downloader;
 using IxvaBex.NWN2.Data;

@@ -9,16 +9,10 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 
 	using System;
 	using System.IO;
-	using System.Diagnostics;
 	using System.Collections.Generic;
-	using System.ComponentModel;
-	using System.Drawing;
 	using System.Windows.Forms;
 	using DaltaVex.IO.TwoDA;
-	using IxvaBex.NWN2.Data.Factions;
-	using IxvaBex.NWN2.Data.Templates;
 
-	using System.Data;
 
 	using IxvaBex.NWN2.Data;
 

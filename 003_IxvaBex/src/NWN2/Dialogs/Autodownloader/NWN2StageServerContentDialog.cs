@@ -1,15 +1,10 @@
 using DaltaVex.Downloader;
 using DaltaVex.IO;
-using DaltaVex.IO.GFF;
 using DaltaVex.IO.TalkTable;
-using DaltaVex.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Diagnostics;
-using System.Drawing;
 using System.IO;
-using System.Text;
 using System.Windows.Forms;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Campaign;

@@ -1,8 +1,5 @@
-using IxvaBex.NWN2.Data.TypedCollections;
 
-using DaltaVex.Utils;
 
-using System.Windows.Forms;
 
 namespace IxvaBex.NWN2.UI.Cursors
 {

@@ -1,5 +1,4 @@
 using IxvaBex.NWN2.Data.Templates;
-using DaltaVex.IO.TalkTable;
 using System;
 using System.ComponentModel;
 

@@ -1,5 +1,3 @@
-using System.Text;
-using System.Windows.Forms;
 using DaltaVex.UI;
 using OEILocalization;
 

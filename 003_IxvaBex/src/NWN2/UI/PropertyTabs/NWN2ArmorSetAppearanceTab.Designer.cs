@@ -1,10 +1,3 @@
-using System;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows.Forms;
-using IxvaBex.NWN2.Views;
-using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Rules;
 
 namespace IxvaBex.NWN2.UI.PropertyTabs
 {

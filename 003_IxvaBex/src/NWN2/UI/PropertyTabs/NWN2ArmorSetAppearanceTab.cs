@@ -1,25 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using DaltaVex.Utils;
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
-using DaltaVex.UI.Input;
 using DaltaVex.NetDisplay;
-using DaltaVex.TORMERENMath;
 
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.NetDisplay;
-using IxvaBex.NWN2.Rules;
 
 namespace IxvaBex.NWN2.UI.PropertyTabs
 {

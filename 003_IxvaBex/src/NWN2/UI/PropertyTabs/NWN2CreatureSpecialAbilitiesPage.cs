@@ -2,27 +2,19 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Drawing;
-using System.Data;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 
 using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.UI;
 using DaltaVex.Utils;
 
-using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.Campaign;
-using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Rules;
 using IxvaBex.NWN2.Views;
 
 using TD.SandBar;
 using GlacialComponents.Controls.GlacialTreeList;
-using GlacialComponents.Controls.GTLCommon;
 
 using RM = OEILocalization.RMManager;
 #endregion

@@ -3,18 +3,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using DaltaVex.UI;
 using DaltaVex.Utils;
 
-using GlacialComponents.Controls;
 using GlacialComponents.Controls.GlacialTreeList;
-using GlacialComponents.Controls.GTLCommon;
 
-using DaltaVex.IO;
 using DaltaVex.IO.TalkTable;
-using DaltaVex.IO.TwoDA;
-using IxvaBex.NWN2.Data.Templates;
-using DaltaVex.IO.GFF;
 using IxvaBex.NWN2.Rules;
 
 namespace IxvaBex.NWN2.UI.PropertyTabs

@@ -1,12 +1,9 @@
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Views;
 using DaltaVex.Utils;
 using System.ComponentModel;
-using System.Windows.Forms;
 using System;
 using OEILocalization;
 

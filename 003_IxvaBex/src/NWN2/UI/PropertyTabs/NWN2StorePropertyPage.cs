@@ -1,19 +1,13 @@
 #region Using Directives
 
 using System;
-using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
-using Crownwood.DotNetMagic.Docking;
 
 using DaltaVex.Utils;
 
-using IxvaBex;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
-using IxvaBex.NWN2.Rules;
 using IxvaBex.NWN2.Views;
 
 

@@ -9,13 +9,9 @@ using DaltaVex.Utils;
 using OEILocalization;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Data.Templates;
 
 using DaltaVex.Actions;
-using DaltaVex.IO;
 using DaltaVex.NetDisplay;
 using DaltaVex.TORMERENMath;
 using DaltaVex.UI;

@@ -2,15 +2,11 @@ using System;
 using System.Windows.Forms;
 using System.Numerics;
 using DaltaVex.UI.Input;
-using DaltaVex.Utils;
 using OEILocalization;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.TypedCollections;
-using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Data.Templates;
-using DaltaVex.Actions;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 

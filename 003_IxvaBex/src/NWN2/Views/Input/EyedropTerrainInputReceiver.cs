@@ -5,8 +5,6 @@ using System.Numerics;
 using System.Windows.Forms;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
-using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.NetDisplay;
 
 namespace IxvaBex.NWN2.Views.Input

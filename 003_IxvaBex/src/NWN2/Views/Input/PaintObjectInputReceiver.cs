@@ -11,12 +11,9 @@ using DaltaVex.UI;
 using DaltaVex.Actions;
 using DaltaVex.Utils;
 using System.IO;
-using IxvaBex;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Groups;
-using IxvaBex.NWN2.Views.Input;
-using IxvaBex.NWN2.Data;
 using System.Numerics;
 
 namespace IxvaBex.NWN2.Views.Input

@@ -3,14 +3,10 @@ using System.Windows.Forms;
 using DaltaVex.UI;
 using IxvaBex.NWN2.NetDisplay;
 using DaltaVex.UI.Input;
-using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data;
 using DaltaVex.NetDisplay;
-using IxvaBex.NWN2.Data.Templates;
 using System.IO;
 using DaltaVex.Utils;
-using System.Numerics;
 using Vector3 = System.Numerics.Vector3;
 
 namespace IxvaBex.NWN2.Views.Input

@@ -8,9 +8,6 @@ using DaltaVex.UI.Input;
 using DaltaVex.NetDisplay;
 
 using IxvaBex.NWN2.NetDisplay;
-using IxvaBex.NWN2.Data.Blueprints;
-using IxvaBex.NWN2.Data.Instances;
-using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.Actions;
 using DaltaVex.Actions;
 using System.Numerics;

@@ -9,7 +9,6 @@ using DaltaVex.TORMERENMath;
 
 using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Data;
-using IxvaBex.NWN2.Data.Instances;
 
 namespace IxvaBex.NWN2.Views.Input
 {

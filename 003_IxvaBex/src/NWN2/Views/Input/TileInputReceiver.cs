@@ -1,9 +1,7 @@
-using DaltaVex.IO;
 using DaltaVex.IO.TwoDA;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using DaltaVex.UI.Input;
-using DaltaVex.Utils;
 using System;
 using System.Collections;
 using System.Windows.Forms;
