@@ -24,7 +24,7 @@ namespace DaltaVex.Effects
   public abstract class SEFEvent : ISEFEvent, ISerializable
   {
     private string m_sName = string.Empty;
-    private Vector3 m_cPosition = Vector3.Zero;
+    private Vector3Ser m_cPosition = Vector3.Zero;
     private SEFTargetType m_eSecondAttachmentObject = SEFTargetType.STT_TARGET;
     /// <summary>
     /// Display objects belong to the preview scene, so they are never serialized. The deserializing

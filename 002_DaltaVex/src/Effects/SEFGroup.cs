@@ -162,7 +162,7 @@ namespace DaltaVex.Effects
 		private SEFEventCollection m_cEvents = new SEFEventCollection();
 		private string m_sName = string.Empty;
 		private NWN2_ProceduralPosition m_eSpecialPosition;
-		private Vector3 m_cPosition = Vector3.Zero;
+		private Vector3Ser m_cPosition = Vector3.Zero;
 		private float m_fElapsedTimeFromStart;
 		private float m_fFogMultiplier = 1.0f;
 		private float m_fMaximumDuration;

@@ -65,7 +65,7 @@ namespace DaltaVex.Effects
         /// <summary>
         /// A zero vector is stored as is and is swapped for the default only when synchronizing.
         /// </summary>
-        private Vector3 m_cOrientation = SEFProjectedTexture.DefaultOrientation;
+        private Vector3Ser m_cOrientation = SEFProjectedTexture.DefaultOrientation;
 
         /// <summary>
         /// ONE/ONE is the pair that Blending reports as Additive.

@@ -170,8 +170,8 @@ namespace IxvaBex.Plugins
 		}
 
 		/// <summary>
-		/// All lets any plugin in. Obsidian lets in only assemblies signed with the same key as the
-		/// toolset; an unsigned toolset lets none in.
+		/// All lets any plugin in; the maker's setting lets in only assemblies signed with the same
+		/// key as the toolset, so an unsigned toolset lets none in.
 		/// </summary>
 		private static bool IsAllowed(Assembly cAssembly, PluginSecurityPreference eSecurity)
 		{
