@@ -268,11 +268,12 @@ namespace ManagedElectron
 		TP_MIN_DISTANCE,
 		TP_MAX_VERTEX_DISTANCE,
 		TP_TRAIL_LIFE_TIME,
-		NWN2Trail_AttachmentPoint,
 		NWN2Trail_FadeoutTime,
 		NWN2Trail_TrailColor,
 		NWN2Trail_TrailWidth,
-		NWN2Trail_UpdateFreq
+		NWN2Trail_UpdateFreq,
+		// The followed model, its slot, attachment point and world-origin flag: the origin data.
+		NWN2Trail_AttachmentPoint = TP_ORIGIN_DATA
 	}
 
 	public enum NWN2_ModelParameterType

@@ -49,7 +49,7 @@ namespace VisualHint.SmartPropertyGrid
 		public object[] SelectedObjects
 		{
 			get { return m_cGrid.SelectedObjects; }
-			set { m_cGrid.SelectedObjects = value ?? new object[0]; }
+			set { m_cGrid.SelectedObjects = value == null ? new object[0] : Array.ConvertAll(value, o => o); }
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -140,10 +140,12 @@ namespace VisualHint.SmartPropertyGrid
 
 		private static void AddItems(GridItemCollection cChildren, List<GridItem> cItems)
 		{
+			// The rows shown: a collapsed item's children are not listed (nor read).
 			foreach (GridItem cItem in cChildren)
 			{
 				cItems.Add(cItem);
-				AddItems(cItem.GridItems, cItems);
+				if (cItem.Expanded)
+					AddItems(cItem.GridItems, cItems);
 			}
 		}
 

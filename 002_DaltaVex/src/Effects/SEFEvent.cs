@@ -348,7 +348,7 @@ namespace DaltaVex.Effects
       this.m_sName = cInfo.GetString("m_sName");
       this.m_fDelay = cInfo.GetSingle("m_fDelay");
       this.m_fMaxDuration = cInfo.GetSingle("m_fMaxDuration");
-      this.m_cPosition = (Vector3) cInfo.GetValue("m_cPosition", typeof (Vector3));
+      this.m_cPosition = (Vector3Ser) cInfo.GetValue("m_cPosition", typeof (Vector3Ser));
       this.m_bUseOrientedPosition = cInfo.GetBoolean("m_bUseOrientedPosition");
       this.m_eFirstAttachment = (NWN2_Attach) cInfo.GetValue("m_eFirstAttachment", typeof (NWN2_Attach));
       this.m_eSecondAttachment = (NWN2_Attach) cInfo.GetValue("m_eSecondAttachment", typeof (NWN2_Attach));

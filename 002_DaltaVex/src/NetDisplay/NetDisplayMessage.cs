@@ -1270,6 +1270,67 @@ namespace DaltaVex.NetDisplay
 		}
 
 		/// <summary>
+		/// The bytes of a parameter whose kind has no layout of its own: each value as it is, an
+		/// enum or bool as an Int32, a colour as its ARGB Int32, a string (none: empty) as a Pascal
+		/// string.
+		/// </summary>
+		private static int PlainParametersSize(object[] cParams)
+		{
+			MemoryStream cStream = new MemoryStream();
+			WritePlainParameters(new BinaryWriter(cStream), cParams);
+			return (int)cStream.Length;
+		}
+
+		private static void WritePlainParameters(BinaryWriter writer, object[] cParams)
+		{
+			foreach (object oValue in cParams)
+			{
+				if (oValue == null || oValue is string)
+				{
+					CommonUtils.WritePascalIntString(writer, (string)oValue ?? "");
+				}
+				else if (oValue is bool)
+				{
+					writer.Write((bool)oValue ? 1 : 0);
+				}
+				else if (oValue is Enum || oValue is int)
+				{
+					writer.Write(Convert.ToInt32(oValue));
+				}
+				else if (oValue is float || oValue is double)
+				{
+					writer.Write(Convert.ToSingle(oValue));
+				}
+				else if (oValue is Vector3 v3)
+				{
+					writer.Write(v3.X);
+					writer.Write(v3.Y);
+					writer.Write(v3.Z);
+				}
+				else if (oValue is Vector2 v2)
+				{
+					writer.Write(v2.X);
+					writer.Write(v2.Y);
+				}
+				else if (oValue is Vector4 v4)
+				{
+					writer.Write(v4.X);
+					writer.Write(v4.Y);
+					writer.Write(v4.Z);
+					writer.Write(v4.W);
+				}
+				else if (oValue is Color cColor)
+				{
+					writer.Write(cColor.ToArgb());
+				}
+				else
+				{
+					throw new Exception("Unknown parameter value " + oValue);
+				}
+			}
+		}
+
+		/// <summary>
 		/// Sets a parameter of a visual effect
 		/// </summary>
 		/// <param name="cEffect"></param>
@@ -1297,7 +1358,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += CommonUtils.GetPascalMBCSStringLength(cParams[0] as string);
 					break;
 				default:
-					throw new Exception("Unknown particle system parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			// The declared size is the two header fields plus whatever the first switch added.
@@ -1344,7 +1406,8 @@ namespace DaltaVex.NetDisplay
 					break;
 				}
 				default:
-					throw new Exception("Unknown visual effect parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -1402,7 +1465,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += 4;
 					break;
 				default:
-					throw new Exception("Unknown particle system parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			// A Vector3 is 12 bytes, a Vector2 is 8, and every other case is one four-byte value.
@@ -1512,7 +1576,8 @@ namespace DaltaVex.NetDisplay
 					}
 
 				default:
-					throw new Exception("Unknown particle system parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -1565,7 +1630,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += 4;
 					break;
 				default:
-					throw new Exception("Unknown particle system parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			// Position, velocity and gravity take 12 bytes; every other parameter takes four.
@@ -1638,7 +1704,8 @@ namespace DaltaVex.NetDisplay
 						break;
 					}
 				default:
-					throw new Exception("Unknown line particle system parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -1677,7 +1744,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += 4;
 					break;
 				default:
-					throw new Exception("Unknown billboard parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			// Positions take 12 bytes, sizes and texture coordinates 8, and the rest 4.
@@ -1736,7 +1804,8 @@ namespace DaltaVex.NetDisplay
 						break;
 					}
 				default:
-					throw new Exception("Unknown line particle system parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -1775,7 +1844,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += 4;
 					break;
 				default:
-					throw new Exception("Unknown lightning parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			// Points take 12 bytes; floats and colours take 4.
@@ -1814,7 +1884,8 @@ namespace DaltaVex.NetDisplay
 						break;
 					}
 				default:
-					throw new Exception("Unknown lightning parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -1851,7 +1922,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += 4;
 					break;
 				default:
-					throw new Exception("Unknown Beam parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			// Points take 12 bytes; floats, colours and the camera flag take 4.
@@ -1895,7 +1967,8 @@ namespace DaltaVex.NetDisplay
 						break;
 					}
 				default:
-					throw new Exception("Unknown beam parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -1920,7 +1993,8 @@ namespace DaltaVex.NetDisplay
 					iAdditionalBytes += 4;
 					break;
 				default:
-					throw new Exception("Unknown trail parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			BinaryWriter writer = PrepareBaseMessage(NetDisplayMessageType.TrailParameters, iSize + iAdditionalBytes);
@@ -1966,7 +2040,8 @@ namespace DaltaVex.NetDisplay
 						break;
 					}
 				default:
-					throw new Exception("Unknown Trail parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();
@@ -2011,7 +2086,8 @@ namespace DaltaVex.NetDisplay
 					break;
 
 				default:
-					throw new Exception("Unknown projected texture parameter type");
+					iAdditionalBytes += PlainParametersSize(cParams);
+					break;
 			}
 
 			BinaryWriter writer = PrepareBaseMessage(NetDisplayMessageType.ProjectedTextureParameters, iSize + iAdditionalBytes);
@@ -2078,7 +2154,8 @@ namespace DaltaVex.NetDisplay
 					}
 
 				default:
-					throw new Exception("Unknown projected texture parameter type");
+					WritePlainParameters(writer, cParams);
+					break;
 			}
 
 			writer.Close();

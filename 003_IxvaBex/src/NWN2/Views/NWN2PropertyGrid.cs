@@ -1242,7 +1242,7 @@ namespace IxvaBex.NWN2.Views
                 return;
             }
 
-            INWN2Instance cInstance = (oObject is INWN2Blueprint) ? NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(oObject as INWN2Blueprint) : CommonUtils.SerializationClone(oObject) as INWN2Instance;
+            INWN2Instance cInstance = (oObject is INWN2Blueprint) ? NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(oObject as INWN2Blueprint) : (oObject is INWN2Instance) ? CommonUtils.SerializationClone(oObject) as INWN2Instance : null;
             if (cInstance == null)
             {
                 this.electronPanel.CloseWindow();
