@@ -110,9 +110,16 @@ namespace IxvaBex.NWN2.IO
 				{
 					// Case-insensitive prefix, so any process whose name starts with IxvaBex
 					// counts, except this one by id.
-					if (cProcess.Id != iOurId && cProcess.ProcessName.StartsWith(ToolsetProcessPrefix, StringComparison.OrdinalIgnoreCase))
+					try
 					{
-						return true;
+						if (cProcess.Id != iOurId && cProcess.ProcessName.StartsWith(ToolsetProcessPrefix, StringComparison.OrdinalIgnoreCase))
+						{
+							return true;
+						}
+					}
+					catch (InvalidOperationException)
+					{
+						// The process ended after it was listed: it runs no more.
 					}
 				}
 			}
