@@ -49,14 +49,15 @@ namespace NWN2Game
 	}
 
 	/// <summary>
-	/// A placeable's animation state, stored as the placeable's AnimationState byte.
+	/// A placeable's animation state, stored as the placeable's AnimationState byte. A new
+	/// placeable (0) stands idle, that is closed, as the display's animation setup takes it.
 	/// </summary>
 	public enum NWN2_PlaceableState
 	{
 		Idle = 0,
-		Open,
-		Closed,
-		Destroyed,
+		Closed = Idle,
+		Open = 1,
+		Destroyed = 3,
 		Locked,
 		Opening
 	}

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using System.Windows.Forms.PropertyGridInternal;
 
 namespace VisualHint.SmartPropertyGrid
 {
@@ -26,7 +27,7 @@ namespace VisualHint.SmartPropertyGrid
 			ToolTipsOnValues = 2
 		}
 
-		private readonly System.Windows.Forms.PropertyGrid m_cGrid = new System.Windows.Forms.PropertyGrid();
+		private readonly System.Windows.Forms.PropertyGrid m_cGrid = new RowsGrid();
 		private readonly Dictionary<Type, Type> m_cLooks = new Dictionary<Type, Type>();
 		private readonly Dictionary<Type, string> m_cFeels = new Dictionary<Type, string>();
 		private bool m_bCorrecting;
@@ -153,7 +154,7 @@ namespace VisualHint.SmartPropertyGrid
 		{
 			if (m_bCorrecting || e.ChangedItem == null)
 				return;
-			PropertyDescriptor cDescriptor = e.ChangedItem.PropertyDescriptor;
+			PropertyDescriptor cDescriptor = CategoryRow.Unwrap(e.ChangedItem.PropertyDescriptor);
 			PropertyValidatorAttribute cValidator = cDescriptor?.Attributes[typeof(PropertyValidatorAttribute)] as PropertyValidatorAttribute;
 			if (cValidator != null && (e.ChangedItem.Parent == null || e.ChangedItem.Parent.GridItemType != GridItemType.Property))
 			{
@@ -183,6 +184,76 @@ namespace VisualHint.SmartPropertyGrid
 				return;
 			InPlaceCtrlVisible?.Invoke(this, new InPlaceCtrlVisibleEventArgs(new PropertyEnumerator(e.NewSelection, null), m_cGrid.ActiveControl));
 		}
+	}
+
+	/// <summary>The Windows Forms grid, showing its rows through RowsTab.</summary>
+	internal class RowsGrid : System.Windows.Forms.PropertyGrid
+	{
+		protected override Type DefaultTabType
+		{
+			get { return typeof(RowsTab); }
+		}
+	}
+
+	/// <summary>
+	/// The rows of a shown object, as the Windows Forms grid lists them, but for two things Mono's
+	/// grid does otherwise: a type converter is handed a context whose Instance is the shown object
+	/// (Mono hands the top row, which has none), and each row's category is told apart from a row of
+	/// the same label by a trailing space (Mono files a category under a row of its label).
+	/// </summary>
+	public class RowsTab : PropertiesTab
+	{
+		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object component, Attribute[] attributes)
+		{
+			PropertyDescriptorCollection cRows = base.GetProperties(context?.Instance != null ? context : new ShownObject(component), component, attributes);
+			PropertyDescriptor[] acRows = new PropertyDescriptor[cRows.Count];
+			for (int i = 0; i < acRows.Length; i++)
+				acRows[i] = new CategoryRow(cRows[i]);
+			return new PropertyDescriptorCollection(acRows);
+		}
+
+		private class ShownObject : ITypeDescriptorContext
+		{
+			public ShownObject(object oInstance) { Instance = oInstance; }
+			public object Instance { get; private set; }
+			public IContainer Container { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type serviceType) { return null; }
+		}
+	}
+
+	/// <summary>A row's property, under its category with a trailing space; all else is the property's own.</summary>
+	internal class CategoryRow : PropertyDescriptor
+	{
+		internal readonly PropertyDescriptor Inner;
+
+		public CategoryRow(PropertyDescriptor cInner) : base(cInner)
+		{
+			Inner = cInner;
+		}
+
+		/// <summary>The property itself, where a row's property may be a CategoryRow.</summary>
+		internal static PropertyDescriptor Unwrap(PropertyDescriptor cDescriptor)
+		{
+			CategoryRow cRow = cDescriptor as CategoryRow;
+			return cRow == null ? cDescriptor : cRow.Inner;
+		}
+
+		public override string Category { get { return Inner.Category + " "; } }
+		public override string DisplayName { get { return Inner.DisplayName; } }
+		public override string Description { get { return Inner.Description; } }
+		public override TypeConverter Converter { get { return Inner.Converter; } }
+		public override Type ComponentType { get { return Inner.ComponentType; } }
+		public override bool IsReadOnly { get { return Inner.IsReadOnly; } }
+		public override Type PropertyType { get { return Inner.PropertyType; } }
+		public override object GetEditor(Type editorBaseType) { return Inner.GetEditor(editorBaseType); }
+		public override bool CanResetValue(object component) { return Inner.CanResetValue(component); }
+		public override object GetValue(object component) { return Inner.GetValue(component); }
+		public override void ResetValue(object component) { Inner.ResetValue(component); }
+		public override void SetValue(object component, object value) { Inner.SetValue(component, value); }
+		public override bool ShouldSerializeValue(object component) { return Inner.ShouldSerializeValue(component); }
 	}
 
 	/// <summary>A row (property) of the grid, and the way to the next row, its parent and the end.</summary>
@@ -296,7 +367,7 @@ namespace VisualHint.SmartPropertyGrid
 			PreviousValue = oPrevious;
 		}
 
-		public PropertyDescriptor PropertyDescriptor { get { return m_cItem.PropertyDescriptor; } }
+		public PropertyDescriptor PropertyDescriptor { get { return CategoryRow.Unwrap(m_cItem.PropertyDescriptor); } }
 
 		/// <summary>The value before the change being reported (null outside a change).</summary>
 		public object PreviousValue { get; private set; }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections;
 using System.Reflection;
-using OEILocalization;
 using DaltaVex.Utils;
 using DaltaVex.UI;
 
@@ -50,11 +49,9 @@ namespace DaltaVex.Utils
 			if( oInstance == null )
 				return true;
 
-			// The property is looked up by its localized name, using the wrapped object's type
-			// when the instance is a PropertyGridSurrogate. Find ignores case.
-			string sChangedProperty = RMManager.GetLocalizedPropertyName( ( ( oInstance is PropertyGridSurrogate ) && ( ( oInstance as PropertyGridSurrogate ).OriginalObject != null ) ) ? ( oInstance as PropertyGridSurrogate ).OriginalObject.GetType() : oInstance.GetType(), EnablingProperty );
-
-			PropertyDescriptor cPropertyToTestFor = cAllProperties.Find( sChangedProperty, true ); 
+			// The property is looked up by its own name, the name of its descriptor (the grid
+			// shows its localized name). Find ignores case.
+			PropertyDescriptor cPropertyToTestFor = cAllProperties.Find( EnablingProperty, true ); 
 			if( cPropertyToTestFor != null )
 			{
 				object oValueToTestFor = this.ValueThatShowsProperties;

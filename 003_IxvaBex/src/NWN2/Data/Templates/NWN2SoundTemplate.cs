@@ -15,7 +15,7 @@ namespace IxvaBex.NWN2.Data.Templates
 	/// live in two separate objects that are saved, loaded and copied together.
 	/// </summary>
 	[Serializable]
-	public abstract class NWN2SoundTemplate : INWN2Template
+	public abstract class NWN2SoundTemplate : INWN2Template, INWN2Object
 	{
 		#region Interface INWN2Object
 

@@ -8,7 +8,7 @@ using OEILocalization;
 namespace IxvaBex.NWN2.Data.Templates
 {
 	[Serializable]
-	public abstract class NWN2StaticCameraTemplate : INWN2Template
+	public abstract class NWN2StaticCameraTemplate : INWN2Template, INWN2Object
 	{
 		#region Events
 

@@ -12,7 +12,7 @@ using OEILocalization;
 namespace IxvaBex.NWN2.Data.Templates
 {
 	[Serializable]
-	public abstract class NWN2StoreTemplate : INWN2Template
+	public abstract class NWN2StoreTemplate : INWN2Template, INWN2Object
 	{
 		#region Events
 

@@ -16,7 +16,7 @@ namespace IxvaBex.NWN2.Data.Templates
 	/// serializable, and CopyFromTemplate clones each of the three data objects.
 	/// </summary>
 	[Serializable()]
-	public abstract class NWN2TreeTemplate : INWN2Template, INWN2Exportable, INWN2ScalableObject
+	public abstract class NWN2TreeTemplate : INWN2Template, INWN2Object, INWN2Exportable, INWN2ScalableObject
 	{
 		#region Member Data
 		/// <summary>
