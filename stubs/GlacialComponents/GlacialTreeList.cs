@@ -667,9 +667,16 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		#endregion
 
 		#region Mouse and keys
+		/// <summary>A press selects (or toggles, sorts, checks) first and then raises MouseDown, as a
+		/// list does: its handlers see the new selection.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			Press(e);
 			base.OnMouseDown(e);
+		}
+
+		private void Press(MouseEventArgs e)
+		{
 			Focus();
 			GTLCoords cAt = InterpretCoords(e.X, e.Y);
 			if (cAt.Header)

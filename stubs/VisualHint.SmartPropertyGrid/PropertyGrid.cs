@@ -27,10 +27,11 @@ namespace VisualHint.SmartPropertyGrid
 			ToolTipsOnValues = 2
 		}
 
-		private readonly System.Windows.Forms.PropertyGrid m_cGrid = new RowsGrid();
+		private readonly RowsGrid m_cGrid = new RowsGrid();
 		private readonly Dictionary<Type, Type> m_cLooks = new Dictionary<Type, Type>();
 		private readonly Dictionary<Type, string> m_cFeels = new Dictionary<Type, string>();
 		private bool m_bCorrecting;
+		private object[] m_aoSelected = new object[0];
 
 		public event PropertyChangedEventHandler PropertyChanged;
 		public event SelectedObjectChangedEventHandler SelectedObjectChanged;
@@ -49,15 +50,20 @@ namespace VisualHint.SmartPropertyGrid
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public object[] SelectedObjects
 		{
-			get { return m_cGrid.SelectedObjects; }
-			set { m_cGrid.SelectedObjects = value == null ? new object[0] : Array.ConvertAll(value, o => o); }
+			get { return m_aoSelected; }
+			set
+			{
+				m_aoSelected = value == null ? new object[0] : Array.ConvertAll(value, o => o);
+				m_cGrid.Shown = m_aoSelected;
+				m_cGrid.Refresh();
+			}
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public object SelectedObject
 		{
-			get { return m_cGrid.SelectedObject; }
-			set { m_cGrid.SelectedObject = value; }
+			get { return m_aoSelected.Length == 1 ? m_aoSelected[0] : null; }
+			set { SelectedObjects = value == null ? null : new object[] { value }; }
 		}
 
 		/// <summary>Shows the comment (description) pane under the grid.</summary>
@@ -165,14 +171,14 @@ namespace VisualHint.SmartPropertyGrid
 					m_bCorrecting = true;
 					try
 					{
-						foreach (object oTarget in m_cGrid.SelectedObjects)
+						foreach (object oTarget in m_aoSelected)
 							cDescriptor.SetValue(oTarget, oCorrected);
 					}
 					finally
 					{
 						m_bCorrecting = false;
 					}
-					m_cGrid.Refresh();
+					Refresh();
 				}
 			}
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(new PropertyEnumerator(e.ChangedItem, e.OldValue)));
@@ -186,12 +192,24 @@ namespace VisualHint.SmartPropertyGrid
 		}
 	}
 
-	/// <summary>The Windows Forms grid, showing its rows through RowsTab.</summary>
+	/// <summary>
+	/// The Windows Forms grid, showing its rows through RowsTab. Mono's grid puts the objects behind
+	/// a custom type descriptor in place of the descriptors in the array it shows, as it reads their
+	/// values, and its Refresh shows that array again: this grid shows a copy of Shown each time.
+	/// </summary>
 	internal class RowsGrid : System.Windows.Forms.PropertyGrid
 	{
+		internal object[] Shown = new object[0];
+
 		protected override Type DefaultTabType
 		{
 			get { return typeof(RowsTab); }
+		}
+
+		public override void Refresh()
+		{
+			Invalidate(true);
+			SelectedObjects = Array.ConvertAll(Shown, o => o);
 		}
 	}
 

@@ -492,6 +492,11 @@ namespace IxvaBex.NWN2.Views
 				// the campaign in AddCampaignHandlers.
 				AddHandlers(NWN2GlobalBlueprintManager.Instance);
 
+				// The module may have been set before the palettes were listed above (the view is
+				// loaded when first shown): every set is listed now.
+				m_bLoadedGlobalBlueprints = m_bLoadedModuleBlueprints = m_bLoadedCampaignBlueprints = false;
+				ResetContents();
+
 				// Activate the creatures panel by default.
 				buttonCreatures.Checked = true;
 				// This pairs with checking buttonCreatures, so ActivePalette and GetFocusedList
@@ -2312,9 +2317,8 @@ namespace IxvaBex.NWN2.Views
 			{
 				if (item.Resource != null)
 				{
-					// Module blueprints are never deleted here, so the Module case in the switch
-					// below is never reached.
-					if (item.BlueprintLocation != NWN2BlueprintLocationType.Module)
+					// A blueprint of any location (module, campaign or global) is deleted, each
+					// from its own set.
 					{
 						// Only blueprints stored in a directory repository can be deleted. Any
 						// other repository leaves the blueprint in place.
