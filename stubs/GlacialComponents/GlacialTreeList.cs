@@ -766,6 +766,25 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			}
 		}
 
+		/// <summary>The key state a drag reports holds the mouse buttons held (1 left, 2 right, 16
+		/// middle), as the drag's handlers read them: under Mono it holds none.</summary>
+		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		{
+			MouseButtons eHeld = MouseButtons;
+			int nButtons = ((eHeld & MouseButtons.Left) != 0 ? 1 : 0) | ((eHeld & MouseButtons.Right) != 0 ? 2 : 0) | ((eHeld & MouseButtons.Middle) != 0 ? 16 : 0);
+			QueryContinueDragEventArgs cHeld = new QueryContinueDragEventArgs(e.KeyState | nButtons, e.EscapePressed, e.Action);
+			base.OnQueryContinueDrag(cHeld);
+			e.Action = cHeld.Action;
+		}
+
+		/// <summary>A drop that the DragOver handlers refused (effect None) is not reported, as on
+		/// Windows: Mono reports every drop, with the effect DragOver last gave.</summary>
+		protected override void OnDragDrop(DragEventArgs e)
+		{
+			if (e.Effect != DragDropEffects.None)
+				base.OnDragDrop(e);
+		}
+
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);

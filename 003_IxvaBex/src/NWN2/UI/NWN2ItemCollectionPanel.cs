@@ -562,7 +562,11 @@ namespace IxvaBex.NWN2.UI
             {
                 foreach (object o2 in cCollection)
                 {
-                    Items.RemoveAt(Items.IndexOf(o2));
+                    // The equipment list takes a dropped item out of this list itself, so only
+                    // items still listed are removed.
+                    int iIndex = Items.IndexOf(o2);
+                    if (iIndex >= 0)
+                        Items.RemoveAt(iIndex);
                 }
             }
             // The list is rebuilt whatever the outcome, so it matches Items after a drop onto this
