@@ -26,8 +26,10 @@ namespace ManagedNWScript
 			{
 				throw new ObjectDisposedException(GetType().Name);
 			}
+			// The script is looked for as a Windows file system finds it: whatever the case of its name.
 			string sFile = Path.Combine(sDirectory ?? string.Empty, sName + ".nss");
-			if (!File.Exists(sFile))
+			if (!File.Exists(sFile) && (!Directory.Exists(sDirectory) || !Array.Exists(Directory.GetFiles(sDirectory),
+				f => string.Equals(Path.GetFileName(f), sName + ".nss", StringComparison.OrdinalIgnoreCase))))
 			{
 				return sName + ".nss: file not found in " + sDirectory;
 			}

@@ -99,7 +99,7 @@ namespace IxvaBex.NWN2.UI
             // scanned.
             int           nKnown = pTable == IntPtr.Zero ? 0 : Readable(pTable, CellSize * Cells) / CellSize;
             // Truncated to 16 bits to match the 16-bit field read from each cell.
-            ushort        nProcess = (ushort)GetCurrentProcessId();
+            ushort        nProcess = (ushort)System.Diagnostics.Process.GetCurrentProcess().Id;
 
             for (int i = 0; i < nKnown; i++) {
                 uint nHandle = FontAt(pTable + (i * CellSize), i, nProcess);
@@ -136,8 +136,13 @@ namespace IxvaBex.NWN2.UI
             byte[] aBasic = new byte[BasicInformationSize];
             int    nRead;
 
-            // A nonzero status gives Zero, which FontsNow treats as an empty table.
-            if (NtQueryInformationProcess(GetCurrentProcess(), BasicInformation, aBasic, aBasic.Length, out nRead) != 0) {
+            // A nonzero status, or a system without these calls, gives Zero, which FontsNow treats
+            // as an empty table.
+            try {
+                if (NtQueryInformationProcess(GetCurrentProcess(), BasicInformation, aBasic, aBasic.Length, out nRead) != 0) {
+                    return IntPtr.Zero;
+                }
+            } catch (TypeLoadException) {
                 return IntPtr.Zero;
             }
 

@@ -158,6 +158,8 @@ namespace IxvaBex.NWN2.Views {
 		}
 
 		void HandleMenuPopup( object oSender,EventArgs eArgs ) {
+			// Mono pops the menu up before the click that selects the node under the mouse.
+			m_cShown.SelectedNode= m_cShown.GetNodeAt( m_cShown.PointToClient( MousePosition ) ) ?? m_cShown.SelectedNode;
 			TreeNode cNode= m_cShown.SelectedNode;
 			bool bOnFile= FileOf( cNode ) != null;
 			foreach ( MenuItem cItem in m_cFileItems )

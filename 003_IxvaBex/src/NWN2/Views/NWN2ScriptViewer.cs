@@ -171,6 +171,8 @@ namespace IxvaBex.NWN2.Views
 
 			InitializeComponent();
 			this.toolBar1.Visible = true;
+			// GhettoParse reads and fills the lists through Invoke, which needs the window made.
+			CreateHandle();
 			GhettoParse();
 		}
 
