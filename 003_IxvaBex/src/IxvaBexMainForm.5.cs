@@ -416,7 +416,7 @@ namespace IxvaBex
 				throw new Exception("Unknown template resource type");
 			}
 
-			string sFullPath = Path.Combine(cFolder.DirectoryName, sNewFilename + "." + sExtension);
+			string sFullPath = Path.Combine(cFolder.DirectoryName, sNewFilename + "." + sExtension.ToLowerInvariant());
 			if (!File.Exists(sFullPath))
 			{
 				File.Copy(sFilename, sFullPath);

@@ -135,7 +135,7 @@ namespace DaltaVex.IO
                 {
                     // A failed move is ignored, so the in-memory rename below still takes place.
                     // Watcher renames pass false because the file has already moved.
-                    File.Move(Path.Combine(DirectoryName, cOldName.Value + "." + ObleLorTypes.GetFileExtension(usOldResourceType)), Path.Combine(DirectoryName, cEntry.FullName));
+                    File.Move(Path.Combine(DirectoryName, CommonUtils.ConvertResRefAndTypeToFilename(cOldName, usOldResourceType)), Path.Combine(DirectoryName, cEntry.FullName));
                 }
                 catch (System.Exception)
                 {
@@ -154,7 +154,7 @@ namespace DaltaVex.IO
         {
             // FileMode.Create truncates an existing target file. The copy keeps the source entry's
             // type and extension.
-            string sNewFilename = Path.Combine(DirectoryName, cNewName.Value + "." + ObleLorTypes.GetFileExtension(cEntry.ResourceType));
+            string sNewFilename = Path.Combine(DirectoryName, CommonUtils.ConvertResRefAndTypeToFilename(cNewName, cEntry.ResourceType));
             using (FileStream cOutgoingStream = Utils.CommonUtils.CreateWriteStreamOverwriteReadOnly(sNewFilename, FileMode.Create, FileAccess.Write, FileShare.None))
             {
                 Stream cStream = cEntry.GetStream(false);

@@ -88,7 +88,7 @@ namespace DaltaVex.IO
             if (cEntry is DirectoryResourceEntry)
             {
                 DirectoryResourceRepository cSurrogate = cEntry.Repository as DirectoryResourceRepository;
-                cNewResource.DiskFilename = System.IO.Path.Combine(cSurrogate.DirectoryName, cNewName.Value + "." + ObleLorTypes.GetFileExtension(cEntry.ResourceType));
+                cNewResource.DiskFilename = System.IO.Path.Combine(cSurrogate.DirectoryName, CommonUtils.ConvertResRefAndTypeToFilename(cNewName, cEntry.ResourceType));
             }
             else
             {

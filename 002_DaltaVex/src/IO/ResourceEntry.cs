@@ -40,7 +40,7 @@ namespace DaltaVex.IO
         /// </summary>
         public string FullName
         {
-            get { return m_cResRef.Value + "." + ObleLorTypes.GetFileExtension(m_usResourceType); }
+            get { return CommonUtils.ConvertResRefAndTypeToFilename(m_cResRef, m_usResourceType); }
         }
 
         private int m_iReferenceCount; // number of outstanding references;

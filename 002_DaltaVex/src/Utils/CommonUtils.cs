@@ -540,9 +540,9 @@ namespace DaltaVex.Utils
         /// <returns></returns>
         public static string ConvertResRefAndTypeToFilename(OEIResRef cResRef, ushort usResourceType)
         {
-            // Inverse of ConvertFilenameToResRefAndType; the extension's case is whatever
-            // GetFileExtension returns.
-            return cResRef.Value + "." + ObleLorTypes.GetFileExtension(usResourceType);
+            // Inverse of ConvertFilenameToResRefAndType. Files are named with the extension in
+            // lower case, so a name is the same wherever it is made on a case-sensitive disk.
+            return cResRef.Value + "." + ObleLorTypes.GetFileExtension(usResourceType).ToLowerInvariant();
         }
 
         #endregion

@@ -28,7 +28,7 @@ namespace DaltaVex.IO.ERF
 
 		public string FullName
 		{
-			get { return ResRef.Value + "." + Utils.ObleLorTypes.GetFileExtension( ResourceType ); }
+			get { return Utils.CommonUtils.ConvertResRefAndTypeToFilename( ResRef, ResourceType ); }
 		}
 
 		public ushort ResourceType

@@ -216,7 +216,7 @@ namespace IxvaBex.NWN2.Data
 			InitJournalAndFactionData();
 
 			// save module information
-			m_cModuleInfo.OEISerialize(Path.Combine(m_cFile.DirectoryName, "MODULE.IFO"));
+			m_cModuleInfo.OEISerialize(Path.Combine(m_cFile.DirectoryName, "module.ifo"));
 
 			// now inform the content manager about the new folder
 			IxvaBexMainForm.App.ContentManager.InitializeModule(m_cGRCData.Repository);
@@ -382,13 +382,13 @@ namespace IxvaBex.NWN2.Data
 			SaveBlueprints();
 
 			// save the information file.
-			m_cModuleInfo.OEISerialize(Path.Combine(m_cFile.DirectoryName, "MODULE.IFO"));
+			m_cModuleInfo.OEISerialize(Path.Combine(m_cFile.DirectoryName, "module.ifo"));
 
 			// save journal.
 			m_cJournal.OEISerialize();
 
 			// save faction data
-			m_cFactionData.OEISerialize(Path.Combine(m_cFile.DirectoryName, "REPUTE.FAC"));
+			m_cFactionData.OEISerialize(Path.Combine(m_cFile.DirectoryName, "repute.fac"));
 
 			// Create the ERF
 			m_cFile.Save(sFilename);

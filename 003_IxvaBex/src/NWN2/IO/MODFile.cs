@@ -161,7 +161,7 @@ namespace IxvaBex.NWN2.IO
 
 						foreach (ERFResource cResource in cMOD.Resources)
 						{
-							String sFile = cResource.ResRef.Value + "." + cResource.Extension;
+							String sFile = cResource.FullName;
 							// Entries whose name resolves outside the working folder are skipped,
 							// not extracted.
 							string sTarget = PathInsideDirectory(sFile);
