@@ -293,8 +293,6 @@ namespace IxvaBex
                 m_cConversationTree.EndUpdate();
                 m_cScriptTree.EndUpdate();
             }
-            // Appends the module name to whatever the title already holds.
-            this.Text = this.Text + Module.Name;
         }
 
         private void menuFileSave_Click(object sender, System.EventArgs e)
@@ -873,6 +871,10 @@ namespace IxvaBex
                 {
                     return;
                 }
+
+                // The answer is given: closing the window below does not ask again.
+                if (cResult == DialogResult.No)
+                    Module.Dirty = false;
 
                 if (cResult == DialogResult.Yes)
                     if (!DoMenuFileSave())

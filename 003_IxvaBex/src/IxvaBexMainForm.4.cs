@@ -614,6 +614,9 @@ namespace IxvaBex
 				}
 				// Any save, manual or automatic, restarts the auto-save interval.
 				IxvaBexMainForm.ms_cLastAutoSaveTime = IxvaBexMainForm.ms_cCurrentDateTime;
+				// A save by the user leaves nothing unsaved; an auto-save writes only a copy.
+				if (!bAutoSave)
+					this.m_cModule.Dirty = false;
 				// The module name becomes the file name without its extension, so "Keep.mod" gives
 				// "Keep".
 				this.m_cModule.Name = Path.GetFileNameWithoutExtension(sFilename);

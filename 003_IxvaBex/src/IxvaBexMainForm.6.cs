@@ -55,7 +55,7 @@ namespace IxvaBex
 
                     System.IO.DirectoryInfo cWorkingDir = new DirectoryInfo(this.Module.Repository.DirectoryName);
                     // Only the top-level files of the module's working folder are looked at, not
-                    // subfolders.
+                    // subfolders. guid.gff, made above, is one of them.
                     foreach (FileInfo file in cWorkingDir.GetFiles())
                     {
                         if (DaltaVex.Utils.CommonUtils.IsClientRequiredResource(file.Name, true))
@@ -65,10 +65,6 @@ namespace IxvaBex
                             erfFile.Resources.Add(erfRes);
                         }
                     }
-
-                    DaltaVex.IO.ERF.ERFResource erfGuidRes = new DaltaVex.IO.ERF.ERFResource();
-                    erfGuidRes.DiskFilename = System.IO.Path.Combine(this.Module.Repository.DirectoryName, "guid.gff");
-                    erfFile.Resources.Add(erfGuidRes);
 
                     // The type tag is four characters, so the trailing space is part of the value.
                     erfFile.FileHeader.FileType = "ERF ";

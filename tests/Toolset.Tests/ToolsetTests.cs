@@ -19,8 +19,9 @@ public class ToolsetTests : IDisposable
 
 	public void Dispose() { try { Directory.Delete(home, true); } catch (IOException) { } }
 
-	[Fact]
-	public void StartsWithItsWindowAndExitsThroughItsCloseButton()
+	// Starts the toolset and waits for its main window to show alone; hands it to the steps, then
+	// checks that the process has ended by itself with exit code 0.
+	void RunToolset(Action steps)
 	{
 		Directory.CreateDirectory(home);
 		ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Lamb, "IxvaBex.exe") + "\"")
@@ -54,8 +55,8 @@ public class ToolsetTests : IDisposable
 				shown = X11Windows.Shown();
 				Assert.True(shown.Count == 1 && shown.Values.Single().StartsWith("LAMB"), "windows shown: " + string.Join(" | ", shown.Values) + "\n" + output());
 
-				X11Windows.Close(shown.Keys.Single());
-				Assert.True(toolset.WaitForExit(60000), "the toolset did not end after its window closed");
+				steps();
+				Assert.True(toolset.WaitForExit(60000), "the toolset did not end; windows shown: " + string.Join(" | ", X11Windows.Shown().Values));
 				toolset.WaitForExit();
 				Assert.True(toolset.ExitCode == 0, "exit code " + toolset.ExitCode + "\n" + output());
 			}
@@ -64,6 +65,12 @@ public class ToolsetTests : IDisposable
 				if (!toolset.HasExited) toolset.Kill();
 			}
 		}
+	}
+
+	[Fact]
+	public void StartsWithItsWindowAndExitsThroughItsCloseButton()
+	{
+		RunToolset(() => X11Windows.Close(X11Windows.Shown().Keys.Single()));
 
 		// Closing saved the preferences: the menu bar and the toolbars were up in their docks, the
 		// module lists docked left and the property grid right.
@@ -85,6 +92,18 @@ public class ToolsetTests : IDisposable
 		Assert.Contains(Title("ES_IxvaBex_CreateDefaultWindows_cScriptList"), Shown("DockLeft"));
 		Assert.Contains(Title("ES_IxvaBex_CreateDefaultWindows_m_cPropertiesView"), Shown("DockRight"));
 	}
+
+	[Fact]
+	public void EndsAfterFileExit()
+	{
+		// File > Exit from the keyboard, as a user opens the menu bar: Alt+F, then Up from the
+		// menu's first entry to its last, Exit. The new module has no changes, so nothing is asked.
+		RunToolset(() =>
+		{
+			IntPtr window = X11Windows.Shown().Keys.Single();
+			X11Windows.Keys(window, "Alt_L+f", "Down", "Up", "Return");
+		});
+	}
 }
 
 // The top-level windows of the X display, and the close request a window's close button sends
@@ -102,6 +121,8 @@ static class X11Windows
 	[DllImport(Lib)] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
 	[DllImport(Lib)] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, IntPtr xevent);
 	[DllImport(Lib)] static extern int XFlush(IntPtr display);
+	[DllImport(Lib)] static extern IntPtr XStringToKeysym(string name);
+	[DllImport(Lib)] static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
 
 	static IntPtr Open()
 	{
@@ -136,6 +157,41 @@ static class X11Windows
 			XCloseDisplay(display);
 		}
 		return shown;
+	}
+
+	// Types the keys into the window, one after another; "Alt_L+f" holds Alt_L while f is typed.
+	public static void Keys(IntPtr window, params string[] keys)
+	{
+		IntPtr display = Open();
+		IntPtr xevent = Marshal.AllocHGlobal(192);
+		try
+		{
+			foreach (string key in keys)
+			{
+				string[] parts = key.Split('+');
+				foreach (string part in parts) Key(display, window, xevent, part, 2);          // KeyPress
+				foreach (string part in Enumerable.Reverse(parts)) Key(display, window, xevent, part, 3); // KeyRelease
+				XFlush(display);
+				Thread.Sleep(1000);
+			}
+		}
+		finally
+		{
+			Marshal.FreeHGlobal(xevent);
+			XCloseDisplay(display);
+		}
+	}
+
+	static void Key(IntPtr display, IntPtr window, IntPtr xevent, string key, int type)
+	{
+		for (int i = 0; i < 192; i += 8) Marshal.WriteInt64(xevent, i, 0);
+		Marshal.WriteInt32(xevent, 0, type);
+		Marshal.WriteIntPtr(xevent, 24, display);
+		Marshal.WriteIntPtr(xevent, 32, window);                                                 // window
+		Marshal.WriteIntPtr(xevent, 40, XDefaultRootWindow(display));                           // root
+		Marshal.WriteInt32(xevent, 88, 1);                                                       // same_screen
+		Marshal.WriteInt32(xevent, 84, XKeysymToKeycode(display, XStringToKeysym(key)));        // keycode
+		XSendEvent(display, window, true, (IntPtr)(type == 2 ? 1 : 2), xevent);                 // KeyPress/ReleaseMask
 	}
 
 	// Sends the window the close request of its close button.
