@@ -1,0 +1,159 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DaltaVex.IO.ERF;
+using DaltaVex.IO.GFF;
+using DaltaVex.Utils;
+using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.Factions;
+using IxvaBex.NWN2.Data.Journal;
+using IxvaBex.NWN2.IO;
+using Xunit;
+
+namespace IxvaBex.Tests
+{
+	/// <summary>
+	/// The File menu's module jobs in the started toolset: a module saved as a .mod and as a
+	/// folder, opened again, and made into a client module.
+	/// </summary>
+	[Collection("Toolset")]
+	public class ModuleFileTests
+	{
+		private readonly ToolsetFixture m_cToolset;
+		private static BWLanguages.BWLanguage Language { get { return BWLanguages.CurrentLanguage; } }
+
+		public ModuleFileTests(ToolsetFixture cToolset)
+		{
+			m_cToolset = cToolset;
+		}
+
+		[Fact]
+		public void JournalAndFactionsAreSavedOnceAndOpenAgainFromModAndFromFolder()
+		{
+			string sMod = Path.Combine(m_cToolset.Folder("kept"), "story.mod");
+			string sFolder = Path.Combine(m_cToolset.Folder("kept"), "storydir");
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2GameModule cModule = IxvaBexMainForm.App.Module;
+				// The start area, as the New Area command makes it, so the save does not ask for one.
+				NWN2GameArea cArea = new NWN2GameArea();
+				cArea.Size = new Size(4, 4);
+				cArea.HasTerrain = false;
+				cArea.Interior = true;
+				cArea.Name = "gate";
+				cModule.AddResource(cArea);
+				cArea.InitializeArea("gate", cModule.TempDirectory, cModule.Repository);
+				cArea.SetAreaTypePropertiesToDefault();
+				cArea.OEISerialize();
+				cModule.ModuleInfo.EntryArea = cArea.AreaResource;
+
+				// The journal as its viewer shows and changes it, and a faction and a standing.
+				IxvaBexMainForm.App.ShowResource(cModule.Journal);
+				NWN2JournalCategory cCategory = cModule.Journal.AddCategory();
+				cCategory.Tag = "quest";
+				cCategory.AddEntry().Text[Language] = "Begun.";
+				cModule.FactionData.Factions.Add(new NWN2Faction("Guards", 5, false));
+				cModule.FactionData.SetStanding(5, 2, 7);
+				Assert.True(cModule.Dirty);
+
+				// What File > Save As does.
+				IxvaBexMainForm.App.SaveModule(sMod, ModuleLocationType.File, false);
+				Assert.False(cModule.Dirty, "a saved module still counts as changed");
+				AssertHolds(sMod, ModuleLocationType.File);
+				// What File > Save As Directory does.
+				IxvaBexMainForm.App.SaveModule(sFolder, ModuleLocationType.Directory, false);
+				AssertHolds(sFolder, ModuleLocationType.Directory);
+			});
+
+			using (ERFFile cMod = new ERFFile(sMod, false))
+			{
+				string[] aNames = cMod.Resources.Cast<ERFResource>().Select(r => r.FullName).ToArray();
+				Assert.Contains("module.jrl", aNames);
+				Assert.Equal(aNames.Length, aNames.Distinct(StringComparer.OrdinalIgnoreCase).Count());
+			}
+			string[] aFiles = Directory.GetFiles(sFolder).Select(Path.GetFileName).ToArray();
+			Assert.Contains("repute.fac", aFiles);
+			Assert.Equal(aFiles.Length, aFiles.Distinct(StringComparer.OrdinalIgnoreCase).Count());
+		}
+
+		private static void AssertHolds(string sPath, ModuleLocationType eType)
+		{
+			NWN2GameModule cOpened = new NWN2GameModule(true);
+			if (eType == ModuleLocationType.File)
+			{
+				cOpened.OpenModuleFile(sPath);
+			}
+			else
+			{
+				cOpened.OpenModuleDirectory(sPath);
+			}
+			try
+			{
+				Assert.NotNull(cOpened.Areas["gate"]);
+				NWN2JournalCategory cCategory = cOpened.Journal.Categories[0];
+				Assert.Equal("quest", cCategory.Tag);
+				Assert.Equal("Begun.", cCategory.Entries[0].Text[Language]);
+				Assert.Equal(6, cOpened.FactionData.Factions.Count);
+				Assert.Equal("Guards", cOpened.FactionData.Factions[5].Name);
+				Assert.Equal(7, cOpened.FactionData.GetStanding(5, 2));
+			}
+			finally
+			{
+				cOpened.CloseModule();
+			}
+		}
+
+		[Fact]
+		public void ClientModuleHoldsEachResourceOnce()
+		{
+			string sClient = null;
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2GameModule cModule = IxvaBexMainForm.App.Module;
+				NWN2GameScript cScript = new NWN2GameScript("greet", cModule.Repository.DirectoryName, cModule.Repository);
+				cModule.AddResource(cScript);
+				cScript.Data = "void main() { }";
+				cScript.OEISerialize();
+				sClient = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2/PWC", cModule.Name + ".pwc");
+
+				// File > Make Client Module; its closing message is answered as a user does.
+				Timer cAnswer = new Timer { Interval = 200 };
+				cAnswer.Tick += (sender, e) =>
+				{
+					foreach (Form cBox in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+					{
+						cBox.Close();
+					}
+				};
+				cAnswer.Start();
+				TD.SandBar.MenuButtonItem cItem = (TD.SandBar.MenuButtonItem)typeof(IxvaBexMainForm).GetField("menuButtonItemMakeClientMod", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(IxvaBexMainForm.App);
+				cItem.StripItem.PerformClick();
+				cAnswer.Stop();
+			});
+
+			try
+			{
+				using (ERFFile cClient = new ERFFile(sClient, false))
+				{
+					string[] aNames = cClient.Resources.Cast<ERFResource>().Select(r => r.FullName).ToArray();
+					Assert.Equal(1, aNames.Count(n => n == "guid.gff"));
+					Assert.Equal(aNames.Length, aNames.Distinct(StringComparer.OrdinalIgnoreCase).Count());
+					// The client needs neither scripts' sources nor the module's own files.
+					Assert.DoesNotContain("greet.nss", aNames);
+					Assert.DoesNotContain("module.ifo", aNames);
+					GFFFile cGuid = new GFFFile(cClient["guid.gff"].Data);
+					Assert.Equal(IxvaBexMainForm.App.Module.ModuleInfo.ModuleID.ToByteArray(), cGuid.TopLevelStruct.GetVoidDataSafe("GUID", null));
+				}
+			}
+			finally
+			{
+				File.Delete(sClient);
+			}
+		}
+	}
+}
