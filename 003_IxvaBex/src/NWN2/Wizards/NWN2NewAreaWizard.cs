@@ -133,6 +133,7 @@ namespace IxvaBex.NWN2.Wizards
 			// 
 			resources.ApplyResources(this.wizardPageAreaNameType, "wizardPageAreaNameType");
 			this.wizardPageAreaNameType.Controls.Add(this.panelAreaNameType);
+			this.wizardPageAreaNameType.Name = "wizardPageAreaNameType";
 			this.wizardPageAreaNameType.StartFocus = this.textBoxAreaName;
 			// 
 			// panelAreaNameType
@@ -168,6 +169,7 @@ namespace IxvaBex.NWN2.Wizards
 			// 
 			resources.ApplyResources(this.wizardPageAreaSize, "wizardPageAreaSize");
 			this.wizardPageAreaSize.Controls.Add(this.panelAreaSize);
+			this.wizardPageAreaSize.Name = "wizardPageAreaSize";
 			// 
 			// panelAreaSize
 			// 
