@@ -41,6 +41,8 @@ namespace TD.SandBar
 		{
 			m_cItems = new ItemCollection(() => base.Items);
 			GripStyle = ToolStripGripStyle.Hidden;
+			// A toolbar writes in the font of the other controls of its form, not in the larger menu font.
+			Font = Control.DefaultFont;
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -129,7 +131,8 @@ namespace TD.SandBar
 
 		private bool m_bRelayout;
 
-		/// <summary>Items that find no room go to an overflow menu unless this is Never or None.</summary>
+		/// <summary>Items that find no room go to an overflow menu unless this is Never or None; then a bar
+		/// outside a toolbar container wraps them onto more rows, so that each stays in reach.</summary>
 		public ToolBarOverflow Overflow
 		{
 			get { return m_eOverflow; }
@@ -137,6 +140,8 @@ namespace TD.SandBar
 			{
 				m_eOverflow = value;
 				CanOverflow = value == ToolBarOverflow.AllowHide || value == ToolBarOverflow.CrossAxis;
+				if (!CanOverflow && !(Parent is ToolBarContainer))
+					LayoutStyle = ToolStripLayoutStyle.Flow;
 			}
 		}
 	}
