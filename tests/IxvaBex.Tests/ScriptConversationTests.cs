@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using DaltaVex.IO;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Dialogs;
@@ -26,14 +25,6 @@ namespace IxvaBex.Tests
 		public ScriptConversationTests(ToolsetFixture cToolset)
 		{
 			m_cToolset = cToolset;
-			// The script viewer reads the game's script header, nwscript.nss, which the game folder
-			// stand-in does not hold yet: it goes to the game's Override folder, which the
-			// toolset watches.
-			string sHeader = Path.Combine(m_cToolset.Folder("game"), "Override", "nwscript.nss");
-			if (!File.Exists(sHeader))
-				File.WriteAllText(sHeader, "// The engine's functions and constants.\n");
-			for (int i = 0; i < 100 && ResourceManager.Instance.GetEntry(new OEIResRef("nwscript"), ObleLorTypes.GetResourceType("NSS")) is MissingResourceEntry; i++)
-				System.Threading.Thread.Sleep(100);
 		}
 
 		[Fact]
@@ -104,6 +95,52 @@ namespace IxvaBex.Tests
 				Assert.Same(cSecondNode, cTree.SelectedNode);
 				Assert.True(cSecondNode.IsEditing);
 				cSecondNode.EndEdit(true);
+			});
+		}
+
+		[Fact]
+		public void FindListsScriptAndConversationLinesAndOpensTheScriptAtItsLine()
+		{
+			Form cFind = null;
+			NWN2GameScript cScript = null;
+			NWN2GameConversation cConversation = null;
+			m_cToolset.Run(() =>
+			{
+				cScript = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				NWN2ScriptViewer cViewer = (NWN2ScriptViewer)App.GetViewerForResource(cScript);
+				cViewer.Editor.Source.Text = "void main()\n{\n\tSpeakString(\"a silver key\");\n}";
+				cViewer.SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				cConversation.InsertChild(null).Line.Text[BWLanguages.CurrentLanguage] = "Where is the silver key?";
+				App.GetViewerForResource(cConversation).SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				CloseAll();
+
+				App.ShowFind();
+				cFind = (Form)Field(App, "m_cFindDialog");
+				cFind.Controls.Find("textFind", true).Single().Text = "silver";
+				((Button)cFind.Controls.Find("buttonFind", true).Single()).PerformClick();
+			});
+			// The files are searched in the background; the dialog takes the results in as its timer ticks.
+			bool bSearching = true;
+			for (int i = 0; i < 100 && bSearching; i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				m_cToolset.Run(() => bSearching = (bool)cFind.GetType().GetProperty("Searching").GetValue(cFind));
+			}
+			m_cToolset.Run(() =>
+			{
+				ListView cList = (ListView)cFind.Controls.Find("listResults", true).Single();
+				List<string[]> cRows = Enumerable.Range(0, cList.VirtualListSize).Select(i => cList.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray()).ToList();
+				Assert.Contains(new[] { "Script", cScript.Name, "Module " + App.Module.Name, "Line 3: SpeakString(\"a silver key\");" }, cRows);
+				Assert.Contains(new[] { "Conversation", cConversation.Name, "Module " + App.Module.Name, "Entry: Where is the silver key?" }, cRows);
+
+				// A double click on the script's row opens it at its line.
+				cList.Items[cRows.FindIndex(a => a[0] == "Script")].Selected = true;
+				typeof(ListView).GetMethod("OnItemActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cList, new object[] { EventArgs.Empty });
+				NWN2ScriptViewer cOpened = (NWN2ScriptViewer)App.GetActiveViewer();
+				Assert.Same(cScript, cOpened.Script);
+				cFind.Close();
+				CloseAll();
 			});
 		}
 

@@ -1824,9 +1824,10 @@ namespace IxvaBex.NWN2.Views
 					lock(m_oWordCountMonitor)
 					{
 						int iWords = Conversation.GetWordCount();
-						// Controls belong to the UI thread, so the total is passed through Invoke
-						// rather than written from this thread.
-						statusBarWordCount.Invoke(new WordCounterTextUpdateDelegate(UpdateWordCountText), new object[] { iWords });
+						// Controls belong to the UI thread, so the total is passed through BeginInvoke
+						// rather than written from this thread; an Invoke would wait for the UI thread
+						// while holding the lock that the UI thread's edits take.
+						statusBarWordCount.BeginInvoke(new WordCounterTextUpdateDelegate(UpdateWordCountText), new object[] { iWords });
 					}
 					m_cRestartWordCountEvent.WaitOne();
 				}

@@ -45,6 +45,8 @@ namespace IxvaBex.NWN2.Views {
 		readonly HashSet< object > m_cOpen= new HashSet< object >();
 
 		bool m_bRebuildAll;
+		/** Set while Rename begins the edit of a node's label. */
+		bool m_bRenaming;
 		/** What should become selected the next time that the tree rebuilds. */
 		object m_oSelectNext;
 
@@ -152,8 +154,10 @@ namespace IxvaBex.NWN2.Views {
 			cTree.NodeMouseDoubleClick+= delegate { Open(); };
 			cTree.AfterSelect+= HandleAfterSelect;
 			cTree.KeyDown+= HandleKeyDown;
-			// Only file nodes can be renamed in place; top and folder nodes refuse the edit.
-			cTree.BeforeLabelEdit+= delegate(object oSender,NodeLabelEditEventArgs eArgs) { eArgs.CancelEdit= FileOf( eArgs.Node ) == null; };
+			// Only file nodes can be renamed in place; top and folder nodes refuse the edit. Mono begins
+			// an edit at once on a click on the selected node, so that a double click can't open it:
+			// only Rename begins one.
+			cTree.BeforeLabelEdit+= delegate(object oSender,NodeLabelEditEventArgs eArgs) { eArgs.CancelEdit= FileOf( eArgs.Node ) == null || !m_bRenaming; };
 			cTree.AfterLabelEdit+= HandleAfterLabelEdit;
 		}
 
@@ -371,8 +375,11 @@ namespace IxvaBex.NWN2.Views {
 		}
 
 		void Rename() {
-			if ( FileOf( m_cShown.SelectedNode ) != null )
-				m_cShown.SelectedNode.BeginEdit();
+			if ( FileOf( m_cShown.SelectedNode ) == null )
+				return;
+			m_bRenaming= true;
+			m_cShown.SelectedNode.BeginEdit();
+			m_bRenaming= false;
 		}
 
 		void HandleAfterLabelEdit( object oSender,NodeLabelEditEventArgs eArgs ) {
