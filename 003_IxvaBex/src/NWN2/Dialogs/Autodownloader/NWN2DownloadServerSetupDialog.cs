@@ -253,7 +253,8 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 				return;
 			}
 
-			string sNewValue = cell.Value == null ? "" : cell.Value.ToString();
+			// The value being edited: Mono raises this before the cell's Value holds it.
+			string sNewValue = cell.EditedFormattedValue == null ? "" : cell.EditedFormattedValue.ToString();
 			// An invalid value stays in the cell but never reaches the server object.
 			if (!validateCell(cell, sNewValue))
 			{
@@ -350,7 +351,6 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
             // 
             this.colDefault.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
             this.colDefault.Frozen = true;
-            this.colDefault.HeaderText = global::IxvaBex.IxvaBexResources.Description_IxvaBex_NWN2_Data_Instances_Generic_PositionNoSnap;
             resources.ApplyResources(this.colDefault, "colDefault");
             this.colDefault.Name = "colDefault";
             this.colDefault.ReadOnly = true;

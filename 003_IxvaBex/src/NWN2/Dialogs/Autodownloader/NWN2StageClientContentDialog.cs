@@ -69,6 +69,20 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 			}
 		}
 
+		/// <summary>
+		/// A dialog closed by its window's close button keeps its handlers on the manager, and its
+		/// window is gone. Windows then answers false here and the late calls fall on the closed
+		/// dialog's controls; Mono answers true, and the call to the missing window would end the
+		/// toolset. This answers as Windows does.
+		/// </summary>
+		private new bool InvokeRequired
+		{
+			get
+			{
+				return base.InvokeRequired && IsHandleCreated;
+			}
+		}
+
 		public NWN2StageClientContentDialog(ContentManager mgr, NWN2GameModule module)
 		{
 			InitializeComponent();
@@ -310,7 +324,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 				return;
 			}
 
-			string sBaseDir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2").ToLower();
+			string sBaseDir = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2");
 			sBaseDir = System.IO.Path.Combine(sBaseDir, "Music");
 			int count = resourceList.Count;
 			for (int i = 0; i < count; ++i)

@@ -177,7 +177,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 			{
 				activeCampaignName = NWN2CampaignManager.Instance.ActiveCampaign.Name;
 			}
-			m_manager.StageServerRequiredResources(ResourceManager.Instance, activeCampaignName, m_module.Name, m_module.Repository.Name, System.IO.Path.Combine(TalkTable.Instance.CustomTalkTableDirectory, m_module.ModuleInfo.CustomTalkFile), m_bSkipHak);
+			m_manager.StageServerRequiredResources(ResourceManager.Instance, activeCampaignName, m_module.Name, m_module.Repository.Name, string.IsNullOrEmpty(m_module.ModuleInfo.CustomTalkFile) ? null : System.IO.Path.Combine(TalkTable.Instance.CustomTalkTableDirectory, m_module.ModuleInfo.CustomTalkFile), m_bSkipHak);
 			SetControlEnabled(textStaging, bEnabled: true);
 			SetControlEnabled(btnBrowse, bEnabled: true);
 			SetControlEnabled(btnClose, bEnabled: true);
