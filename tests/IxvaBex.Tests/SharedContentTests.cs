@@ -40,6 +40,7 @@ namespace IxvaBex.Tests
 				aNames = new[] { Add("sword", "TGA", 3000), Add("hall", "MDB", 9000), Add("custom", "2DA", 40) };
 				cManager = NewManager("stage");
 			});
+			Settle();
 			NWN2StageClientContentDialog cDialog = Scan(cManager);
 			m_cToolset.Run(() =>
 			{
@@ -121,8 +122,9 @@ namespace IxvaBex.Tests
 				cManager.InitializeCampaign(null);
 				cDialog = Open(new NWN2StageServerContentDialog(cManager, IxvaBexMainForm.App.Module));
 				Find<TextBox>(cDialog, "textStaging").Text = sOut;
-				Find<Button>(cDialog, "btnStage").PerformClick();
 			});
+			Settle();
+			m_cToolset.Run(() => Find<Button>(cDialog, "btnStage").PerformClick());
 			Wait(cDialog, "m_processThread");
 			m_cToolset.Run(() =>
 			{
@@ -176,8 +178,7 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
-		/// Opens the dialog as the File menu does, modal over the main window, and scans the
-		/// module with it. The game's ambient music table is left out: the test has no music.
+		/// Opens the dialog as the File menu does, modal over the main window, and scans with it.
 		/// </summary>
 		private NWN2StageClientContentDialog Scan(ContentManager cManager)
 		{
@@ -194,13 +195,27 @@ namespace IxvaBex.Tests
 				m_cToolset.Run(() => bShown = cDialog.Visible);
 			}
 			Assert.True(bShown, "the dialog did not open");
-			m_cToolset.Run(() =>
-			{
-				Find<CheckBox>(cDialog, "checkSkipMusic").Checked = true;
-				Find<Button>(cDialog, "btnStage").PerformClick();
-			});
+			m_cToolset.Run(() => Find<Button>(cDialog, "btnStage").PerformClick());
 			Wait(cDialog, "m_scanThread");
 			return cDialog;
+		}
+
+		/// <summary>
+		/// Waits until the module folder's watcher has listed every file of the new module, as it
+		/// has long done when a user gets to staging: the staging threads walk that list.
+		/// </summary>
+		private void Settle()
+		{
+			bool bListed = false;
+			for (int i = 0; i < 100 && !bListed; i++)
+			{
+				Thread.Sleep(100);
+				m_cToolset.Run(() =>
+				{
+					DirectoryResourceRepository cFolder = IxvaBexMainForm.App.Module.Repository;
+					bListed = Directory.GetFiles(cFolder.DirectoryName).Length == cFolder.Resources.Count;
+				});
+			}
 		}
 
 		private static T Find<T>(Control cParent, string sName) where T : Control

@@ -122,6 +122,12 @@ namespace IxvaBex.NWN2.UI
 			// The link's own text is the target, so it must be something the shell can open with
 			// the "open" verb.
 			prc.StartInfo.FileName = linkLabel1.Text;
+			if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+			{
+				// Mono opens no address through the shell: the desktop's opener does it there.
+				prc.StartInfo.FileName = "xdg-open";
+				prc.StartInfo.Arguments = "\"" + linkLabel1.Text + "\"";
+			}
 			prc.StartInfo.UseShellExecute = true;
 			prc.StartInfo.Verb = "open";
 			prc.Start();
