@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using DaltaVex.Downloader;
 using DaltaVex.IO;
 using DaltaVex.Utils;
+using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Dialogs.Autodownloader;
 using IxvaBex.NWN2.UI;
 using Xunit;
@@ -109,23 +110,36 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
-		public void StageServerContentStagesTheModuleWithoutAFalseError()
+		public void StageServerContentStagesTheModuleAndItsCampaignWithoutAFalseError()
 		{
 			string sOut = m_cToolset.Folder("server-out");
+			string sTale = m_cToolset.Folder(Path.Combine("Campaigns", "Tale"));
+			File.WriteAllText(Path.Combine(sTale, "tale.2da"), "2DA V2.0\n\n   Name\n");
+			NWN2Campaign cCampaign = new NWN2Campaign();
 			NWN2StageServerContentDialog cDialog = null;
 			string sModel = null;
 			m_cToolset.Run(() =>
 			{
 				IxvaBexMainForm.App.DoNewModule(false);
 				sModel = Add("hall", "MDB", 9000);
+				cCampaign.Name = "Tale";
+				cCampaign.Repository = new DirectoryResourceRepository(sTale);
+				NWN2CampaignManager.Instance.ActiveCampaign = cCampaign;
 				ContentManager cManager = NewManager("stage-server");
-				cManager.InitializeCampaign(null);
+				cManager.InitializeCampaign(cCampaign.Repository);
 				cDialog = Open(new NWN2StageServerContentDialog(cManager, IxvaBexMainForm.App.Module));
 				Find<TextBox>(cDialog, "textStaging").Text = sOut;
 			});
-			Settle();
-			m_cToolset.Run(() => Find<Button>(cDialog, "btnStage").PerformClick());
-			Wait(cDialog, "m_processThread");
+			try
+			{
+				Settle();
+				m_cToolset.Run(() => Find<Button>(cDialog, "btnStage").PerformClick());
+				Wait(cDialog, "m_processThread");
+			}
+			finally
+			{
+				m_cToolset.Run(() => NWN2CampaignManager.Instance.ActiveCampaign = null);
+			}
 			m_cToolset.Run(() =>
 			{
 				string sDone = OEILocalization.RMManager.GetString(typeof(NWN2StageServerContentDialog), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_Complete");
@@ -133,6 +147,8 @@ namespace IxvaBex.Tests
 				Assert.True(File.Exists(Path.Combine(sOut, "Modules", IxvaBexMainForm.App.Module.Name, sModel)));
 				Find<Button>(cDialog, "btnClose").PerformClick();
 			});
+			// The campaign's folder goes under its name, wherever the toolset runs.
+			Assert.True(File.Exists(Path.Combine(sOut, "Campaigns", "Tale", "tale.2da")));
 			Assert.DoesNotContain(File.ReadAllLines(Path.Combine(sOut, "files.txt")), s => s.StartsWith("tlk"));
 		}
 

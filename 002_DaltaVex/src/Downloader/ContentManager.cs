@@ -508,9 +508,10 @@ namespace DaltaVex.Downloader
 				if(rr is ZIPResourceRepository || rr is KEYResourceRepository)
 					continue;
 
-				// The name is lowercased so the substring tests below ignore case. They assume
-				// backslash separators.
-				string sRepName = rr.Name.ToLower();
+				// The name is lowercased so the substring tests below ignore case, and its
+				// separators are made backslashes, which they look for (a path made under Mono has
+				// slashes).
+				string sRepName = rr.Name.ToLower().Replace('/', '\\');
 				if(	sRepName.Contains(".svn") ||
 					sRepName.Contains(".cvs") ||
 					sRepName.Contains("override"))
