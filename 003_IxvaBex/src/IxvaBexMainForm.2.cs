@@ -343,8 +343,8 @@ namespace IxvaBex
 		}
 
         /// <summary>
-        /// Matches any viewer whose resource exports an entry with this exact full name. The first
-        /// hit across leaves is returned.
+        /// Matches any viewer whose resource exports an entry with this full name, in any case, as
+        /// resource names compare. The first hit across leaves is returned.
         /// </summary>
         public INWN2Viewer GetViewerForResource(string sName)
         {
@@ -363,7 +363,7 @@ namespace IxvaBex
 						{
 							foreach (IResourceEntry cEntry in export.GetResourcesToExport())
 							{
-								if ( cEntry.FullName == sName )
+								if ( string.Equals( cEntry.FullName, sName, StringComparison.OrdinalIgnoreCase ) )
 								{
 									return cViewer;
 								}
