@@ -310,7 +310,15 @@ namespace IxvaBex
 			FileInfo helpFile = new FileInfo(Path.Combine(ResourceManager.Instance.BaseDirectory, "Documentation/IxvaBexHelp.html"));
 			if (helpFile.Exists)
 			{
-				Process.Start(helpFile.FullName);
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+				{
+					// Mono opens no document through the shell: the desktop's opener does it there.
+					Process.Start("xdg-open", "\"" + helpFile.FullName + "\"");
+				}
+				else
+				{
+					Process.Start(helpFile.FullName);
+				}
 			}
 		}
 
