@@ -13,13 +13,14 @@ namespace IRenderer
 	/// after the ID), an Int32 message ID, an Int32 type and the payload. For each message whose
 	/// type the owner listed, the renderer sends back a message of the listed answer type with
 	/// the same ID, and with the payload the owner gave for that answer type (the request's own
-	/// payload when none was given); every other message is read and dropped, as there is
-	/// nothing to draw.
+	/// payload when none was given). Picks and area sizes are answered from what the host told
+	/// of its windows, areas and objects (RendererScenes); nothing is drawn.
 	/// </summary>
 	public class NetDisplayRenderer : INetDisplayRenderer, IDisposable
 	{
 		private readonly Dictionary<int, int> m_cAnswers;
 		private readonly Dictionary<int, byte[]> m_cAnswerPayloads;
+		private readonly RendererScenes m_cScenes;
 		private TcpClient m_cFromHost;
 		private TcpClient m_cToHost;
 		private Thread m_cThread;
@@ -27,10 +28,13 @@ namespace IRenderer
 		/// <param name="cAnswers">request type -> type of the answer the renderer sends</param>
 		/// <param name="cAnswerPayloads">answer type -> payload that answer carries; an answer type
 		/// not listed carries the request's payload</param>
-		public NetDisplayRenderer(IDictionary<int, int> cAnswers, IDictionary<int, byte[]> cAnswerPayloads)
+		/// <param name="tMessageTypes">the host's message type enum, whose names tell the messages apart</param>
+		/// <param name="tDisplayTypes">the host's display object type enum</param>
+		public NetDisplayRenderer(IDictionary<int, int> cAnswers, IDictionary<int, byte[]> cAnswerPayloads, Type tMessageTypes, Type tDisplayTypes)
 		{
 			m_cAnswers = new Dictionary<int, int>(cAnswers);
 			m_cAnswerPayloads = new Dictionary<int, byte[]>(cAnswerPayloads);
+			m_cScenes = new RendererScenes(tMessageTypes, tDisplayTypes);
 		}
 
 		/// <summary>
@@ -71,6 +75,7 @@ namespace IRenderer
 					{
 						return;
 					}
+					List<KeyValuePair<int, byte[]>> cReplies = m_cScenes.Take(iType, aPayload);
 					int iAnswer;
 					if (m_cAnswers.TryGetValue(iType, out iAnswer))
 					{
@@ -79,10 +84,14 @@ namespace IRenderer
 						{
 							aAnswerPayload = aPayload;
 						}
-						cWriter.Write(aAnswerPayload.Length + 4);
+						cReplies.Add(new KeyValuePair<int, byte[]>(iAnswer, aAnswerPayload));
+					}
+					foreach (KeyValuePair<int, byte[]> cReply in cReplies)
+					{
+						cWriter.Write(cReply.Value.Length + 4);
 						cWriter.Write(iID);
-						cWriter.Write(iAnswer);
-						cWriter.Write(aAnswerPayload);
+						cWriter.Write(cReply.Key);
+						cWriter.Write(cReply.Value);
 						cWriter.Flush();
 					}
 				}

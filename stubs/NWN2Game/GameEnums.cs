@@ -53,9 +53,9 @@ namespace NWN2Game
 	/// </summary>
 	public enum NWN2_PlaceableState
 	{
-		Idle = 0,
+		Closed = 0,
 		Open,
-		Closed,
+		Idle,
 		Destroyed,
 		Locked,
 		Opening

@@ -1,0 +1,370 @@
+// Stand-in for the game's IRenderer64 renderer: what it knows of the host's windows, cameras, areas and objects, from the messages it was sent, and the picks and sizes it answers from them. It draws nothing.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Numerics;
+using System.Windows.Forms;
+
+namespace IRenderer
+{
+	/// <summary>
+	/// Keeps, from the host's messages, each window's scene and camera, each scene's ground (its
+	/// size in tiles, interior or not) and each object's place, and answers the requests that
+	/// ask about them. Messages are known by their names in the host's message type enum; a pick
+	/// looks through the window's camera onto the ground plane (height 0), with a 45 degree view
+	/// over the window's height.
+	/// </summary>
+	internal class RendererScenes
+	{
+		private const float FieldOfView = (float)(Math.PI / 4);
+		// An object is under the pointer when it shows within this many pixels of it.
+		private const float PickRadius = 16.0f;
+		private const float TileWidth = 9.0f;
+
+		private class Window
+		{
+			public IntPtr Handle;
+			public int Scene;
+			public Vector3 Position;
+			public Quaternion Orientation = Quaternion.Identity;
+		}
+
+		private class Ground
+		{
+			public int Width;
+			public int Height;
+			public bool Interior;
+		}
+
+		private class Thing
+		{
+			public int Scene;
+			public Vector3 Position;
+			public bool Hidden;
+			public bool Ghost;
+		}
+
+		private readonly Type m_tMessageTypes;
+		private readonly int m_iPolygonType;
+		private readonly Dictionary<int, Window> m_cWindows = new Dictionary<int, Window>();
+		private readonly Dictionary<int, Ground> m_cGrounds = new Dictionary<int, Ground>();
+		private readonly Dictionary<int, Thing> m_cThings = new Dictionary<int, Thing>();
+
+		/// <param name="tMessageTypes">the host's message type enum</param>
+		/// <param name="tDisplayTypes">the host's display object type enum</param>
+		public RendererScenes(Type tMessageTypes, Type tDisplayTypes)
+		{
+			m_tMessageTypes = tMessageTypes;
+			m_iPolygonType = (int)Enum.Parse(tDisplayTypes, "NETDISPLAY_TYPE_POLYGON");
+		}
+
+		/// <summary>
+		/// Takes in a message from the host and gives the answers it calls for: answer type and
+		/// payload, each sent with the request's ID.
+		/// </summary>
+		public List<KeyValuePair<int, byte[]>> Take(int iType, byte[] aPayload)
+		{
+			List<KeyValuePair<int, byte[]>> cAnswers = new List<KeyValuePair<int, byte[]>>();
+			BinaryReader r = new BinaryReader(new MemoryStream(aPayload));
+			switch (Enum.GetName(m_tMessageTypes, iType))
+			{
+				case "Open":
+					WindowOf(r.ReadInt32()).Scene = r.ReadInt32();
+					break;
+				case "Close":
+					m_cWindows.Remove(r.ReadInt32());
+					break;
+				case "RemoveScene":
+					int iRemoved = r.ReadInt32();
+					m_cGrounds.Remove(iRemoved);
+					foreach (int iID in new List<int>(m_cThings.Keys))
+						if (m_cThings[iID].Scene == iRemoved)
+							m_cThings.Remove(iID);
+					break;
+				case "CameraMove":
+					Window cMoved = WindowOf(r.ReadInt32());
+					bool bAbsolute = r.ReadInt32() == 0;
+					Vector3 vAmount = ReadVector(r);
+					cMoved.Position = bAbsolute ? vAmount : cMoved.Position + vAmount;
+					break;
+				case "CameraRotate":
+					Window cTurned = WindowOf(r.ReadInt32());
+					bool bSet = r.ReadInt32() == 0;
+					Quaternion qAmount = ReadQuaternion(r);
+					cTurned.Orientation = bSet ? qAmount : qAmount * cTurned.Orientation;
+					break;
+				case "TerrainParameters":
+					Ground cSized = new Ground();
+					int iSized = r.ReadInt32();
+					cSized.Width = r.ReadInt32();
+					cSized.Height = r.ReadInt32();
+					r.ReadInt32();
+					cSized.Interior = r.ReadInt32() != 0;
+					m_cGrounds[iSized] = cSized;
+					break;
+				case "AreaResize":
+					int iScene = r.ReadInt32();
+					r.ReadInt32();
+					bool bInterior = r.ReadInt32() != 0;
+					r.ReadInt32();
+					Ground cGround = new Ground { Width = r.ReadInt32(), Height = r.ReadInt32(), Interior = bInterior };
+					m_cGrounds[iScene] = cGround;
+					cAnswers.Add(Answer("AREAINFO", iScene, cGround.Width, cGround.Height));
+					break;
+				case "TerrainIO":
+					// 0 loads the terrain file, 1 saves it, 2 bakes it.
+					r.ReadInt32();
+					cAnswers.Add(Answer(r.ReadInt32() == 0 ? "LoadTerrainResponse" : "TerrainIO"));
+					break;
+				case "AddObjects":
+					AddObjects(r);
+					break;
+				case "RemoveObjects":
+					foreach (int iID in ReadIDs(r))
+						m_cThings.Remove(iID);
+					break;
+				case "MoveObjects":
+					List<int> cIDs = ReadIDs(r);
+					bool bTo = r.ReadInt32() == 0;
+					r.ReadInt32();
+					Vector3 vMove = ReadVector(r);
+					foreach (int iID in cIDs)
+						if (m_cThings.ContainsKey(iID))
+							m_cThings[iID].Position = bTo ? vMove : m_cThings[iID].Position + vMove;
+					// The frame that shows the move follows it.
+					cAnswers.Add(Answer("NDMT_FRAME"));
+					break;
+				case "ShowObjects":
+				case "HideObjects":
+					bool bHide = Enum.GetName(m_tMessageTypes, iType) == "HideObjects";
+					int iCount = r.ReadInt32();
+					// A part of a model shown or hidden leaves the object as it is.
+					if (r.ReadInt32() == 0)
+						for (int i = 0; i < iCount; i++)
+							Set(r.ReadInt32(), t => t.Hidden = bHide);
+					break;
+				case "Ghost":
+					List<int> cGhosts = ReadIDs(r);
+					bool bGhost = r.ReadInt32() != 0;
+					foreach (int iID in cGhosts)
+						Set(iID, t => t.Ghost = bGhost);
+					break;
+				case "TerrainPick":
+				case "PlanePick":
+					Window cWindow = WindowOf(r.ReadInt32());
+					int iX = r.ReadInt32(), iY = r.ReadInt32();
+					float fHeight = r.BaseStream.Position < r.BaseStream.Length ? r.ReadSingle() : 0.0f;
+					Vector3 vPoint;
+					bool bHit = GroundPoint(cWindow, iX, iY, fHeight, out vPoint);
+					byte[] aPoint = Payload(w => { w.Write(cWindow.Scene); w.Write(bHit ? 1 : 0); WriteVector(w, vPoint); });
+					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("TerrainPickResults"), aPoint));
+					if (iType == TypeOf("TerrainPick"))
+						cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("NMT__OBJECT_PICK_TERRAIN_POINT"), aPoint));
+					break;
+				case "PlaceTile":
+					// The tile under the pointer, inside: scene, found or not, its column and row,
+					// and the point's X and Y. The tile tools and the hook point search read it.
+					Window cTiled = WindowOf(r.ReadInt32());
+					Vector3 vOnFloor;
+					Ground cFloor;
+					bool bOnTile = GroundPoint(cTiled, r.ReadInt32(), r.ReadInt32(), 0.0f, out vOnFloor) && m_cGrounds.TryGetValue(cTiled.Scene, out cFloor) && cFloor.Interior;
+					byte[] aTile = Payload(w => { w.Write(cTiled.Scene); w.Write(bOnTile ? 1 : 0); w.Write((int)(vOnFloor.X / TileWidth)); w.Write((int)(vOnFloor.Y / TileWidth)); w.Write(vOnFloor.X); w.Write(vOnFloor.Y); });
+					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("PlaceTileAck"), aTile));
+					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("PickResults"), aTile));
+					break;
+				case "Pick":
+					Window cPickIn = WindowOf(r.ReadInt32());
+					Vector2 vAt = new Vector2(r.ReadInt32(), r.ReadInt32());
+					bool bAll = r.ReadInt32() != 0;
+					cAnswers.Add(PickResults(cPickIn, v => Vector2.Distance(v, vAt) <= PickRadius, bAll));
+					break;
+				case "PickScreenRect":
+					Window cRectIn = WindowOf(r.ReadInt32());
+					// The rectangle's corners count from the window's top edge.
+					float fHigh = SizeOf(cRectIn).Y;
+					Vector2 vMin = new Vector2(r.ReadInt32(), fHigh - r.ReadInt32());
+					Vector2 vMax = new Vector2(r.ReadInt32(), fHigh - r.ReadInt32());
+					cAnswers.Add(PickResults(cRectIn, v => v.X >= Math.Min(vMin.X, vMax.X) && v.X <= Math.Max(vMin.X, vMax.X) && v.Y >= Math.Min(vMin.Y, vMax.Y) && v.Y <= Math.Max(vMin.Y, vMax.Y), true));
+					break;
+			}
+			return cAnswers;
+		}
+
+		private void AddObjects(BinaryReader r)
+		{
+			int iScene = r.ReadInt32();
+			int iCount = r.ReadInt32();
+			for (int i = 0; i < iCount; i++)
+			{
+				int iID = r.ReadInt32();
+				if (r.ReadInt32() == m_iPolygonType)
+				{
+					r.ReadBytes(r.ReadInt32() * 12);
+				}
+				Vector3 vPosition = ReadVector(r);
+				ReadQuaternion(r);
+				bool bVisible = r.ReadBoolean();
+				m_cThings[iID] = new Thing { Scene = iScene, Position = vPosition, Hidden = !bVisible };
+			}
+		}
+
+		/// <summary>
+		/// The point of the ground under the pixel, at the given height; none when the view ray
+		/// runs level or upward, or the point lies off the area's ground.
+		/// </summary>
+		private bool GroundPoint(Window cWindow, int iX, int iY, float fHeight, out Vector3 vPoint)
+		{
+			vPoint = Vector3.Zero;
+			Vector3 vRay;
+			if (!Ray(cWindow, new Vector2(iX, iY), out vRay) || vRay.Z > -1e-6f)
+				return false;
+			vPoint = cWindow.Position + vRay * ((fHeight - cWindow.Position.Z) / vRay.Z);
+			Ground cGround;
+			if (!m_cGrounds.TryGetValue(cWindow.Scene, out cGround))
+				return true;
+			// Tiles are 9 across inside; outside they are 10, with an 80 wide border around them.
+			float fWidth = cGround.Interior ? cGround.Width * TileWidth : cGround.Width * 10.0f + 160.0f;
+			float fLength = cGround.Interior ? cGround.Height * TileWidth : cGround.Height * 10.0f + 160.0f;
+			return vPoint.X >= 0 && vPoint.Y >= 0 && vPoint.X <= fWidth && vPoint.Y <= fLength;
+		}
+
+		/// <summary>
+		/// The camera looks along its own Y axis, with X to the right and Z up. Pixels count
+		/// from the window's left and bottom edges, as the host's mouse panel gives them.
+		/// </summary>
+		private static bool Ray(Window cWindow, Vector2 vPixel, out Vector3 vRay)
+		{
+			vRay = Vector3.Zero;
+			Vector2 vSize = SizeOf(cWindow);
+			if (vSize.X <= 0 || vSize.Y <= 0)
+				return false;
+			Quaternion q = Quaternion.Conjugate(cWindow.Orientation);
+			float fHalf = (float)Math.Tan(FieldOfView / 2);
+			float fRight = (2 * vPixel.X / vSize.X - 1) * fHalf * vSize.X / vSize.Y;
+			float fUp = (2 * vPixel.Y / vSize.Y - 1) * fHalf;
+			vRay = Vector3.Normalize(Vector3.Transform(Vector3.UnitY, q) + fRight * Vector3.Transform(Vector3.UnitX, q) + fUp * Vector3.Transform(Vector3.UnitZ, q));
+			return true;
+		}
+
+		/// <summary>
+		/// Where a point shows in the window, in pixels; false when it lies behind the camera.
+		/// </summary>
+		private static bool Pixel(Window cWindow, Vector3 vPoint, out Vector2 vPixel)
+		{
+			vPixel = Vector2.Zero;
+			Vector2 vSize = SizeOf(cWindow);
+			Quaternion q = Quaternion.Conjugate(cWindow.Orientation);
+			Vector3 vTo = vPoint - cWindow.Position;
+			float fAhead = Vector3.Dot(vTo, Vector3.Transform(Vector3.UnitY, q));
+			if (fAhead <= 0 || vSize.Y <= 0)
+				return false;
+			float fHalf = (float)Math.Tan(FieldOfView / 2);
+			float fRight = Vector3.Dot(vTo, Vector3.Transform(Vector3.UnitX, q)) / fAhead / (fHalf * vSize.X / vSize.Y);
+			float fUp = Vector3.Dot(vTo, Vector3.Transform(Vector3.UnitZ, q)) / fAhead / fHalf;
+			vPixel = new Vector2((fRight + 1) * vSize.X / 2, (fUp + 1) * vSize.Y / 2);
+			return true;
+		}
+
+		private static Vector2 SizeOf(Window cWindow)
+		{
+			Control cControl = Control.FromHandle(cWindow.Handle);
+			return cControl == null ? Vector2.Zero : new Vector2(cControl.ClientSize.Width, cControl.ClientSize.Height);
+		}
+
+		/// <summary>
+		/// Count, scene, then for each object shown where asked (nearest the camera first; only
+		/// that one unless all are asked for): its ID, place and squared distance.
+		/// </summary>
+		private KeyValuePair<int, byte[]> PickResults(Window cWindow, Predicate<Vector2> cUnder, bool bAll)
+		{
+			List<KeyValuePair<int, Thing>> cHits = new List<KeyValuePair<int, Thing>>();
+			foreach (KeyValuePair<int, Thing> cPair in m_cThings)
+			{
+				Vector2 vPixel;
+				if (cPair.Value.Scene == cWindow.Scene && !cPair.Value.Hidden && !cPair.Value.Ghost && Pixel(cWindow, cPair.Value.Position, out vPixel) && cUnder(vPixel))
+					cHits.Add(cPair);
+			}
+			cHits.Sort((a, b) => Vector3.DistanceSquared(a.Value.Position, cWindow.Position).CompareTo(Vector3.DistanceSquared(b.Value.Position, cWindow.Position)));
+			if (!bAll && cHits.Count > 1)
+				cHits.RemoveRange(1, cHits.Count - 1);
+			return new KeyValuePair<int, byte[]>(TypeOf("PickResults"), Payload(w =>
+			{
+				w.Write(cHits.Count);
+				w.Write(cWindow.Scene);
+				foreach (KeyValuePair<int, Thing> cHit in cHits)
+				{
+					w.Write(cHit.Key);
+					WriteVector(w, cHit.Value.Position);
+					w.Write(Vector3.DistanceSquared(cHit.Value.Position, cWindow.Position));
+				}
+			}));
+		}
+
+		private Window WindowOf(int iHandle)
+		{
+			Window cWindow;
+			if (!m_cWindows.TryGetValue(iHandle, out cWindow))
+			{
+				cWindow = new Window { Scene = -1 };
+				m_cWindows[iHandle] = cWindow;
+			}
+			cWindow.Handle = new IntPtr(iHandle);
+			return cWindow;
+		}
+
+		private void Set(int iID, Action<Thing> cChange)
+		{
+			Thing cThing;
+			if (m_cThings.TryGetValue(iID, out cThing))
+				cChange(cThing);
+		}
+
+		private int TypeOf(string sName)
+		{
+			return (int)Enum.Parse(m_tMessageTypes, sName);
+		}
+
+		private KeyValuePair<int, byte[]> Answer(string sType, params int[] aValues)
+		{
+			return new KeyValuePair<int, byte[]>(TypeOf(sType), Payload(w => Array.ForEach(aValues, w.Write)));
+		}
+
+		private static byte[] Payload(Action<BinaryWriter> cWrite)
+		{
+			MemoryStream cStream = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(cStream);
+			cWrite(w);
+			w.Flush();
+			return cStream.ToArray();
+		}
+
+		private static List<int> ReadIDs(BinaryReader r)
+		{
+			List<int> cIDs = new List<int>();
+			for (int i = r.ReadInt32(); i > 0; i--)
+				cIDs.Add(r.ReadInt32());
+			return cIDs;
+		}
+
+		private static Vector3 ReadVector(BinaryReader r)
+		{
+			return new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
+		}
+
+		private static void WriteVector(BinaryWriter w, Vector3 v)
+		{
+			w.Write(v.X);
+			w.Write(v.Y);
+			w.Write(v.Z);
+		}
+
+		/// <summary>
+		/// On the wire a rotation is W, then X, Y, Z.
+		/// </summary>
+		private static Quaternion ReadQuaternion(BinaryReader r)
+		{
+			float w = r.ReadSingle();
+			return new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), w);
+		}
+	}
+}
