@@ -59,7 +59,7 @@ namespace IxvaBex.Tests
 		[Fact]
 		public void PaintObjectsPlacesInstancesWhereClickedAndTheirChangedTagIsSaved()
 		{
-			string sFolder = Path.Combine(m_cToolset.Folder("areas"), "painted");
+			string sMod = Path.Combine(m_cToolset.Folder("areas"), "painted.mod");
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
 			NWN2GameArea cArea = NewArea("glade", false, 1);
 			m_cToolset.Run(() =>
@@ -92,11 +92,11 @@ namespace IxvaBex.Tests
 				object oShown = IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single();
 				Assert.Same(cMark, oShown);
 				TypeDescriptor.GetProperties(oShown)["Tag"].SetValue(oShown, "north_mark");
-				// Saved as a folder (File > Save As Directory), closed, and opened again.
-				IxvaBexMainForm.App.SaveModule(sFolder, ModuleLocationType.Directory, false);
+				// Saved (File > Save As), closed, and opened again.
+				IxvaBexMainForm.App.SaveModule(sMod, ModuleLocationType.File, false);
 				IxvaBexMainForm.App.DoNewModule(false);
 				NWN2GameModule cSaved = new NWN2GameModule(true);
-				cSaved.OpenModuleDirectory(sFolder);
+				cSaved.OpenModuleFile(sMod);
 				NWN2GameArea cSavedArea = cSaved.Areas["glade"];
 				cSavedArea.Demand();
 				Assert.Equal("north_mark", cSavedArea.Waypoints.Cast<NWN2WaypointInstance>().Single().Tag);
