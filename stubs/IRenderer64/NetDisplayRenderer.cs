@@ -30,11 +30,12 @@ namespace IRenderer
 		/// not listed carries the request's payload</param>
 		/// <param name="tMessageTypes">the host's message type enum, whose names tell the messages apart</param>
 		/// <param name="tDisplayTypes">the host's display object type enum</param>
-		public NetDisplayRenderer(IDictionary<int, int> cAnswers, IDictionary<int, byte[]> cAnswerPayloads, Type tMessageTypes, Type tDisplayTypes)
+		/// <param name="tTerrainModifications">the host's terrain modification enum</param>
+		public NetDisplayRenderer(IDictionary<int, int> cAnswers, IDictionary<int, byte[]> cAnswerPayloads, Type tMessageTypes, Type tDisplayTypes, Type tTerrainModifications)
 		{
 			m_cAnswers = new Dictionary<int, int>(cAnswers);
 			m_cAnswerPayloads = new Dictionary<int, byte[]>(cAnswerPayloads);
-			m_cScenes = new RendererScenes(tMessageTypes, tDisplayTypes);
+			m_cScenes = new RendererScenes(tMessageTypes, tDisplayTypes, tTerrainModifications);
 		}
 
 		/// <summary>

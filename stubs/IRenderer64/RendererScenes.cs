@@ -19,7 +19,6 @@ namespace IRenderer
 		private const float FieldOfView = (float)(Math.PI / 4);
 		// An object is under the pointer when it shows within this many pixels of it.
 		private const float PickRadius = 16.0f;
-		private const float TileWidth = 9.0f;
 
 		private class Window
 		{
@@ -27,13 +26,6 @@ namespace IRenderer
 			public int Scene;
 			public Vector3 Position;
 			public Quaternion Orientation = Quaternion.Identity;
-		}
-
-		private class Ground
-		{
-			public int Width;
-			public int Height;
-			public bool Interior;
 		}
 
 		private class Thing
@@ -45,16 +37,19 @@ namespace IRenderer
 		}
 
 		private readonly Type m_tMessageTypes;
+		private readonly Type m_tTerrainModifications;
 		private readonly int m_iPolygonType;
 		private readonly Dictionary<int, Window> m_cWindows = new Dictionary<int, Window>();
-		private readonly Dictionary<int, Ground> m_cGrounds = new Dictionary<int, Ground>();
+		private readonly Dictionary<int, RendererTerrain> m_cGrounds = new Dictionary<int, RendererTerrain>();
 		private readonly Dictionary<int, Thing> m_cThings = new Dictionary<int, Thing>();
 
 		/// <param name="tMessageTypes">the host's message type enum</param>
 		/// <param name="tDisplayTypes">the host's display object type enum</param>
-		public RendererScenes(Type tMessageTypes, Type tDisplayTypes)
+		/// <param name="tTerrainModifications">the host's terrain modification enum</param>
+		public RendererScenes(Type tMessageTypes, Type tDisplayTypes, Type tTerrainModifications)
 		{
 			m_tMessageTypes = tMessageTypes;
+			m_tTerrainModifications = tTerrainModifications;
 			m_iPolygonType = (int)Enum.Parse(tDisplayTypes, "NETDISPLAY_TYPE_POLYGON");
 		}
 
@@ -94,27 +89,144 @@ namespace IRenderer
 					cTurned.Orientation = bSet ? qAmount : qAmount * cTurned.Orientation;
 					break;
 				case "TerrainParameters":
-					Ground cSized = new Ground();
 					int iSized = r.ReadInt32();
-					cSized.Width = r.ReadInt32();
-					cSized.Height = r.ReadInt32();
+					int iWide = r.ReadInt32(), iLong = r.ReadInt32();
 					r.ReadInt32();
-					cSized.Interior = r.ReadInt32() != 0;
-					m_cGrounds[iSized] = cSized;
+					m_cGrounds[iSized] = new RendererTerrain(iWide, iLong, r.ReadInt32() != 0);
 					break;
 				case "AreaResize":
+					// Scene, standard or not, inside or not, border or not, the new width and
+					// height, and the tiles added north, east, south and west.
 					int iScene = r.ReadInt32();
 					r.ReadInt32();
-					bool bInterior = r.ReadInt32() != 0;
+					RendererTerrain cResized = GroundOf(iScene, r.ReadInt32() != 0);
 					r.ReadInt32();
-					Ground cGround = new Ground { Width = r.ReadInt32(), Height = r.ReadInt32(), Interior = bInterior };
-					m_cGrounds[iScene] = cGround;
-					cAnswers.Add(Answer("AREAINFO", iScene, cGround.Width, cGround.Height));
+					int iNewWidth = r.ReadInt32(), iNewHeight = r.ReadInt32();
+					r.ReadInt32();
+					r.ReadInt32();
+					int iSouth = r.ReadInt32();
+					m_cGrounds[iScene] = cResized.Resized(iNewWidth, iNewHeight, r.ReadInt32(), iSouth);
+					cAnswers.Add(Answer("AREAINFO", iScene, iNewWidth, iNewHeight));
 					break;
 				case "TerrainIO":
 					// 0 loads the terrain file, 1 saves it, 2 bakes it.
+					int iFileScene = r.ReadInt32(), iIO = r.ReadInt32();
 					r.ReadInt32();
-					cAnswers.Add(Answer(r.ReadInt32() == 0 ? "LoadTerrainResponse" : "TerrainIO"));
+					bool bInside = r.ReadInt32() != 0;
+					string sFile = ReadText(r);
+					try
+					{
+						if (iIO == 0 && File.Exists(sFile))
+							m_cGrounds[iFileScene] = RendererTerrain.Load(sFile, bInside);
+						else if (iIO == 1)
+							GroundOf(iFileScene, bInside).Save(sFile);
+						else if (iIO == 2)
+							GroundOf(iFileScene, bInside).Bake(sFile);
+					}
+					catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException)
+					{
+						// The file could not be read or written; the host checks what is on disk.
+					}
+					cAnswers.Add(Answer(iIO == 0 ? "LoadTerrainResponse" : "TerrainIO"));
+					break;
+				case "TerrainBrush":
+				case "TerrainBrushKeepPrevPosition":
+					RendererTerrain cBrushed = GroundOf(r.ReadInt32(), false);
+					r.ReadInt32();
+					r.ReadInt32();
+					if (iType == TypeOf("TerrainBrush"))
+						cBrushed.BrushAt = ReadVector(r);
+					cBrushed.Inner = r.ReadSingle();
+					cBrushed.Outer = r.ReadSingle();
+					cBrushed.Value = r.ReadSingle();
+					cBrushed.Value2 = r.ReadSingle();
+					r.ReadInt32();
+					r.ReadInt32();
+					r.ReadInt32();
+					cBrushed.BrushTexture = ReadText(r);
+					break;
+				case "TerrainModify":
+					// Objects on the changed ground stand on it again: their new places follow.
+					int iModified = r.ReadInt32();
+					RendererTerrain cModified = GroundOf(iModified, false);
+					cModified.Modify(Enum.GetName(m_tTerrainModifications, r.ReadInt32()), r.ReadInt32());
+					List<KeyValuePair<int, Thing>> cLifted = new List<KeyValuePair<int, Thing>>();
+					foreach (KeyValuePair<int, Thing> cPair in m_cThings)
+						if (cPair.Value.Scene == iModified && Vector2.Distance(new Vector2(cPair.Value.Position.X, cPair.Value.Position.Y), new Vector2(cModified.BrushAt.X, cModified.BrushAt.Y)) <= cModified.Outer)
+							cLifted.Add(cPair);
+					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("TerrainModifyAck"), RendererTerrain.Data(w =>
+					{
+						w.Write(cLifted.Count);
+						foreach (KeyValuePair<int, Thing> cPair in cLifted)
+						{
+							cPair.Value.Position.Z = cModified.HeightAt(cPair.Value.Position.X, cPair.Value.Position.Y);
+							w.Write(cPair.Key);
+							WriteVector(w, cPair.Value.Position);
+						}
+					})));
+					break;
+				case "TerrainUndo":
+					GroundOf(r.ReadInt32(), false).Undo(r.ReadInt32() != 0, r.ReadInt32() != 0);
+					cAnswers.Add(Answer("TerrainUndoAck", 0));
+					break;
+				case "TerrainSelection":
+					// The tile at the point, and its six texture layers.
+					int iSelected = r.ReadInt32();
+					RendererTerrain cSelected = GroundOf(iSelected, false);
+					int iTileX, iTileY;
+					cSelected.TileAt(ReadVector(r), out iTileX, out iTileY);
+					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("TerrainSelectResults"), RendererTerrain.Data(w =>
+					{
+						w.Write(iSelected);
+						w.Write(iTileX);
+						w.Write(iTileY);
+						foreach (string sLayer in cSelected.Layers(iTileX, iTileY))
+							w.Write(sLayer);
+					})));
+					break;
+				case "TerrainTexture":
+					RendererTerrain cTextured = GroundOf(r.ReadInt32(), false);
+					string[] aLayers = cTextured.Layers(r.ReadInt32(), r.ReadInt32());
+					for (int i = 0; i < aLayers.Length; i++)
+						aLayers[i] = ReadText(r);
+					break;
+				case "TerrainTextureReplace":
+					GroundOf(r.ReadInt32(), false).ReplaceTexture(ReadText(r), ReadText(r));
+					break;
+				case "WaterSelection":
+					// 1 when the tile holds no water; else 0, its level and its look.
+					int iWatered = r.ReadInt32();
+					RendererTerrain cWatered = GroundOf(iWatered, false);
+					cWatered.TileAt(ReadVector(r), out cWatered.WaterX, out cWatered.WaterY);
+					float fLevel = cWatered.WaterAt(cWatered.WaterX, cWatered.WaterY);
+					RendererTerrain.WaterLook cLook = cWatered.LookAt(cWatered.WaterX, cWatered.WaterY);
+					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("WaterSelectionResults"), RendererTerrain.Data(w =>
+					{
+						w.Write(float.IsNaN(fLevel) ? 1 : 0);
+						w.Write(iWatered);
+						w.Write(cWatered.WaterX);
+						w.Write(cWatered.WaterY);
+						if (!float.IsNaN(fLevel))
+						{
+							w.Write(fLevel);
+							Array.ForEach(cLook.Values, w.Write);
+							Array.ForEach(cLook.NormalMaps, w.Write);
+						}
+					})));
+					break;
+				case "WaterProperties":
+					// Colour, ripple, smoothness, refraction bias and power, the layers' scroll
+					// directions, rates and angles, and their normal maps.
+					RendererTerrain cWater = GroundOf(r.ReadInt32(), false);
+					float[] aIn = new float[20];
+					for (int i = 0; i < aIn.Length; i++)
+						aIn[i] = r.ReadSingle();
+					RendererTerrain.WaterLook cSet = cWater.LookAt(cWater.WaterX, cWater.WaterY);
+					int[] aOrder = { 6, 7, 0, 1, 2, 3, 4, 5, 14, 15, 16, 17, 18, 19, 11, 12, 13, 8, 9, 10 };
+					for (int i = 0; i < aOrder.Length; i++)
+						cSet.Values[aOrder[i]] = aIn[i];
+					for (int i = 0; i < 3; i++)
+						cSet.NormalMaps[i] = ReadText(r);
 					break;
 				case "AddObjects":
 					AddObjects(r);
@@ -153,10 +265,10 @@ namespace IRenderer
 				case "PlanePick":
 					Window cWindow = WindowOf(r.ReadInt32());
 					int iX = r.ReadInt32(), iY = r.ReadInt32();
-					float fHeight = r.BaseStream.Position < r.BaseStream.Length ? r.ReadSingle() : 0.0f;
+					float? fPlane = iType == TypeOf("PlanePick") ? r.ReadSingle() : (float?)null;
 					Vector3 vPoint;
-					bool bHit = GroundPoint(cWindow, iX, iY, fHeight, out vPoint);
-					byte[] aPoint = Payload(w => { w.Write(cWindow.Scene); w.Write(bHit ? 1 : 0); WriteVector(w, vPoint); });
+					bool bHit = GroundPoint(cWindow, iX, iY, fPlane, out vPoint);
+					byte[] aPoint = RendererTerrain.Data(w => { w.Write(cWindow.Scene); w.Write(bHit ? 1 : 0); WriteVector(w, vPoint); });
 					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("TerrainPickResults"), aPoint));
 					if (iType == TypeOf("TerrainPick"))
 						cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("NMT__OBJECT_PICK_TERRAIN_POINT"), aPoint));
@@ -166,9 +278,9 @@ namespace IRenderer
 					// and the point's X and Y. The tile tools and the hook point search read it.
 					Window cTiled = WindowOf(r.ReadInt32());
 					Vector3 vOnFloor;
-					Ground cFloor;
+					RendererTerrain cFloor;
 					bool bOnTile = GroundPoint(cTiled, r.ReadInt32(), r.ReadInt32(), 0.0f, out vOnFloor) && m_cGrounds.TryGetValue(cTiled.Scene, out cFloor) && cFloor.Interior;
-					byte[] aTile = Payload(w => { w.Write(cTiled.Scene); w.Write(bOnTile ? 1 : 0); w.Write((int)(vOnFloor.X / TileWidth)); w.Write((int)(vOnFloor.Y / TileWidth)); w.Write(vOnFloor.X); w.Write(vOnFloor.Y); });
+					byte[] aTile = RendererTerrain.Data(w => { w.Write(cTiled.Scene); w.Write(bOnTile ? 1 : 0); w.Write((int)(vOnFloor.X / 9.0f)); w.Write((int)(vOnFloor.Y / 9.0f)); w.Write(vOnFloor.X); w.Write(vOnFloor.Y); });
 					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("PlaceTileAck"), aTile));
 					cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("PickResults"), aTile));
 					break;
@@ -209,23 +321,51 @@ namespace IRenderer
 		}
 
 		/// <summary>
-		/// The point of the ground under the pixel, at the given height; none when the view ray
-		/// runs level or upward, or the point lies off the area's ground.
+		/// The point under the pixel: on the ground, or on the level plane at the given height;
+		/// none when the view misses it or the point lies off the area.
 		/// </summary>
-		private bool GroundPoint(Window cWindow, int iX, int iY, float fHeight, out Vector3 vPoint)
+		private bool GroundPoint(Window cWindow, int iX, int iY, float? fPlane, out Vector3 vPoint)
 		{
 			vPoint = Vector3.Zero;
 			Vector3 vRay;
-			if (!Ray(cWindow, new Vector2(iX, iY), out vRay) || vRay.Z > -1e-6f)
+			if (!Ray(cWindow, new Vector2(iX, iY), out vRay))
 				return false;
-			vPoint = cWindow.Position + vRay * ((fHeight - cWindow.Position.Z) / vRay.Z);
-			Ground cGround;
-			if (!m_cGrounds.TryGetValue(cWindow.Scene, out cGround))
-				return true;
-			// Tiles are 9 across inside; outside they are 10, with an 80 wide border around them.
-			float fWidth = cGround.Interior ? cGround.Width * TileWidth : cGround.Width * 10.0f + 160.0f;
-			float fLength = cGround.Interior ? cGround.Height * TileWidth : cGround.Height * 10.0f + 160.0f;
-			return vPoint.X >= 0 && vPoint.Y >= 0 && vPoint.X <= fWidth && vPoint.Y <= fLength;
+			RendererTerrain cGround;
+			m_cGrounds.TryGetValue(cWindow.Scene, out cGround);
+			if (fPlane != null || cGround == null || cGround.Interior)
+			{
+				if (vRay.Z > -1e-6f)
+					return false;
+				vPoint = cWindow.Position + vRay * (((fPlane ?? 0.0f) - cWindow.Position.Z) / vRay.Z);
+			}
+			else
+			{
+				// Along the view, a quarter unit at a time, to where it first goes under the ground.
+				float t = 0;
+				for (vPoint = cWindow.Position; vPoint.Z > cGround.HeightAt(vPoint.X, vPoint.Y); vPoint = cWindow.Position + vRay * t)
+				{
+					if ((t += 0.25f) > 4000)
+						return false;
+				}
+				vPoint.Z = cGround.HeightAt(vPoint.X, vPoint.Y);
+			}
+			return cGround == null || (vPoint.X >= 0 && vPoint.Y >= 0 && vPoint.X <= cGround.Extent(cGround.Width) && vPoint.Y <= cGround.Extent(cGround.Height));
+		}
+
+		private RendererTerrain GroundOf(int iScene, bool bInterior)
+		{
+			RendererTerrain cGround;
+			if (!m_cGrounds.TryGetValue(iScene, out cGround))
+			{
+				cGround = new RendererTerrain(0, 0, bInterior);
+				m_cGrounds[iScene] = cGround;
+			}
+			return cGround;
+		}
+
+		private static string ReadText(BinaryReader r)
+		{
+			return System.Text.Encoding.UTF8.GetString(r.ReadBytes(Math.Max(r.ReadInt32(), 0)));
 		}
 
 		/// <summary>
@@ -287,7 +427,7 @@ namespace IRenderer
 			cHits.Sort((a, b) => Vector3.DistanceSquared(a.Value.Position, cWindow.Position).CompareTo(Vector3.DistanceSquared(b.Value.Position, cWindow.Position)));
 			if (!bAll && cHits.Count > 1)
 				cHits.RemoveRange(1, cHits.Count - 1);
-			return new KeyValuePair<int, byte[]>(TypeOf("PickResults"), Payload(w =>
+			return new KeyValuePair<int, byte[]>(TypeOf("PickResults"), RendererTerrain.Data(w =>
 			{
 				w.Write(cHits.Count);
 				w.Write(cWindow.Scene);
@@ -326,16 +466,7 @@ namespace IRenderer
 
 		private KeyValuePair<int, byte[]> Answer(string sType, params int[] aValues)
 		{
-			return new KeyValuePair<int, byte[]>(TypeOf(sType), Payload(w => Array.ForEach(aValues, w.Write)));
-		}
-
-		private static byte[] Payload(Action<BinaryWriter> cWrite)
-		{
-			MemoryStream cStream = new MemoryStream();
-			BinaryWriter w = new BinaryWriter(cStream);
-			cWrite(w);
-			w.Flush();
-			return cStream.ToArray();
+			return new KeyValuePair<int, byte[]>(TypeOf(sType), RendererTerrain.Data(w => Array.ForEach(aValues, w.Write)));
 		}
 
 		private static List<int> ReadIDs(BinaryReader r)

@@ -6,6 +6,7 @@ using System.Numerics;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using GlacialComponents.Controls.GlacialTreeList;
 using DaltaVex.Utils;
@@ -14,6 +15,7 @@ using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.IO;
+using IxvaBex.NWN2.NetDisplay;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Wizards;
 using TD.SandBar;
@@ -103,6 +105,66 @@ namespace IxvaBex.Tests
 				Assert.Single(cSavedArea.Placeables);
 				cSaved.CloseModule();
 			});
+		}
+
+		[Fact]
+		public void ElevationBrushRaisesTheGroundKeptInTheSavedArea()
+		{
+			string sMod = Path.Combine(m_cToolset.Folder("areas"), "raised.mod");
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NewArea("hill", false, 0);
+			NWN2AreaViewer cViewer = null;
+			int iX = 0, iY = 0;
+			float fBefore = 0;
+			m_cToolset.Run(() =>
+			{
+				cViewer = (NWN2AreaViewer)IxvaBexMainForm.App.GetActiveViewer();
+				iX = cViewer.ElectronPanel.MousePanel.Width / 2;
+				iY = cViewer.ElectronPanel.MousePanel.Height / 2;
+				fBefore = GroundHeight(cViewer, iX, iY);
+				NWN2AreaViewer.MouseMode = MouseMode.PaintTerrain;
+				Field<RadioButton>(IxvaBexMainForm.App.TerrainEditor, "radioButtonElevation").Checked = true;
+				Mouse(cViewer, "OnMouseMove", MouseButtons.None, iX, iY);
+				Mouse(cViewer, "OnMouseDown", MouseButtons.Left, iX, iY);
+			});
+			// The brush works while the button is held, a stroke each tick of the panel's timer.
+			Thread.Sleep(500);
+			m_cToolset.Run(() =>
+			{
+				Mouse(cViewer, "OnMouseUp", MouseButtons.Left, iX, iY);
+				Assert.True(GroundHeight(cViewer, iX, iY) > fBefore + 0.5f);
+				IxvaBexMainForm.App.SaveModule(sMod, ModuleLocationType.File, false);
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2GameModule cSaved = new NWN2GameModule(true);
+				cSaved.OpenModuleFile(sMod);
+				IxvaBexMainForm.App.Module = cSaved;
+				IxvaBexMainForm.App.ShowResource(cSaved.Areas["hill"]);
+			});
+			m_cToolset.Run(() =>
+			{
+				NWN2AreaViewer cOpened = (NWN2AreaViewer)IxvaBexMainForm.App.GetActiveViewer();
+				Assert.True(GroundHeight(cOpened, iX, iY) > fBefore + 0.5f);
+				IxvaBexMainForm.App.DoNewModule(false);
+			});
+		}
+
+		/// <summary>
+		/// The ground's height under a point of the viewer's panel, as the renderer tells it.
+		/// </summary>
+		private static float GroundHeight(NWN2AreaViewer cViewer, int iX, int iY)
+		{
+			byte[] aReply;
+			NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
+			int iID = NWN2NetDisplayManager.Instance.TerrainPick(cViewer.AreaNetDisplayWindow, iX, cViewer.ElectronPanel.MousePanel.Height - iY);
+			NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out aReply, iID);
+			NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
+			Assert.Equal(1, BitConverter.ToInt32(aReply, 4));
+			return BitConverter.ToSingle(aReply, 16);
+		}
+
+		private static T Field<T>(object oOwner, string sName)
+		{
+			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
 		}
 
 		/// <summary>

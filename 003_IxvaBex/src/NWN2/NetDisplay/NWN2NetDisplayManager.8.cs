@@ -54,7 +54,7 @@ namespace IxvaBex.NWN2.NetDisplay
 				cPayloads[(int)NetDisplayMessageType.MoveSelectionAck] = new byte[0];
 				cPayloads[(int)NetDisplayMessageType.Terrain] = new byte[0];
 
-				IRenderer.NetDisplayRenderer cRenderer = new IRenderer.NetDisplayRenderer(cAnswers, cPayloads, typeof(NetDisplayMessageType), typeof(NetDisplayType));
+				IRenderer.NetDisplayRenderer cRenderer = new IRenderer.NetDisplayRenderer(cAnswers, cPayloads, typeof(NetDisplayMessageType), typeof(NetDisplayType), typeof(TerrainModificationType));
 				Manager.m_cRenderer = cRenderer;
 
 				// The ports are kept in the listener's byte order (see SynchronousNetDisplayManager
