@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DaltaVex.Utils;
+using GlacialComponents.Controls.GlacialTreeList;
 using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.ConversationData;
 using IxvaBex.NWN2.Dialogs;
 using IxvaBex.NWN2.Views;
 using Xunit;
@@ -99,6 +102,61 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void ConversationEditedInItsViewerIsSavedAndReadBack()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameConversation cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				Assert.Matches("^conversation[0-9]+$", cConversation.Name);
+				NWN2ConversationViewer cViewer = (NWN2ConversationViewer)App.GetViewerForResource(cConversation);
+				GlacialTreeList cTree = (GlacialTreeList)cViewer.Controls.Find("treeListResults", true).Single();
+				Control cText = cViewer.Controls.Find("textBox", true).Single();
+
+				// The NPC's line and the player's answer, their text typed in the viewer.
+				NWN2ConversationConnector cGreeting = cConversation.InsertChild(null);
+				NWN2ConversationConnector cAnswer = cConversation.InsertChild(cGreeting);
+				Select(cTree, cGreeting);
+				cText.Text = "Well met.";
+				Select(cTree, cAnswer);
+				cText.Text = "Who are you?";
+
+				// The speaker, set in the line's properties.
+				Select(cTree, cGreeting);
+				PropertyGrid cGrid = cViewer.Controls.Find("propertyGrid", true).OfType<PropertyGrid>().Single();
+				TypeDescriptor.GetProperties(cGrid.SelectedObject)["Speaker"].SetValue(cGrid.SelectedObject, "guard");
+
+				// The answer copied and pasted under the greeting, then cut again; undo and redo.
+				App.Activate();
+				cTree.Focus();
+				Application.DoEvents();
+				Select(cTree, cAnswer);
+				cViewer.Copy();
+				Select(cTree, cGreeting);
+				cViewer.Paste();
+				Assert.Equal(2, cGreeting.Line.Children.Count);
+				Select(cTree, cGreeting.Line.Children[1]);
+				cViewer.Cut();
+				Assert.Equal(1, cGreeting.Line.Children.Count);
+				DaltaVex.Actions.ActionManager.Manager.UndoAction();
+				Assert.Equal(2, cConversation.StartingList[0].Line.Children.Count);
+				DaltaVex.Actions.ActionManager.Manager.RedoAction();
+				Assert.Equal(1, cConversation.StartingList[0].Line.Children.Count);
+
+				cViewer.SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				CloseAll();
+
+				NWN2GameConversation cLoaded = new NWN2GameConversation(cConversation.Name, App.Module.Repository.DirectoryName, App.Module.Repository);
+				cLoaded.Demand();
+				NWN2ConversationConnector cStart = cLoaded.StartingList.Cast<NWN2ConversationConnector>().Single();
+				Assert.Equal("Well met.", cStart.Line.Text[BWLanguages.CurrentLanguage]);
+				Assert.Equal("guard", cStart.Speaker);
+				NWN2ConversationConnector cReply = cStart.Line.Children.Cast<NWN2ConversationConnector>().Single();
+				Assert.Equal("Who are you?", cReply.Line.Text[BWLanguages.CurrentLanguage]);
+				cLoaded.Release();
+			});
+		}
+
+		[Fact]
 		public void FindListsScriptAndConversationLinesAndOpensTheScriptAtItsLine()
 		{
 			Form cFind = null;
@@ -182,6 +240,15 @@ namespace IxvaBex.Tests
 					return cFound;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Selects the line's node alone in the viewer's tree, as a click on it does.
+		/// </summary>
+		private static void Select(GlacialTreeList cTree, NWN2ConversationConnector cConnector)
+		{
+			cTree.ClearSelection();
+			cConnector.TreeNode.Selected = true;
 		}
 	}
 }
