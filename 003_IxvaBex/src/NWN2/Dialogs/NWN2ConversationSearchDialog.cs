@@ -585,9 +585,8 @@ namespace IxvaBex.NWN2.Dialogs
 		{
 			foreach(NWN2ScriptFunctor aScript in cScripts)
 			{
-				// String.Replace is case-sensitive, so only an upper-case ".NSS" suffix is
-				// stripped before comparing.
-				if(MatchesFindExpression(aScript.Script.FullName.Replace(".NSS", "")))
+				// The ".nss" suffix of the file name is stripped before comparing.
+				if(MatchesFindExpression(aScript.Script.FullName.Replace(".nss", "")))
 				{
 					return true;
 				}

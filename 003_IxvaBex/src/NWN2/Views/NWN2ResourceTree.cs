@@ -90,9 +90,18 @@ namespace IxvaBex.NWN2.Views {
 			get { return m_cModule; }
 			set {
 				Listen( m_cModule, value );
+				// The top node's label carries the module's name, which a save under a new name changes.
+				if ( m_cModule != null )
+					m_cModule.NameChanged-= HandleModuleNameChanged;
+				if ( value != null )
+					value.NameChanged+= HandleModuleNameChanged;
 				m_cModule= value;
 				RebuildNowOrSoon();
 			}
+		}
+
+		void HandleModuleNameChanged( object oSender,NameChangedEventArgs eArgs ) {
+			RebuildNowOrSoon();
 		}
 
 		public NWN2ResourceTree( NWN2ResourceKind cKind ) {

@@ -997,7 +997,7 @@ namespace IxvaBex.NWN2.Views
 
 				string sDirectory = cDirectory.DirectoryName;
 
-				string sFile = Path.Combine(sDirectory, m_cScript.Name + ".NCS");
+				string sFile = Path.Combine(sDirectory, m_cScript.Name + ".ncs");
 				// A read-only compiled file with unsaved edits blocks compiling. The false result
 				// makes Close keep the viewer open.
 				if ( File.Exists( sFile ) && ( new FileInfo( sFile ).IsReadOnly ) && Editor.Modified )

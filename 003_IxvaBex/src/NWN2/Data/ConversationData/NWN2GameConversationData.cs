@@ -31,7 +31,7 @@ namespace IxvaBex.NWN2.Data.ConversationData
 		public bool					m_bMultiplayerCutscene;
 		public string				m_sOverrideXML = String.Empty;
 		
-		public TwoDAReference		m_cDefaultSpeakerAppearance = new TwoDAReference("Appearance", "STRING_REF", true);
+		public TwoDAReference		m_cDefaultSpeakerAppearance = new TwoDAReference("appearance", "STRING_REF", true);
 		public int					m_iDefaultSpeakerHeadVariation = 1;
 		public string				m_sVOCharacterName = String.Empty;
 		private IResourceEntry		m_cDefaultTGA;
