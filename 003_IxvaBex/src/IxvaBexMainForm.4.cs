@@ -310,7 +310,15 @@ namespace IxvaBex
 			FileInfo helpFile = new FileInfo(Path.Combine(ResourceManager.Instance.BaseDirectory, "Documentation/IxvaBexHelp.html"));
 			if (helpFile.Exists)
 			{
-				Process.Start(helpFile.FullName);
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+				{
+					// Mono opens no document through the shell: the desktop's opener does it there.
+					Process.Start("xdg-open", "\"" + helpFile.FullName + "\"");
+				}
+				else
+				{
+					Process.Start(helpFile.FullName);
+				}
 			}
 		}
 
@@ -614,6 +622,9 @@ namespace IxvaBex
 				}
 				// Any save, manual or automatic, restarts the auto-save interval.
 				IxvaBexMainForm.ms_cLastAutoSaveTime = IxvaBexMainForm.ms_cCurrentDateTime;
+				// A save by the user leaves nothing unsaved; an auto-save writes only a copy.
+				if (!bAutoSave)
+					this.m_cModule.Dirty = false;
 				// The module name becomes the file name without its extension, so "Keep.mod" gives
 				// "Keep".
 				this.m_cModule.Name = Path.GetFileNameWithoutExtension(sFilename);

@@ -49,15 +49,14 @@ namespace NWN2Game
 	}
 
 	/// <summary>
-	/// A placeable's animation state, stored as the placeable's AnimationState byte. A new
-	/// placeable (0) stands idle, that is closed, as the display's animation setup takes it.
+	/// A placeable's animation state, stored as the placeable's AnimationState byte.
 	/// </summary>
 	public enum NWN2_PlaceableState
 	{
-		Idle = 0,
-		Closed = Idle,
-		Open = 1,
-		Destroyed = 3,
+		Closed = 0,
+		Open,
+		Idle,
+		Destroyed,
 		Locked,
 		Opening
 	}

@@ -1,0 +1,254 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DaltaVex.Utils;
+using GlacialComponents.Controls.GlacialTreeList;
+using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.ConversationData;
+using IxvaBex.NWN2.Dialogs;
+using IxvaBex.NWN2.Views;
+using Xunit;
+
+namespace IxvaBex.Tests
+{
+	/// <summary>
+	/// The script and conversation jobs, done in the started toolset through its menus' handlers,
+	/// its viewers and their controls.
+	/// </summary>
+	[Collection("Toolset")]
+	public class ScriptConversationTests
+	{
+		private readonly ToolsetFixture m_cToolset;
+		private static IxvaBexMainForm App { get { return IxvaBexMainForm.App; } }
+
+		public ScriptConversationTests(ToolsetFixture cToolset)
+		{
+			m_cToolset = cToolset;
+		}
+
+		[Fact]
+		public void NewScriptIsTypedSavedReopenedAndSearched()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameScript cScript = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				Assert.Matches("^script[0-9]+$", cScript.Name);
+				NWN2ScriptViewer cViewer = (NWN2ScriptViewer)App.GetViewerForResource(cScript);
+				cViewer.Editor.Source.Text = "void main()\n{\n\tint nHello = 1;\n}";
+				cViewer.SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				App.CloseViewer(cViewer, true);
+				Assert.Null(App.GetViewerForResource(cScript));
+
+				App.ShowResource(cScript);
+				cViewer = (NWN2ScriptViewer)App.GetViewerForResource(cScript);
+				Assert.Equal("void main()\n{\n\tint nHello = 1;\n}", cViewer.Editor.Source.Text);
+
+				NWN2EditorSearchDialog cSearch = new NWN2EditorSearchDialog(App);
+				cSearch.ShowDialog(false, "hello");
+				cSearch.FindNext();
+				Assert.Equal("Hello", cViewer.Editor.Selection.SelectedText);
+				cSearch.Close();
+				App.CloseViewer(cViewer, true);
+			});
+		}
+
+		[Fact]
+		public void CompileAllListsEveryScriptFromTheCompiler()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameScript cFirst = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				NWN2GameScript cSecond = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				Handler("menuFileCompileAll_Activate");
+
+				string[] asLines = App.VerifyOutput.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(c => c.Text).ToArray();
+				Assert.Equal(App.Module.Scripts.Count, asLines.Length);
+				Assert.Contains(cFirst.Name + ": " + cFirst.Name + ".nss: not compiled, no NWScript compiler is installed", asLines);
+				Assert.Contains(cSecond.Name + ": " + cSecond.Name + ".nss: not compiled, no NWScript compiler is installed", asLines);
+				CloseAll();
+			});
+		}
+
+		[Fact]
+		public void ListMenuActsOnTheRightClickedScript()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameScript cFirst = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				NWN2GameScript cSecond = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				CloseAll();
+				// The list takes in the new scripts in its own time, as the window's messages come.
+				Application.DoEvents();
+				NWN2ResourceTree cList = (NWN2ResourceTree)Field(App, "m_cScriptTree");
+				TreeView cTree = cList.Controls.OfType<TreeView>().First(c => c.Visible);
+				TreeNode cFirstNode = Node(cTree.Nodes, cFirst);
+				TreeNode cSecondNode = Node(cTree.Nodes, cSecond);
+				cTree.SelectedNode = cFirstNode;
+
+				// The right click on the second script: the menu pops up with the mouse over it.
+				Cursor.Position = cTree.PointToScreen(new System.Drawing.Point(cSecondNode.Bounds.Left + 4, cSecondNode.Bounds.Top + cSecondNode.Bounds.Height / 2));
+				ContextMenu cMenu = cTree.ContextMenu;
+				typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cMenu, new object[] { EventArgs.Empty });
+				cMenu.MenuItems.Cast<MenuItem>().Single(c => c.Text == "Rename").PerformClick();
+
+				Assert.Same(cSecondNode, cTree.SelectedNode);
+				Assert.True(cSecondNode.IsEditing);
+				cSecondNode.EndEdit(true);
+			});
+		}
+
+		[Fact]
+		public void ConversationEditedInItsViewerIsSavedAndReadBack()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameConversation cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				Assert.Matches("^conversation[0-9]+$", cConversation.Name);
+				NWN2ConversationViewer cViewer = (NWN2ConversationViewer)App.GetViewerForResource(cConversation);
+				GlacialTreeList cTree = (GlacialTreeList)cViewer.Controls.Find("treeListResults", true).Single();
+				Control cText = cViewer.Controls.Find("textBox", true).Single();
+
+				// The NPC's line and the player's answer, their text typed in the viewer.
+				NWN2ConversationConnector cGreeting = cConversation.InsertChild(null);
+				NWN2ConversationConnector cAnswer = cConversation.InsertChild(cGreeting);
+				Select(cTree, cGreeting);
+				cText.Text = "Well met.";
+				Select(cTree, cAnswer);
+				cText.Text = "Who are you?";
+
+				// The speaker, set in the line's properties.
+				Select(cTree, cGreeting);
+				PropertyGrid cGrid = cViewer.Controls.Find("propertyGrid", true).OfType<PropertyGrid>().Single();
+				TypeDescriptor.GetProperties(cGrid.SelectedObject)["Speaker"].SetValue(cGrid.SelectedObject, "guard");
+
+				// The answer copied and pasted under the greeting, then cut again; undo and redo.
+				App.Activate();
+				cTree.Focus();
+				Application.DoEvents();
+				Select(cTree, cAnswer);
+				cViewer.Copy();
+				Select(cTree, cGreeting);
+				cViewer.Paste();
+				Assert.Equal(2, cGreeting.Line.Children.Count);
+				Select(cTree, cGreeting.Line.Children[1]);
+				cViewer.Cut();
+				Assert.Equal(1, cGreeting.Line.Children.Count);
+				DaltaVex.Actions.ActionManager.Manager.UndoAction();
+				Assert.Equal(2, cConversation.StartingList[0].Line.Children.Count);
+				DaltaVex.Actions.ActionManager.Manager.RedoAction();
+				Assert.Equal(1, cConversation.StartingList[0].Line.Children.Count);
+
+				cViewer.SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				CloseAll();
+
+				NWN2GameConversation cLoaded = new NWN2GameConversation(cConversation.Name, App.Module.Repository.DirectoryName, App.Module.Repository);
+				cLoaded.Demand();
+				NWN2ConversationConnector cStart = cLoaded.StartingList.Cast<NWN2ConversationConnector>().Single();
+				Assert.Equal("Well met.", cStart.Line.Text[BWLanguages.CurrentLanguage]);
+				Assert.Equal("guard", cStart.Speaker);
+				NWN2ConversationConnector cReply = cStart.Line.Children.Cast<NWN2ConversationConnector>().Single();
+				Assert.Equal("Who are you?", cReply.Line.Text[BWLanguages.CurrentLanguage]);
+				cLoaded.Release();
+			});
+		}
+
+		[Fact]
+		public void FindListsScriptAndConversationLinesAndOpensTheScriptAtItsLine()
+		{
+			Form cFind = null;
+			NWN2GameScript cScript = null;
+			NWN2GameConversation cConversation = null;
+			m_cToolset.Run(() =>
+			{
+				cScript = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				NWN2ScriptViewer cViewer = (NWN2ScriptViewer)App.GetViewerForResource(cScript);
+				cViewer.Editor.Source.Text = "void main()\n{\n\tSpeakString(\"a silver key\");\n}";
+				cViewer.SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				cConversation.InsertChild(null).Line.Text[BWLanguages.CurrentLanguage] = "Where is the silver key?";
+				App.GetViewerForResource(cConversation).SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				CloseAll();
+
+				App.ShowFind();
+				cFind = (Form)Field(App, "m_cFindDialog");
+				cFind.Controls.Find("textFind", true).Single().Text = "silver";
+				((Button)cFind.Controls.Find("buttonFind", true).Single()).PerformClick();
+			});
+			// The files are searched in the background; the dialog takes the results in as its timer ticks.
+			bool bSearching = true;
+			for (int i = 0; i < 100 && bSearching; i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				m_cToolset.Run(() => bSearching = (bool)cFind.GetType().GetProperty("Searching").GetValue(cFind));
+			}
+			m_cToolset.Run(() =>
+			{
+				ListView cList = (ListView)cFind.Controls.Find("listResults", true).Single();
+				List<string[]> cRows = Enumerable.Range(0, cList.VirtualListSize).Select(i => cList.Items[i].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray()).ToList();
+				Assert.Contains(new[] { "Script", cScript.Name, "Module " + App.Module.Name, "Line 3: SpeakString(\"a silver key\");" }, cRows);
+				Assert.Contains(new[] { "Conversation", cConversation.Name, "Module " + App.Module.Name, "Entry: Where is the silver key?" }, cRows);
+
+				// A double click on the script's row opens it at its line.
+				cList.Items[cRows.FindIndex(a => a[0] == "Script")].Selected = true;
+				typeof(ListView).GetMethod("OnItemActivate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cList, new object[] { EventArgs.Empty });
+				NWN2ScriptViewer cOpened = (NWN2ScriptViewer)App.GetActiveViewer();
+				Assert.Same(cScript, cOpened.Script);
+				cFind.Close();
+				CloseAll();
+			});
+		}
+
+		/// <summary>
+		/// Runs a menu command of the main window, as its item's Activate does.
+		/// </summary>
+		private static void Handler(string sName)
+		{
+			typeof(IxvaBexMainForm).GetMethod(sName, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(App, new object[] { App, EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// The resource that a File > New command adds to the module.
+		/// </summary>
+		private static object New(string sHandler, OEIDictionaryWithEvents cResources)
+		{
+			HashSet<object> cBefore = new HashSet<object>(cResources.Values.Cast<object>());
+			Handler(sHandler);
+			return cResources.Values.Cast<object>().Single(o => !cBefore.Contains(o));
+		}
+
+		private static void CloseAll()
+		{
+			foreach (INWN2Viewer cViewer in App.GetAllViewers())
+				App.CloseViewer(cViewer, true);
+		}
+
+		private static object Field(object oOwner, string sName)
+		{
+			return oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
+		}
+
+		private static TreeNode Node(TreeNodeCollection cNodes, object oTag)
+		{
+			foreach (TreeNode cNode in cNodes)
+			{
+				TreeNode cFound = cNode.Tag == oTag ? cNode : Node(cNode.Nodes, oTag);
+				if (cFound != null)
+					return cFound;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Selects the line's node alone in the viewer's tree, as a click on it does.
+		/// </summary>
+		private static void Select(GlacialTreeList cTree, NWN2ConversationConnector cConnector)
+		{
+			cTree.ClearSelection();
+			cConnector.TreeNode.Selected = true;
+		}
+	}
+}
