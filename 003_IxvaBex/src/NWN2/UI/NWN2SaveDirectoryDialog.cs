@@ -83,7 +83,6 @@ namespace IxvaBex.NWN2.UI
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			resources.ApplyResources(this.buttonOK, "buttonOK");
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
@@ -166,11 +165,11 @@ namespace IxvaBex.NWN2.UI
 
         private void buttonOK_Click(object sender, System.EventArgs e)
         {
-			if (this.CheckForConflicts())
+			// OK closes the form only after the check: a button's own DialogResult closes a modal
+			// form under Mono before its Click handler runs, so the dialog could not stay open.
+			if (!this.CheckForConflicts())
 			{
-                // buttonOK closes the form with OK by default. Resetting to None keeps the dialog
-                // open.
-                this.DialogResult = DialogResult.None;
+                this.DialogResult = DialogResult.OK;
 			}
         }
 
