@@ -214,31 +214,19 @@ namespace VisualHint.SmartPropertyGrid
 	}
 
 	/// <summary>
-	/// The rows of a shown object, as the Windows Forms grid lists them, but for two things Mono's
-	/// grid does otherwise: a type converter is handed a context whose Instance is the shown object
-	/// (Mono hands the top row, which has none), and each row's category is told apart from a row of
-	/// the same label by a trailing space (Mono files a category under a row of its label).
+	/// The rows of a shown object, as the Windows Forms grid lists them, but each row's category is
+	/// told apart from a row of the same label by a trailing space (Mono's grid files a category
+	/// under a row of its label).
 	/// </summary>
 	public class RowsTab : PropertiesTab
 	{
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object component, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection cRows = base.GetProperties(context?.Instance != null ? context : new ShownObject(component), component, attributes);
+			PropertyDescriptorCollection cRows = base.GetProperties(context, component, attributes);
 			PropertyDescriptor[] acRows = new PropertyDescriptor[cRows.Count];
 			for (int i = 0; i < acRows.Length; i++)
 				acRows[i] = new CategoryRow(cRows[i]);
 			return new PropertyDescriptorCollection(acRows);
-		}
-
-		private class ShownObject : ITypeDescriptorContext
-		{
-			public ShownObject(object oInstance) { Instance = oInstance; }
-			public object Instance { get; private set; }
-			public IContainer Container { get { return null; } }
-			public PropertyDescriptor PropertyDescriptor { get { return null; } }
-			public bool OnComponentChanging() { return true; }
-			public void OnComponentChanged() { }
-			public object GetService(Type serviceType) { return null; }
 		}
 	}
 

@@ -83,8 +83,14 @@ namespace DaltaVex.Utils
 		/// </summary>
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
+			// Mono's property grid gives its top row a context with no Instance (and a tab's
+			// two-argument GetProperties gives none): the object shown stands in for it.
+			object oInstance = ( context != null ) ? context.Instance : null;
+			if( oInstance == null )
+				oInstance = value;
+
 			if( !m_bInitialized )
-				this.Initialize( context );
+				this.Initialize( oInstance );
 
 			PropertyDescriptorCollection cAllProperties = base.GetProperties( context, value, attributes );
 
@@ -95,7 +101,6 @@ namespace DaltaVex.Utils
 			// hidden from the grid can still be found and tested.
 			PropertyDescriptorCollection cAllPropertiesWithEnablerAttributes = GetAllProperties( context, value, attributes );
 
-			object oInstance = context.Instance;
 			// For a multi-selection, only the first selected object decides what is hidden.
 			if( ( oInstance != null ) && oInstance.GetType().IsArray )
 				oInstance = ( oInstance as Array ).GetValue(0);
@@ -157,10 +162,8 @@ namespace DaltaVex.Utils
 		/// Reads class-level attributes from the wrapped object when the instance is a
 		/// PropertyGridSurrogate.
 		/// </summary>
-		private void Initialize( ITypeDescriptorContext cContext )
+		private void Initialize( object oInstance )
 		{
-			object oInstance = cContext.Instance;
-			
 			if( oInstance is PropertyGridSurrogate )
 				oInstance = ( oInstance as PropertyGridSurrogate ).OriginalObject;
 
