@@ -1,11 +1,13 @@
 using System;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Numerics;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using DaltaVex.NetDisplay;
 using DaltaVex.UI;
 using GlacialComponents.Controls.GlacialTreeList;
@@ -16,6 +18,7 @@ using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.NetDisplay;
+using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Wizards;
 using TD.SandBar;
@@ -29,7 +32,7 @@ namespace IxvaBex.Tests
 	/// renderer stand-in answers.
 	/// </summary>
 	[Collection("Toolset")]
-	public class AreaTests
+	public class AreaTests : IDisposable
 	{
 		private readonly ToolsetFixture m_cToolset;
 		private Exception m_cFailure;
@@ -37,6 +40,18 @@ namespace IxvaBex.Tests
 		public AreaTests(ToolsetFixture cToolset)
 		{
 			m_cToolset = cToolset;
+		}
+
+		/// <summary>
+		/// The toolset is left as other tests find it: a new module, no area open, selecting.
+		/// </summary>
+		public void Dispose()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
+				IxvaBexMainForm.App.DoNewModule(false);
+			});
 		}
 
 		[Fact]
@@ -64,19 +79,11 @@ namespace IxvaBex.Tests
 			string sMod = Path.Combine(m_cToolset.Folder("areas"), "painted.mod");
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
 			NWN2GameArea cArea = NewArea("glade", false, 1);
+			NWN2AreaViewer cViewer = Viewer();
+			Paint(cViewer, new NWN2WaypointBlueprint(), "mark", 3, 4);
+			Paint(cViewer, new NWN2PlaceableBlueprint(), "crate", 1, 4);
 			m_cToolset.Run(() =>
 			{
-				NWN2AreaViewer cViewer = (NWN2AreaViewer)IxvaBexMainForm.App.GetActiveViewer();
-				NWN2GameModule cModule = IxvaBexMainForm.App.Module;
-				NWN2WaypointBlueprint cWaypoint = new NWN2WaypointBlueprint();
-				cWaypoint.Resource = cModule.Repository.CreateResource(new OEIResRef("mark"), cWaypoint.ResourceType);
-				NWN2PlaceableBlueprint cPlaceable = new NWN2PlaceableBlueprint();
-				cPlaceable.Resource = cModule.Repository.CreateResource(new OEIResRef("crate"), cPlaceable.ResourceType);
-
-				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
-				Paint(cViewer, cWaypoint, cPanel.Width * 3 / 4, cPanel.Height / 2);
-				Paint(cViewer, cPlaceable, cPanel.Width / 4, cPanel.Height / 2);
-
 				// The camera looks at the middle of the 8 x 8 area (its border is 80 wide), where
 				// the start location stands, from 10 away: the clicks right and left of the
 				// middle put the mark and the crate about 2 to either side.
@@ -86,15 +93,16 @@ namespace IxvaBex.Tests
 				Assert.InRange(120 - cCrate.Position.X, 1, 3);
 				Assert.InRange(cMark.Position.Y, 119.5f, 120.5f);
 				Assert.True(Listed(cMark, "treeListWaypoints") && Listed(cCrate, "treeListPlaceables"));
-
-				// A click on the mark in Select mode shows it in the property grid, where its tag
-				// is changed.
 				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
-				Click(cViewer, cPanel.Width * 3 / 4, cPanel.Height / 2);
+			});
+			// A click on the mark in Select mode shows it in the property grid, where its tag is
+			// changed; the module is saved (File > Save As), closed, and opened again.
+			Click(cViewer, 3, 4);
+			m_cToolset.Run(() =>
+			{
 				object oShown = IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single();
-				Assert.Same(cMark, oShown);
+				Assert.Same(cArea.Waypoints[0], oShown);
 				TypeDescriptor.GetProperties(oShown)["Tag"].SetValue(oShown, "north_mark");
-				// Saved (File > Save As), closed, and opened again.
 				IxvaBexMainForm.App.SaveModule(sMod, ModuleLocationType.File, false);
 				IxvaBexMainForm.App.DoNewModule(false);
 				NWN2GameModule cSaved = new NWN2GameModule(true);
@@ -108,31 +116,77 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void SelectModeFiltersCopiesPastesUndoesAndDeletesInstances()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("yard", false, 1);
+			NWN2AreaViewer cViewer = Viewer();
+			Paint(cViewer, new NWN2WaypointBlueprint(), "post", 3, 4);
+			// With waypoints left out of the selection filter, a click on one selects nothing.
+			m_cToolset.Run(() =>
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
+				cViewer.ElectronPanel.MousePanel.Focus();
+				MenuItem("menuButtonSelectionWaypoints").StripItem.PerformClick();
+			});
+			Click(cViewer, 3, 4);
+			m_cToolset.Run(() =>
+			{
+				Assert.Empty(cViewer.SelectedInstances);
+				MenuItem("menuButtonSelectionWaypoints").StripItem.PerformClick();
+			});
+			Click(cViewer, 3, 4);
+			// Copied and pasted, the copy follows the pointer until a click places it.
+			m_cToolset.Run(() =>
+			{
+				Assert.Single(cViewer.SelectedInstances);
+				MenuItem("menuEditCopy").StripItem.PerformClick();
+				MenuItem("menuEditPaste").StripItem.PerformClick();
+				Assert.Equal(MouseMode.PaintObjects, NWN2AreaViewer.MouseMode);
+			});
+			Click(cViewer, 1, 4);
+			m_cToolset.Run(() =>
+			{
+				Assert.Equal(2, cArea.Waypoints.Count);
+				MenuItem("menuEditUndo").StripItem.PerformClick();
+				Assert.Equal(1, cArea.Waypoints.Count);
+				MenuItem("menuEditRedo").StripItem.PerformClick();
+				Assert.Equal(2, cArea.Waypoints.Count);
+				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
+			});
+			Click(cViewer, 3, 4);
+			m_cToolset.Run(() =>
+			{
+				foreach (string sKey in new[] { "OnKeyDown", "OnKeyUp" })
+				{
+					typeof(Control).GetMethod(sKey, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cViewer.ElectronPanel.MousePanel, new object[] { new KeyEventArgs(Keys.Delete) });
+				}
+				Assert.True(cArea.Waypoints.Cast<NWN2WaypointInstance>().Single().Position.X < 120);
+			});
+		}
+
+		[Fact]
 		public void ElevationBrushRaisesTheGroundKeptInTheSavedArea()
 		{
 			string sMod = Path.Combine(m_cToolset.Folder("areas"), "raised.mod");
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
 			NewArea("hill", false, 0);
-			NWN2AreaViewer cViewer = null;
-			int iX = 0, iY = 0;
+			NWN2AreaViewer cViewer = Viewer();
 			float fBefore = 0;
 			m_cToolset.Run(() =>
 			{
-				cViewer = (NWN2AreaViewer)IxvaBexMainForm.App.GetActiveViewer();
-				iX = cViewer.ElectronPanel.MousePanel.Width / 2;
-				iY = cViewer.ElectronPanel.MousePanel.Height / 2;
-				fBefore = GroundHeight(cViewer, iX, iY);
+				fBefore = GroundHeight(cViewer);
 				NWN2AreaViewer.MouseMode = MouseMode.PaintTerrain;
 				Field<RadioButton>(IxvaBexMainForm.App.TerrainEditor, "radioButtonElevation").Checked = true;
-				Mouse(cViewer, "OnMouseMove", MouseButtons.None, iX, iY);
-				Mouse(cViewer, "OnMouseDown", MouseButtons.Left, iX, iY);
 			});
+			Mouse(cViewer, "OnMouseMove", MouseButtons.None, 2, 4);
+			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, 2, 4);
 			// The brush works while the button is held, a stroke each tick of the panel's timer.
 			Thread.Sleep(500);
+			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, 2, 4);
 			m_cToolset.Run(() =>
 			{
-				Mouse(cViewer, "OnMouseUp", MouseButtons.Left, iX, iY);
-				Assert.True(GroundHeight(cViewer, iX, iY) > fBefore + 0.5f);
+				Assert.True(GroundHeight(cViewer) > fBefore + 0.5f);
 				IxvaBexMainForm.App.SaveModule(sMod, ModuleLocationType.File, false);
 				IxvaBexMainForm.App.DoNewModule(false);
 				NWN2GameModule cSaved = new NWN2GameModule(true);
@@ -142,20 +196,86 @@ namespace IxvaBex.Tests
 			});
 			m_cToolset.Run(() =>
 			{
-				NWN2AreaViewer cOpened = (NWN2AreaViewer)IxvaBexMainForm.App.GetActiveViewer();
-				Assert.True(GroundHeight(cOpened, iX, iY) > fBefore + 0.5f);
+				Assert.True(GroundHeight(Viewer()) > fBefore + 0.5f);
 				IxvaBexMainForm.App.DoNewModule(false);
 			});
 		}
 
+		[Fact]
+		public void TilesModePlacesTheChosenTileInAnInteriorArea()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("crypt", true, 0);
+			NWN2AreaViewer cViewer = Viewer();
+			m_cToolset.Run(() =>
+			{
+				// The second row of the tiles table, chosen in the Tiles list.
+				GlacialTreeList cTiles = Field<GlacialTreeList>(Field<object>(IxvaBexMainForm.App.TileView, "tilePalette"), "treeListTiles");
+				Nodes(cTiles.Nodes).Single(n => 1.Equals(n.Tag)).Selected = true;
+				Assert.Equal(MouseMode.SelectTiles, NWN2AreaViewer.MouseMode);
+			});
+			Click(cViewer, 2, 4);
+			m_cToolset.Run(() => Assert.Single(cArea.Tiles.Cast<NWN2GameAreaTileData>(), t => t.Appearance.Row == 1));
+		}
+
+		[Fact]
+		public void AreaSizeEditorResizesTheAreaAndBakeAllBakesIt()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("field", false, 1);
+			// The Size property's editor, as the property grid opens it; East Inc adds a row of
+			// four tiles.
+			Later(() => TypeDescriptor.GetProperties(cArea)["Size"].SetValue(cArea, ((UITypeEditor)TypeDescriptor.GetProperties(cArea)["Size"].GetEditor(typeof(UITypeEditor))).EditValue(new Editing(cArea), new Editing(cArea), cArea.Size)));
+			Form cEditor = WaitFor(f => f is NWN2AreaSizeEditor && f.Visible);
+			m_cToolset.Run(() =>
+			{
+				Button(cEditor, "East Inc").PerformClick();
+				Button(cEditor, "OK").PerformClick();
+			});
+			WaitFor(f => true, () => cArea.Size.Width == 12);
+			m_cToolset.Run(() => Assert.Equal(new System.Drawing.Size(12, 8), cArea.Size));
+			// A bake that fails is told in a message box.
+			string sBaked = null;
+			Later(() => { IxvaBexMainForm.App.DoBakeAll(false, false); sBaked = Path.Combine(cArea.GameResourceContainer.Repository.DirectoryName, "field.trx"); });
+			WaitFor(f => true, () => sBaked != null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
+			Assert.True(sBaked != null && File.Exists(sBaked));
+		}
+
 		/// <summary>
-		/// The ground's height under a point of the viewer's panel, as the renderer tells it.
+		/// What a property grid hands a value's editor: the object edited, and a service that
+		/// shows the editor's dialog.
 		/// </summary>
-		private static float GroundHeight(NWN2AreaViewer cViewer, int iX, int iY)
+		private class Editing : ITypeDescriptorContext, IWindowsFormsEditorService
+		{
+			private readonly object m_oInstance;
+			public Editing(object oInstance) { m_oInstance = oInstance; }
+			public object Instance { get { return m_oInstance; } }
+			public IContainer Container { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type tService) { return tService == typeof(IWindowsFormsEditorService) ? this : null; }
+			public DialogResult ShowDialog(Form cDialog) { return cDialog.ShowDialog(); }
+			public void DropDownControl(Control cControl) { }
+			public void CloseDropDown() { }
+		}
+
+		private NWN2AreaViewer Viewer()
+		{
+			NWN2AreaViewer cViewer = null;
+			m_cToolset.Run(() => cViewer = (NWN2AreaViewer)IxvaBexMainForm.App.GetActiveViewer());
+			return cViewer;
+		}
+
+		/// <summary>
+		/// The ground's height under the middle of the viewer's panel, as the renderer tells it.
+		/// </summary>
+		private static float GroundHeight(NWN2AreaViewer cViewer)
 		{
 			byte[] aReply;
+			MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
 			NWN2NetDisplayManager.Instance.BeginSynchronizedOperation();
-			int iID = NWN2NetDisplayManager.Instance.TerrainPick(cViewer.AreaNetDisplayWindow, iX, cViewer.ElectronPanel.MousePanel.Height - iY);
+			int iID = NWN2NetDisplayManager.Instance.TerrainPick(cViewer.AreaNetDisplayWindow, cPanel.Width / 2, cPanel.Height / 2);
 			NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.TerrainPickResults, out aReply, iID);
 			NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 			Assert.Equal(1, BitConverter.ToInt32(aReply, 4));
@@ -188,31 +308,44 @@ namespace IxvaBex.Tests
 			}
 		}
 
-		private static void Click(NWN2AreaViewer cViewer, int iX, int iY)
+		/// <summary>
+		/// A click at the point given in quarters of the panel's width and eighths of its height.
+		/// </summary>
+		private void Click(NWN2AreaViewer cViewer, int iQuarters, int iEighths)
 		{
-			Mouse(cViewer, "OnMouseMove", MouseButtons.None, iX, iY);
-			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, iX, iY);
-			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, iX, iY);
+			Mouse(cViewer, "OnMouseMove", MouseButtons.None, iQuarters, iEighths);
+			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, iQuarters, iEighths);
+			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, iQuarters, iEighths);
 		}
 
 		/// <summary>
-		/// Paints one instance of the blueprint as a choice in the blueprint view does it, by a
-		/// move of the pointer to the point and a click there.
+		/// Paints one instance of a new blueprint of the module as a choice in the blueprint view
+		/// does it, by a move of the pointer to the point and a click there.
 		/// </summary>
-		private static void Paint(NWN2AreaViewer cViewer, INWN2Blueprint cBlueprint, int iX, int iY)
+		private void Paint(NWN2AreaViewer cViewer, INWN2Blueprint cBlueprint, string sResRef, int iQuarters, int iEighths)
 		{
-			NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
-			cViewer.PaintObjectInput.MouseGhostBlueprints = new System.Collections.Generic.List<INWN2Blueprint> { cBlueprint };
-			cViewer.PaintObjectInput.MouseGhostObjects = new System.Collections.Generic.List<INWN2Object> { (INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(cBlueprint) };
-			Click(cViewer, iX, iY);
+			m_cToolset.Run(() =>
+			{
+				cBlueprint.Resource = IxvaBexMainForm.App.Module.Repository.CreateResource(new OEIResRef(sResRef), ((INWN2Object)cBlueprint).ResourceType);
+				NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
+				cViewer.PaintObjectInput.MouseGhostBlueprints = new System.Collections.Generic.List<INWN2Blueprint> { cBlueprint };
+				cViewer.PaintObjectInput.MouseGhostObjects = new System.Collections.Generic.List<INWN2Object> { (INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(cBlueprint) };
+			});
+			Click(cViewer, iQuarters, iEighths);
 		}
 
-		private static void Mouse(NWN2AreaViewer cViewer, string sEvent, MouseButtons eButton, int iX, int iY)
+		/// <summary>
+		/// A pointer event on the viewer's panel, each its own step: the panel's timer, which
+		/// paces moves and repeats a held button, reaches the toolset's thread between them.
+		/// </summary>
+		private void Mouse(NWN2AreaViewer cViewer, string sEvent, MouseButtons eButton, int iQuarters, int iEighths)
 		{
-			MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
-			// The panel takes at most one move a timer tick.
-			Thread.Sleep(50);
-			typeof(MousePanel).GetMethod(sEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cPanel, new object[] { new MouseEventArgs(eButton, 1, iX, iY, 0) });
+			Thread.Sleep(100);
+			m_cToolset.Run(() =>
+			{
+				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
+				typeof(MousePanel).GetMethod(sEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cPanel, new object[] { new MouseEventArgs(eButton, 1, cPanel.Width * iQuarters / 4, cPanel.Height * iEighths / 8, 0) });
+			});
 		}
 
 		/// <summary>
