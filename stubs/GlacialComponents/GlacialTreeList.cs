@@ -667,9 +667,16 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		#endregion
 
 		#region Mouse and keys
+		/// <summary>A press selects (or toggles, sorts, checks) first and then raises MouseDown, as a
+		/// list does: its handlers see the new selection.</summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
+			Press(e);
 			base.OnMouseDown(e);
+		}
+
+		private void Press(MouseEventArgs e)
+		{
 			Focus();
 			GTLCoords cAt = InterpretCoords(e.X, e.Y);
 			if (cAt.Header)
@@ -757,6 +764,25 @@ namespace GlacialComponents.Controls.GlacialTreeList
 					NodeDrag?.Invoke(this, new GTLEventArgs(cNode));
 				}
 			}
+		}
+
+		/// <summary>The key state a drag reports holds the mouse buttons held (1 left, 2 right, 16
+		/// middle), as the drag's handlers read them: under Mono it holds none.</summary>
+		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		{
+			MouseButtons eHeld = MouseButtons;
+			int nButtons = ((eHeld & MouseButtons.Left) != 0 ? 1 : 0) | ((eHeld & MouseButtons.Right) != 0 ? 2 : 0) | ((eHeld & MouseButtons.Middle) != 0 ? 16 : 0);
+			QueryContinueDragEventArgs cHeld = new QueryContinueDragEventArgs(e.KeyState | nButtons, e.EscapePressed, e.Action);
+			base.OnQueryContinueDrag(cHeld);
+			e.Action = cHeld.Action;
+		}
+
+		/// <summary>A drop that the DragOver handlers refused (effect None) is not reported, as on
+		/// Windows: Mono reports every drop, with the effect DragOver last gave.</summary>
+		protected override void OnDragDrop(DragEventArgs e)
+		{
+			if (e.Effect != DragDropEffects.None)
+				base.OnDragDrop(e);
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)

@@ -45,6 +45,8 @@ namespace IxvaBex.NWN2.Views {
 		readonly HashSet< object > m_cOpen= new HashSet< object >();
 
 		bool m_bRebuildAll;
+		/** Set while Rename begins the edit of a node's label. */
+		bool m_bRenaming;
 		/** What should become selected the next time that the tree rebuilds. */
 		object m_oSelectNext;
 
@@ -88,9 +90,18 @@ namespace IxvaBex.NWN2.Views {
 			get { return m_cModule; }
 			set {
 				Listen( m_cModule, value );
+				// The top node's label carries the module's name, which a save under a new name changes.
+				if ( m_cModule != null )
+					m_cModule.NameChanged-= HandleModuleNameChanged;
+				if ( value != null )
+					value.NameChanged+= HandleModuleNameChanged;
 				m_cModule= value;
 				RebuildNowOrSoon();
 			}
+		}
+
+		void HandleModuleNameChanged( object oSender,NameChangedEventArgs eArgs ) {
+			RebuildNowOrSoon();
 		}
 
 		public NWN2ResourceTree( NWN2ResourceKind cKind ) {
@@ -152,12 +163,16 @@ namespace IxvaBex.NWN2.Views {
 			cTree.NodeMouseDoubleClick+= delegate { Open(); };
 			cTree.AfterSelect+= HandleAfterSelect;
 			cTree.KeyDown+= HandleKeyDown;
-			// Only file nodes can be renamed in place; top and folder nodes refuse the edit.
-			cTree.BeforeLabelEdit+= delegate(object oSender,NodeLabelEditEventArgs eArgs) { eArgs.CancelEdit= FileOf( eArgs.Node ) == null; };
+			// Only file nodes can be renamed in place; top and folder nodes refuse the edit. Mono begins
+			// an edit at once on a click on the selected node, so that a double click can't open it:
+			// only Rename begins one.
+			cTree.BeforeLabelEdit+= delegate(object oSender,NodeLabelEditEventArgs eArgs) { eArgs.CancelEdit= FileOf( eArgs.Node ) == null || !m_bRenaming; };
 			cTree.AfterLabelEdit+= HandleAfterLabelEdit;
 		}
 
 		void HandleMenuPopup( object oSender,EventArgs eArgs ) {
+			// Mono pops the menu up before the click that selects the node under the mouse.
+			m_cShown.SelectedNode= m_cShown.GetNodeAt( m_cShown.PointToClient( MousePosition ) ) ?? m_cShown.SelectedNode;
 			TreeNode cNode= m_cShown.SelectedNode;
 			bool bOnFile= FileOf( cNode ) != null;
 			foreach ( MenuItem cItem in m_cFileItems )
@@ -369,8 +384,11 @@ namespace IxvaBex.NWN2.Views {
 		}
 
 		void Rename() {
-			if ( FileOf( m_cShown.SelectedNode ) != null )
-				m_cShown.SelectedNode.BeginEdit();
+			if ( FileOf( m_cShown.SelectedNode ) == null )
+				return;
+			m_bRenaming= true;
+			m_cShown.SelectedNode.BeginEdit();
+			m_bRenaming= false;
 		}
 
 		void HandleAfterLabelEdit( object oSender,NodeLabelEditEventArgs eArgs ) {
