@@ -60,6 +60,8 @@ namespace IxvaBex.Tests
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
 			NWN2GameArea cMeadow = NewArea("meadow", false, 2);
 			NWN2GameArea cCellar = NewArea("cellar", true, 0);
+			// The widest inside, then changed to outside: the width stays 32.
+			NWN2GameArea cMoor = NewArea("moor", true, 4, true);
 			m_cToolset.Run(() =>
 			{
 				Assert.Equal(new System.Drawing.Size(16, 16), cMeadow.Size);
@@ -68,8 +70,10 @@ namespace IxvaBex.Tests
 				Assert.Equal(new System.Drawing.Size(4, 4), cCellar.Size);
 				Assert.True(cCellar.Interior);
 				Assert.Equal(16, cCellar.Tiles.Count);
-				Assert.Same(cCellar, (IxvaBexMainForm.App.GetActiveViewer() as NWN2AreaViewer).Area);
-				Assert.Equal(2, IxvaBexMainForm.App.GetAllAreaViewers().Count);
+				Assert.Same(cMoor, (IxvaBexMainForm.App.GetActiveViewer() as NWN2AreaViewer).Area);
+				Assert.Equal(new System.Drawing.Size(32, 32), cMoor.Size);
+				Assert.True(cMoor.HasTerrain);
+				Assert.Equal(3, IxvaBexMainForm.App.GetAllAreaViewers().Count);
 			});
 		}
 
@@ -350,9 +354,9 @@ namespace IxvaBex.Tests
 
 		/// <summary>
 		/// File > New > Area, its wizard filled in and finished; an empty name first, which keeps
-		/// Next off.
+		/// Next off. Then outside: the size chosen, back to the first page for an exterior.
 		/// </summary>
-		private NWN2GameArea NewArea(string sName, bool bInterior, int iSizePreset)
+		private NWN2GameArea NewArea(string sName, bool bInterior, int iSizePreset, bool bThenOutside = false)
 		{
 			Later(() => MenuItem("menuFileNewArea").StripItem.PerformClick());
 			Form cWizard = WaitFor(f => f is NWN2NewAreaWizard && f.Visible);
@@ -365,6 +369,12 @@ namespace IxvaBex.Tests
 				Find<ComboBox>(cWizard).Single().SelectedIndex = bInterior ? 0 : 1;
 				Button(cWizard, "Next >").PerformClick();
 				Find<ListBox>(cWizard).Single().SelectedIndex = iSizePreset;
+				if (bThenOutside)
+				{
+					Button(cWizard, "< Back").PerformClick();
+					Find<ComboBox>(cWizard).Single().SelectedIndex = 1;
+					Button(cWizard, "Next >").PerformClick();
+				}
 				Button(cWizard, "Finish").PerformClick();
 			});
 			WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cWizard));

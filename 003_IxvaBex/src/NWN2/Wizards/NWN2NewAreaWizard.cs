@@ -286,6 +286,10 @@ namespace IxvaBex.NWN2.Wizards
 			// sizes step by four.
 			if ( comboBoxAreaType.SelectedIndex == 1 )
 			{
+				// Mono pulls a bar's value down to Maximum - LargeChange + 1 when its changes are
+				// set, which the width's rounding up to 32 would undo without end: the exterior
+				// width bar reaches 32 with a step of 4.
+				hScrollBarWidth.Maximum = 35;
 				vScrollBarHeight.SmallChange = 4;
 				hScrollBarWidth.SmallChange = 4;
 				vScrollBarHeight.LargeChange = 4;
@@ -297,6 +301,7 @@ namespace IxvaBex.NWN2.Wizards
 				hScrollBarWidth.SmallChange = 1;
 				vScrollBarHeight.LargeChange = 1;
 				hScrollBarWidth.LargeChange = 1;
+				hScrollBarWidth.Maximum = 32;
 			}
 		}
 
