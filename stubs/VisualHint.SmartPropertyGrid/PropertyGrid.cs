@@ -182,6 +182,11 @@ namespace VisualHint.SmartPropertyGrid
 				}
 			}
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(new PropertyEnumerator(e.ChangedItem, e.OldValue)));
+			// A property marked RefreshProperties.All has every row read again, as the Windows Forms
+			// grid does (Mono's does not).
+			RefreshPropertiesAttribute cRefresh = cDescriptor?.Attributes[typeof(RefreshPropertiesAttribute)] as RefreshPropertiesAttribute;
+			if (cRefresh != null && cRefresh.RefreshProperties == RefreshProperties.All)
+				Refresh();
 		}
 
 		private void HandleSelectedItemChanged(object s, SelectedGridItemChangedEventArgs e)

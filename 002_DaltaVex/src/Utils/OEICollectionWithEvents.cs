@@ -43,6 +43,18 @@ namespace DaltaVex.Utils
 		}
 
 		/// <summary>
+		/// The items' texts in list order, joined by ", " (the inventory and store pages show a
+		/// list so); "" for an empty list.
+		/// </summary>
+		public override string ToString()
+		{
+			string[] asItems = new string[ InnerList.Count ];
+			for( int i = 0; i < asItems.Length; i++ )
+				asItems[i] = Convert.ToString( InnerList[i] );
+			return string.Join( ", ", asItems );
+		}
+
+		/// <summary>
 		/// The items in list order.
 		/// </summary>
 		public object[] ToArray()

@@ -11,6 +11,11 @@ namespace IxvaBex.NWN2.Data
 	[OEICollectionTypeAttribute(typeof( NWN2ScriptVariable ), null)]
 	public class NWN2ScriptVarTable : OEICollectionWithEvents
 	{
+		// Declared first: Mono's collection editor takes its items' type from the first indexer.
+		new public NWN2ScriptVariable this[int iIndex]
+		{
+			get { return this.List[iIndex] as NWN2ScriptVariable; }
+		}
 
 		public object this[string sName]
 		{
@@ -31,11 +36,6 @@ namespace IxvaBex.NWN2.Data
 				else
 					Add(new NWN2ScriptVariable(sName, value));
 			}
-		}
-		
-		new public NWN2ScriptVariable this[int iIndex]
-		{
-			get { return this.List[iIndex] as NWN2ScriptVariable; }
 		}
 
 

@@ -21,8 +21,15 @@ namespace IxvaBex.NWN2.UI
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            string sFilename = base.EditValue(context, provider, value) as string;
-            // A cancelled dialog returns null, which keeps the existing value.
+            // The dialog InitializeDialog prepares is shown here: Mono's FileNameEditor carries out
+            // no EditValue. A cancelled dialog keeps the existing value.
+            string sFilename = null;
+            using (OpenFileDialog cDialog = new OpenFileDialog())
+            {
+                InitializeDialog(cDialog);
+                if (cDialog.ShowDialog() == DialogResult.OK)
+                    sFilename = cDialog.FileName;
+            }
             if(null == sFilename)
                 return value;
 

@@ -336,7 +336,9 @@ namespace IxvaBex.NWN2.UI
             if (m_cSkills != null)
             {
                 GlacialComponents.Controls.GlacialTreeList.GTLTreeNode cNode = (oSender as Button).Tag as GlacialComponents.Controls.GlacialTreeList.GTLTreeNode;
-                m_cSkills[(int)cNode.Tag].Rank--;
+                // A rank of 0 stays 0 (the byte would wrap to 255).
+                if (m_cSkills[(int)cNode.Tag].Rank > 0)
+                    m_cSkills[(int)cNode.Tag].Rank--;
                 UpdateSkillTextForNode(cNode);
             }
         }
