@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using GlacialComponents.Controls.GlacialTreeList;
+using IxvaBex.NWN2.Views;
 using OEILocalization;
 
 namespace IxvaBex.NWN2.Dialogs
 {
 	/// <summary>
 	/// Finds blueprints in a blueprint palette: each Find Next selects the next node, after the one
-	/// selected, whose text or any column holds the search text. One dialog serves every palette;
+	/// selected, whose text or any column holds the search text, and shows it in the property grid. One dialog serves every palette;
 	/// it searches the palette it was last opened or switched to.
 	/// </summary>
 	public class NWN2BlueprintSearchDialog : System.Windows.Forms.Form
@@ -188,6 +189,12 @@ namespace IxvaBex.NWN2.Dialogs
 					cNode.Selected = true;
 					cNode.EnsureVisible();
 					labelResult.Text = "";
+					// The palette reports the selection, as a click in it does, so the blueprint
+					// shows in the property grid.
+					Control cPalette = m_cTree;
+					while (cPalette != null && !(cPalette is NWN2PaletteTreeView))
+						cPalette = cPalette.Parent;
+					(cPalette as NWN2PaletteTreeView)?.UpdateSelection();
 					return;
 				}
 			}
