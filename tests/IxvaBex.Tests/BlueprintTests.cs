@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Crownwood.DotNetMagic.Docking;
+using DaltaVex.NetDisplay;
+using DaltaVex.UI;
+using GlacialComponents.Controls.GlacialTreeList;
+using IxvaBex.NWN2.Data;
+using IxvaBex.NWN2.Data.Blueprints;
+using IxvaBex.NWN2.Data.Templates;
+using IxvaBex.NWN2.Dialogs;
+using IxvaBex.NWN2.UI;
+using IxvaBex.NWN2.Views;
+using TD.SandBar;
+using Xunit;
+
+namespace IxvaBex.Tests
+{
+	/// <summary>
+	/// The blueprint jobs as a user does them in the started toolset: the Blueprints tab's kind
+	/// buttons and context menu, the property grid and its editors, the blueprint search.
+	/// </summary>
+	[Collection("Toolset")]
+	public class BlueprintTests
+	{
+		private readonly ToolsetFixture m_cToolset;
+		private Exception m_cFailure;
+
+		public BlueprintTests(ToolsetFixture cToolset)
+		{
+			m_cToolset = cToolset;
+		}
+
+		private static NWN2BlueprintView View { get { return IxvaBexMainForm.App.BlueprintView; } }
+
+		[Fact]
+		public void NewBlueprintsOfEachKindAreListedShownKeptWithTheirModuleAndDeleted()
+		{
+			string sMod = Path.Combine(m_cToolset.Folder("blueprints"), "kept.mod");
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2GameModule cModule = IxvaBexMainForm.App.Module;
+				NWN2StoreBlueprint cStore = (NWN2StoreBlueprint)CreateNew("buttonStores");
+				Assert.Contains("Store Gold", Rows());
+				NWN2DoorBlueprint cDoor = (NWN2DoorBlueprint)CreateNew("buttonDoors");
+				Assert.Contains("Faction", Rows());
+				NWN2StaticCameraBlueprint cCamera = (NWN2StaticCameraBlueprint)CreateNew("buttonStaticCameras");
+				Assert.Contains("Tag", Rows());
+				cStore.Tag = "shop_tag";
+				cDoor.Tag = "gate_tag";
+
+				// The new camera is the selection: Delete removes it from the module and its list.
+				View.DeleteSelectedBlueprints();
+				Assert.DoesNotContain(cCamera, cModule.StaticCameras.Cast<object>());
+				Assert.DoesNotContain(Nodes(View.ActivePalette.Tree.Nodes), n => n.Tag == cCamera);
+
+				cModule.ChangeToFileAndSave(sMod);
+				NWN2GameModule cOpened = new NWN2GameModule(true);
+				cOpened.OpenModuleFile(sMod);
+				Assert.Equal("shop_tag", cOpened.Stores.Cast<NWN2StoreBlueprint>().Single().Tag);
+				Assert.Equal("gate_tag", cOpened.Doors.Cast<NWN2DoorBlueprint>().Single().Tag);
+				Assert.Empty(cOpened.StaticCameras);
+				cOpened.CloseModule();
+			});
+		}
+
+		[Fact]
+		public void EditorsOfTheGridOpenAndChangeTheirValue()
+		{
+			string sSet = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex", "LightingPresets", "Default.DayNightSet");
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			DayNightStage[] aoStages = null;
+			object oChosen = null;
+			m_cToolset.Run(() =>
+			{
+				aoStages = new DayNightStage[] { new DayNightStage() };
+				aoStages[0].Init(DayNightStageType.Sunrise);
+				aoStages[0].CloudCover = 0.123f;
+			});
+			// The editor the grid finds for an area's day/night stages.
+			System.Drawing.Design.UITypeEditor cEditor = (System.Drawing.Design.UITypeEditor)TypeDescriptor.GetProperties(typeof(NWN2GameArea))["DayNightStages"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
+			Later(() => oChosen = cEditor.EditValue(null, null, aoStages));
+			Form cDialog = null;
+			Until(() => (cDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && Find<Button>(f).Any(b => b.Text == "Open"))) != null);
+			m_cToolset.Run(() =>
+			{
+				Find<ComboBox>(cDialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sSet;
+				Find<Button>(cDialog).Single(b => b.Text == "Open").PerformClick();
+			});
+			Until(() => oChosen != null);
+			Assert.Same(aoStages, oChosen);
+			Assert.NotEqual(0.123f, aoStages[0].CloudCover);
+
+			m_cToolset.Run(() =>
+			{
+				// The item property editor opens from the grid on the item's own list.
+				NWN2ItemBlueprint cItem = new NWN2ItemBlueprint();
+				EditorService cService = new EditorService();
+				object oValue = new NWN2ItemPropertyCollectionUITypeEditor().EditValue(new Context(cItem), cService, cItem.Properties);
+				Assert.IsType<NWN2ItemPropertyEditor>(cService.Shown);
+				Assert.Same(cItem.Properties, oValue);
+			});
+		}
+
+		[Fact]
+		public void SearchSelectsTheFoundBlueprintAndShowsItInTheGrid()
+		{
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				INWN2Blueprint cFirst = CreateNew("buttonItems");
+				INWN2Blueprint cSecond = CreateNew("buttonItems");
+				View.ActivePalette.ShowSearch();
+				NWN2BlueprintSearchDialog cSearch = Application.OpenForms.OfType<NWN2BlueprintSearchDialog>().Single();
+				try
+				{
+					// The search starts after the selection (the second) and finds the first by its name.
+					Find<TextBox>(cSearch).Single().Text = cFirst.Resource.ResRef.Value.ToUpper();
+					Find<Button>(cSearch).Single(b => b.Text == "Find Next").PerformClick();
+					Assert.Same(cFirst, IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single());
+
+					// A text no blueprint holds changes nothing.
+					Find<TextBox>(cSearch).Single().Text = "zzz";
+					Find<Button>(cSearch).Single(b => b.Text == "Find Next").PerformClick();
+					Assert.Same(cFirst, IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single());
+					Assert.NotSame(cSecond, cFirst);
+				}
+				finally
+				{
+					cSearch.Hide();
+				}
+			});
+		}
+
+		/// <summary>
+		/// The grid under Mono: a category named as one of its rows keeps its rows, and a group
+		/// enabler hides the trap rows until the trap flag is on (the grid hands its converter no
+		/// instance and must read every row again after the flag changes).
+		/// </summary>
+		[Fact]
+		public void GridShowsEachCategoryAndFollowsTheTrapFlag()
+		{
+			m_cToolset.Run(() =>
+			{
+				using (Form cForm = new Form())
+				{
+					VisualHint.SmartPropertyGrid.PropertyGrid cGrid = new VisualHint.SmartPropertyGrid.PropertyGrid();
+					cGrid.Dock = DockStyle.Fill;
+					cForm.Controls.Add(cGrid);
+					cForm.Show();
+
+					cGrid.SelectedObjects = new object[] { new PropertyGridSurrogate(new NWN2TreeBlueprint()) };
+					Assert.Contains("Seed", Rows(cGrid));
+
+					NWN2DoorBlueprint cDoor = new NWN2DoorBlueprint();
+					cGrid.SelectedObjects = new object[] { new PropertyGridSurrogate(cDoor) };
+					Assert.Contains("Trap Flag", Rows(cGrid));
+					Assert.DoesNotContain("Trap One Shot", Rows(cGrid));
+					GridItem cFlag = Items(cGrid).Single(i => i.Label == "Trap Flag");
+					cFlag.Select();
+					((System.Windows.Forms.PropertyGrid)cGrid.Controls[0]).SelectedGridItem.PropertyDescriptor.SetValue(cDoor, true);
+					typeof(System.Windows.Forms.PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cGrid.Controls[0], new object[] { new PropertyValueChangedEventArgs(cFlag, false) });
+					Assert.Contains("Trap One Shot", Rows(cGrid));
+				}
+			});
+		}
+
+		/// <summary>
+		/// Shows the Blueprints tab, picks a kind by its button and chooses Create Blueprint >
+		/// Create New Blueprint in the kind's list; the new blueprint is the one selected.
+		/// </summary>
+		private static INWN2Blueprint CreateNew(string sKindButton)
+		{
+			DockingManager cDocking = Field<DockingManager>(IxvaBexMainForm.App, "m_cDockingManager");
+			cDocking.ShowContent(cDocking.Contents.Cast<Content>().Single(c => c.Control == View));
+			Application.DoEvents();
+			Field<ButtonItem>(View, sKindButton).StripItem.PerformClick();
+			ContextMenu cMenu = Field<ContextMenu>(View, "contextMenuContents");
+			typeof(ContextMenu).GetField("src_control", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cMenu, View.ActivePalette);
+			Field<MenuItem>(View, "menuItemCreateNewBlueprint").PerformClick();
+			INWN2Blueprint cNew = (INWN2Blueprint)View.ActivePalette.Tree.SelectedNodes.Cast<GTLTreeNode>().Single().Tag;
+			Assert.Same(cNew, IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single());
+			return cNew;
+		}
+
+		/// <summary>The labels of the rows the toolset's property grid shows.</summary>
+		private static List<string> Rows()
+		{
+			return Rows(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(IxvaBexMainForm.App.DefaultPropertyGrid, "propertyGrid"));
+		}
+
+		private static List<string> Rows(VisualHint.SmartPropertyGrid.PropertyGrid cGrid)
+		{
+			return Items(cGrid).Select(i => i.Label).ToList();
+		}
+
+		private static IEnumerable<GridItem> Items(VisualHint.SmartPropertyGrid.PropertyGrid cGrid)
+		{
+			GridItem cRoot = ((System.Windows.Forms.PropertyGrid)cGrid.Controls[0]).SelectedGridItem;
+			while (cRoot != null && cRoot.Parent != null)
+			{
+				cRoot = cRoot.Parent;
+			}
+			return cRoot == null ? new GridItem[0] : cRoot.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>());
+		}
+
+		private static IEnumerable<GTLTreeNode> Nodes(GTLTreeNodeCollection cNodes)
+		{
+			return cNodes.Cast<GTLTreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+		}
+
+		private static T Field<T>(object oOwner, string sName)
+		{
+			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
+		}
+
+		private static IEnumerable<T> Find<T>(Control cIn) where T : Control
+		{
+			return cIn.Controls.Cast<Control>().SelectMany(c => (c is T ? new[] { (T)c } : new T[0]).Concat(Find<T>(c)));
+		}
+
+		/// <summary>Runs the step on the toolset's thread without waiting: it opens a modal window.</summary>
+		private void Later(Action cStep)
+		{
+			IxvaBexMainForm.App.BeginInvoke((MethodInvoker)delegate
+			{
+				try { cStep(); }
+				catch (Exception e) { m_cFailure = e; }
+			});
+		}
+
+		/// <summary>Waits, the toolset's thread running meanwhile, until the condition holds there.</summary>
+		private void Until(Func<bool> cHolds)
+		{
+			bool bHolds = false;
+			for (int i = 0; i < 300 && !bHolds; i++)
+			{
+				Thread.Sleep(100);
+				m_cToolset.Run(() => bHolds = cHolds());
+				Assert.Null(m_cFailure);
+			}
+			Assert.True(bHolds, "waited in vain");
+		}
+
+		/// <summary>The grid's row context for an object's property.</summary>
+		private class Context : ITypeDescriptorContext
+		{
+			public Context(object oInstance) { Instance = oInstance; }
+			public object Instance { get; private set; }
+			public IContainer Container { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type cType) { return null; }
+		}
+
+		/// <summary>The grid's editor service: it notes the dialog it is asked to show and cancels it.</summary>
+		private class EditorService : IWindowsFormsEditorService, IServiceProvider
+		{
+			public Form Shown;
+			public object GetService(Type cType) { return cType == typeof(IWindowsFormsEditorService) ? this : null; }
+			public void CloseDropDown() { }
+			public void DropDownControl(Control cControl) { }
+			public DialogResult ShowDialog(Form cDialog)
+			{
+				Shown = cDialog;
+				return DialogResult.Cancel;
+			}
+		}
+	}
+}
