@@ -29,12 +29,18 @@ namespace DaltaVex.UI
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
+            // The dialog InitializeDialog prepares is shown here (Mono's FileNameEditor carries out
+            // no EditValue); a cancelled dialog keeps the existing value.
+            OpenFileDialog cDialog = new OpenFileDialog();
+            InitializeDialog(cDialog);
+            if (cDialog.ShowDialog() != DialogResult.OK)
+                return value;
             // The whole path is lowered so the folder tests ignore case. The returned name is
             // therefore lower case too.
-            string sValueLower = (base.EditValue(context, provider, value) as string).ToLower();
+            string sValueLower = cDialog.FileName.ToLower();
             string sValue = Path.GetFileNameWithoutExtension(sValueLower);
             string sValueDir = Path.GetDirectoryName(sValueLower);
-            string sMyDocsHakDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2\\hak");
+            string sMyDocsHakDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2", "hak");
 
             // The folder must equal one of these strings exactly. A file elsewhere only triggers a
             // warning, and its name is still returned.
