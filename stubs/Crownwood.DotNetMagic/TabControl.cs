@@ -1,4 +1,4 @@
-// Stand-in for the Crownwood.DotNetMagic component library: a tab control that shows one page at a time under a row of tab titles.
+// Stand-in for the Crownwood.DotNetMagic component library: a tab control that shows one page at a time under its tab titles, in as many rows as they take.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -399,30 +399,49 @@ namespace Crownwood.DotNetMagic.Controls
 				Height = PreferredHeight;
 			}
 
-			public int PreferredHeight
+			private int RowHeight
 			{
 				get { return m_cOwner.Font.Height + 8; }
 			}
 
+			/// <summary>As many rows as the titles take: a title that does not fit the width starts a new row.</summary>
+			public int PreferredHeight
+			{
+				get { return m_cOwner.TabPages.Count == 0 ? RowHeight : TabBounds(m_cOwner.TabPages.Count - 1).Bottom; }
+			}
+
 			private Rectangle CloseBox
 			{
-				get { return new Rectangle(Width - Height, 0, Height, Height); }
+				get { return new Rectangle(Width - RowHeight, 0, RowHeight, RowHeight); }
 			}
 
 			private Rectangle TabBounds(int iIndex)
 			{
-				int x = Gap;
+				int x = Gap, y = 2;
+				int iRight = Width - (m_cOwner.ShowClose ? RowHeight : 0);
 				for (int i = 0; i < m_cOwner.TabPages.Count; i++)
 				{
 					TabPage cPage = m_cOwner.TabPages[i];
 					int iWidth = TextRenderer.MeasureText(cPage.Title, m_cOwner.Font).Width + 12;
 					if (cPage.ImageList != null && cPage.ImageIndex >= 0 && cPage.ImageIndex < cPage.ImageList.Images.Count)
 						iWidth += cPage.ImageList.ImageSize.Width + 2;
+					if (x > Gap && x + iWidth > iRight)
+					{
+						x = Gap;
+						y += RowHeight;
+					}
 					if (i == iIndex)
-						return new Rectangle(x, 2, iWidth, Height - 2);
+						return new Rectangle(x, y, iWidth, RowHeight - 2);
 					x += iWidth + Gap;
 				}
 				return Rectangle.Empty;
+			}
+
+			protected override void OnResize(EventArgs e)
+			{
+				base.OnResize(e);
+				if (Height != PreferredHeight)
+					Height = PreferredHeight;
 			}
 
 			private TabPage PageAt(Point cPoint)
