@@ -32,6 +32,8 @@ namespace VisualHint.SmartPropertyGrid
 		private readonly Dictionary<Type, string> m_cFeels = new Dictionary<Type, string>();
 		private bool m_bCorrecting;
 		private object[] m_aoSelected = new object[0];
+		private GridItem m_cRow;
+		private object m_oRowValue;
 
 		public event PropertyChangedEventHandler PropertyChanged;
 		public event SelectedObjectChangedEventHandler SelectedObjectChanged;
@@ -181,7 +183,11 @@ namespace VisualHint.SmartPropertyGrid
 					Refresh();
 				}
 			}
-			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(new PropertyEnumerator(e.ChangedItem, e.OldValue)));
+			// Mono's grid reports the new value as the old one: the value the row held when it was
+			// selected (or last changed) is the old value.
+			object oPrevious = e.ChangedItem == m_cRow ? m_oRowValue : e.OldValue;
+			m_oRowValue = e.ChangedItem.Value;
+			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(new PropertyEnumerator(e.ChangedItem, oPrevious)));
 			// A property marked RefreshProperties.All has every row read again, as the Windows Forms
 			// grid does (Mono's does not).
 			RefreshPropertiesAttribute cRefresh = cDescriptor?.Attributes[typeof(RefreshPropertiesAttribute)] as RefreshPropertiesAttribute;
@@ -193,6 +199,8 @@ namespace VisualHint.SmartPropertyGrid
 		{
 			if (e.NewSelection == null || e.NewSelection.GridItemType != GridItemType.Property)
 				return;
+			m_cRow = e.NewSelection;
+			m_oRowValue = m_cRow.Value;
 			InPlaceCtrlVisible?.Invoke(this, new InPlaceCtrlVisibleEventArgs(new PropertyEnumerator(e.NewSelection, null), m_cGrid.ActiveControl));
 		}
 	}

@@ -172,6 +172,71 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		[Fact]
+		public void ChangeToABlueprintReachesItsPlacedInstancesAsTheChosenModeSays()
+		{
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2GameModule cModule = IxvaBexMainForm.App.Module;
+				NWN2GameArea cArea = new NWN2GameArea();
+				cArea.Size = new System.Drawing.Size(4, 4);
+				cArea.HasTerrain = false;
+				cArea.Interior = true;
+				cArea.Name = "yard";
+				cModule.AddResource(cArea);
+				cArea.InitializeArea("yard", cModule.TempDirectory, cModule.Repository);
+				cArea.SetAreaTypePropertiesToDefault();
+
+				NWN2PlaceableBlueprint cCrate = (NWN2PlaceableBlueprint)CreateNew("buttonPlaceables");
+				INWN2Object cFirst = (INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(cCrate);
+				INWN2Object cSecond = (INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(cCrate);
+				cArea.AddInstance((IxvaBex.NWN2.Data.Instances.INWN2Instance)cFirst);
+				cArea.AddInstance((IxvaBex.NWN2.Data.Instances.INWN2Instance)cSecond);
+				cSecond.Tag = "own_tag";
+				DaltaVex.Utils.BWLanguages.BWLanguage eLanguage = DaltaVex.Utils.BWLanguages.CurrentLanguage;
+
+				Change(cCrate, "buttonOverwrite", "Localized Name", Text("Crate"));
+				Assert.Equal("Crate", cFirst.LocalizedName[eLanguage]);
+				Assert.Equal("Crate", cSecond.LocalizedName[eLanguage]);
+
+				Change(cCrate, "buttonNone", "Tag", "none_tag");
+				Assert.Equal("own_tag", cSecond.Tag);
+				Assert.NotEqual("none_tag", cFirst.Tag);
+
+				// Merge changes only the instances that still hold the blueprint's old value.
+				Change(cCrate, "buttonMerge", "Localized Name", Text("Box"));
+				Assert.Equal("Box", cFirst.LocalizedName[eLanguage]);
+				Assert.Equal("Box", cSecond.LocalizedName[eLanguage]);
+				Change(cCrate, "buttonMerge", "Tag", "merge_tag");
+				Assert.Equal("own_tag", cSecond.Tag);
+				Assert.NotEqual("merge_tag", cFirst.Tag);
+				Field<ButtonItem>(IxvaBexMainForm.App.DefaultPropertyGrid, "buttonNone").StripItem.PerformClick();
+			});
+		}
+
+		private static DaltaVex.Utils.OEIExoLocString Text(string sText)
+		{
+			DaltaVex.Utils.OEIExoLocString cText = new DaltaVex.Utils.OEIExoLocString();
+			cText[DaltaVex.Utils.BWLanguages.CurrentLanguage] = sText;
+			return cText;
+		}
+
+		/// <summary>
+		/// Picks the change mode on the toolset's grid and changes a row of the blueprint it shows,
+		/// as an edit in the row does: the row is selected, then given the value.
+		/// </summary>
+		private static void Change(INWN2Blueprint cBlueprint, string sModeButton, string sRow, object oValue)
+		{
+			NWN2PropertyGrid cGrid = IxvaBexMainForm.App.DefaultPropertyGrid;
+			Field<ButtonItem>(cGrid, sModeButton).StripItem.PerformClick();
+			VisualHint.SmartPropertyGrid.PropertyGrid cRows = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(cGrid, "propertyGrid");
+			GridItem cRow = Items(cRows).Single(i => i.Label == sRow);
+			cRow.Select();
+			cRow.PropertyDescriptor.SetValue(cBlueprint, oValue);
+			typeof(System.Windows.Forms.PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cRows.Controls[0], new object[] { new PropertyValueChangedEventArgs(cRow, oValue) });
+		}
+
 		/// <summary>
 		/// Shows the Blueprints tab, picks a kind by its button and chooses Create Blueprint >
 		/// Create New Blueprint in the kind's list; the new blueprint is the one selected.

@@ -84,14 +84,15 @@ namespace DaltaVex.Utils
 		#region Private Static Helper Methods
 
 		/// <summary>
-		/// Uses a culture-sensitive, case-sensitive comparison of localized names. The first public
-		/// property that matches wins, and null means none matched.
+		/// The property is found by its own name, the name of the property grid's descriptor that
+		/// changed (the grid shows the localized name). The first public property that matches
+		/// wins, and null means none matched.
 		/// </summary>
 		static private System.Reflection.PropertyInfo GetPropertyByLocalizedName( Type cType, string sLocalizedName )
 		{
 			foreach( System.Reflection.PropertyInfo cPropertyInfo in cType.GetProperties() )
 			{
-				if( string.Compare( OEILocalization.RMManager.GetLocalizedPropertyName( cType, cPropertyInfo.Name ), sLocalizedName ) == 0 )
+				if( string.Compare( cPropertyInfo.Name, sLocalizedName ) == 0 )
 				{
 					return cPropertyInfo;
 				}

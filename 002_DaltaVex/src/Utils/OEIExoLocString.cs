@@ -136,6 +136,29 @@ namespace DaltaVex.Utils
 			return cFound ?? new OEIExoLocSubString( eLanguage, BWLanguages.Gender.Male );
 		}
 
+		/// <summary>
+		/// The same talk table reference and the same texts, in the same order: a blueprint's text
+		/// and its instances' copies compare so (the property grid's Merge and Pristine changes).
+		/// </summary>
+		public override bool Equals( object obj )
+		{
+			OEIExoLocString cOther = obj as OEIExoLocString;
+			if( cOther == null || cOther.m_uiStringRef != m_uiStringRef || cOther.m_cStrings.Count != m_cStrings.Count )
+				return false;
+			for( int i = 0; i < m_cStrings.Count; i++ )
+			{
+				OEIExoLocSubString cMine = m_cStrings[i], cTheirs = cOther.m_cStrings[i];
+				if( cMine.Language != cTheirs.Language || cMine.Gender != cTheirs.Gender || cMine.Value != cTheirs.Value )
+					return false;
+			}
+			return true;
+		}
+
+		public override int GetHashCode()
+		{
+			return (int)m_uiStringRef ^ m_cStrings.Count;
+		}
+
 		public object Clone()
 		{
 			OEIExoLocString cClone = new OEIExoLocString();
