@@ -95,6 +95,12 @@ namespace IxvaBex.NWN2.Views
 			m_cFilter.Dock = DockStyle.Top;
 			m_cFilter.FilterChanged += HandleFilterChanged;
 			Controls.Add(m_cFilter);
+
+			// Mono's list begins a label edit as soon as a selected item is pressed, and the edit
+			// box then takes the second click of a double click: no edit begins from a left press,
+			// so the double click opens the area (Rename still edits).
+			listViewAreas.MouseDown += delegate(object oSender, MouseEventArgs eArgs) { listViewAreas.LabelEdit = eArgs.Button != MouseButtons.Left; };
+			listViewAreas.MouseUp += delegate { listViewAreas.LabelEdit = true; };
 		}
 
 		private void HandleFilterChanged(object oSender, EventArgs eArgs)
