@@ -227,13 +227,13 @@ namespace IxvaBex.Tests
 		{
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
 			NWN2GameArea cArea = NewArea("field", false, 1);
-			// The Size property's editor, as the property grid opens it; East Inc adds a row of
+			// The Size property's editor, as the property grid opens it; East + adds a row of
 			// four tiles.
 			Later(() => TypeDescriptor.GetProperties(cArea)["Size"].SetValue(cArea, ((UITypeEditor)TypeDescriptor.GetProperties(cArea)["Size"].GetEditor(typeof(UITypeEditor))).EditValue(new Editing(cArea), new Editing(cArea), cArea.Size)));
 			Form cEditor = WaitFor(f => f is NWN2AreaSizeEditor && f.Visible);
 			m_cToolset.Run(() =>
 			{
-				Button(cEditor, "East Inc").PerformClick();
+				Button(cEditor, "East +").PerformClick();
 				Button(cEditor, "OK").PerformClick();
 			});
 			WaitFor(f => true, () => cArea.Size.Width == 12);
