@@ -129,6 +129,11 @@ namespace IxvaBex.Tests
 				App.Activate();
 				cTree.Focus();
 				Application.DoEvents();
+				// The line's properties pane shown and entered, as a click on it does: the undo history stays the conversation's.
+				Control cNodeGrid = cViewer.Controls.Find("propertyGridNodeProperties", true).Single();
+				((Crownwood.DotNetMagic.Controls.TabPage)cNodeGrid.Parent).Selected = true;
+				Application.DoEvents();
+				typeof(Control).GetMethod("OnEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cNodeGrid, new object[] { EventArgs.Empty });
 				Select(cTree, cAnswer);
 				cViewer.Copy();
 				Select(cTree, cGreeting);

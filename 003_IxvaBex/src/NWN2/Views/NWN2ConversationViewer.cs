@@ -391,6 +391,8 @@ namespace IxvaBex.NWN2.Views
 				m_cConversation.ConnectorAdded += HandleConnectorAddedToConversation;
 				m_cConversation.ConnectorRemoved += HandleConnectorRemovedFromConversation;
 				bIgnoreAnimSelections = false;
+				// The line pane edits the conversation: focusing it keeps the conversation's undo history.
+				propertyGridNodeProperties.UndoObject = m_cConversation;
 			}
 		}
 
