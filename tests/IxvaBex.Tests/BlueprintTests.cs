@@ -140,9 +140,10 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
-		/// The grid under Mono: a category named as one of its rows keeps its rows, and a group
-		/// enabler hides the trap rows until the trap flag is on (the grid hands its converter no
-		/// instance and must read every row again after the flag changes).
+		/// The grid under Mono: a category named as one of its rows keeps its rows, the enablers
+		/// find their property and hide only shown rows, and a group enabler hides the trap rows until the trap flag is on
+		/// (the grid hands its converter no instance and must read every row again after the flag
+		/// changes).
 		/// </summary>
 		[Fact]
 		public void GridShowsEachCategoryAndFollowsTheTrapFlag()
@@ -158,6 +159,17 @@ namespace IxvaBex.Tests
 
 					cGrid.SelectedObjects = new object[] { new PropertyGridSurrogate(new NWN2TreeBlueprint()) };
 					Assert.Contains("Seed", Rows(cGrid));
+
+					// An item's model parts follow its base item's model type (0 here: one part).
+					cGrid.SelectedObjects = new object[] { new PropertyGridSurrogate(new NWN2ItemBlueprint()) };
+					Assert.Contains("Model Part1", Rows(cGrid));
+					Assert.DoesNotContain("Model Part2", Rows(cGrid));
+
+					// A link hides rows the grid never shows (Conditions, Actions) and one it shows.
+					IxvaBex.NWN2.Data.ConversationData.NWN2ConversationConnector cLink = new IxvaBex.NWN2.Data.ConversationData.NWN2ConversationConnector();
+					cLink.Link = true;
+					cGrid.SelectedObjects = new object[] { new PropertyGridSurrogate(cLink) };
+					Assert.DoesNotContain("Camera Info", Rows(cGrid));
 
 					NWN2DoorBlueprint cDoor = new NWN2DoorBlueprint();
 					cGrid.SelectedObjects = new object[] { new PropertyGridSurrogate(cDoor) };

@@ -116,7 +116,9 @@ namespace DaltaVex.Utils
 					foreach( string sIter in cEnabler.PropertiesToEnable )
 					{
 						PropertyDescriptor cDescriptor = cAllPropertiesWithEnablerAttributes.Find( sIter, true );
-						if( cDescriptor != null )
+						// Only a shown row, once: a hidden or twice-listed one would leave too
+						// few places below.
+						if( cDescriptor != null && cAllProperties.Contains( cDescriptor ) && Array.IndexOf( cPropertiesToHide, cDescriptor ) < 0 )
 							cPropertiesToHide[ iIndex++ ] = cDescriptor;
 					}
 				}

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 
 using DaltaVex.IO.TwoDA;
-using DaltaVex.UI;
 using DaltaVex.IO;
 
 namespace DaltaVex.Utils
@@ -53,15 +52,9 @@ namespace DaltaVex.Utils
             if (oInstance == null)
                 return true;
 
-            // The property is found by its localized name. For a surrogate, the wrapped object's
-            // type is used.
-            string enablingPropertyName = OEILocalization.RMManager.GetLocalizedPropertyName(
-                (oInstance is PropertyGridSurrogate && (oInstance as PropertyGridSurrogate).OriginalObject != null) ?
-                (oInstance as PropertyGridSurrogate).OriginalObject.GetType() :
-                oInstance.GetType(), 
-                EnablingProperty);
-
-            PropertyDescriptor prop = cAllProperties.Find( enablingPropertyName, true );
+            // The property is found by its own name, the name of its descriptor (the grid shows
+            // its localized name).
+            PropertyDescriptor prop = cAllProperties.Find( EnablingProperty, true );
 		    if ( prop != null)
 		    {
                 TwoDAReference ov = prop.GetValue(oInstance) as TwoDAReference;
