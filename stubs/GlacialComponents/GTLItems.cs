@@ -60,7 +60,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		public GEmbeddedControlTypes EmbeddedControlType { get; set; } = GEmbeddedControlTypes.None;
 		public GEmbeddedDisplayConditions EmbeddedDisplayConditions { get; set; } = GEmbeddedDisplayConditions.None;
 
-		/// <summary>The control type made for a cell when EmbeddedControlType is Template or EmbeddedControl.</summary>
+		/// <summary>The control type made for a cell where it is given, whatever the EmbeddedControlType.</summary>
 		public Type EmbeddedControlTemplateType { get; set; }
 
 		/// <summary>The list this column belongs to, or null.</summary>

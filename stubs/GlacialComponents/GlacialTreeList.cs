@@ -574,8 +574,11 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			}
 		}
 
+		/// <summary>A column's template type, where one is given, is made whatever its control type.</summary>
 		private Control MakeEmbedded(GTLColumn cColumn)
 		{
+			if (cColumn.EmbeddedControlTemplateType != null)
+				return (Control)Activator.CreateInstance(cColumn.EmbeddedControlTemplateType);
 			switch (cColumn.EmbeddedControlType)
 			{
 				case GEmbeddedControlTypes.TextBox: return new TextBox();
@@ -583,10 +586,8 @@ namespace GlacialComponents.Controls.GlacialTreeList
 				case GEmbeddedControlTypes.NumericUpDown: return new NumericUpDown();
 				case GEmbeddedControlTypes.Button: return new Button();
 				case GEmbeddedControlTypes.DateTimePicker: return new DateTimePicker();
-				case GEmbeddedControlTypes.pECPictureBox:
-					return cColumn.EmbeddedControlTemplateType != null ? (Control)Activator.CreateInstance(cColumn.EmbeddedControlTemplateType) : new PictureBox();
-				default:
-					return cColumn.EmbeddedControlTemplateType != null ? (Control)Activator.CreateInstance(cColumn.EmbeddedControlTemplateType) : new TextBox();
+				case GEmbeddedControlTypes.pECPictureBox: return new PictureBox();
+				default: return new TextBox();
 			}
 		}
 
