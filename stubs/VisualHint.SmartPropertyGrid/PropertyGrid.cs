@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using System.Windows.Forms.PropertyGridInternal;
 
 namespace VisualHint.SmartPropertyGrid
@@ -224,6 +226,11 @@ namespace VisualHint.SmartPropertyGrid
 			Invalidate(true);
 			SelectedObjects = Array.ConvertAll(Shown, o => o);
 		}
+
+		internal void ReportStored(GridItem cItem, object oOldValue)
+		{
+			OnPropertyValueChanged(new PropertyValueChangedEventArgs(cItem, oOldValue));
+		}
 	}
 
 	/// <summary>
@@ -267,12 +274,47 @@ namespace VisualHint.SmartPropertyGrid
 		public override Type ComponentType { get { return Inner.ComponentType; } }
 		public override bool IsReadOnly { get { return Inner.IsReadOnly; } }
 		public override Type PropertyType { get { return Inner.PropertyType; } }
-		public override object GetEditor(Type editorBaseType) { return Inner.GetEditor(editorBaseType); }
+		public override object GetEditor(Type editorBaseType)
+		{
+			object oEditor = Inner.GetEditor(editorBaseType);
+			return oEditor is UITypeEditor ? new ReportingEditor((UITypeEditor)oEditor) : oEditor;
+		}
 		public override bool CanResetValue(object component) { return Inner.CanResetValue(component); }
 		public override object GetValue(object component) { return Inner.GetValue(component); }
 		public override void ResetValue(object component) { Inner.ResetValue(component); }
 		public override void SetValue(object component, object value) { Inner.SetValue(component, value); }
 		public override bool ShouldSerializeValue(object component) { return Inner.ShouldSerializeValue(component); }
+	}
+
+	/// <summary>
+	/// A row's editor. One that stores the new value itself leaves Mono's grid no change to make,
+	/// and it reports none: that change is reported once the edit is over.
+	/// </summary>
+	internal class ReportingEditor : UITypeEditor
+	{
+		private readonly UITypeEditor m_cInner;
+
+		public ReportingEditor(UITypeEditor cInner)
+		{
+			m_cInner = cInner;
+		}
+
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+		{
+			object oResult = m_cInner.EditValue(context, provider, value);
+			GridItem cItem = context as GridItem;
+			Control cGrid = provider?.GetService(typeof(IWindowsFormsEditorService)) as Control;
+			while (cGrid != null && !(cGrid is RowsGrid))
+				cGrid = cGrid.Parent;
+			if (cItem != null && cGrid != null && !ReferenceEquals(oResult, value) && Equals(cItem.Value, oResult))
+				cGrid.BeginInvoke((MethodInvoker)delegate { ((RowsGrid)cGrid).ReportStored(cItem, value); });
+			return oResult;
+		}
+
+		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) { return m_cInner.GetEditStyle(context); }
+		public override bool GetPaintValueSupported(ITypeDescriptorContext context) { return m_cInner.GetPaintValueSupported(context); }
+		public override void PaintValue(PaintValueEventArgs e) { m_cInner.PaintValue(e); }
+		public override bool IsDropDownResizable { get { return m_cInner.IsDropDownResizable; } }
 	}
 
 	/// <summary>A row (property) of the grid, and the way to the next row, its parent and the end.</summary>

@@ -760,8 +760,8 @@ namespace IxvaBex.NWN2.UI
     }
 
     /// <summary>
-    /// Lists *.MOD files under the resource base directory's Modules folder in the "Files" group.
-    /// Its subfolders that contain Module.IFO are listed in the "Directories" group.
+    /// Lists *.mod files under the resource base directory's Modules folder in the "Files" group.
+    /// Its subfolders that contain module.ifo are listed in the "Directories" group.
     /// </summary>
     public class NWN2ModuleListControl : System.Windows.Forms.UserControl
     {
@@ -796,7 +796,7 @@ namespace IxvaBex.NWN2.UI
             
                 // File entries show only the file name, while directory entries show the full
                 // path. GetSelectedModules returns that text unchanged.
-                foreach (string sFileName in System.IO.Directory.GetFiles(System.IO.Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "Modules"), "*.MOD"))
+                foreach (string sFileName in System.IO.Directory.GetFiles(System.IO.Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "Modules"), "*.mod"))
                 {
                     ListViewItem item = new ListViewItem(System.IO.Path.GetFileName(sFileName), listView.Groups["Files"]);
                     listView.Items.Add(item);
@@ -806,7 +806,7 @@ namespace IxvaBex.NWN2.UI
 
                 foreach (string sDirName in cDirectories)
                 {
-                    if (System.IO.File.Exists(System.IO.Path.Combine(sDirName, "Module.IFO")))
+                    if (System.IO.File.Exists(System.IO.Path.Combine(sDirName, "module.ifo")))
                     {
                         ListViewItem item = new ListViewItem(sDirName, listView.Groups["Directories"]);
                         listView.Items.Add(item);
