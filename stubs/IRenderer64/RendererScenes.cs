@@ -273,6 +273,10 @@ namespace IRenderer
 					if (iType == TypeOf("TerrainPick"))
 						cAnswers.Add(new KeyValuePair<int, byte[]>(TypeOf("NMT__OBJECT_PICK_TERRAIN_POINT"), aPoint));
 					break;
+				case "PolygonUpdate":
+					// The new corners are taken; none is refused.
+					cAnswers.Add(Answer("POLYGON_UPDATE_RESULT", 0));
+					break;
 				case "PlaceTile":
 					// The tile under the pointer, inside: scene, found or not, its column and row,
 					// and the point's X and Y. The tile tools and the hook point search read it.
