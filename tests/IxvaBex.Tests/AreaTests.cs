@@ -245,6 +245,21 @@ namespace IxvaBex.Tests
 			Assert.True(sBaked != null && File.Exists(sBaked));
 		}
 
+		[Fact]
+		public void AnAreaFindsTheTerrainFilesBesideItBeforeTheFolderWatcherTellsOfThem()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("dune", false, 0);
+			// Written and looked for in one step on the toolset's thread, which the watcher of the
+			// module's folder waits for: only the file on disk can be found.
+			m_cToolset.Run(() =>
+			{
+				File.WriteAllBytes(Path.Combine(cArea.GameResourceContainer.Repository.DirectoryName, "dune.trx"), new byte[0]);
+				cArea.RefreshTerrainResource();
+				Assert.IsType<DaltaVex.IO.DirectoryResourceEntry>(cArea.TerrainWalkmeshResource);
+			});
+		}
+
 		/// <summary>
 		/// What a property grid hands a value's editor: the object edited, and a service that
 		/// shows the editor's dialog.

@@ -2386,7 +2386,7 @@ namespace IxvaBex.NWN2.Data
                 DirectoryResourceRepository cDirRepo = cRepo as DirectoryResourceRepository;
                 if (cDirRepo != null)
                 {
-                    if (File.Exists(Path.Combine(cDirRepo.DirectoryName, m_cAreaResourceEntry.ResRef.Value + ".TRN")))
+                    if (File.Exists(Path.Combine(cDirRepo.DirectoryName, m_cAreaResourceEntry.ResRef.Value + ".trn")))
                     {
                         m_cTerrainResourceEntry = cDirRepo.CreateResource(new OEIResRef(m_cAreaResourceEntry.ResRef.Value), ObleLorTypes.GetResourceType("TRN"));
                     }
@@ -2407,7 +2407,7 @@ namespace IxvaBex.NWN2.Data
             DirectoryResourceRepository cDirRepo1 = cRepo as DirectoryResourceRepository;
             if (cDirRepo1 != null)
             {
-                if (File.Exists(Path.Combine(cDirRepo1.DirectoryName, m_cAreaResourceEntry.ResRef.Value + ".TRX")))
+                if (File.Exists(Path.Combine(cDirRepo1.DirectoryName, m_cAreaResourceEntry.ResRef.Value + ".trx")))
                 {
                     m_cTerrainWalkmeshResourceEntry = cDirRepo1.CreateResource(new OEIResRef(m_cAreaResourceEntry.ResRef.Value), ObleLorTypes.GetResourceType("TRX"));
                 }
