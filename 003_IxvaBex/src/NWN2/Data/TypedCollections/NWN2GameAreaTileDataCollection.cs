@@ -167,7 +167,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					cTile.TileYPosition = iY;
 					// Each tile gets its own TwoDAReference and copies only the row, so no tile
 					// shares an appearance object with cRef or with another tile.
-					cTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+					cTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 					cTile.Appearance.Row = cRef.Row;
 					cTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
 					cTile.Variation = 0;
@@ -208,7 +208,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					cNewTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
 					cNewTile.TileXPosition = iX;
 					cNewTile.TileYPosition = iY;
-					cNewTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+					cNewTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 					cNewTile.Appearance.Row = cRef.Row;
 					this.Area.Tiles.Add(cNewTile);
 					NWN2GameAreaTileData.AppearanceChanged(cNewTile, true, true);
@@ -253,7 +253,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					{
 						NWN2GameAreaTileData cTile = new NWN2GameAreaTileData(this.Area);
 						cTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
-						cTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+						cTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 						cTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 						
 						this.Add(cTile);
@@ -294,7 +294,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					{
 						NWN2GameAreaTileData cTile = new NWN2GameAreaTileData(this.Area);
 						cTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
-						cTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+						cTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 						cTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 						this.Add(cTile);
 					} 
@@ -327,7 +327,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					{
 						NWN2GameAreaTileData cTile = new NWN2GameAreaTileData(this.Area);
 						cTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
-						cTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+						cTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 						cTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 						this.Add(cTile);
 					} 
@@ -372,7 +372,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					{
 						NWN2GameAreaTileData cTile = new NWN2GameAreaTileData(this.Area);
 						cTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
-						cTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+						cTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 						cTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 						this.Add(cTile);
 					} 
@@ -404,7 +404,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 					{
 						NWN2GameAreaTileData cTile = new NWN2GameAreaTileData(this.Area);
 						cTile.Position = (Vector3Ser)new Vector3(iX * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), iY * NWN2GameAreaTileData.TILE_WIDHT + (NWN2GameAreaTileData.TILE_WIDHT / 2), 0.0f);
-						cTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+						cTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
 						cTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 						this.Add(cTile);
 					} 

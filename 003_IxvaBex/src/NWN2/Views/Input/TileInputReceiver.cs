@@ -230,7 +230,7 @@ namespace IxvaBex.NWN2.Views.Input
                                 cNewTile.TileXPosition = y;
                                 cNewTile.TileYPosition = x;
 
-                                cNewTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+                                cNewTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
                                 cNewTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 
                                 cViewer.Area.Tiles.Add(cNewTile);
@@ -267,7 +267,7 @@ namespace IxvaBex.NWN2.Views.Input
                         cNewTile.TileXPosition = y;
                         cNewTile.TileYPosition = x;
 
-                        cNewTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+                        cNewTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
                         cNewTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 
                         cViewer.Area.Tiles.Add(cNewTile);
@@ -525,7 +525,7 @@ namespace IxvaBex.NWN2.Views.Input
                                         cNewTile.TileXPosition = x2;
                                         cNewTile.TileYPosition = y2;
 
-                                        cNewTile.Appearance = new TwoDAReference("tiles", "STR_REF", true);
+                                        cNewTile.Appearance = new TwoDAReference("tiles", "STRING_REF", true);
                                         cNewTile.Appearance.Row = NWN2GameAreaTileData.ms_cDefaultAppearance.Row;
 
                                         cViewer.Area.Tiles.Add(cNewTile);
