@@ -764,7 +764,8 @@ namespace IxvaBex
 
 		/// <summary>
 		/// The blueprints chosen in the blueprint view become the ghost objects that every area
-		/// viewer paints with. A choice turns on Paint Objects; an empty one turns it off again.
+		/// viewer paints with. A choice turns on Paint Objects (a polygon for a trigger or encounter); an
+		/// empty one turns it off again.
 		/// The mode is set first: a mode change detaches the paint receivers, which drops their
 		/// ghosts.
 		/// </summary>
@@ -773,9 +774,10 @@ namespace IxvaBex
 			object[] aSelection = m_cBlueprintView.Selection;
 			if (aSelection.Length > 0)
 			{
-				NWN2AreaViewer.MouseMode = MouseMode.PaintObjects;
+				// A trigger or encounter is drawn as a polygon, corner by corner.
+				NWN2AreaViewer.MouseMode = aSelection[0] is NWN2TriggerBlueprint || aSelection[0] is NWN2EncounterBlueprint ? MouseMode.PaintPolygon : MouseMode.PaintObjects;
 			}
-			else if (NWN2AreaViewer.MouseMode == MouseMode.PaintObjects)
+			else if (NWN2AreaViewer.MouseMode == MouseMode.PaintObjects || NWN2AreaViewer.MouseMode == MouseMode.PaintPolygon)
 			{
 				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
 			}
