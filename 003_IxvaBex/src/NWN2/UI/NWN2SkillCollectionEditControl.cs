@@ -185,7 +185,7 @@ namespace IxvaBex.NWN2.UI
             gtlColumn1.Name = "ColumnName";
             gtlColumn1.SortType = GlacialComponents.Controls.GTLCommon.SortTypes.None;
             resources.ApplyResources(gtlColumn1, "gtlColumn1");
-            gtlColumn1.Width = 175;
+            gtlColumn1.Width = 120;
             // 
             // gtlColumn2
             // 
