@@ -232,7 +232,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelTypeChest
             // 
             this.labelTypeChest.AutoSize = true;
-            this.labelTypeChest.Location = new System.Drawing.Point(6, 9);
+            this.labelTypeChest.Location = new System.Drawing.Point(6, 7);
             this.labelTypeChest.Name = "labelTypeChest";
             this.labelTypeChest.Size = new System.Drawing.Size(56, 13);
             this.labelTypeChest.TabIndex = 3;
@@ -250,7 +250,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelTypeHelm
             // 
             this.labelTypeHelm.AutoSize = true;
-            this.labelTypeHelm.Location = new System.Drawing.Point(6, 63);
+            this.labelTypeHelm.Location = new System.Drawing.Point(6, 112);
             this.labelTypeHelm.Name = "labelTypeHelm";
             this.labelTypeHelm.Size = new System.Drawing.Size(57, 13);
             this.labelTypeHelm.TabIndex = 3;
@@ -259,7 +259,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelVariationHelm
             // 
             this.labelVariationHelm.AutoSize = true;
-            this.labelVariationHelm.Location = new System.Drawing.Point(6, 88);
+            this.labelVariationHelm.Location = new System.Drawing.Point(6, 139);
             this.labelVariationHelm.Name = "labelVariationHelm";
             this.labelVariationHelm.Size = new System.Drawing.Size(77, 13);
             this.labelVariationHelm.TabIndex = 2;
@@ -268,7 +268,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelTypeBoots
             // 
             this.labelTypeBoots.AutoSize = true;
-            this.labelTypeBoots.Location = new System.Drawing.Point(6, 117);
+            this.labelTypeBoots.Location = new System.Drawing.Point(6, 193);
             this.labelTypeBoots.Name = "labelTypeBoots";
             this.labelTypeBoots.Size = new System.Drawing.Size(60, 13);
             this.labelTypeBoots.TabIndex = 3;
@@ -277,7 +277,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelVariationBoots
             // 
             this.labelVariationBoots.AutoSize = true;
-            this.labelVariationBoots.Location = new System.Drawing.Point(6, 142);
+            this.labelVariationBoots.Location = new System.Drawing.Point(6, 220);
             this.labelVariationBoots.Name = "labelVariationBoots";
             this.labelVariationBoots.Size = new System.Drawing.Size(80, 13);
             this.labelVariationBoots.TabIndex = 2;
@@ -286,7 +286,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelTypeGloves
             // 
             this.labelTypeGloves.AutoSize = true;
-            this.labelTypeGloves.Location = new System.Drawing.Point(6, 171);
+            this.labelTypeGloves.Location = new System.Drawing.Point(6, 274);
             this.labelTypeGloves.Name = "labelTypeGloves";
             this.labelTypeGloves.Size = new System.Drawing.Size(66, 13);
             this.labelTypeGloves.TabIndex = 3;
@@ -295,7 +295,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelVariationGloves
             // 
             this.labelVariationGloves.AutoSize = true;
-            this.labelVariationGloves.Location = new System.Drawing.Point(6, 196);
+            this.labelVariationGloves.Location = new System.Drawing.Point(6, 301);
             this.labelVariationGloves.Name = "labelVariationGloves";
             this.labelVariationGloves.Size = new System.Drawing.Size(86, 13);
             this.labelVariationGloves.TabIndex = 2;
@@ -304,7 +304,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelTypeBelt
             // 
             this.labelTypeBelt.AutoSize = true;
-            this.labelTypeBelt.Location = new System.Drawing.Point(6, 225);
+            this.labelTypeBelt.Location = new System.Drawing.Point(6, 355);
             this.labelTypeBelt.Name = "labelTypeBelt";
             this.labelTypeBelt.Size = new System.Drawing.Size(51, 13);
             this.labelTypeBelt.TabIndex = 3;
@@ -313,7 +313,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelVariationBelt
             // 
             this.labelVariationBelt.AutoSize = true;
-            this.labelVariationBelt.Location = new System.Drawing.Point(6, 250);
+            this.labelVariationBelt.Location = new System.Drawing.Point(6, 382);
             this.labelVariationBelt.Name = "labelVariationBelt";
             this.labelVariationBelt.Size = new System.Drawing.Size(71, 13);
             this.labelVariationBelt.TabIndex = 2;
@@ -322,7 +322,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelTypeCloak
             // 
             this.labelTypeCloak.AutoSize = true;
-            this.labelTypeCloak.Location = new System.Drawing.Point(6, 279);
+            this.labelTypeCloak.Location = new System.Drawing.Point(6, 436);
             this.labelTypeCloak.Name = "labelTypeCloak";
             this.labelTypeCloak.Size = new System.Drawing.Size(60, 13);
             this.labelTypeCloak.TabIndex = 3;
@@ -331,7 +331,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // labelVariationCloak
             // 
             this.labelVariationCloak.AutoSize = true;
-            this.labelVariationCloak.Location = new System.Drawing.Point(6, 304);
+            this.labelVariationCloak.Location = new System.Drawing.Point(6, 463);
             this.labelVariationCloak.Name = "labelVariationCloak";
             this.labelVariationCloak.Size = new System.Drawing.Size(80, 13);
             this.labelVariationCloak.TabIndex = 2;
@@ -339,7 +339,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonBaseTint
             // 
-            this.buttonBaseTint.Location = new System.Drawing.Point(280, 3);
+            this.buttonBaseTint.Location = new System.Drawing.Point(24, 57);
             this.buttonBaseTint.Name = "buttonBaseTint";
             this.buttonBaseTint.Size = new System.Drawing.Size(200, 20);
             this.buttonBaseTint.TabIndex = 4;
@@ -347,7 +347,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonHelmTint
             // 
-            this.buttonHelmTint.Location = new System.Drawing.Point(280, 57);
+            this.buttonHelmTint.Location = new System.Drawing.Point(24, 162);
             this.buttonHelmTint.Name = "buttonHelmTint";
             this.buttonHelmTint.Size = new System.Drawing.Size(200, 20);
             this.buttonHelmTint.TabIndex = 5;
@@ -355,7 +355,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonBootsTint
             // 
-            this.buttonBootsTint.Location = new System.Drawing.Point(280, 111);
+            this.buttonBootsTint.Location = new System.Drawing.Point(24, 243);
             this.buttonBootsTint.Name = "buttonBootsTint";
             this.buttonBootsTint.Size = new System.Drawing.Size(200, 20);
             this.buttonBootsTint.TabIndex = 6;
@@ -363,7 +363,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonGlovesTint
             // 
-            this.buttonGlovesTint.Location = new System.Drawing.Point(280, 165);
+            this.buttonGlovesTint.Location = new System.Drawing.Point(24, 324);
             this.buttonGlovesTint.Name = "buttonGlovesTint";
             this.buttonGlovesTint.Size = new System.Drawing.Size(200, 20);
             this.buttonGlovesTint.TabIndex = 7;
@@ -371,7 +371,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonBeltTint
             // 
-            this.buttonBeltTint.Location = new System.Drawing.Point(280, 219);
+            this.buttonBeltTint.Location = new System.Drawing.Point(24, 405);
             this.buttonBeltTint.Name = "buttonBeltTint";
             this.buttonBeltTint.Size = new System.Drawing.Size(200, 20);
             this.buttonBeltTint.TabIndex = 8;
@@ -379,7 +379,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonCloakTint
             // 
-            this.buttonCloakTint.Location = new System.Drawing.Point(280, 274);
+            this.buttonCloakTint.Location = new System.Drawing.Point(24, 486);
             this.buttonCloakTint.Name = "buttonCloakTint";
             this.buttonCloakTint.Size = new System.Drawing.Size(200, 20);
             this.buttonCloakTint.TabIndex = 9;
@@ -387,7 +387,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // buttonApplyToAll
             // 
-            this.buttonApplyToAll.Location = new System.Drawing.Point(280, 27);
+            this.buttonApplyToAll.Location = new System.Drawing.Point(24, 81);
             this.buttonApplyToAll.Name = "buttonApplyToAll";
             this.buttonApplyToAll.Size = new System.Drawing.Size(150, 20);
             this.buttonApplyToAll.TabIndex = 10;
@@ -397,7 +397,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorTypeChest.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorTypeChest.FormattingEnabled = true;
-            this.comboBoxArmorTypeChest.Location = new System.Drawing.Point(120, 3);
+            this.comboBoxArmorTypeChest.Location = new System.Drawing.Point(100, 3);
             this.comboBoxArmorTypeChest.Name = "comboBoxArmorTypeChest";
             this.comboBoxArmorTypeChest.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorTypeChest.TabIndex = 1;
@@ -407,7 +407,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorVariationChest.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorVariationChest.FormattingEnabled = true;
-            this.comboBoxArmorVariationChest.Location = new System.Drawing.Point(120, 30);
+            this.comboBoxArmorVariationChest.Location = new System.Drawing.Point(100, 30);
             this.comboBoxArmorVariationChest.Name = "comboBoxArmorVariationChest";
             this.comboBoxArmorVariationChest.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorVariationChest.TabIndex = 0;
@@ -417,7 +417,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorTypeHelm.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorTypeHelm.FormattingEnabled = true;
-            this.comboBoxArmorTypeHelm.Location = new System.Drawing.Point(120, 57);
+            this.comboBoxArmorTypeHelm.Location = new System.Drawing.Point(100, 108);
             this.comboBoxArmorTypeHelm.Name = "comboBoxArmorTypeHelm";
             this.comboBoxArmorTypeHelm.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorTypeHelm.TabIndex = 1;
@@ -427,7 +427,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorVariationHelm.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorVariationHelm.FormattingEnabled = true;
-            this.comboBoxArmorVariationHelm.Location = new System.Drawing.Point(120, 84);
+            this.comboBoxArmorVariationHelm.Location = new System.Drawing.Point(100, 135);
             this.comboBoxArmorVariationHelm.Name = "comboBoxArmorVariationHelm";
             this.comboBoxArmorVariationHelm.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorVariationHelm.TabIndex = 0;
@@ -437,7 +437,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorTypeBoots.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorTypeBoots.FormattingEnabled = true;
-            this.comboBoxArmorTypeBoots.Location = new System.Drawing.Point(120, 111);
+            this.comboBoxArmorTypeBoots.Location = new System.Drawing.Point(100, 189);
             this.comboBoxArmorTypeBoots.Name = "comboBoxArmorTypeBoots";
             this.comboBoxArmorTypeBoots.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorTypeBoots.TabIndex = 1;
@@ -447,7 +447,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorVariationBoots.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorVariationBoots.FormattingEnabled = true;
-            this.comboBoxArmorVariationBoots.Location = new System.Drawing.Point(120, 138);
+            this.comboBoxArmorVariationBoots.Location = new System.Drawing.Point(100, 216);
             this.comboBoxArmorVariationBoots.Name = "comboBoxArmorVariationBoots";
             this.comboBoxArmorVariationBoots.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorVariationBoots.TabIndex = 0;
@@ -457,7 +457,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorTypeGloves.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorTypeGloves.FormattingEnabled = true;
-            this.comboBoxArmorTypeGloves.Location = new System.Drawing.Point(120, 165);
+            this.comboBoxArmorTypeGloves.Location = new System.Drawing.Point(100, 270);
             this.comboBoxArmorTypeGloves.Name = "comboBoxArmorTypeGloves";
             this.comboBoxArmorTypeGloves.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorTypeGloves.TabIndex = 1;
@@ -467,7 +467,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorVariationGloves.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorVariationGloves.FormattingEnabled = true;
-            this.comboBoxArmorVariationGloves.Location = new System.Drawing.Point(120, 192);
+            this.comboBoxArmorVariationGloves.Location = new System.Drawing.Point(100, 297);
             this.comboBoxArmorVariationGloves.Name = "comboBoxArmorVariationGloves";
             this.comboBoxArmorVariationGloves.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorVariationGloves.TabIndex = 0;
@@ -477,7 +477,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorTypeBelt.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorTypeBelt.FormattingEnabled = true;
-            this.comboBoxArmorTypeBelt.Location = new System.Drawing.Point(120, 219);
+            this.comboBoxArmorTypeBelt.Location = new System.Drawing.Point(100, 351);
             this.comboBoxArmorTypeBelt.Name = "comboBoxArmorTypeBelt";
             this.comboBoxArmorTypeBelt.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorTypeBelt.TabIndex = 1;
@@ -487,7 +487,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorVariationBelt.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorVariationBelt.FormattingEnabled = true;
-            this.comboBoxArmorVariationBelt.Location = new System.Drawing.Point(120, 246);
+            this.comboBoxArmorVariationBelt.Location = new System.Drawing.Point(100, 378);
             this.comboBoxArmorVariationBelt.Name = "comboBoxArmorVariationBelt";
             this.comboBoxArmorVariationBelt.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorVariationBelt.TabIndex = 0;
@@ -497,7 +497,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorTypeCloak.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorTypeCloak.FormattingEnabled = true;
-            this.comboBoxArmorTypeCloak.Location = new System.Drawing.Point(120, 273);
+            this.comboBoxArmorTypeCloak.Location = new System.Drawing.Point(100, 432);
             this.comboBoxArmorTypeCloak.Name = "comboBoxArmorTypeCloak";
             this.comboBoxArmorTypeCloak.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorTypeCloak.TabIndex = 1;
@@ -507,7 +507,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.comboBoxArmorVariationCloak.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBoxArmorVariationCloak.FormattingEnabled = true;
-            this.comboBoxArmorVariationCloak.Location = new System.Drawing.Point(120, 300);
+            this.comboBoxArmorVariationCloak.Location = new System.Drawing.Point(100, 459);
             this.comboBoxArmorVariationCloak.Name = "comboBoxArmorVariationCloak";
             this.comboBoxArmorVariationCloak.Size = new System.Drawing.Size(121, 21);
             this.comboBoxArmorVariationCloak.TabIndex = 0;
@@ -515,15 +515,15 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // checkBoxHasHelm
             // 
-            this.checkBoxHasHelm.Location = new System.Drawing.Point(255, 57);
+            this.checkBoxHasHelm.Location = new System.Drawing.Point(6, 162);
             this.checkBoxHasHelm.Name = "checkBoxHasHelm";
-            this.checkBoxHasHelm.Size = new System.Drawing.Size(104, 24);
+            this.checkBoxHasHelm.Size = new System.Drawing.Size(16, 20);
             this.checkBoxHasHelm.TabIndex = 11;
             this.checkBoxHasHelm.CheckedChanged += new System.EventHandler(this.checkBoxHasHelm_CheckedChanged);
             // 
             // checkBoxFemale
             // 
-            this.checkBoxFemale.Location = new System.Drawing.Point(4, 325);
+            this.checkBoxFemale.Location = new System.Drawing.Point(4, 513);
             this.checkBoxFemale.Name = "checkBoxFemale";
             this.checkBoxFemale.Size = new System.Drawing.Size(221, 21);
             this.checkBoxFemale.TabIndex = 12;
@@ -532,33 +532,33 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // checkBoxHasBoots
             // 
-            this.checkBoxHasBoots.Location = new System.Drawing.Point(255, 111);
+            this.checkBoxHasBoots.Location = new System.Drawing.Point(6, 243);
             this.checkBoxHasBoots.Name = "checkBoxHasBoots";
-            this.checkBoxHasBoots.Size = new System.Drawing.Size(104, 24);
+            this.checkBoxHasBoots.Size = new System.Drawing.Size(16, 20);
             this.checkBoxHasBoots.TabIndex = 13;
             this.checkBoxHasBoots.CheckedChanged += new System.EventHandler(this.checkBoxHasBoots_CheckedChanged);
             // 
             // checkBoxHasGloves
             // 
-            this.checkBoxHasGloves.Location = new System.Drawing.Point(255, 165);
+            this.checkBoxHasGloves.Location = new System.Drawing.Point(6, 324);
             this.checkBoxHasGloves.Name = "checkBoxHasGloves";
-            this.checkBoxHasGloves.Size = new System.Drawing.Size(104, 24);
+            this.checkBoxHasGloves.Size = new System.Drawing.Size(16, 20);
             this.checkBoxHasGloves.TabIndex = 14;
             this.checkBoxHasGloves.CheckedChanged += new System.EventHandler(this.checkBoxHasGloves_CheckedChanged);
             // 
             // checkBoxHasBelt
             // 
-            this.checkBoxHasBelt.Location = new System.Drawing.Point(255, 219);
+            this.checkBoxHasBelt.Location = new System.Drawing.Point(6, 405);
             this.checkBoxHasBelt.Name = "checkBoxHasBelt";
-            this.checkBoxHasBelt.Size = new System.Drawing.Size(104, 24);
+            this.checkBoxHasBelt.Size = new System.Drawing.Size(16, 20);
             this.checkBoxHasBelt.TabIndex = 15;
             this.checkBoxHasBelt.CheckedChanged += new System.EventHandler(this.checkBoxHasBelt_CheckedChanged);
             // 
             // checkBoxHasCloak
             // 
-            this.checkBoxHasCloak.Location = new System.Drawing.Point(255, 273);
+            this.checkBoxHasCloak.Location = new System.Drawing.Point(6, 486);
             this.checkBoxHasCloak.Name = "checkBoxHasCloak";
-            this.checkBoxHasCloak.Size = new System.Drawing.Size(104, 24);
+            this.checkBoxHasCloak.Size = new System.Drawing.Size(16, 20);
             this.checkBoxHasCloak.TabIndex = 16;
             this.checkBoxHasCloak.CheckedChanged += new System.EventHandler(this.checkBoxHasCloak_CheckedChanged);
             // 
@@ -567,6 +567,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer1.Location = new System.Drawing.Point(0, 0);
             this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
             // 
             // splitContainer1.Panel1
             // 
@@ -576,7 +577,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
             this.splitContainer1.Size = new System.Drawing.Size(430, 490);
-            this.splitContainer1.SplitterDistance = 180;
+            this.splitContainer1.SplitterDistance = 120;
             this.splitContainer1.TabIndex = 3;
             // 
             // splitContainer2
@@ -594,7 +595,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.splitContainer2.Panel2.Controls.Add(this.panelRight);
             this.splitContainer2.Size = new System.Drawing.Size(246, 490);
-            this.splitContainer2.SplitterDistance = 128;
+            this.splitContainer2.SplitterDistance = 200;
             this.splitContainer2.TabIndex = 1;
             // 
             // panelRight
