@@ -389,7 +389,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             this.buttonApplyToAll.Location = new System.Drawing.Point(24, 81);
             this.buttonApplyToAll.Name = "buttonApplyToAll";
-            this.buttonApplyToAll.Size = new System.Drawing.Size(150, 20);
+            this.buttonApplyToAll.Size = new System.Drawing.Size(150, 24);
             this.buttonApplyToAll.TabIndex = 10;
             this.buttonApplyToAll.Text = "Apply To All";
             // 
