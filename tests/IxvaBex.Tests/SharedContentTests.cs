@@ -96,6 +96,8 @@ namespace IxvaBex.Tests
 				Find<Button>(cDialog, "btnSetDefault").PerformClick();
 				Find<Button>(cDialog, "buttonOK").PerformClick();
 				Assert.True(cDialog.IsDisposed);
+				// Written into the module's folder: a module kept in a .mod file asks to be saved.
+				Assert.True(IxvaBexMainForm.App.Module.Dirty);
 
 				DownloadServerList cKept;
 				using (StreamReader cReader = new StreamReader(Path.Combine(IxvaBexMainForm.App.Module.Repository.DirectoryName, "servers.xml")))
@@ -117,7 +119,9 @@ namespace IxvaBex.Tests
 			File.WriteAllText(Path.Combine(sTale, "tale.2da"), "2DA V2.0\n\n   Name\n");
 			NWN2Campaign cCampaign = new NWN2Campaign();
 			NWN2StageServerContentDialog cDialog = null;
+			ContentManager cManager = null;
 			string sModel = null;
+			string sDone = null;
 			m_cToolset.Run(() =>
 			{
 				IxvaBexMainForm.App.DoNewModule(false);
@@ -125,7 +129,7 @@ namespace IxvaBex.Tests
 				cCampaign.Name = "Tale";
 				cCampaign.Repository = new DirectoryResourceRepository(sTale);
 				NWN2CampaignManager.Instance.ActiveCampaign = cCampaign;
-				ContentManager cManager = NewManager("stage-server");
+				cManager = NewManager("stage-server");
 				cManager.InitializeCampaign(cCampaign.Repository);
 				cDialog = Open(new NWN2StageServerContentDialog(cManager, IxvaBexMainForm.App.Module));
 				Find<TextBox>(cDialog, "textStaging").Text = sOut;
@@ -142,9 +146,20 @@ namespace IxvaBex.Tests
 			}
 			m_cToolset.Run(() =>
 			{
-				string sDone = OEILocalization.RMManager.GetString(typeof(NWN2StageServerContentDialog), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_Complete");
+				sDone = OEILocalization.RMManager.GetString(typeof(NWN2StageServerContentDialog), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_Complete");
 				Assert.Equal(sDone, Find<Label>(cDialog, "labelCurrentAction").Text);
 				Assert.True(File.Exists(Path.Combine(sOut, "Modules", IxvaBexMainForm.App.Module.Name, sModel)));
+				// Closed by its window's close button: its handlers stay on the manager, and the
+				// next dialog's staging reaches them.
+				cDialog.Close();
+				cDialog = Open(new NWN2StageServerContentDialog(cManager, IxvaBexMainForm.App.Module));
+				Find<TextBox>(cDialog, "textStaging").Text = sOut;
+				Find<Button>(cDialog, "btnStage").PerformClick();
+			});
+			Wait(cDialog, "m_processThread");
+			m_cToolset.Run(() =>
+			{
+				Assert.Equal(sDone, Find<Label>(cDialog, "labelCurrentAction").Text);
 				Find<Button>(cDialog, "btnClose").PerformClick();
 			});
 			// The campaign's folder goes under its name, wherever the toolset runs.

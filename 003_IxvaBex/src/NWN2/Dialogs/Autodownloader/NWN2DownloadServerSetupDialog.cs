@@ -42,6 +42,9 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 				// Saves only when every cell passes; otherwise the dialog stays open with the
 				// error texts shown.
 				m_manager.SaveServers(IxvaBexMainForm.App.Module.Repository);
+				// The list is written into the module's folder: a module kept in a .mod file keeps
+				// it only when saved, as the other content lists.
+				IxvaBexMainForm.App.Module.Dirty = true;
 				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}

@@ -145,8 +145,10 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 		private void OnContentItemScanning(string sName, DownloadableResource.Status eStatus, bool bBegin)
 		{
 			// BeginInvoke posts the update without blocking, so the worker keeps staging while the
-			// label catches up.
-			if (base.InvokeRequired)
+			// label catches up. A dialog closed by its window's close button keeps this handler on
+			// the manager and has no window left: Windows answers false then, Mono true, and the
+			// call to the missing window would end the toolset.
+			if (base.InvokeRequired && IsHandleCreated)
 			{
 				BeginInvoke(doContentScanning, sName, eStatus, bBegin);
 				return;
