@@ -263,12 +263,11 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			EndUpdate();
 		}
 
-		/// <summary>Widens a column to fit its widest cell text, up to the maximum.</summary>
+		/// <summary>Snaps a column to the maximum width, measuring its cells' text (LastMaxWidth) on the way.</summary>
 		public void SnapColumnToMaxWidth(int iColumn, int nMaxWidth)
 		{
 			if (iColumn < 0 || iColumn >= m_cColumns.Count)
 				return;
-			int nWidth = 0;
 			using (Graphics g = CreateGraphics())
 				foreach (GTLTreeNode cRoot in m_cNodes)
 					foreach (GTLTreeNode cNode in Flatten(cRoot))
@@ -277,9 +276,8 @@ namespace GlacialComponents.Controls.GlacialTreeList
 							GTLSubItem cItem = cNode.SubItems[iColumn];
 							cItem.LastMaxWidth = TextRenderer.MeasureText(g, cItem.Text, cItem.Font ?? cNode.Font ?? Font).Width + 6
 								+ (iColumn == 0 ? TreeIndent(cNode) : 0);
-							nWidth = Math.Max(nWidth, cItem.LastMaxWidth);
 						}
-			m_cColumns[iColumn].Width = Math.Min(nMaxWidth, Math.Max(nWidth, 20));
+			m_cColumns[iColumn].Width = nMaxWidth;
 			Changed(true);
 		}
 		#endregion
