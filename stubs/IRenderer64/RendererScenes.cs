@@ -34,6 +34,7 @@ namespace IRenderer
 			public Vector3 Position;
 			public bool Hidden;
 			public bool Ghost;
+			public bool Locked;
 		}
 
 		private readonly Type m_tMessageTypes;
@@ -42,6 +43,7 @@ namespace IRenderer
 		private readonly Dictionary<int, Window> m_cWindows = new Dictionary<int, Window>();
 		private readonly Dictionary<int, RendererTerrain> m_cGrounds = new Dictionary<int, RendererTerrain>();
 		private readonly Dictionary<int, Thing> m_cThings = new Dictionary<int, Thing>();
+		private readonly Dictionary<int, List<int>> m_cSelections = new Dictionary<int, List<int>>();
 
 		/// <param name="tMessageTypes">the host's message type enum</param>
 		/// <param name="tDisplayTypes">the host's display object type enum</param>
@@ -72,6 +74,7 @@ namespace IRenderer
 				case "RemoveScene":
 					int iRemoved = r.ReadInt32();
 					m_cGrounds.Remove(iRemoved);
+					m_cSelections.Remove(iRemoved);
 					foreach (int iID in new List<int>(m_cThings.Keys))
 						if (m_cThings[iID].Scene == iRemoved)
 							m_cThings.Remove(iID);
@@ -240,11 +243,50 @@ namespace IRenderer
 					bool bTo = r.ReadInt32() == 0;
 					r.ReadInt32();
 					Vector3 vMove = ReadVector(r);
+					// The frame that shows the move follows it, then the acknowledgement: after a
+					// move by an amount it tells where the objects ended up (count, then each one's
+					// ID and place); after a move to a point they stand where the host put them.
+					// Objects locked in place are not moved by an amount.
+					List<KeyValuePair<int, Thing>> cShifted = new List<KeyValuePair<int, Thing>>();
 					foreach (int iID in cIDs)
-						if (m_cThings.ContainsKey(iID))
+						if (m_cThings.ContainsKey(iID) && (bTo || !m_cThings[iID].Locked))
+						{
 							m_cThings[iID].Position = bTo ? vMove : m_cThings[iID].Position + vMove;
-					// The frame that shows the move follows it.
+							if (!bTo)
+								cShifted.Add(new KeyValuePair<int, Thing>(iID, m_cThings[iID]));
+						}
 					cAnswers.Add(Answer("NDMT_FRAME"));
+					cAnswers.Add(Places("MoveObjectsAck", cShifted));
+					break;
+				case "Select":
+					// Count, scene, then the selected objects' IDs.
+					int iSelectedCount = r.ReadInt32();
+					List<int> cSelection = m_cSelections[r.ReadInt32()] = new List<int>();
+					for (int i = 0; i < iSelectedCount; i++)
+						cSelection.Add(r.ReadInt32());
+					break;
+				case "LockProperties":
+					int iLocked = r.ReadInt32();
+					r.ReadInt32();
+					bool bLocked = r.ReadInt32() != 0;
+					Set(iLocked, t => t.Locked = bLocked);
+					break;
+				case "MoveSelection":
+					// The scene's selected objects not locked in place move to the point or by the
+					// amount; the answer tells their new places: count, then each one's ID and place.
+					List<int> cSelectedIDs;
+					m_cSelections.TryGetValue(r.ReadInt32(), out cSelectedIDs);
+					bool bToPoint = r.ReadInt32() == 0;
+					r.ReadInt32();
+					Vector3 vBy = ReadVector(r);
+					List<KeyValuePair<int, Thing>> cSelectionShifted = new List<KeyValuePair<int, Thing>>();
+					foreach (int iID in cSelectedIDs ?? new List<int>())
+						if (m_cThings.ContainsKey(iID) && !m_cThings[iID].Locked)
+						{
+							m_cThings[iID].Position = bToPoint ? vBy : m_cThings[iID].Position + vBy;
+							cSelectionShifted.Add(new KeyValuePair<int, Thing>(iID, m_cThings[iID]));
+						}
+					cAnswers.Add(Places("MoveSelectionAck", cSelectionShifted));
 					break;
 				case "ShowObjects":
 				case "HideObjects":
@@ -471,6 +513,22 @@ namespace IRenderer
 		private KeyValuePair<int, byte[]> Answer(string sType, params int[] aValues)
 		{
 			return new KeyValuePair<int, byte[]>(TypeOf(sType), RendererTerrain.Data(w => Array.ForEach(aValues, w.Write)));
+		}
+
+		/// <summary>
+		/// An answer telling where objects stand: count, then each one's ID and place.
+		/// </summary>
+		private KeyValuePair<int, byte[]> Places(string sType, List<KeyValuePair<int, Thing>> cPlaced)
+		{
+			return new KeyValuePair<int, byte[]>(TypeOf(sType), RendererTerrain.Data(w =>
+			{
+				w.Write(cPlaced.Count);
+				foreach (KeyValuePair<int, Thing> cPair in cPlaced)
+				{
+					w.Write(cPair.Key);
+					WriteVector(w, cPair.Value.Position);
+				}
+			}));
 		}
 
 		private static List<int> ReadIDs(BinaryReader r)

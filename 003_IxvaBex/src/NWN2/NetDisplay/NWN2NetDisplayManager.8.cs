@@ -41,17 +41,13 @@ namespace IxvaBex.NWN2.NetDisplay
 				cAnswers[(int)NetDisplayMessageType.Hello] = (int)NetDisplayMessageType.HelloAck;
 				cAnswers[(int)NetDisplayMessageType.Goodbye] = (int)NetDisplayMessageType.GoodbyeAck;
 				cAnswers[(int)NetDisplayMessageType.Nop] = (int)NetDisplayMessageType.NDMT_FRAME;
-				cAnswers[(int)NetDisplayMessageType.MoveObjects] = (int)NetDisplayMessageType.MoveObjectsAck;
-				cAnswers[(int)NetDisplayMessageType.MoveSelection] = (int)NetDisplayMessageType.MoveSelectionAck;
 				cAnswers[(int)NetDisplayMessageType.TerrainParameters] = (int)NetDisplayMessageType.Terrain;
 
-				// The hello is answered with 0: the renderer started without trouble. A move is
-				// acknowledged with no positions: the stand-in moves nothing itself. A terrain's
-				// parameters are answered with an empty terrain: the stand-in builds none.
+				// The hello is answered with 0: the renderer started without trouble. A terrain's
+				// parameters are answered with an empty terrain: the stand-in builds none. Moves
+				// are answered by the stand-in's scenes, with the places the objects moved to.
 				Dictionary<int, byte[]> cPayloads = new Dictionary<int, byte[]>();
 				cPayloads[(int)NetDisplayMessageType.HelloAck] = BitConverter.GetBytes(0);
-				cPayloads[(int)NetDisplayMessageType.MoveObjectsAck] = new byte[0];
-				cPayloads[(int)NetDisplayMessageType.MoveSelectionAck] = new byte[0];
 				cPayloads[(int)NetDisplayMessageType.Terrain] = new byte[0];
 
 				IRenderer.NetDisplayRenderer cRenderer = new IRenderer.NetDisplayRenderer(cAnswers, cPayloads, typeof(NetDisplayMessageType), typeof(NetDisplayType), typeof(TerrainModificationType));
