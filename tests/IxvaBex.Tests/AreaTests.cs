@@ -140,6 +140,25 @@ namespace IxvaBex.Tests
 				MenuItem("menuButtonSelectionWaypoints").StripItem.PerformClick();
 			});
 			Click(cViewer, 3, 4);
+			// Dragged by the pointer, the selected waypoint moves with it; Undo puts it back.
+			Func<float> fX = () => cArea.Waypoints.Cast<NWN2WaypointInstance>().Single().Position.X;
+			float fBefore = 0;
+			m_cToolset.Run(() => fBefore = fX());
+			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, 3, 4);
+			m_cToolset.Run(() =>
+			{
+				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
+				cPanel.Capture = true;
+				Message cMove = Message.Create(cPanel.Handle, 0x200, IntPtr.Zero, (IntPtr)((cPanel.Height / 2 << 16) | cPanel.Width / 2));
+				cPanel.PreFilterMessage(ref cMove);
+			});
+			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, 2, 4);
+			m_cToolset.Run(() =>
+			{
+				Assert.True(fX() < fBefore);
+				MenuItem("menuEditUndo").StripItem.PerformClick();
+				Assert.Equal(fBefore, fX());
+			});
 			// Copied and pasted, the copy follows the pointer until a click places it.
 			m_cToolset.Run(() =>
 			{
