@@ -477,7 +477,7 @@ namespace IxvaBex.NWN2.UI
 
 		/// <summary>
 		/// Source slots are noted before DoDragDrop, which blocks until the drop or cancel. They
-		/// are emptied afterward whatever effect the drag ended with.
+		/// are emptied afterward only when the drag ended in a move.
 		/// </summary>
 		private void listView_NodeDrag(object o, GlacialComponents.Controls.GlacialTreeList.GTLEventArgs args)
 		{
@@ -499,11 +499,11 @@ namespace IxvaBex.NWN2.UI
 
 				}
 			}
-			this.listView.DoDragDrop( cCollection, DragDropEffects.Copy | DragDropEffects.Move );
-			foreach (int i in aMoveNodes)
-			{
-				Equipment[i].Item = null;
-			}
+			if ( this.listView.DoDragDrop( cCollection, DragDropEffects.Copy | DragDropEffects.Move ) == DragDropEffects.Move )
+				foreach (int i in aMoveNodes)
+				{
+					Equipment[i].Item = null;
+				}
 			UpdateEquipmentList();
 		}
 		/// <summary>
