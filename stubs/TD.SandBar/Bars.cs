@@ -289,7 +289,7 @@ namespace TD.SandBar
 				return;
 			bool bVertical = Dock == DockStyle.Left || Dock == DockStyle.Right;
 			cStrip.Dock = bVertical ? DockStyle.Left : DockStyle.Top;
-			cStrip.LayoutStyle = bVertical ? ToolStripLayoutStyle.VerticalStackWithOverflow : cStrip.CanOverflow ? ToolStripLayoutStyle.HorizontalStackWithOverflow : ToolStripLayoutStyle.Flow;
+			cStrip.LayoutStyle = bVertical ? ToolStripLayoutStyle.VerticalStackWithOverflow : ToolStripLayoutStyle.HorizontalStackWithOverflow;
 		}
 
 		/// <summary>Orders the bars by their dock line: the control docked first sits nearest the form's edge.</summary>
