@@ -35,7 +35,6 @@ namespace IxvaBex.Tests
 	public class AreaTests : IDisposable
 	{
 		private readonly ToolsetFixture m_cToolset;
-		private Exception m_cFailure;
 
 		public AreaTests(ToolsetFixture cToolset)
 		{
@@ -248,19 +247,19 @@ namespace IxvaBex.Tests
 			NWN2GameArea cArea = NewArea("field", false, 1);
 			// The Size property's editor, as the property grid opens it; East + adds a row of
 			// four tiles.
-			Later(() => TypeDescriptor.GetProperties(cArea)["Size"].SetValue(cArea, ((UITypeEditor)TypeDescriptor.GetProperties(cArea)["Size"].GetEditor(typeof(UITypeEditor))).EditValue(new Editing(cArea), new Editing(cArea), cArea.Size)));
-			Form cEditor = WaitFor(f => f is NWN2AreaSizeEditor && f.Visible);
+			m_cToolset.Later(() => TypeDescriptor.GetProperties(cArea)["Size"].SetValue(cArea, ((UITypeEditor)TypeDescriptor.GetProperties(cArea)["Size"].GetEditor(typeof(UITypeEditor))).EditValue(new Editing(cArea), new Editing(cArea), cArea.Size)));
+			Form cEditor = m_cToolset.WaitFor(f => f is NWN2AreaSizeEditor && f.Visible);
 			m_cToolset.Run(() =>
 			{
 				Button(cEditor, "East +").PerformClick();
 				Button(cEditor, "OK").PerformClick();
 			});
-			WaitFor(f => true, () => cArea.Size.Width == 12);
+			m_cToolset.WaitFor(f => true, () => cArea.Size.Width == 12);
 			m_cToolset.Run(() => Assert.Equal(new System.Drawing.Size(12, 8), cArea.Size));
 			// A bake that fails is told in a message box.
 			string sBaked = null;
-			Later(() => { IxvaBexMainForm.App.DoBakeAll(false, false); sBaked = Path.Combine(cArea.GameResourceContainer.Repository.DirectoryName, "field.trx"); });
-			WaitFor(f => true, () => sBaked != null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
+			m_cToolset.Later(() => { IxvaBexMainForm.App.DoBakeAll(false, false); sBaked = Path.Combine(cArea.GameResourceContainer.Repository.DirectoryName, "field.trx"); });
+			m_cToolset.WaitFor(f => true, () => sBaked != null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
 			Assert.True(sBaked != null && File.Exists(sBaked));
 		}
 
@@ -392,8 +391,8 @@ namespace IxvaBex.Tests
 		/// </summary>
 		private NWN2GameArea NewArea(string sName, bool bInterior, int iSizePreset, bool bThenOutside = false)
 		{
-			Later(() => MenuItem("menuFileNewArea").StripItem.PerformClick());
-			Form cWizard = WaitFor(f => f is NWN2NewAreaWizard && f.Visible);
+			m_cToolset.Later(() => MenuItem("menuFileNewArea").StripItem.PerformClick());
+			Form cWizard = m_cToolset.WaitFor(f => f is NWN2NewAreaWizard && f.Visible);
 			m_cToolset.Run(() =>
 			{
 				TextBox cName = Find<TextBox>(cWizard).Single();
@@ -411,7 +410,7 @@ namespace IxvaBex.Tests
 				}
 				Button(cWizard, "Finish").PerformClick();
 			});
-			WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cWizard));
+			m_cToolset.WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cWizard));
 			NWN2GameArea cArea = null;
 			m_cToolset.Run(() => cArea = IxvaBexMainForm.App.Module.Areas[sName]);
 			Assert.NotNull(cArea);
@@ -441,45 +440,6 @@ namespace IxvaBex.Tests
 					yield return cFound;
 				}
 			}
-		}
-
-		/// <summary>
-		/// Runs the step on the toolset's thread without waiting for it: it opens a modal window.
-		/// </summary>
-		private void Later(Action cStep)
-		{
-			IxvaBexMainForm.App.BeginInvoke((MethodInvoker)delegate
-			{
-				try
-				{
-					cStep();
-				}
-				catch (Exception e)
-				{
-					m_cFailure = e;
-				}
-			});
-		}
-
-		private Form WaitFor(Func<Form, bool> cWhich, Func<bool> cDone = null)
-		{
-			for (int i = 0; i < 300; i++)
-			{
-				Form cFound = null;
-				bool bDone = false;
-				m_cToolset.Run(() =>
-				{
-					cFound = Application.OpenForms.Cast<Form>().FirstOrDefault(cWhich);
-					bDone = cDone == null ? cFound != null : cDone();
-				});
-				Assert.Null(m_cFailure);
-				if (bDone)
-				{
-					return cFound;
-				}
-				Thread.Sleep(100);
-			}
-			throw new TimeoutException("the window did not come");
 		}
 	}
 }

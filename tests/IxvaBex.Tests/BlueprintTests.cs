@@ -30,7 +30,6 @@ namespace IxvaBex.Tests
 	public class BlueprintTests
 	{
 		private readonly ToolsetFixture m_cToolset;
-		private Exception m_cFailure;
 
 		public BlueprintTests(ToolsetFixture cToolset)
 		{
@@ -86,7 +85,7 @@ namespace IxvaBex.Tests
 			});
 			// The editor the grid finds for an area's day/night stages.
 			System.Drawing.Design.UITypeEditor cEditor = (System.Drawing.Design.UITypeEditor)TypeDescriptor.GetProperties(typeof(NWN2GameArea))["DayNightStages"].GetEditor(typeof(System.Drawing.Design.UITypeEditor));
-			Later(() => oChosen = cEditor.EditValue(null, null, aoStages));
+			m_cToolset.Later(() => oChosen = cEditor.EditValue(null, null, aoStages));
 			Form cDialog = null;
 			Until(() => (cDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && Find<Button>(f).Any(b => b.Text == "Open"))) != null);
 			m_cToolset.Run(() =>
@@ -303,16 +302,6 @@ namespace IxvaBex.Tests
 			return cIn.Controls.Cast<Control>().SelectMany(c => (c is T ? new[] { (T)c } : new T[0]).Concat(Find<T>(c)));
 		}
 
-		/// <summary>Runs the step on the toolset's thread without waiting: it opens a modal window.</summary>
-		private void Later(Action cStep)
-		{
-			IxvaBexMainForm.App.BeginInvoke((MethodInvoker)delegate
-			{
-				try { cStep(); }
-				catch (Exception e) { m_cFailure = e; }
-			});
-		}
-
 		/// <summary>Waits, the toolset's thread running meanwhile, until the condition holds there.</summary>
 		private void Until(Func<bool> cHolds)
 		{
@@ -321,7 +310,7 @@ namespace IxvaBex.Tests
 			{
 				Thread.Sleep(100);
 				m_cToolset.Run(() => bHolds = cHolds());
-				Assert.Null(m_cFailure);
+				m_cToolset.CheckLater();
 			}
 			Assert.True(bHolds, "waited in vain");
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using IxvaBex;
@@ -21,6 +22,7 @@ namespace IxvaBex.Tests
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "ixvabex-tests-" + Guid.NewGuid().ToString("N"));
 		private readonly Thread m_cThread;
 		private Exception m_cStartFailure;
+		private Exception m_cLaterFailure;
 
 		public ToolsetFixture()
 		{
@@ -96,6 +98,58 @@ namespace IxvaBex.Tests
 			{
 				throw new Exception("failed on the toolset's thread", cFailure);
 			}
+		}
+
+		/// <summary>
+		/// Runs the step on the toolset's thread without waiting for it: it opens a modal window.
+		/// Its failure fails the next CheckLater, which each wait makes.
+		/// </summary>
+		public void Later(Action cStep)
+		{
+			IxvaBexMainForm.App.BeginInvoke((MethodInvoker)delegate
+			{
+				try
+				{
+					cStep();
+				}
+				catch (Exception e)
+				{
+					m_cLaterFailure = e;
+				}
+			});
+		}
+
+		/// <summary>Fails the test, once, with the failure of a step run by Later.</summary>
+		public void CheckLater()
+		{
+			Exception cFailure = m_cLaterFailure;
+			m_cLaterFailure = null;
+			Assert.Null(cFailure);
+		}
+
+		/// <summary>
+		/// Waits, the toolset's thread running meanwhile, for an open window that matches (or until
+		/// cDone holds there), checking every 100 ms, iTries times.
+		/// </summary>
+		public Form WaitFor(Func<Form, bool> cWhich, Func<bool> cDone = null, int iTries = 300)
+		{
+			for (int i = 0; i < iTries; i++)
+			{
+				Form cFound = null;
+				bool bDone = false;
+				Run(() =>
+				{
+					cFound = Application.OpenForms.Cast<Form>().FirstOrDefault(cWhich);
+					bDone = cDone == null ? cFound != null : cDone();
+				});
+				CheckLater();
+				if (bDone)
+				{
+					return cFound;
+				}
+				Thread.Sleep(100);
+			}
+			throw new TimeoutException("the window did not come");
 		}
 
 		public void Dispose()

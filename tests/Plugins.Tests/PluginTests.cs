@@ -26,7 +26,6 @@ namespace IxvaBex.Tests
 	public class PluginTests
 	{
 		private readonly ToolsetFixture m_cToolset;
-		private Exception m_cFailure;
 
 		public PluginTests(ToolsetFixture cToolset)
 		{
@@ -67,8 +66,8 @@ namespace IxvaBex.Tests
 			ClickAndAnswer(cEditor, "buttonSaveCampaign", "OK");
 			// The module's campaign changes: the toolset asks which campaign's content the module
 			// uses (the one just set), then the editor says it is done.
-			Later(() => Click(cEditor, "buttonSetModuleCampaign"));
-			Form cAsked = WaitFor(f => f is ModuleCampaignDialog || f.GetType().Name == "MessageBoxForm");
+			m_cToolset.Later(() => Click(cEditor, "buttonSetModuleCampaign"));
+			Form cAsked = m_cToolset.WaitFor(f => f is ModuleCampaignDialog || f.GetType().Name == "MessageBoxForm", null, 600);
 			if (cAsked is ModuleCampaignDialog)
 			{
 				m_cToolset.Run(() =>
@@ -111,7 +110,7 @@ namespace IxvaBex.Tests
 				Assert.False(Directory.Exists(cCampaign.Repository.DirectoryName));
 				cEditor.Close();
 			});
-			Assert.Null(m_cFailure);
+			m_cToolset.CheckLater();
 		}
 
 		[Fact]
@@ -184,7 +183,7 @@ namespace IxvaBex.Tests
 				});
 			}
 			m_cToolset.Run(() => cEditor.Hide());
-			Assert.Null(m_cFailure);
+			m_cToolset.CheckLater();
 		}
 
 		/// <summary>
@@ -202,8 +201,8 @@ namespace IxvaBex.Tests
 			});
 			Form[] aBefore = null;
 			m_cToolset.Run(() => aBefore = Application.OpenForms.Cast<Form>().ToArray());
-			Later(() => cPlugin.PluginMenuItem.StripItem.PerformClick());
-			return WaitFor(f => !aBefore.Contains(f) && f.Visible && f.Modal == bModal);
+			m_cToolset.Later(() => cPlugin.PluginMenuItem.StripItem.PerformClick());
+			return m_cToolset.WaitFor(f => !aBefore.Contains(f) && f.Visible && f.Modal == bModal, null, 600);
 		}
 
 		/// <summary>
@@ -218,53 +217,14 @@ namespace IxvaBex.Tests
 		{
 			if (cClick != null)
 			{
-				Later(cClick);
+				m_cToolset.Later(cClick);
 			}
-			Form cBox = WaitFor(f => f.GetType().Name == "MessageBoxForm");
+			Form cBox = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm", null, 600);
 			m_cToolset.Run(() => cBox.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == sButton).PerformClick());
-			WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cBox));
+			m_cToolset.WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cBox), 600);
 			// The rest of the click's handler has run once the toolset takes the next step.
 			m_cToolset.Run(() => { });
-			Assert.Null(m_cFailure);
-		}
-
-		/// <summary>
-		/// Runs the step on the toolset's thread without waiting for it: it opens a modal window.
-		/// </summary>
-		private void Later(Action cStep)
-		{
-			IxvaBexMainForm.App.BeginInvoke((MethodInvoker)delegate
-			{
-				try
-				{
-					cStep();
-				}
-				catch (Exception e)
-				{
-					m_cFailure = e;
-				}
-			});
-		}
-
-		private Form WaitFor(Func<Form, bool> cWhich, Func<bool> cDone = null)
-		{
-			for (int i = 0; i < 600; i++)
-			{
-				Form cFound = null;
-				bool bDone = false;
-				m_cToolset.Run(() =>
-				{
-					cFound = Application.OpenForms.Cast<Form>().FirstOrDefault(cWhich);
-					bDone = cDone == null ? cFound != null : cDone();
-				});
-				Assert.Null(m_cFailure);
-				if (bDone)
-				{
-					return cFound;
-				}
-				Thread.Sleep(100);
-			}
-			throw new TimeoutException("the window did not come");
+			m_cToolset.CheckLater();
 		}
 
 		private static void AddModule(Form cEditor, string sModule)
