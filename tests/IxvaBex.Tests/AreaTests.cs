@@ -188,6 +188,47 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void DragSelectionOfALightASoundAndACreatureIsCopiedAndPastedOnceEach()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("camp", false, 1);
+			NWN2AreaViewer cViewer = Viewer();
+			// A light has two display objects and a sound three, all carrying the one instance.
+			Paint(cViewer, new NWN2LightBlueprint(), "lamp", 1, 4);
+			Paint(cViewer, new NWN2SoundBlueprint(), "brook", 2, 3);
+			Paint(cViewer, new NWN2CreatureBlueprint(), "deer", 3, 4);
+			m_cToolset.Run(() =>
+			{
+				NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
+				cViewer.ElectronPanel.MousePanel.Focus();
+			});
+			// Dragged from the top left corner to the bottom right one.
+			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, 0, 1);
+			Thread.Sleep(100);
+			m_cToolset.Run(() =>
+			{
+				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
+				cPanel.Capture = true;
+				Message cMove = Message.Create(cPanel.Handle, 0x200, IntPtr.Zero, (IntPtr)((cPanel.Height * 7 / 8 << 16) | cPanel.Width - 1));
+				cPanel.PreFilterMessage(ref cMove);
+			});
+			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, 4, 7);
+			m_cToolset.Run(() =>
+			{
+				Assert.Equal(3, cViewer.SelectedInstances.Count);
+				MenuItem("menuEditCopy").StripItem.PerformClick();
+				MenuItem("menuEditPaste").StripItem.PerformClick();
+			});
+			Click(cViewer, 2, 6);
+			m_cToolset.Run(() =>
+			{
+				Assert.Equal(2, cArea.Lights.Count);
+				Assert.Equal(2, cArea.Sounds.Count);
+				Assert.Equal(2, cArea.Creatures.Count);
+			});
+		}
+
+		[Fact]
 		public void ElevationBrushRaisesTheGroundKeptInTheSavedArea()
 		{
 			string sMod = Path.Combine(m_cToolset.Folder("areas"), "raised.mod");

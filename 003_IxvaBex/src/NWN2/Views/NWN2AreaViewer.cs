@@ -196,7 +196,7 @@ namespace IxvaBex.NWN2.Views
 				NWN2InstanceCollection cResult = new NWN2InstanceCollection();
 				for( int i = 0; i < electronPanel1.NDWindow.Scene.Selection.Count; ++ i )
 				{
-					if( electronPanel1.NDWindow.Scene.Selection[i].Tag is INWN2Instance )
+					if( electronPanel1.NDWindow.Scene.Selection[i].Tag is INWN2Instance && !cResult.Contains(electronPanel1.NDWindow.Scene.Selection[i].Tag as INWN2Instance) )
 					{
 						cResult.Add(electronPanel1.NDWindow.Scene.Selection[i].Tag as INWN2Instance);
 					}
@@ -1359,17 +1359,19 @@ namespace IxvaBex.NWN2.Views
 				}
 			}
 
-			// Counting first lets the array be sized exactly to the instances in the selection.
+			// Counting first sizes the array for every display object of an instance; an instance
+			// with more than one (a light, a sound) is put in once, and the array cut to those.
 			INWN2Instance[] aoSelection = new INWN2Instance[iCount];
 
 			int iSelCount = 0;
 			for (int i = 0; i < electronPanel1.NDWindow.Scene.Selection.Count; ++i)
 			{
-				if (electronPanel1.NDWindow.Scene.Selection[i].Tag is INWN2Instance)
+				if (electronPanel1.NDWindow.Scene.Selection[i].Tag is INWN2Instance && Array.IndexOf(aoSelection, electronPanel1.NDWindow.Scene.Selection[i].Tag) < 0)
 				{
 					aoSelection[iSelCount++] = electronPanel1.NDWindow.Scene.Selection[i].Tag as INWN2Instance;
 				}
 			}
+			Array.Resize(ref aoSelection, iSelCount);
 
 			IxvaBexMainForm.App.AreaContents.SelectInstances(aoSelection);
 		}
