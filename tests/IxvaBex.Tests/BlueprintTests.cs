@@ -71,6 +71,38 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void FileOpenListsTheOpenedModulesBlueprintsOfTheKindOnShow()
+		{
+			string sMod = Path.Combine(m_cToolset.Folder("blueprints"), "opened.mod");
+			GlacialTreeList cList = null;
+			bool bOffItsThread = false;
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				((NWN2CreatureBlueprint)CreateNew("buttonCreatures")).Tag = "opened_tag";
+				IxvaBexMainForm.App.Module.ChangeToFileAndSave(sMod);
+				IxvaBexMainForm.App.DoNewModule(false);
+				// The list on show is painted by the window thread while the module opens: it
+				// may change on that thread only.
+				cList = View.ActivePalette.Tree;
+				cList.Invalidated += (s, e) => bOffItsThread |= cList.InvokeRequired;
+			});
+			m_cToolset.Later(() => Field<MenuButtonItem>(IxvaBexMainForm.App, "menuFileOpen").StripItem.PerformClick());
+			Form cDialog = m_cToolset.WaitFor(f => f.Visible && Find<Button>(f).Any(b => b.Text == "Open"));
+			m_cToolset.Run(() =>
+			{
+				Find<ComboBox>(cDialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sMod;
+				Find<Button>(cDialog).Single(b => b.Text == "Open").PerformClick();
+			});
+			m_cToolset.WaitFor(f => true, () => IxvaBexMainForm.App.Module.Name == "opened" && !Application.OpenForms.Cast<Form>().Any(f => f is DaltaVex.UI.ThreadedProgressDialog));
+			m_cToolset.Run(() =>
+			{
+				Assert.False(bOffItsThread);
+				Assert.Contains(Nodes(cList.Nodes), n => n.Tag is NWN2CreatureBlueprint && ((NWN2CreatureBlueprint)n.Tag).Tag == "opened_tag");
+			});
+		}
+
+		[Fact]
 		public void EditorsOfTheGridOpenAndChangeTheirValue()
 		{
 			string sSet = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "IxvaBex", "LightingPresets", "Default.DayNightSet");

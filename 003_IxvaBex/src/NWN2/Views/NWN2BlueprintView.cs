@@ -164,10 +164,11 @@ namespace IxvaBex.NWN2.Views
 					m_cModule = value;
 					AddHandlers(m_cModule);
 					// Only the module flag is cleared, so the ResetContents below reloads the
-					// module set and leaves global and campaign entries as they are.
+					// module set and leaves global and campaign entries as they are. It fills the
+					// palettes on their own thread: a module is opened on a worker thread.
 					m_bLoadedModuleBlueprints = false;
 
-					ResetContents();
+					Invoke(new MethodInvoker(ResetContents));
 				}
 			}
 		}
