@@ -449,8 +449,13 @@ namespace Crownwood.DotNetMagic.Docking
 			if (e.CloseReason != CloseReason.UserClosing)
 				return;
 			e.Cancel = true;
-			foreach (Content cContent in Window.Held.Where(c => c.Shown).ToList())
-				m_cManager.HideContent(cContent);
+			// Hidden after the click on the title bar's X is handled: a window that closes on hide
+			// is disposed, and Mono's title buttons go on using it.
+			BeginInvoke((Action)(() =>
+			{
+				foreach (Content cContent in Window.Held.Where(c => c.Shown).ToList())
+					m_cManager.HideContent(cContent);
+			}));
 		}
 	}
 
