@@ -438,7 +438,13 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		private int TreeIndent(GTLTreeNode cNode)
 		{
 			int nLevel = cNode.Level + (ShowRootLines ? 1 : 0);
-			return nLevel * Indent + (ShowPlusMinus ? 0 : 0);
+			return nLevel * (Indent + PlusMinusWidth);
+		}
+
+		/// <summary>The room a level gives its plus/minus box, beside the Indent.</summary>
+		private int PlusMinusWidth
+		{
+			get { return ShowPlusMinus ? PlusMinusSize + 7 : 0; }
 		}
 
 		/// <summary>The left edge and width of each column on screen, the last one stretched when SnapLastColumn.</summary>
@@ -703,7 +709,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			if (cAt.Column == 0 || (cAt.Column < 0 && acColumns.Length == 0))
 			{
 				int nLeft = (acColumns.Length > 0 ? acColumns[0].X : 0) + TreeIndent(cNode);
-				if (ShowPlusMinus && cNode.Nodes.Count > 0 && e.X >= nLeft - Indent && e.X < nLeft)
+				if (ShowPlusMinus && cNode.Nodes.Count > 0 && e.X >= nLeft - PlusMinusWidth && e.X < nLeft)
 				{
 					cNode.Toggle();
 					return;
@@ -766,14 +772,32 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		}
 
 		/// <summary>The key state a drag reports holds the mouse buttons held (1 left, 2 right, 16
-		/// middle), as the drag's handlers read them: under Mono it holds none.</summary>
-		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		/// middle), as the drag's handlers read them, on its source and drop side: under Mono it holds none.</summary>
+		private static int HeldButtons()
 		{
 			MouseButtons eHeld = MouseButtons;
-			int nButtons = ((eHeld & MouseButtons.Left) != 0 ? 1 : 0) | ((eHeld & MouseButtons.Right) != 0 ? 2 : 0) | ((eHeld & MouseButtons.Middle) != 0 ? 16 : 0);
-			QueryContinueDragEventArgs cHeld = new QueryContinueDragEventArgs(e.KeyState | nButtons, e.EscapePressed, e.Action);
+			return ((eHeld & MouseButtons.Left) != 0 ? 1 : 0) | ((eHeld & MouseButtons.Right) != 0 ? 2 : 0) | ((eHeld & MouseButtons.Middle) != 0 ? 16 : 0);
+		}
+
+		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		{
+			QueryContinueDragEventArgs cHeld = new QueryContinueDragEventArgs(e.KeyState | HeldButtons(), e.EscapePressed, e.Action);
 			base.OnQueryContinueDrag(cHeld);
 			e.Action = cHeld.Action;
+		}
+
+		protected override void OnDragEnter(DragEventArgs e)
+		{
+			DragEventArgs cHeld = new DragEventArgs(e.Data, e.KeyState | HeldButtons(), e.X, e.Y, e.AllowedEffect, e.Effect);
+			base.OnDragEnter(cHeld);
+			e.Effect = cHeld.Effect;
+		}
+
+		protected override void OnDragOver(DragEventArgs e)
+		{
+			DragEventArgs cHeld = new DragEventArgs(e.Data, e.KeyState | HeldButtons(), e.X, e.Y, e.AllowedEffect, e.Effect);
+			base.OnDragOver(cHeld);
+			e.Effect = cHeld.Effect;
 		}
 
 		/// <summary>A drop that the DragOver handlers refused (effect None) is not reported, as on
@@ -973,7 +997,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 					nLeft += TreeIndent(cNode);
 					if (ShowPlusMinus && cNode.Nodes.Count > 0 && (ShowRootLines || cNode.Level > 0))
 					{
-						Rectangle cBox = new Rectangle(nLeft - Indent + (Indent - PlusMinusSize) / 2 - 2, cCell.Y + (cCell.Height - PlusMinusSize) / 2, PlusMinusSize - 1, PlusMinusSize - 1);
+						Rectangle cBox = new Rectangle(nLeft - PlusMinusWidth + (PlusMinusWidth - PlusMinusSize) / 2 - 2, cCell.Y + (cCell.Height - PlusMinusSize) / 2, PlusMinusSize - 1, PlusMinusSize - 1);
 						g.FillRectangle(SystemBrushes.Window, cBox);
 						g.DrawRectangle(SystemPens.ControlDark, cBox);
 						int nMid = cBox.Y + cBox.Height / 2;
