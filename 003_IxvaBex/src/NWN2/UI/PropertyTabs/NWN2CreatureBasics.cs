@@ -207,6 +207,10 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			// The page is enabled only while exactly one creature template is selected and the
 			// data has loaded.
 			SetEnabledState( m_bIsTabVisible );
+			// The sliders' ValueChanged handlers are off while the controls are refilled, so the
+			// value labels are set here from the sliders as they now stand.
+			labelEvilGoodValue.Text = sliderAlignmentEvilGood.Value.ToString();
+			labelChaoticLawfulValue.Text = sliderAlignmentChaoticLawful.Value.ToString();
 		}
 
 		private void UpdateFromNone()
