@@ -48,6 +48,33 @@ namespace DaltaVex.Tests
 		}
 
 		[Fact]
+		public void WatchedFolderNamedWithBackslashSeesFilesWrittenAndRemoved()
+		{
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				// The toolset names its user folders with a backslash ("Neverwinter Nights 2\modules").
+				Directory.CreateDirectory( cFolder.File( "modules" ) );
+				DirectoryResourceRepository cRepository = new DirectoryResourceRepository( cFolder.Path + "\\modules" );
+				try
+				{
+					string sFile = Path.Combine( cFolder.File( "modules" ), "added.nss" );
+					OEIResRef cName = new OEIResRef( "added" );
+					ushort usType = ObleLorTypes.GetResourceType( "NSS" );
+					File.WriteAllBytes( sFile, new byte[] { 1 } );
+					for( int i = 0; i < 50 && cRepository.FindResource( cName, usType ) == null; i++ ) System.Threading.Thread.Sleep( 100 );
+					Assert.NotNull( cRepository.FindResource( cName, usType ) );
+					File.Delete( sFile );
+					for( int i = 0; i < 50 && cRepository.FindResource( cName, usType ) != null; i++ ) System.Threading.Thread.Sleep( 100 );
+					Assert.Null( cRepository.FindResource( cName, usType ) );
+				}
+				finally
+				{
+					cRepository.Dispose();
+				}
+			}
+		}
+
+		[Fact]
 		public void ResourceFoundInERFRepository()
 		{
 			ResourceManager cManager = ToolsetResourceManager.Get();

@@ -21,8 +21,10 @@ namespace DaltaVex.IO
             {
                 m_sDirectoryName = value;
                 // Setting Path on the watcher throws ArgumentException for a folder that does not
-                // exist, so this setter fails before the name is used elsewhere.
-                m_cWatcher.Path = DirectoryName;
+                // exist, so this setter fails before the name is used elsewhere. The full path has
+                // the platform's separators: under Mono a watcher on a path with a backslash gets no
+                // events, though file operations on that path work.
+                m_cWatcher.Path = Path.GetFullPath(DirectoryName);
             }
         }
 
@@ -41,7 +43,6 @@ namespace DaltaVex.IO
             // steps is not seen.
             PopulateRepository();
 
-            m_cWatcher.Path = DirectoryName;
             m_cWatcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite;
             m_cWatcher.Created += new FileSystemEventHandler(HandleFileWatcherCreatedEvent);
             m_cWatcher.Deleted += new FileSystemEventHandler(HandleFileWatcherDeletedEvent);
