@@ -10,7 +10,8 @@ namespace IxvaBex.NWN2.Rules
 	/// Holds what the toolset gives it and invents no game data. Native objects are entries of a table keyed by their
 	/// handles; handle zero holds the library's globals. A field, or a SetX/GetX pair, stores its value in its object's
 	/// entry and reads it back; a member object or a returned reference is an entry of its own, made on first use; a
-	/// value returned by copy is a new entry; any other call answers its type's default.
+	/// value returned by copy is a new entry; the rules' classes and spells are the rows of the game's classes and spells
+	/// tables (a class casts spells, and memorizes them, where its row says 1); any other call answers its type's default.
 	/// </summary>
 	public static class NWN2RulesLibPINVOKE
 	{
@@ -84,6 +85,44 @@ namespace IxvaBex.NWN2.Rules
 					fields[key] = child = New();
 				return (IntPtr)child;
 			}
+		}
+
+		/// <summary>
+		/// The object for a row of a game table (a class, a spell), made on first use with the values that row gives.
+		/// </summary>
+		private static IntPtr Row(IntPtr handle, string name, int row, Action<IntPtr> fill)
+		{
+			lock (objects)
+			{
+				bool made = objects.TryGetValue(handle, out var fields) && !fields.ContainsKey("&" + Key(name, new object[] { row }));
+				IntPtr child = Child(handle, name, row);
+				if (made)
+					fill(child);
+				return child;
+			}
+		}
+
+		/// <summary>
+		/// The game's 2DA tables, which the native library reads through the toolset's resource manager: here the
+		/// toolset's own table manager (DaltaVex's TwoDAManager, found at run time, as DaltaVex references this library).
+		/// </summary>
+		private static object Table(string table)
+		{
+			Type manager = Type.GetType("DaltaVex.IO.TwoDA.TwoDAManager, DaltaVex");
+			return manager?.GetMethod("Get", new[] { typeof(string) }).Invoke(manager.GetField("Instance").GetValue(null), new object[] { table });
+		}
+
+		private static int Rows(string table)
+		{
+			object file = Table(table);
+			return file == null ? 0 : (int)file.GetType().GetProperty("RowCount").GetValue(file);
+		}
+
+		private static string Cell(string table, string column, int row)
+		{
+			object file = Table(table);
+			object cells = file?.GetType().GetProperty("Item", new[] { typeof(string) }).GetValue(file, new object[] { column });
+			return (string)cells?.GetType().GetProperty("Item", new[] { typeof(int) }).GetValue(cells, new object[] { row });
 		}
 
 		public static void delete_C2DA(HandleRef a) => Delete(a);
@@ -802,9 +841,9 @@ namespace IxvaBex.NWN2.Rules
 		public static IntPtr CNWRules_GetBaseItem(HandleRef a, int b) => IntPtr.Zero;
 		public static IntPtr CNWRules_GetArmorRulesStats(HandleRef a, int b) => IntPtr.Zero;
 		public static uint CNWRules_GetExperienceLevel(HandleRef a, byte b) => default;
-		public static IntPtr CNWRules_GetSpell(HandleRef a, uint b) => IntPtr.Zero;
+		public static IntPtr CNWRules_GetSpell(HandleRef a, uint b) => b < Rows("spells") ? Row(a.Handle, "CNWRules_GetSpell", (int)b, s => Put(s, "CNWSpell_IsValid", 1)) : IntPtr.Zero;
 		public static IntPtr CNWRules_GetSpellFromMetaType(HandleRef a, int b) => IntPtr.Zero;
-		public static int CNWRules_GetNumSpells(HandleRef a) => default;
+		public static int CNWRules_GetNumSpells(HandleRef a) => Rows("spells");
 		public static void CNWRules_SortSpells(HandleRef a) { }
 		public static ushort CNWRules_GetSortedSpellID(HandleRef a, int b) => default;
 		public static int CNWRules_GetNumSortedSpellIDs(HandleRef a) => default;
@@ -826,8 +865,13 @@ namespace IxvaBex.NWN2.Rules
 		public static int CNWRules_CompareSpellInnateLevel(HandleRef a, ushort b, ushort c) => default;
 		public static void CNWRules_CacheDifficultySettingFromServer(HandleRef a, int b) { }
 		public static int CNWRules_GetCacheDifficultySettingFromServer(HandleRef a) => default;
-		public static byte CNWRules_GetNumClasses(HandleRef a) => default;
-		public static IntPtr CNWRules_GetClass(HandleRef a, byte b) => IntPtr.Zero;
+		public static byte CNWRules_GetNumClasses(HandleRef a) => (byte)Rows("classes");
+		public static IntPtr CNWRules_GetClass(HandleRef a, byte b) => b < Rows("classes") ? Row(a.Handle, "CNWRules_GetClass", b, c =>
+		{
+			Put(c, "CNWClass_ClassID", (int)b);
+			Put(c, "CNWClass_IsSpellCasterClass", Cell("classes", "SpellCaster", b) == "1" ? 1 : 0);
+			Put(c, "CNWClass_HasMemorizedSpells", Cell("classes", "MemorizesSpells", b) == "1" ? 1 : 0);
+		}) : IntPtr.Zero;
 		public static byte CNWRules_GetNumRaces(HandleRef a) => default;
 		public static IntPtr CNWRules_GetRace(HandleRef a, ushort b) => IntPtr.Zero;
 		public static byte CNWRules_GetNumSubRaces(HandleRef a) => default;
@@ -999,7 +1043,7 @@ namespace IxvaBex.NWN2.Rules
 		public static void CNWSkillMounted_SetHeartiness(HandleRef a, int b) => Put(a.Handle, "CNWSkillMounted_Heartiness", b);
 		public static void delete_CNWSpell(HandleRef a) => Delete(a);
 		public static IntPtr new_CNWSpell(HandleRef a) => New();
-		public static int CNWSpell_IsValid(HandleRef a) => default;
+		public static int CNWSpell_IsValid(HandleRef a) => Get<int>(a.Handle, "CNWSpell_IsValid");
 		public static void CNWSpell_Invalidate(HandleRef a) { }
 		public static int CNWSpell_IsMissing(HandleRef a) => default;
 		public static void CNWSpell_SetMissing(HandleRef a) { }
@@ -1241,8 +1285,8 @@ namespace IxvaBex.NWN2.Rules
 		public static int CNWClass_IsSkillClassSkill(HandleRef a, ushort b) => default;
 		public static int CNWClass_IsPlayerClass(HandleRef a) => default;
 		public static void CNWClass_SetIsPlayerClass(HandleRef a, int b) { }
-		public static int CNWClass_IsSpellCasterClass(HandleRef a) => default;
-		public static void CNWClass_SetIsSpellCasterClass(HandleRef a, int b) { }
+		public static int CNWClass_IsSpellCasterClass(HandleRef a) => Get<int>(a.Handle, "CNWClass_IsSpellCasterClass");
+		public static void CNWClass_SetIsSpellCasterClass(HandleRef a, int b) => Put(a.Handle, "CNWClass_IsSpellCasterClass", b);
 		public static byte CNWClass_GetClassAlignRestrictions(HandleRef a) => Get<byte>(a.Handle, "CNWClass_ClassAlignRestrictions");
 		public static void CNWClass_SetClassAlignRestrictions(HandleRef a, byte b) => Put(a.Handle, "CNWClass_ClassAlignRestrictions", b);
 		public static byte CNWClass_GetClassAlignRestrictionType(HandleRef a) => Get<byte>(a.Handle, "CNWClass_ClassAlignRestrictionType");
@@ -1408,11 +1452,11 @@ namespace IxvaBex.NWN2.Rules
 		public static uint FAMILIAR_LOSE_POSSESSION_WARNING_TIME_get() => default;
 		public static int REPUTATION_BUMP_THRESHOLD_get() => default;
 		public static int CBKGD_NUM_ORPREREQCLASSES_get() => default;
-		public static int TRUE_get() => default;
+		public static int TRUE_get() => 1;
 		public static int FALSE_get() => default;
-		public static int CNUMMULTICLASS_get() => default;
-		public static int CNWSPELL_NUM_LEVELS_get() => default;
-		public static int SPELL_NUMBER_OF_LEVELS_get() => default;
+		public static int CNUMMULTICLASS_get() => 4;
+		public static int CNWSPELL_NUM_LEVELS_get() => 10;
+		public static int SPELL_NUMBER_OF_LEVELS_get() => 10;
 		public static int NWCREATURE_SIZE_MEDIUM_get() => default;
 		public static int CRULES_ARMOR_CLASS_BASE_get() => default;
 		public static short DMGREDUCTION_FLAG_USES_OR_LOGIC_get() => default;

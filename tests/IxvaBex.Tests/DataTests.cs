@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DaltaVex.IO;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data;
@@ -10,6 +12,8 @@ using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Data.ConversationData;
 using IxvaBex.NWN2.Data.Journal;
 using IxvaBex.NWN2.Data.Templates;
+using IxvaBex.NWN2.UI.PropertyTabs;
+using GlacialComponents.Controls.GlacialTreeList;
 using Xunit;
 
 namespace IxvaBex.Tests
@@ -211,6 +215,99 @@ namespace IxvaBex.Tests
 				Assert.True(cLoadedCategory.Entries[1].Endpoint);
 				Assert.Same(cLoaded, cLoadedCategory.Journal);
 			});
+		}
+
+		[Fact]
+		public void SpellsAddedAndMemorizedOnTheSpellsPageAreKeptWithTheModule()
+		{
+			string sMod = Path.Combine(m_cToolset.Folder("spells"), "spells.mod");
+			m_cToolset.Run(() =>
+			{
+				NWN2CreatureSpellsPage cPage = ShowPage<NWN2CreatureSpellsPage>(NewCaster());
+				Add(cPage, "Second");
+				GTLTreeNode cKnown = Field<GlacialTreeList>(cPage, "treeListKnownSpells").Nodes[0];
+				cKnown.Selected = true;
+				((NumericUpDown)cKnown.SubItems[0].Control).Value = 2;
+
+				NWN2ClassInfo cKept = SavedAndOpened(sMod).Classes[0];
+				Assert.Equal(new[] { 1 }, cKept.KnownSpells[0].Cast<NWN2SpellInfo>().Select(c => c.Spell.Row));
+				Assert.Equal(new[] { 1, 1 }, cKept.MemorizedSpells[0].Cast<NWN2SpellInfo>().Select(c => c.Spell.Row));
+			});
+		}
+
+		[Fact]
+		public void SpecialAbilitiesAddedEditedAndRemovedOnTheirPageAreKeptWithTheModule()
+		{
+			string sMod = Path.Combine(m_cToolset.Folder("abilities"), "abilities.mod");
+			m_cToolset.Run(() =>
+			{
+				NWN2CreatureSpecialAbilitiesPage cPage = ShowPage<NWN2CreatureSpecialAbilitiesPage>(NewCaster());
+				Add(cPage, "First");
+				Add(cPage, "Second");
+				GTLTreeNode[] acKnown = Field<GlacialTreeList>(cPage, "treeListKnownSpells").Nodes.Cast<GTLTreeNode>().ToArray();
+				((NumericUpDown)acKnown[0].SubItems[0].Control).Value = 2;
+				// CasterLevel edited in the ability's grid, as the grid does it: the value set, then the change told.
+				acKnown[0].Selected = true;
+				PropertyGrid cGrid = Field<PropertyGrid>(cPage, "propertyGridSpell");
+				GridItem cRow = cGrid.SelectedGridItem.Parent.Parent.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Single(i => i.Label == "CasterLevel");
+				cRow.PropertyDescriptor.SetValue(acKnown[0].Tag, (byte)5);
+				typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cGrid, new object[] { new PropertyValueChangedEventArgs(cRow, (byte)0) });
+				acKnown[0].Selected = false;
+				acKnown[1].Selected = true;
+				Field<Button>(cPage, "buttonRemove").PerformClick();
+
+				NWN2CreatureTemplate cKept = SavedAndOpened(sMod);
+				Assert.Equal(new[] { "0 5", "0 5" }, cKept.SpecialAbilities.Cast<NWN2SpecialAbilityInfo>().Select(c => c.Spell.Row + " " + c.CasterLevel));
+			});
+		}
+
+		/// <summary>A creature blueprint of the new module whose class casts spells.</summary>
+		private static NWN2CreatureBlueprint NewCaster()
+		{
+			IxvaBexMainForm.App.DoNewModule(false);
+			NWN2GameModule cModule = IxvaBexMainForm.App.Module;
+			NWN2CreatureBlueprint cCreature = new NWN2CreatureBlueprint();
+			cCreature.Resource = cModule.Repository.CreateResource(new OEIResRef("caster_bp"), cCreature.ResourceType);
+			cCreature.BlueprintLocation = NWN2BlueprintLocationType.Module;
+			cCreature.Classes[0].Class.Row = 1;
+			cModule.Creatures.Add(cCreature);
+			return cCreature;
+		}
+
+		/// <summary>Shows the creature in the toolset's property grid and picks the tab of its page.</summary>
+		private static T ShowPage<T>(NWN2CreatureBlueprint cCreature) where T : Control
+		{
+			IxvaBex.NWN2.Views.NWN2PropertyGrid cGrid = IxvaBexMainForm.App.DefaultPropertyGrid;
+			cGrid.SelectedObjects = new object[] { cCreature };
+			Crownwood.DotNetMagic.Controls.TabGroupLeaf cLeaf = Field<Crownwood.DotNetMagic.Controls.TabbedGroups>(cGrid, "tabbedGroups1").ActiveLeaf;
+			cLeaf.TabControl.SelectedTab = cLeaf.TabPages.Cast<Crownwood.DotNetMagic.Controls.TabPage>().Single(p => p.Control is T);
+			Application.DoEvents();
+			return (T)cLeaf.TabControl.SelectedTab.Control;
+		}
+
+		/// <summary>Picks the spell in the page's list of those available and clicks Add.</summary>
+		private static void Add(Control cPage, string sSpell)
+		{
+			ListView cAvailable = Field<ListView>(cPage, "listViewAvailableSpells");
+			cAvailable.SelectedItems.Clear();
+			cAvailable.Items.Cast<ListViewItem>().Single(i => i.Text == sSpell).Selected = true;
+			Field<Button>(cPage, "buttonAdd").PerformClick();
+		}
+
+		/// <summary>Saves the module as a .mod and opens it again; its creature blueprint.</summary>
+		private static NWN2CreatureBlueprint SavedAndOpened(string sMod)
+		{
+			IxvaBexMainForm.App.Module.ChangeToFileAndSave(sMod);
+			NWN2GameModule cOpened = new NWN2GameModule(true);
+			cOpened.OpenModuleFile(sMod);
+			NWN2CreatureBlueprint cKept = cOpened.Creatures.Cast<NWN2CreatureBlueprint>().Single();
+			cOpened.CloseModule();
+			return cKept;
+		}
+
+		private static T Field<T>(object oOwner, string sName)
+		{
+			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
 		}
 	}
 }

@@ -530,7 +530,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             gtlColumn1.ImageIndex = -1;
             gtlColumn1.Name = "ColumnMemorized";
             resources.ApplyResources(gtlColumn1, "gtlColumn1");
-            gtlColumn1.Width = 31;
+            gtlColumn1.Width = 70;
             gtlColumn2.BackColor = System.Drawing.Color.White;
             gtlColumn2.ForeColor = System.Drawing.Color.Black;
             gtlColumn2.ImageIndex = -1;
@@ -635,11 +635,11 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
             // 
             // NWN2CreatureSpecialAbilitiesPage
             // 
+            this.Controls.Add(this.panelSpecialAbilitiesTab);
             this.Controls.Add(this.leftSandBarDock);
             this.Controls.Add(this.rightSandBarDock);
             this.Controls.Add(this.bottomSandBarDock);
             this.Controls.Add(this.topSandBarDock);
-            this.Controls.Add(this.panelSpecialAbilitiesTab);
             this.Name = "NWN2CreatureSpecialAbilitiesPage";
             resources.ApplyResources(this, "$this");
             this.VisibleChanged += new System.EventHandler(this.NWN2CreatureSpellsPage_VisibleChanged);

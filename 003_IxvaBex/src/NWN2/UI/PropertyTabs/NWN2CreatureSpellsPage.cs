@@ -646,7 +646,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			gtlColumnAvailability.ImageIndex = -1;
 			gtlColumnAvailability.Name = "ColumnMemorized";
 			resources.ApplyResources(gtlColumnAvailability, "gtlColumn1");
-			gtlColumnAvailability.Width = 25;
+			gtlColumnAvailability.Width = 70;
 			gtlColumnName.BackColor = System.Drawing.Color.White;
 			gtlColumnName.ForeColor = System.Drawing.Color.Black;
 			gtlColumnName.ImageIndex = -1;
