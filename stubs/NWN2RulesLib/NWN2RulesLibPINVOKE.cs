@@ -1701,7 +1701,7 @@ namespace IxvaBex.NWN2.Rules
 		public static byte NWN2_CreatureStatsCore_GetEffectiveLevel__SWIG_1(HandleRef a) => default;
 		public static byte NWN2_CreatureStatsCore_GetClass(HandleRef a, byte b) => Get<byte>(a.Handle, "NWN2_CreatureStatsCore_Class", b);
 		public static byte NWN2_CreatureStatsCore_GetClassLevel__SWIG_0(HandleRef a, byte b) => Get<byte>(a.Handle, "NWN2_CreatureStatsCore_ClassLevel", b);
-		public static byte NWN2_CreatureStatsCore_GetClassLevel__SWIG_1(HandleRef a, byte b, int c) => default;
+		public static byte NWN2_CreatureStatsCore_GetClassLevel__SWIG_1(HandleRef a, byte b, int c) => Get<byte>(a.Handle, "NWN2_CreatureStatsCore_ClassLevel", b);
 		public static void NWN2_CreatureStatsCore_SetClass(HandleRef a, byte b, byte c) => Put(a.Handle, "NWN2_CreatureStatsCore_Class", c, b);
 		public static void NWN2_CreatureStatsCore_SetClassLevel(HandleRef a, byte b, byte c) => Put(a.Handle, "NWN2_CreatureStatsCore_ClassLevel", c, b);
 		public static byte NWN2_CreatureStatsCore_GetClassIndex(HandleRef a, byte b) => default;
