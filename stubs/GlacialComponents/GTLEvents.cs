@@ -57,7 +57,7 @@ namespace GlacialComponents.Controls.GlacialTreeList
 		/// <summary>The cell's text: given to the control when shown, taken back when hidden.</summary>
 		public string Text { get; set; }
 
-		/// <summary>Set by a handler that has moved the control's value itself, so the list leaves the cell's text alone.</summary>
+		/// <summary>Set by a handler that has moved the value between cell and control itself, so the list moves no text either way.</summary>
 		public bool TransferHandled { get; set; }
 	}
 

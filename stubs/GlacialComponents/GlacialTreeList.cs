@@ -560,13 +560,12 @@ namespace GlacialComponents.Controls.GlacialTreeList
 					KeyValuePair<GTLTreeNode, int> cAt = cWhere[cPair.Key];
 					cControl = MakeEmbedded(m_cColumns[cAt.Value]);
 					cControl.Bounds = cPair.Value;
-					cControl.Text = cPair.Key.Text;
 					cPair.Key.Control = cControl;
 					m_cEmbedded[cPair.Key] = cControl;
 					Controls.Add(cControl);
 					GTLEmbeddedControlEventArgs cArgs = new GTLEmbeddedControlEventArgs(cControl, cAt.Key, cAt.Value, cPair.Key.Text);
 					EmbeddedControlShow?.Invoke(this, cArgs);
-					if (cArgs.Text != cPair.Key.Text)
+					if (!cArgs.TransferHandled)
 						cControl.Text = cArgs.Text;
 					m_cCommittedText[cControl] = cControl.Text;
 					GTLSubItem cEdited = cPair.Key;
