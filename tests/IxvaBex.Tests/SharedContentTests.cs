@@ -10,6 +10,7 @@ using DaltaVex.IO;
 using DaltaVex.Utils;
 using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Dialogs.Autodownloader;
+using IxvaBex.NWN2.IO;
 using IxvaBex.NWN2.UI;
 using Xunit;
 
@@ -165,6 +166,34 @@ namespace IxvaBex.Tests
 			// The campaign's folder goes under its name, wherever the toolset runs.
 			Assert.True(File.Exists(Path.Combine(sOut, "Campaigns", "Tale", "tale.2da")));
 			Assert.DoesNotContain(File.ReadAllLines(Path.Combine(sOut, "files.txt")), s => s.StartsWith("tlk"));
+		}
+
+		[Fact]
+		public void StageServerContentAfterSaveAsDirectoryStagesTheModulesListAndServers()
+		{
+			string sOut = m_cToolset.Folder("saved-out");
+			NWN2StageServerContentDialog cDialog = null;
+			// What File > Save As Directory does with the name typed, for a new module; the save
+			// asks about the missing start location, and Yes goes on.
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			m_cToolset.Later(() => IxvaBexMainForm.App.SaveModule("SavedFolder", ModuleLocationType.Directory, false));
+			Form cAsk = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm");
+			m_cToolset.Run(() => cAsk.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
+			m_cToolset.WaitFor(f => true, () => IxvaBexMainForm.App.Module.Name == "SavedFolder");
+			m_cToolset.Run(() =>
+			{
+				cDialog = Open(new NWN2StageServerContentDialog(NewManager("saved"), IxvaBexMainForm.App.Module));
+				Find<TextBox>(cDialog, "textStaging").Text = sOut;
+				Find<Button>(cDialog, "btnStage").PerformClick();
+			});
+			Wait(cDialog, "m_processThread");
+			m_cToolset.Run(() =>
+			{
+				Assert.Equal(OEILocalization.RMManager.GetString(typeof(NWN2StageServerContentDialog), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_Complete"), Find<Label>(cDialog, "labelCurrentAction").Text);
+				cDialog.Close();
+			});
+			Assert.True(File.Exists(Path.Combine(sOut, "Modules", "SavedFolder", "moduledownloaderresources.xml")));
+			Assert.True(File.Exists(Path.Combine(sOut, "Modules", "SavedFolder", "servers.xml")));
 		}
 
 		[Fact]

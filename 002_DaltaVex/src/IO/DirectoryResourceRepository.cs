@@ -20,6 +20,7 @@ namespace DaltaVex.IO
             set
             {
                 m_sDirectoryName = value;
+                m_sName = value;
                 // Setting Path on the watcher throws ArgumentException for a folder that does not
                 // exist, so this setter fails before the name is used elsewhere. The full path has
                 // the platform's separators: under Mono a watcher on a path with a backslash gets no
