@@ -39,14 +39,16 @@ namespace IxvaBex.Tests
 			m_cToolset.Run(() =>
 			{
 				IxvaBexMainForm.App.DoNewModule(false);
-				aNames = new[] { Add("sword", "TGA", 3000), Add("hall", "MDB", 9000), Add("custom", "2DA", 40) };
+				aNames = new[] { Add("sword", "TGA", 3000), Add("hall", "MDB", 9000), Add("custom", "2DA", 40), "noextension" };
+				// A file copied in by hand, with no extension.
+				File.WriteAllText(Path.Combine(IxvaBexMainForm.App.Module.Repository.DirectoryName, aNames[3]), "notes");
 				cManager = NewManager("stage");
 			});
 			Settle();
 			NWN2StageClientContentDialog cDialog = Scan(cManager);
 			m_cToolset.Run(() =>
 			{
-				Assert.StartsWith("3 / 3", Find<Label>(cDialog, "labelCurrentAction").Text);
+				Assert.StartsWith("4 / 4", Find<Label>(cDialog, "labelCurrentAction").Text);
 				Find<Button>(cDialog, "btnStage").PerformClick();
 			});
 			Wait(cDialog, "m_processThread");
@@ -67,7 +69,7 @@ namespace IxvaBex.Tests
 			NWN2StageClientContentDialog cAgain = Scan(cManager);
 			m_cToolset.Run(() =>
 			{
-				Assert.StartsWith("1 / 3", Find<Label>(cAgain, "labelCurrentAction").Text);
+				Assert.StartsWith("1 / 4", Find<Label>(cAgain, "labelCurrentAction").Text);
 				Find<Button>(cAgain, "buttonOK").PerformClick();
 				Assert.Equal(DialogResult.OK, cAgain.DialogResult);
 			});

@@ -541,8 +541,9 @@ namespace DaltaVex.Utils
         public static string ConvertResRefAndTypeToFilename(OEIResRef cResRef, ushort usResourceType)
         {
             // Inverse of ConvertFilenameToResRefAndType. Files are named with the extension in
-            // lower case, so a name is the same wherever it is made on a case-sensitive disk.
-            return cResRef.Value + "." + ObleLorTypes.GetFileExtension(usResourceType).ToLowerInvariant();
+            // lower case, so a name is the same wherever it is made on a case-sensitive disk. A type
+            // with no extension leaves no trailing dot, which Windows drops from a path and Linux keeps.
+            return (cResRef.Value + "." + ObleLorTypes.GetFileExtension(usResourceType).ToLowerInvariant()).TrimEnd('.');
         }
 
         #endregion
