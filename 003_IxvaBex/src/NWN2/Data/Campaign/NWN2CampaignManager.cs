@@ -197,7 +197,7 @@ namespace IxvaBex.NWN2.Data.Campaign
 
 				if (Directory.Exists(arFolders[i]))
 				{
-					m_cWatcher.Path = arFolders[i];
+					m_cWatcher.Path = Path.GetFullPath(arFolders[i]);
 					m_cWatcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite;
 					m_cWatcher.Created += HandleFileWatcherCreatedEvent;
 					m_cWatcher.Deleted += HandleFileWatcherDeletedEvent;
