@@ -787,15 +787,19 @@ namespace GlacialComponents.Controls.GlacialTreeList
 
 		protected override void OnDragEnter(DragEventArgs e)
 		{
-			DragEventArgs cHeld = new DragEventArgs(e.Data, e.KeyState | HeldButtons(), e.X, e.Y, e.AllowedEffect, e.Effect);
-			base.OnDragEnter(cHeld);
-			e.Effect = cHeld.Effect;
+			WithHeldButtons(e, base.OnDragEnter);
 		}
 
 		protected override void OnDragOver(DragEventArgs e)
 		{
+			WithHeldButtons(e, base.OnDragOver);
+		}
+
+		/// <summary>Raises a drop side's drag event with the held buttons in its key state, and keeps the effect its handlers chose.</summary>
+		private static void WithHeldButtons(DragEventArgs e, Action<DragEventArgs> cRaise)
+		{
 			DragEventArgs cHeld = new DragEventArgs(e.Data, e.KeyState | HeldButtons(), e.X, e.Y, e.AllowedEffect, e.Effect);
-			base.OnDragOver(cHeld);
+			cRaise(cHeld);
 			e.Effect = cHeld.Effect;
 		}
 

@@ -1350,28 +1350,11 @@ namespace IxvaBex.NWN2.Views
 
 		private void SynchronizeSelection()
 		{
-			int iCount = 0;
-			foreach (NetDisplayObject cNDO in electronPanel1.NDWindow.Scene.Selection)
-			{
-				if (cNDO.Tag is INWN2Instance)
-				{
-					iCount++;
-				}
-			}
-
-			// Counting first sizes the array for every display object of an instance; an instance
-			// with more than one (a light, a sound) is put in once, and the array cut to those.
-			INWN2Instance[] aoSelection = new INWN2Instance[iCount];
-
-			int iSelCount = 0;
-			for (int i = 0; i < electronPanel1.NDWindow.Scene.Selection.Count; ++i)
-			{
-				if (electronPanel1.NDWindow.Scene.Selection[i].Tag is INWN2Instance && Array.IndexOf(aoSelection, electronPanel1.NDWindow.Scene.Selection[i].Tag) < 0)
-				{
-					aoSelection[iSelCount++] = electronPanel1.NDWindow.Scene.Selection[i].Tag as INWN2Instance;
-				}
-			}
-			Array.Resize(ref aoSelection, iSelCount);
+			// SelectedInstances holds each selected instance once, however many display objects
+			// carry it (a light, a sound).
+			NWN2InstanceCollection cSelected = SelectedInstances;
+			INWN2Instance[] aoSelection = new INWN2Instance[cSelected.Count];
+			((ICollection)cSelected).CopyTo(aoSelection, 0);
 
 			IxvaBexMainForm.App.AreaContents.SelectInstances(aoSelection);
 		}
