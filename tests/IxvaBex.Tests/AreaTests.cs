@@ -23,6 +23,7 @@ using IxvaBex.NWN2.Views;
 using IxvaBex.NWN2.Wizards;
 using TD.SandBar;
 using Xunit;
+using static IxvaBex.Tests.ToolsetFixture;
 
 namespace IxvaBex.Tests
 {
@@ -143,15 +144,7 @@ namespace IxvaBex.Tests
 			Func<float> fX = () => cArea.Waypoints.Cast<NWN2WaypointInstance>().Single().Position.X;
 			float fBefore = 0;
 			m_cToolset.Run(() => fBefore = fX());
-			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, 3, 4);
-			m_cToolset.Run(() =>
-			{
-				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
-				cPanel.Capture = true;
-				Message cMove = Message.Create(cPanel.Handle, 0x200, IntPtr.Zero, (IntPtr)((cPanel.Height / 2 << 16) | cPanel.Width / 2));
-				cPanel.PreFilterMessage(ref cMove);
-			});
-			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, 2, 4);
+			Drag(cViewer, 3, 4, 2, 4);
 			m_cToolset.Run(() =>
 			{
 				Assert.True(fX() < fBefore);
@@ -203,16 +196,7 @@ namespace IxvaBex.Tests
 				cViewer.ElectronPanel.MousePanel.Focus();
 			});
 			// Dragged from the top left corner to the bottom right one.
-			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, 0, 1);
-			Thread.Sleep(100);
-			m_cToolset.Run(() =>
-			{
-				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
-				cPanel.Capture = true;
-				Message cMove = Message.Create(cPanel.Handle, 0x200, IntPtr.Zero, (IntPtr)((cPanel.Height * 7 / 8 << 16) | cPanel.Width - 1));
-				cPanel.PreFilterMessage(ref cMove);
-			});
-			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, 4, 7);
+			Drag(cViewer, 0, 1, 4, 7);
 			m_cToolset.Run(() =>
 			{
 				Assert.Equal(3, cViewer.SelectedInstances.Count);
@@ -360,11 +344,6 @@ namespace IxvaBex.Tests
 			return BitConverter.ToSingle(aReply, 16);
 		}
 
-		private static T Field<T>(object oOwner, string sName)
-		{
-			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
-		}
-
 		/// <summary>
 		/// Whether Area Contents lists the instance in the named list.
 		/// </summary>
@@ -394,6 +373,25 @@ namespace IxvaBex.Tests
 			Mouse(cViewer, "OnMouseMove", MouseButtons.None, iQuarters, iEighths);
 			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, iQuarters, iEighths);
 			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, iQuarters, iEighths);
+		}
+
+		/// <summary>
+		/// A drag with the left button held, from one point to another (quarters and eighths, the
+		/// right edge as its last pixel): the move goes to the panel as a captured pointer's message.
+		/// </summary>
+		private void Drag(NWN2AreaViewer cViewer, int iFromQuarters, int iFromEighths, int iToQuarters, int iToEighths)
+		{
+			Mouse(cViewer, "OnMouseDown", MouseButtons.Left, iFromQuarters, iFromEighths);
+			Thread.Sleep(100);
+			m_cToolset.Run(() =>
+			{
+				MousePanel cPanel = cViewer.ElectronPanel.MousePanel;
+				cPanel.Capture = true;
+				int iX = Math.Min(cPanel.Width * iToQuarters / 4, cPanel.Width - 1);
+				Message cMove = Message.Create(cPanel.Handle, 0x200, IntPtr.Zero, (IntPtr)((cPanel.Height * iToEighths / 8 << 16) | iX));
+				cPanel.PreFilterMessage(ref cMove);
+			});
+			Mouse(cViewer, "OnMouseUp", MouseButtons.Left, iToQuarters, iToEighths);
 		}
 
 		/// <summary>

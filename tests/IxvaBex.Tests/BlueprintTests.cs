@@ -19,6 +19,7 @@ using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views;
 using TD.SandBar;
 using Xunit;
+using static IxvaBex.Tests.ToolsetFixture;
 
 namespace IxvaBex.Tests
 {
@@ -322,11 +323,6 @@ namespace IxvaBex.Tests
 		private static IEnumerable<GTLTreeNode> Nodes(GTLTreeNodeCollection cNodes)
 		{
 			return cNodes.Cast<GTLTreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
-		}
-
-		private static T Field<T>(object oOwner, string sName)
-		{
-			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
 		}
 
 		private static IEnumerable<T> Find<T>(Control cIn) where T : Control

@@ -15,6 +15,7 @@ using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.UI.PropertyTabs;
 using GlacialComponents.Controls.GlacialTreeList;
 using Xunit;
+using static IxvaBex.Tests.ToolsetFixture;
 
 namespace IxvaBex.Tests
 {
@@ -303,11 +304,6 @@ namespace IxvaBex.Tests
 			NWN2CreatureBlueprint cKept = cOpened.Creatures.Cast<NWN2CreatureBlueprint>().Single();
 			cOpened.CloseModule();
 			return cKept;
-		}
-
-		private static T Field<T>(object oOwner, string sName)
-		{
-			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using IxvaBex;
@@ -150,6 +151,12 @@ namespace IxvaBex.Tests
 				Thread.Sleep(100);
 			}
 			throw new TimeoutException("the window did not come");
+		}
+
+		/// <summary>A private field of one of the toolset's objects, such as a control of a screen.</summary>
+		public static T Field<T>(object oOwner, string sName)
+		{
+			return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
 		}
 
 		public void Dispose()
