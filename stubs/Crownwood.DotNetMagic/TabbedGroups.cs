@@ -60,7 +60,8 @@ namespace Crownwood.DotNetMagic.Controls
 			m_cTabControl.SelectionChanged += (sender, e) => cTabbedGroups.LeafSelectionChanged(this);
 			m_cTabControl.ClosePressed += cPage => cTabbedGroups.RequestClose(this, cPage);
 			m_cTabControl.ContextMenuPressed += (cPage, cPoint) => cTabbedGroups.ShowPageContextMenu(this, cPage, cPoint);
-			m_cTabControl.Enter += (sender, e) => cTabbedGroups.ActiveLeaf = this;
+			// Mono raises Enter on a control focused outside any shown window (a leaf no longer held); only a held leaf becomes active.
+			m_cTabControl.Enter += (sender, e) => { if (cTabbedGroups.RootSequence.Holds(this)) cTabbedGroups.ActiveLeaf = this; };
 			m_cTabControl.MouseDown += (sender, e) => cTabbedGroups.ActiveLeaf = this;
 			Controls.Add(m_cTabControl);
 		}
