@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using GlacialComponents.Controls.GTLCommon;
 
@@ -606,6 +607,10 @@ namespace GlacialComponents.Controls.GlacialTreeList
 			string sCommitted;
 			if (cItem.Node == null || !m_cEmbedded.TryGetValue(cItem, out cControl))
 				return;
+			// An up-down box takes its typed text as its value, as Windows' does on leaving: under Mono it
+			// misses a typed text once a value has set the text it already had, and would keep the old value.
+			if (cControl is UpDownBase)
+				typeof(UpDownBase).GetMethod("ValidateEditText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cControl, null);
 			if (m_cCommittedText.TryGetValue(cControl, out sCommitted) && sCommitted == cControl.Text)
 				return;
 			m_cCommittedText[cControl] = cControl.Text;
