@@ -262,6 +262,23 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		[Fact]
+		public void SpecialAbilityUsesAreReadAgainWhenTheirPageIsFilledAgain()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2CreatureBlueprint cCreature = NewCaster();
+				NWN2CreatureSpecialAbilitiesPage cPage = ShowPage<NWN2CreatureSpecialAbilitiesPage>(cCreature);
+				Add(cPage, "First");
+				GlacialTreeList cKnown = Field<GlacialTreeList>(cPage, "treeListKnownSpells");
+				((NumericUpDown)cKnown.Nodes[0].SubItems[0].Control).Value = 3;
+
+				ShowPage<NWN2CreatureSpellsPage>(cCreature);
+				ShowPage<NWN2CreatureSpecialAbilitiesPage>(cCreature);
+				Assert.Equal(3, (int)cKnown.Nodes[0].SubItems[0].Tag);
+			});
+		}
+
 		/// <summary>A creature blueprint of the new module whose class casts spells.</summary>
 		private static NWN2CreatureBlueprint NewCaster()
 		{

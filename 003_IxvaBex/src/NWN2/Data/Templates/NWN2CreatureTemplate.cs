@@ -2697,11 +2697,11 @@ namespace IxvaBex.NWN2.Data.Templates
 
 		/// <summary>
 		/// Groups special abilities with the given spell row. The first untagged match is returned
-		/// as the representative. Later untagged matches with the same spell flags and caster level
-		/// raise the count and are tagged, so a later call skips them. Example: three entries for
-		/// row 5, where the third has a different caster level. The first call returns the first
-		/// entry with a count of 2; the next call returns the third with a count of 1. The count
-		/// starts at 1 even when nothing matches and null is returned.
+		/// as the representative. Later matches with the same spell flags and caster level, its own
+		/// repeats too, raise the count and are tagged, so a later call skips them. Example: three
+		/// entries for row 5, where the third has a different caster level. The first call returns
+		/// the first entry with a count of 2; the next call returns the third with a count of 1. The
+		/// count starts at 1 even when nothing matches and null is returned.
 		/// </summary>
 		public NWN2SpecialAbilityInfo GetHasSpecialAbility(int SpellRow, out int nMemorizations)
 		{
@@ -2720,7 +2720,7 @@ namespace IxvaBex.NWN2.Data.Templates
 					firstOccurrence = specialAbility;
 					firstOccurrence.Tag = true;
 				}
-				else if (firstOccurrence != null && specialAbility.Tag == null && specialAbility.SpellFlags == firstOccurrence.SpellFlags && specialAbility.CasterLevel == firstOccurrence.CasterLevel)
+				else if (firstOccurrence != null && specialAbility.SpellFlags == firstOccurrence.SpellFlags && specialAbility.CasterLevel == firstOccurrence.CasterLevel)
 				{
 					nMemorizations++;
 					specialAbility.Tag = true;
