@@ -249,6 +249,32 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void WalkableBrushesKeepTheirOwnSizesBesideTheOtherElevationBrushes()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NewArea("marsh", false, 0);
+			m_cToolset.Run(() =>
+			{
+				NWN2TerrainEditorForm cPane = IxvaBexMainForm.App.TerrainEditor;
+				Field<RadioButton>(cPane, "radioButtonElevation").Checked = true;
+				// Each brush chosen in turn and its sizes set; then each chosen again.
+				string[] aBrushes = { "radioButtonRaise", "radioButtonWalk", "radioButtonLower", "radioButtonNoWalk" };
+				for (int i = 0; i < aBrushes.Length; i++)
+				{
+					Field<RadioButton>(cPane, aBrushes[i]).Checked = true;
+					Field<TrackBar>(cPane, "trackBarInnerRadius").Value = i + 1;
+					Field<TrackBar>(cPane, "trackBarOuterRadius").Value = i + 11;
+				}
+				for (int i = 0; i < aBrushes.Length; i++)
+				{
+					Field<RadioButton>(cPane, aBrushes[i]).Checked = true;
+					Assert.Equal(i + 1, cPane.InnerRadius);
+					Assert.Equal(i + 11, cPane.OuterRadius);
+				}
+			});
+		}
+
+		[Fact]
 		public void TilesModePlacesTheChosenTileInAnInteriorArea()
 		{
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
