@@ -215,15 +215,16 @@ namespace IxvaBex.Tests
 
 		private void Answer(Action cClick, string sButton)
 		{
+			// The rest of the click's handler has run once the click returns: the box's modal loop
+			// runs the next steps, even after the box has closed, until it gives the answer back.
+			bool bClicked = cClick == null;
 			if (cClick != null)
 			{
-				m_cToolset.Later(cClick);
+				m_cToolset.Later(() => { cClick(); bClicked = true; });
 			}
 			Form cBox = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm", null, 600);
 			m_cToolset.Run(() => cBox.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == sButton).PerformClick());
-			m_cToolset.WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cBox), 600);
-			// The rest of the click's handler has run once the toolset takes the next step.
-			m_cToolset.Run(() => { });
+			m_cToolset.WaitFor(f => true, () => bClicked && !Application.OpenForms.Cast<Form>().Contains(cBox), 600);
 			m_cToolset.CheckLater();
 		}
 
