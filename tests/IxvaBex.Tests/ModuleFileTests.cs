@@ -11,6 +11,7 @@ using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Factions;
 using IxvaBex.NWN2.Data.Journal;
 using IxvaBex.NWN2.IO;
+using IxvaBex.NWN2.UI;
 using Xunit;
 
 namespace IxvaBex.Tests
@@ -105,6 +106,28 @@ namespace IxvaBex.Tests
 			{
 				cOpened.CloseModule();
 			}
+		}
+
+		/// <summary>
+		/// File > Save As Directory opens with no name and OK off (an empty name is the modules
+		/// folder itself, which the save would replace); a typed name turns OK on.
+		/// </summary>
+		[Fact]
+		public void SaveAsDirectoryTakesOkOnlyForATypedName()
+		{
+			m_cToolset.Later(() => ToolsetFixture.Field<TD.SandBar.MenuButtonItem>(IxvaBexMainForm.App, "menuFileSaveDirectory").StripItem.PerformClick());
+			Form cDialog = m_cToolset.WaitFor(f => f is NWN2SaveDirectoryDialog && f.Visible);
+			m_cToolset.Run(() =>
+			{
+				TextBox cName = ToolsetFixture.Field<TextBox>(cDialog, "textBoxDirectoryName");
+				Button cOK = ToolsetFixture.Field<Button>(cDialog, "buttonOK");
+				Assert.Equal("", cName.Text);
+				Assert.False(cOK.Enabled, "OK is on for an empty name");
+				cName.Text = "third";
+				Assert.True(cOK.Enabled);
+				ToolsetFixture.Field<Button>(cDialog, "buttonCancel").PerformClick();
+			});
+			m_cToolset.WaitFor(f => true, () => !Application.OpenForms.Cast<Form>().Contains(cDialog));
 		}
 
 		[Fact]
