@@ -127,6 +127,7 @@ namespace DaltaVex.Actions
             }
             catch (Exception)
             {
+                return false;
             }
 
             return true;
@@ -160,6 +161,7 @@ namespace DaltaVex.Actions
             }
             catch (Exception)
             {
+                return false;
             }
 
             return true;
