@@ -338,6 +338,7 @@ namespace DaltaVex.Effects
 		public void XmlSerialize( XmlDocument cDocument, XmlElement cParent )
 		{
 			TORMERENXmlWriter cWriter = new TORMERENXmlWriter( cDocument );
+			cWriter.CurrentNode = cParent;
 
 			XmlUtils.WriteValue( cDocument, cParent, "Name", this.Name );
 			XmlUtils.WriteValue( cDocument, cParent, "MaxDuration", this.MaximumDuration );
