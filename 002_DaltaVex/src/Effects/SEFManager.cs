@@ -119,7 +119,7 @@ namespace DaltaVex.Effects
 					{
 						lock (this.Groups.SyncRoot)
 						{
-							if (this.Groups.Count > 0)
+							if (this.Groups.Count > 0 || this.GroupsToAdd.Count > 0)
 							{
 								// When this fails the pass is skipped and m_cLastUpdate is kept,
 								// so the next pass gets the combined time, e.g. about 0.03 s after
