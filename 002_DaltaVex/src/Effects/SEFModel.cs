@@ -39,6 +39,17 @@ namespace DaltaVex.Effects
 			this.m_cSkeletonFile = cInfo.GetValue("m_cSkeletonFile", typeof(DaltaVex.IO.IResourceEntry)) as DaltaVex.IO.IResourceEntry;
 			this.m_cSEFToPlayOnModel = cInfo.GetValue("m_cSEFToPlayOnModel", typeof(DaltaVex.IO.IResourceEntry)) as DaltaVex.IO.IResourceEntry;
 			this.m_eAnimationToPlay = (NWN2_AnimType)cInfo.GetValue("m_eAnimationToPlay", typeof(NWN2_AnimType));
+			// Looping and tint values are optional so that data written without them still loads.
+			foreach (SerializationEntry cEntry in cInfo)
+			{
+				switch (cEntry.Name)
+				{
+					case "m_bLooping": this.m_bLooping = (bool)cEntry.Value; break;
+					case "m_cTintColor1": this.m_cTint.Color1 = (System.Drawing.Color)cEntry.Value; break;
+					case "m_cTintColor2": this.m_cTint.Color2 = (System.Drawing.Color)cEntry.Value; break;
+					case "m_cTintColor3": this.m_cTint.Color3 = (System.Drawing.Color)cEntry.Value; break;
+				}
+			}
 		}
 
 		/// <summary>
@@ -98,6 +109,10 @@ namespace DaltaVex.Effects
 			info.AddValue("m_cSkeletonFile", this.m_cSkeletonFile);
 			info.AddValue("m_cSEFToPlayOnModel", this.m_cSEFToPlayOnModel);
 			info.AddValue("m_eAnimationToPlay", this.m_eAnimationToPlay);
+			info.AddValue("m_bLooping", this.m_bLooping);
+			info.AddValue("m_cTintColor1", this.m_cTint.Color1);
+			info.AddValue("m_cTintColor2", this.m_cTint.Color2);
+			info.AddValue("m_cTintColor3", this.m_cTint.Color3);
 		}
 
 		/// <summary>
@@ -168,8 +183,7 @@ namespace DaltaVex.Effects
 				cSkeletons[0] = new NetDisplaySkeletonSlot(SkeletonFile.ResRef.Value, false, string.Empty, 1, string.Empty, string.Empty);
 			}
 
-			// Packet i fills model slot i, so a file with more than 39 packets would index past
-			// the slot array and throw.
+			// Packet i fills model slot i; packets beyond the last slot are skipped.
 			using (MDBFile cModel = new MDBFile(DefinitionFile.ResRef, MDBFileLoadFlags.Minimal))
 			{
 				if (cModel.Packets.Count > 0)
@@ -178,7 +192,7 @@ namespace DaltaVex.Effects
 					{
 						NWN2_GameModelEnums.ModelPacketType iModelType = MDBUtils.GetPacketTypeForFourCC(cModel.Packets[i].PacketType);
 						// Skin packets and unnamed packets leave their slot empty.
-						if (iModelType != NWN2_GameModelEnums.ModelPacketType.Skin && cModel.Packets[i] is MDBNamedPacket)
+						if (i < cSlots.Length && iModelType != NWN2_GameModelEnums.ModelPacketType.Skin && cModel.Packets[i] is MDBNamedPacket)
 						{
 							MDBNamedPacket cNamedPacket = cModel.Packets[i] as MDBNamedPacket;
 							// Only packets whose name gives LOD 0 or below are loaded; a name
