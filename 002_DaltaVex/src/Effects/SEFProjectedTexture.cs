@@ -831,10 +831,10 @@ namespace DaltaVex.Effects
                 Vector3 cUp = new Vector3(0, 0, 1);
 
                 // LookAt needs an up vector that is not parallel to the view direction, since a
-                // parallel one leaves the side axis undefined. When the direction is exactly
-                // straight up or down, X is used instead; the default (0, 0, -1) takes this
-                // branch.
-                if (cTargetOrientation == cUp || cTargetOrientation == -cUp)
+                // parallel one leaves the side axis undefined. When the direction points straight
+                // up or down, whatever its length, X is used instead; the default (0, 0, -1) takes
+                // this branch.
+                if (cTargetOrientation.X == 0 && cTargetOrientation.Y == 0)
                 {
                     cUp = new Vector3(1, 0, 0);
                 }
