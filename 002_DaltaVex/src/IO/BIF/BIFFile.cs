@@ -273,6 +273,7 @@ namespace DaltaVex.IO.BIF
 				entry.ID = (uint)( ( biffile << 20 ) + count );
 				entry.KeyEntry.ResourceID = entry.ID;
 
+				entry.OldOffset = entry.Offset;
 				entry.Offset = offset;
 				entry.Size = entry.CalculateResourceSize();
 				offset += entry.Size;
