@@ -158,6 +158,21 @@ namespace DaltaVex.Tests
 		}
 
 		[Fact]
+		public void KEYStillFindsItsResourcesByNameAfterSaving()
+		{
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				File.WriteAllBytes( cFolder.File( "alpha.nss" ), new byte[] { 1, 2, 3 } );
+				KEYFile cKey = new KEYFile();
+				cKey.AddBIF( "data.bif" );
+				cKey.AddResource( cFolder.File( "alpha.nss" ), "data.bif" );
+				cKey.Save( cFolder.File( "test.key" ), true );
+
+				Assert.Same( cKey.ResourceList[0], cKey.FindResource( "alpha.nss" ) );
+			}
+		}
+
+		[Fact]
 		public void SSFWrittenAndReadBack()
 		{
 			ToolsetResourceManager.Get();

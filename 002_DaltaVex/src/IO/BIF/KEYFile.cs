@@ -101,6 +101,8 @@ namespace DaltaVex.IO.BIF
 			}
 
 			m_cFileTable.Clear();
+			m_cFileIDHash.Clear();
+			m_cFileNameHash.Clear();
 			cStream.Seek(m_cFileHeader.OffsetToKeyTable, SeekOrigin.Begin);
 			for (int i = 0; i < m_cFileHeader.ArchiveFileCount; i++)
 			{
@@ -226,6 +228,12 @@ namespace DaltaVex.IO.BIF
 				cFileEntry.ResRef.Save(cWriter, false, true);
 				cWriter.Write(cFileEntry.ResourceType);
 				cWriter.Write(cFileEntry.ResourceID);
+
+				if (!m_cFileNameHash.Contains(cFileEntry.ResRef))
+				{
+					m_cFileNameHash.Add(cFileEntry.ResRef, new Hashtable(17));
+				}
+				((Hashtable)m_cFileNameHash[cFileEntry.ResRef])[cFileEntry.ResourceType] = cFileEntry;
 			}
 
 			// BIFs are resolved the same way as on Open, and missing folders are created.
@@ -325,6 +333,7 @@ namespace DaltaVex.IO.BIF
 			// The third BIF (index 2) holding 4 variable resources gives 0x00200005. The count is
 			// read before the BIF receives the entry.
 			cNewFileEntry.ResourceID = (uint)((m_cBifTable.IndexOf(cBIF) << 20) + (cBIF.BifFile.VariableResourceCount + 1));
+			cNewFileEntry.ResourceIDChanged = HandleResourceIDChanged;
 
 			m_cFileTable.Add(cNewFileEntry);
 
@@ -367,11 +376,6 @@ namespace DaltaVex.IO.BIF
 				{
 					cResourceToRemove.Add(cFileEntry);
 				}
-
-				if (cFileEntry.BifIndex > iBifIndex)
-				{
-					cFileEntry.BifIndex--;
-				}
 			}
 
 			foreach (KEYFileTableEntry cFileEntry in cResourceToRemove)
@@ -381,6 +385,14 @@ namespace DaltaVex.IO.BIF
 				if (m_cFileNameHash.Contains(cFileEntry.ResRef))
 				{
 					((Hashtable)m_cFileNameHash[cFileEntry.ResRef]).Remove(cFileEntry.ResourceType);
+				}
+			}
+
+			foreach (KEYFileTableEntry cFileEntry in m_cFileTable)
+			{
+				if (cFileEntry.BifIndex > iBifIndex)
+				{
+					cFileEntry.BifIndex--;
 				}
 			}
 
