@@ -48,6 +48,27 @@ namespace DaltaVex.Tests
 		}
 
 		[Fact]
+		public void ResourceWrittenWhileStillHeldIsReadAgainFromItsFile()
+		{
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				File.WriteAllBytes( cFolder.File( "hello.nss" ), new byte[] { 7, 8, 9 } );
+				using( DirectoryResourceRepository cRepository = new DirectoryResourceRepository( cFolder.Path ) )
+				{
+					IResourceEntry cEntry = cRepository.FindResource( new OEIResRef( "hello" ), ObleLorTypes.GetResourceType( "NSS" ) );
+					cEntry.GetStream( false );
+					using( Stream cWrite = cEntry.GetStream( true ) )
+					{
+						cWrite.Write( new byte[] { 1, 2 }, 0, 2 );
+					}
+					cEntry.Release();
+					Assert.Equal( new byte[] { 1, 2 }, ReadAll( cEntry ) );
+					cEntry.Release();
+				}
+			}
+		}
+
+		[Fact]
 		public void WatchedFolderNamedWithBackslashSeesFilesWrittenAndRemoved()
 		{
 			using( TempFolder cFolder = new TempFolder() )

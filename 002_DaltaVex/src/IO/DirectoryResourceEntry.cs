@@ -94,10 +94,12 @@ namespace DaltaVex.IO
             {
                 // The caller owns the returned stream and must dispose it. If the stream cannot be
                 // created, null is returned instead of an exception.
+                Data = null;
                 FileStream cFS = null;
                 try
                 {
-                    cFS = DaltaVex.Utils.CommonUtils.CreateWriteStreamOverwriteReadOnly(Path.Combine(cSurrogate.DirectoryName, FullName), FileMode.Create, FileAccess.Write, FileShare.None);
+                    string sFilename = Path.Combine(ResourceManager.Instance.BaseDirectory, Path.Combine(cSurrogate.DirectoryName, FullName));
+                    cFS = DaltaVex.Utils.CommonUtils.CreateWriteStreamOverwriteReadOnly(sFilename, FileMode.Create, FileAccess.Write, FileShare.None);
                     return cFS;
                 }
                 catch (Exception)
