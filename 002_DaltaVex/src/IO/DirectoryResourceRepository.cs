@@ -135,12 +135,15 @@ namespace DaltaVex.IO
             {
                 try
                 {
-                    // A failed move is ignored, so the in-memory rename below still takes place.
+                    // A failed move of an existing file is passed on to the caller, so the in-memory
+                    // rename below does not take place; a resource not yet written has no file to move.
                     // Watcher renames pass false because the file has already moved.
                     File.Move(Path.Combine(DirectoryName, CommonUtils.ConvertResRefAndTypeToFilename(cOldName, usOldResourceType)), Path.Combine(DirectoryName, cEntry.FullName));
                 }
                 catch (System.Exception)
                 {
+                    if (File.Exists(Path.Combine(DirectoryName, CommonUtils.ConvertResRefAndTypeToFilename(cOldName, usOldResourceType))))
+                        throw;
                 }
             }
 
@@ -169,7 +172,7 @@ namespace DaltaVex.IO
 
                 cOutgoingStream.Close();
             }
-            DirectoryResourceEntry cNewEntry = new DirectoryResourceEntry(sNewFilename, this);
+            DirectoryResourceEntry cNewEntry = new DirectoryResourceEntry(Path.GetFileName(sNewFilename), this);
             Resources.Add(cNewEntry);
             return cNewEntry;
         }
