@@ -276,6 +276,7 @@ namespace DaltaVex.IO.ERF
 			}
 
 			cStream.Seek( m_cFileHeader.OffsetToStringTable, SeekOrigin.Begin );
+			m_cLocalizedStrings.Clear();
 			for ( int i = 0; i < m_cFileHeader.LanguageCount; i++ )
 			{
 				File.ERFLocalizedString cLocalizedString = new File.ERFLocalizedString();
