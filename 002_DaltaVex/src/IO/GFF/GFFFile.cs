@@ -185,6 +185,7 @@ namespace DaltaVex.IO.GFF
             // The set holds only the chain of structs being read right now, so each load starts
             // with it empty. Struct 0 is the top-level struct.
             m_cReadingStructs.Clear();
+            m_cTopLevelStruct = new GFFStruct();
 
             //Recurively read in the top level struct
             ReadStruct(m_cTopLevelStruct,
