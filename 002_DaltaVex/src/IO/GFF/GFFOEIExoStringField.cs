@@ -63,7 +63,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (sbyte)this.Value;
+				return Convert.ToSByte(this.m_Value.Value);
 			}
 			set
 			{
@@ -75,7 +75,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (ushort)this.Value;
+				return Convert.ToUInt16(this.m_Value.Value);
 			}
 			set
 			{
@@ -87,7 +87,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (short)this.Value;
+				return Convert.ToInt16(this.m_Value.Value);
 			}
 			set
 			{
@@ -99,7 +99,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (uint)this.Value;
+				return Convert.ToUInt32(this.m_Value.Value);
 			}
 			set
 			{
@@ -111,7 +111,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (int)this.Value;
+				return Convert.ToInt32(this.m_Value.Value);
 			}
 			set
 			{
@@ -123,7 +123,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (ulong)this.Value;
+				return Convert.ToUInt64(this.m_Value.Value);
 			}
 			set
 			{
@@ -135,7 +135,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (long)this.Value;
+				return Convert.ToInt64(this.m_Value.Value);
 			}
 			set
 			{
@@ -147,7 +147,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (float)this.Value;
+				return Convert.ToSingle(this.m_Value.Value);
 			}
 			set
 			{
@@ -161,7 +161,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return (double)this.Value;
+				return Convert.ToDouble(this.m_Value.Value);
 			}
 			set
 			{
