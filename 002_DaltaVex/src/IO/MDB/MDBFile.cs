@@ -13,7 +13,7 @@ namespace DaltaVex.IO.MDB
 		private FourCC m_cMagicNumber;
 
 		// for creation regular expressions to go from variation to variation
-		private static Regex ms_cCheckForNumbersAtEnd = new Regex(@"[$0-9]+");
+		private static Regex ms_cCheckForNumbersAtEnd = new Regex(@"[0-9]+$");
 		
 		// properties
 		private MDBPacketCollection m_cPackets = new MDBPacketCollection();
@@ -581,6 +581,11 @@ namespace DaltaVex.IO.MDB
 			CommonUtils.WriteVector3(cWriter, m_cRight);
 			CommonUtils.WriteVector3(cWriter, m_cUp);
 		}
+
+		public override int GetParsedDataSize()
+		{
+			return 4 + (4 * 12) + base.GetParsedDataSize();
+		}
 	}
 
 	public class MDBHelmPacket : MDBNamedPacket
@@ -618,6 +623,11 @@ namespace DaltaVex.IO.MDB
 			CommonUtils.WriteVector3(cWriter, m_cDirection);
 			CommonUtils.WriteVector3(cWriter, m_cRight);
 			CommonUtils.WriteVector3(cWriter, m_cUp);
+		}
+
+		public override int GetParsedDataSize()
+		{
+			return 4 + (4 * 12) + base.GetParsedDataSize();
 		}
 	}
 
