@@ -99,14 +99,14 @@ namespace DaltaVex.IO.MDB
             base.Save(cWriter);
 
             // Names are zero-padded to the 32 characters that Load reads for each field.
-            cWriter.Write(CommonUtils.ConvertStringToBytes(SkeletonName.PadRight(32, '\x00')));
-            cWriter.Write(CommonUtils.ConvertStringToBytes(TextureName.PadRight(32, '\x00')));
-            cWriter.Write(CommonUtils.ConvertStringToBytes(NormalMapName.PadRight(32, '\x00')));
-            cWriter.Write(CommonUtils.ConvertStringToBytes(TintMapName.PadRight(32, '\x00')));
+            cWriter.Write(CommonUtils.ConvertStringToBytes(SkeletonName.PadRight(32, '\x00').Substring(0, 32)));
+            cWriter.Write(CommonUtils.ConvertStringToBytes(TextureName.PadRight(32, '\x00').Substring(0, 32)));
+            cWriter.Write(CommonUtils.ConvertStringToBytes(NormalMapName.PadRight(32, '\x00').Substring(0, 32)));
+            cWriter.Write(CommonUtils.ConvertStringToBytes(TintMapName.PadRight(32, '\x00').Substring(0, 32)));
 
             if (MinorVersion >= 11)
             {
-                cWriter.Write(CommonUtils.ConvertStringToBytes(GlowMapName.PadRight(32, '\x00')));
+                cWriter.Write(CommonUtils.ConvertStringToBytes(GlowMapName.PadRight(32, '\x00').Substring(0, 32)));
             }
 
             CommonUtils.WriteVector3(cWriter, DiffuseColor);
