@@ -163,7 +163,8 @@ namespace DaltaVex.IO.TwoDA
 		    // DropDownControl blocks until CloseDropDown, which PopupList_Click calls when a
 		    // resource is selected.
 		    m_cService.DropDownControl(m_cControl);
-			cRef.Row = m_cBindings[(int)(((GlacialComponents.Controls.GlacialTreeList.GTLTreeNode)m_cControl.TreeList.SelectedNodes[0]).Tag)].Value;
+			if (m_cControl.TreeList.SelectedNodes.Count > 0)
+				cRef.Row = m_cBindings[(int)(((GlacialComponents.Controls.GlacialTreeList.GTLTreeNode)m_cControl.TreeList.SelectedNodes[0]).Tag)].Value;
 			// The clone is written back through the descriptor and is also the return value.
 			context.PropertyDescriptor.SetValue(context.Instance, cRef);
 			m_cControl.Dispose();
@@ -189,8 +190,9 @@ namespace DaltaVex.IO.TwoDA
 		/// </summary>
 		private void LoadBindings (TwoDAReference cRef)
 		{
-			// An unknown file or column returns before the array is built, leaving m_cBindings as
-			// it was.
+			// An unknown file or column returns before the array is built, leaving m_cBindings
+			// empty.
+			m_cBindings = new TwoDATypeConverterBinding[0];
 			TwoDAFile cFile = TwoDAManager.Instance.Get(cRef.TwoDAName);
 			if (cFile == null)
 			{
