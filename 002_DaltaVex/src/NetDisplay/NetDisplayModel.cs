@@ -194,6 +194,7 @@ namespace DaltaVex.NetDisplay
 			m_cModels[iSlot].ModelType = eType;
 			// Update resends this slot through this overload for as long as the flag stays true.
 			m_cModels[iSlot].UsingAttachmentPoint = true;
+			m_cModels[iSlot].AttachmentPoint = eAttach;
 		
 			NetDisplayManager.Instance.AppearanceModel(this, iSlot, sFilename, sPartName, eType, eSlot, eAttach);
 		}
