@@ -478,6 +478,9 @@ namespace DaltaVex.NetDisplay
                     NWN2_ProjectedTextureParameterType.NWN2_PROJECTION_COLOR_END, ColorEnd);
 
                 NetDisplayManager.Instance.ProjectedTextureParameters(this,
+                    NWN2_ProjectedTextureParameterType.NWN2_PROJECTION_GROUND_ONLY, GroundOnly);
+
+                NetDisplayManager.Instance.ProjectedTextureParameters(this,
                     NWN2_ProjectedTextureParameterType.NWN2_PROJECTION_INITIAL_ROTATION, InitialRotation);
 
                 NetDisplayManager.Instance.ProjectedTextureParameters(this,
