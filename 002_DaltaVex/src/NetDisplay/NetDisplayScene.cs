@@ -341,13 +341,17 @@ namespace DaltaVex.NetDisplay
         //
         public void SetDayNightStagesToInterior()
         {
-            // Replaces the stage objects in place. No ValueChanged handler is attached and nothing
+            // Replaces the stage objects in place and rehooks their ValueChanged handlers. Nothing
             // is sent to the renderer here.
+            RemoveDayNightStageEventHandlers();
+            Array values = Enum.GetValues (typeof (DayNightStageType));
             for (int i = 0; i < m_cDayNightStages.Length; i++)
             {
                 m_cDayNightStages[i] = new DayNightStage();
+                m_cDayNightStages[i].Init ((DayNightStageType)values.GetValue (i));
                 m_cDayNightStages[i].SetToDefaultInteriorValues();
             }
+            AddDayNightStageEventHandlers();
         }
 
         #region Event Handlers
