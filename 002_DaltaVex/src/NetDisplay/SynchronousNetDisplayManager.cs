@@ -492,13 +492,15 @@ namespace DaltaVex.NetDisplay
             NetDisplayMessage cNetDisplayMessage = new NetDisplayMessage();
             cNetDisplayMessage.MessageID = lMessageID;
             cNetDisplayMessage.LatencyTest(lTestResult);
+            // The locks are taken before sending, so Update cannot dispatch the result before
+            // this wait takes it.
+            BeginSynchronizedOperation();
             PushMessage(cNetDisplayMessage);
 
             byte[] cMessage = null;
             bool bCancel = false;
 
             // Wait for the latency test result to come back
-            BeginSynchronizedOperation();
             // This waits up to DefaultTimeout seconds for a LatencyTestResult with this ID. On
             // timeout, cMessage stays null.
             WaitForMessageSynchronous(NetDisplayMessageType.LatencyTestResult, out cMessage, lMessageID);
@@ -906,10 +908,10 @@ namespace DaltaVex.NetDisplay
 
         private bool CollectionContainsID(NetDisplayObjectCollection collection, int id)
         {
-            // This looks for id among the members' HookedToID values.
+            // This looks for id among the members' ID values.
             for (int i = 0; i < collection.Count; ++i)
             {
-                if (collection[i].HookedToID == id)
+                if (collection[i].ID == id)
                 {
                     return true;
                 }
@@ -1837,18 +1839,18 @@ namespace DaltaVex.NetDisplay
                 return;
             }
 
+            List<INetDisplayMessage> cDispatchList = new List<INetDisplayMessage>();
             lock (((System.Collections.ICollection)m_cInMessageQueue).SyncRoot)
             {
-                // Listeners run while the queue lock is held, so the reader thread cannot add
-                // anything until they return. A listener that calls a blocking command from here
-                // will not see its ack queued, and that wait runs to its full timeout.
+                // Messages are taken out while the queue lock is held and dispatched after it is
+                // released, so listeners do not keep the reader thread from queuing.
                 while (m_cInMessageQueue.Count > 0)
                 {
-                    // Taking index 0 each time dispatches messages in arrival order.
+                    // Taking index 0 each time keeps messages in arrival order.
                     INetDisplayMessage cMessage = m_cInMessageQueue[0];
                     m_cInMessageQueue.RemoveAt(0);
 
-                    HandleDefaultOneMessage(cMessage);
+                    cDispatchList.Add(cMessage);
                 }
 
                 // This brings the counter down to zero to match the emptied list. The reader only
@@ -1857,6 +1859,11 @@ namespace DaltaVex.NetDisplay
                 {
                     Interlocked.Decrement(ref m_iMessageQueueCount);
                 }
+            }
+
+            foreach (INetDisplayMessage cMessage in cDispatchList)
+            {
+                HandleDefaultOneMessage(cMessage);
             }
         }
 
