@@ -164,7 +164,7 @@ namespace DaltaVex.TORMERENMath
 		/// </summary>
 		public void Multiply( RHMatrix cTransform )
 		{
-			RHMatrix cThis = new RHMatrix();
+			RHMatrix cThis = this;
 			cThis._00 = _00 * cTransform._00 + _01 * cTransform._10 + _02 * cTransform._20;
 			cThis._01 = _00 * cTransform._01 + _01 * cTransform._11 + _02 * cTransform._21;
 			cThis._02 = _00 * cTransform._02 + _01 * cTransform._12 + _02 * cTransform._22;
@@ -187,7 +187,7 @@ namespace DaltaVex.TORMERENMath
 		/// </summary>
 		public void Concatenate( RHMatrix cTransform )
 		{
-			RHMatrix cResult = new RHMatrix();
+			RHMatrix cResult = this;
 			cResult._00 = _00 * cTransform._00 + _01 * cTransform._10 + _02 * cTransform._20;
 			cResult._01 = _00 * cTransform._01 + _01 * cTransform._11 + _02 * cTransform._21;
 			cResult._02 = _00 * cTransform._02 + _01 * cTransform._12 + _02 * cTransform._22;
