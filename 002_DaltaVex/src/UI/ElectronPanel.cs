@@ -450,10 +450,11 @@ namespace DaltaVex.UI
 					// We don't want events sent too often... It's bad for performance.
 					this.MousePanel.ThrottleMouse = true;
 
-					// create input receivers to handle input for camera movement and object movement
-					m_cCameraMovementReceiver = new NWN1InputCameraReceiver();
-					m_cObjectMovementReceiver = new NWN1InputGroundMovementReceiver();
-					m_cObjectSelectionReceiver = new NWN1InputSelectionReceiver();
+					// create input receivers to handle input for camera movement and object movement,
+					// where the caller has not set its own
+					m_cCameraMovementReceiver = m_cCameraMovementReceiver ?? new NWN1InputCameraReceiver();
+					m_cObjectMovementReceiver = m_cObjectMovementReceiver ?? new NWN1InputGroundMovementReceiver();
+					m_cObjectSelectionReceiver = m_cObjectSelectionReceiver ?? new NWN1InputSelectionReceiver();
 
 					// AddInputReceiver inserts at the front, so after these calls the order is
 					// ground movement, selection, then camera. Ground movement is asked first.
