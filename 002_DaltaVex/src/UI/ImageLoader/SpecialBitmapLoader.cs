@@ -16,21 +16,23 @@ namespace DaltaVex.UI.ImageLoader
         /// </summary>
         public static unsafe Bitmap LoadImageFromFile(string cResRef)
         {
+            ScratchImage scratchImage = null;
+            ScratchImage decompressedImage = null;
             try
             {
                 TexHelper texHelper = TexHelper.Instance;
 
                 // Load image from DDS file into ScratchImage
-                ScratchImage scratchImage = texHelper.LoadFromDDSFile(cResRef, DDS_FLAGS.NONE);
+                scratchImage = texHelper.LoadFromDDSFile(cResRef, DDS_FLAGS.NONE);
 
                 // If image is compressed, decompress
-                ScratchImage decompressedImage = scratchImage;
+                decompressedImage = scratchImage;
 
                 // Only compressed formats are converted. Other formats are copied in their stored
                 // layout.
                 if (texHelper.IsCompressed(scratchImage.GetMetadata().Format))
                 {
-                    decompressedImage = scratchImage.Decompress(DXGI_FORMAT.R8G8B8A8_UNORM);
+                    decompressedImage = scratchImage.Decompress(DXGI_FORMAT.B8G8R8A8_UNORM);
                 }
 
                 // Get image metadata
@@ -63,6 +65,14 @@ namespace DaltaVex.UI.ImageLoader
             catch (Exception exc)
             {
                 TORMERENExceptionLogger.LogException(exc);
+            }
+            finally
+            {
+                if (decompressedImage != null && decompressedImage != scratchImage)
+                {
+                    decompressedImage.Dispose();
+                }
+                scratchImage?.Dispose();
             }
             return null;
         }
@@ -137,11 +147,12 @@ namespace DaltaVex.UI.ImageLoader
             // Pinned so the native loaders see a fixed address. The finally frees it on every
             // path, including the early return.
             GCHandle pinnedArray = GCHandle.Alloc(binaryData, GCHandleType.Pinned);
+            ScratchImage scratchImageLoad = null;
+            ScratchImage converted = null;
             try
             {
                 IntPtr pDataIn = pinnedArray.AddrOfPinnedObject();
 
-                ScratchImage scratchImageLoad = null;
                 // Formats with a signature are tested first, and the weaker TGA check runs last.
                 if (IsDDS(binaryData))
                 {
@@ -164,10 +175,12 @@ namespace DaltaVex.UI.ImageLoader
                 {
                     // UNKNOWN lets the library choose the decompressed format, since Convert
                     // normalizes it next.
-                    scratchImageLoad = scratchImageLoad.Decompress(DXGI_FORMAT.UNKNOWN);
+                    ScratchImage decompressed = scratchImageLoad.Decompress(DXGI_FORMAT.UNKNOWN);
+                    scratchImageLoad.Dispose();
+                    scratchImageLoad = decompressed;
                 }
                 // B8G8R8A8 matches the in-memory byte order of Format32bppArgb.
-                ScratchImage converted = scratchImageLoad.Convert(DXGI_FORMAT.B8G8R8A8_UNORM, TEX_FILTER_FLAGS.DEFAULT, 0);
+                converted = scratchImageLoad.Convert(DXGI_FORMAT.B8G8R8A8_UNORM, TEX_FILTER_FLAGS.DEFAULT, 0);
                 TexMetadata decodedTexMetadata = converted.GetMetadata();
                 // Only the first image is used.
                 DirectXTexNet.Image decodedImg = converted.GetImage(0);
@@ -193,6 +206,8 @@ namespace DaltaVex.UI.ImageLoader
             }
             finally
             {
+                converted?.Dispose();
+                scratchImageLoad?.Dispose();
                 pinnedArray.Free();
             }
             return null;
