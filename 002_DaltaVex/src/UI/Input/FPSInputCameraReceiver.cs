@@ -179,8 +179,9 @@ namespace DaltaVex.UI.Input
 				// Turns the local offset into world space using the panel's current orientation.
 				cOffset = mTransform.TransformCoordinate(cOffset);
 
-                // Moves the panel's camera only, not m_cState.CameraPosition, so the next
-                // UpdateCamera call puts the panel back at the stored position.
+                // Moves both the stored position and the panel's camera, so later UpdateCamera
+                // calls keep the zoom.
+                m_cState.CameraPosition += cOffset;
                 cParent.CameraPosition += cOffset;
 
                 //Mark the event as handled.
