@@ -319,6 +319,8 @@ namespace DaltaVex.UI.Input
             GetPositionAndOrientation(ref cPosition, ref cOrientation);
 
             //Set the camera.
+            if (m_cPanel == null)
+                return;
             m_cPanel.CameraPosition = cPosition;
             m_cPanel.CameraOrientation = cOrientation;
         }
