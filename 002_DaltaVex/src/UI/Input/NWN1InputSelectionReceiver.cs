@@ -150,7 +150,7 @@ namespace DaltaVex.UI.Input
 			ElectronPanel cPanel = (oSender as MousePanel).Parent as ElectronPanel;
 			// Y is flipped to count from the bottom edge, matching the marquee and the rectangle
 			// pick. With a height of 600, a click at Y 100 gives 500.
-			m_cDragSelectAnchorLocation = new Point(eArgs.X, cPanel.DisplayRectangle.Height - eArgs.Y);
+			m_cDragSelectAnchorLocation = new Point(eArgs.X, (oSender as MousePanel).DisplayRectangle.Height - eArgs.Y);
 
 			if (m_cPanel.NDWindow != null)
 			{
