@@ -42,6 +42,15 @@ namespace DaltaVex.UI
                 // list. A null value leaves the control with nothing subscribed.
                 RemoveEventHandlers();
                 m_cChanges = value;
+                listView.Items.Clear();
+                if (m_cChanges != null)
+                {
+                    int iIndex = 0;
+                    foreach (PropertyChangeTuple cChange in m_cChanges)
+                    {
+                        HandleChangeInserted(m_cChanges, iIndex++, cChange);
+                    }
+                }
                 AddEventHandlers();
             }
         }
@@ -151,7 +160,7 @@ namespace DaltaVex.UI
                     cValue.NewValue != null ?cValue.NewValue.ToString() : string.Empty});
 
                 cNewItem.Tag = cValue;
-                listView.Items.Add(cNewItem);
+                listView.Items.Insert(iIndex, cNewItem);
             }
             finally
             {
