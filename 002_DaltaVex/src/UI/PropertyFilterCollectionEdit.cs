@@ -101,6 +101,7 @@ namespace DaltaVex.UI
         {
             // Detaches this control from each top-level filter and its descendants, so their later
             // events do not reach a disposed control.
+            RemoveEventHandlersForFilter(m_cFilters);
             foreach (IPropertyFilter cFilter in m_cFilters)
             {
                 RemoveEventHandlersRecursive(cFilter);
@@ -265,6 +266,10 @@ namespace DaltaVex.UI
                     CreateNodesRecursive(cFilter as PropertyFilterCollection, cNode);
                     // Group text and check boxes are written after the group's children have been
                     // built.
+                    UpdateTreeItemText(cNode);
+                }
+                else
+                {
                     UpdateTreeItemText(cNode);
                 }
             }
@@ -491,7 +496,7 @@ namespace DaltaVex.UI
             }
             else
             {
-                FindTreeNodeForFilter(cList as IPropertyFilter).Remove();
+                FindTreeNodeForFilter(cList as IPropertyFilter).Nodes.Clear();
             }
         }
 
@@ -703,10 +708,11 @@ namespace DaltaVex.UI
         /// <param name="e">Event args.</param>
         private void HandleClear(object sender, EventArgs e)
         {
-            // Clear raises Cleared on the old collection, which empties the tree. A new collection
+            // The old collection is detached from this view and then cleared. A new collection
             // then replaces it, so a caller holding the earlier Filters reference keeps the
-            // cleared one. UpdateFilters rebuilds the root node and subscribes to the new
-            // collection.
+            // cleared one. UpdateFilters empties the tree, rebuilds the root node and subscribes
+            // to the new collection.
+            RemoveEventHandlersRecursive(m_cFilters);
             m_cFilters.Clear();
             m_cFilters = new PropertyFilterCollection();
             UpdateFilters();
