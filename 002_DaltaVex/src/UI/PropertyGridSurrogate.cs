@@ -160,7 +160,7 @@ namespace DaltaVex.UI
                     // Applies only when the default object is of the property's declaring type, so
                     // the property can be read from it. The value read becomes the
                     // DefaultValueAttribute and replaces any declared one.
-                    if (cProperty.DeclaringType.IsInstanceOfType(m_oDefault))
+                    if (cProperty.DeclaringType.IsInstanceOfType(m_oDefault) && cProperty.CanRead && cProperty.GetIndexParameters().Length == 0)
                     {
                         defaultMatches = true;
                     }
