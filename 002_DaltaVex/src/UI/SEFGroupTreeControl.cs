@@ -430,6 +430,11 @@ namespace DaltaVex.UI
 
 		private void AddEventHandlers()
 		{
+			if ( Groups == null )
+			{
+				return;
+			}
+
 			// Groups collection
 			Groups.Inserted		+= new OEICollectionWithEvents.ChangeHandler( HandleGroupInserted );
 			Groups.Removed		+= new OEICollectionWithEvents.ChangeHandler( HandleGroupRemoved );
