@@ -324,27 +324,27 @@ namespace DaltaVex.UI
 			switch( m_iDefaultButton ) {
 				case 0:
 					if( button1.Visible ) {
-						button1.Focus();
+						button1.Select();
 					}
 					break;
 				case 1:
 					if( button2.Visible ) {
-						button2.Focus();
+						button2.Select();
 					}
 					break;
 				case 2:
 					if( button3.Visible ) {
-						button3.Focus();
+						button3.Select();
 					}
 					break;
 				case 3:
 					if( button4.Visible ) {
-						button4.Focus();
+						button4.Select();
 					}
 					break;
 				case 4:
 					if( button5.Visible ) {
-						button5.Focus();
+						button5.Select();
 					}
 					break;
 			}
