@@ -258,7 +258,7 @@ namespace DaltaVex.UI
 
 			// Marshals the close onto the UI thread, since controls may only be touched from the
 			// thread that created them.
-			ms_cRunningInstance.Invoke(
+			this.Invoke(
 				(MethodInvoker) ( () =>
 				{
 					// The idle handler is removed before Close so no later idle tick touches the
