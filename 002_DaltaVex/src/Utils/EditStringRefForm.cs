@@ -213,7 +213,9 @@ namespace DaltaVex.Utils
 					if( IO.TalkTable.TalkTable.Instance[uiIndex].String.ToLower().Contains( sTerm ) )
 					{
 						// Setting the text runs textBox1_TextChanged, which stores the hit as the
-						// reference, so the next search continues from here.
+						// reference, so the next search continues from here. The hit is a raw table
+						// index, so the custom box is cleared first.
+						checkBoxCustom.Checked = false;
 						textBox1.Text = uiIndex.ToString();
 						return;
 					}
