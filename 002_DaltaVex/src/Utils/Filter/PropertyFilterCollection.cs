@@ -64,7 +64,7 @@ namespace DaltaVex.Utils.Filter
 
                 
                 // bLastResult says whether we matched based on cFilter
-                bool bLastResult = (cFilter.Evaluate(oObject) != m_bNot);
+                bool bLastResult = cFilter.Evaluate(oObject);
 
                 // If last result was false.
                 if (!bLastResult)
@@ -77,8 +77,9 @@ namespace DaltaVex.Utils.Filter
                     }
                     else
                     {
-                        //otherwise continue processing
-                        bResult = false;
+                        //otherwise continue processing; an OR'ed failure keeps any earlier match
+                        if (i == 0)
+                            bResult = m_bNot;
                     }
                 }
                 else
@@ -87,9 +88,9 @@ namespace DaltaVex.Utils.Filter
                     // it just means to use an "or" technique
                     if (!cFilter.And)
                     {
-                        // cFilter is OR'ed, -and- it's true (bLastResult == true), the REST
-                        // (if any) are irrelevant since any combination will be true
-                        return !m_bNot;
+                        // cFilter is OR'ed, -and- it's true (bLastResult == true), so the running
+                        // result is true; later AND'ed children (if any) may still make it false
+                        bResult = !m_bNot;
                     }
                 }
             }
