@@ -193,8 +193,8 @@ namespace DaltaVex.Utils.Filter
 
         #region IPropertyFilter Public Methods
         /// <summary>
-        /// m_bNot is applied per operator. Equals and NotEquals fold it in, the four ordering
-        /// operators return false whenever it is set, and Contains, Empty and NotEmpty ignore it.
+        /// m_bNot is applied per operator, and every operator's result is negated when it
+        /// is set.
         /// </summary>
         public bool Evaluate(object oObject)
         {
@@ -207,20 +207,20 @@ namespace DaltaVex.Utils.Filter
             {
                 case PropertyFilterOperator.Contains:
                     {
-                        if (FilterStringContains(oProperty))
+                        if (FilterStringContains(oProperty) != m_bNot)
                             return true;
                         break;
                     }
                 case PropertyFilterOperator.Equals:
                     {
-                        // A null property value throws here and in NotEquals.
-                        if (oProperty.Equals(m_oValue) != m_bNot)
+                        // A null property value is handled by object.Equals here and in NotEquals.
+                        if (object.Equals(oProperty, m_oValue) != m_bNot)
                             return (true);
                         break;
                     }
                 case PropertyFilterOperator.NotEquals:
                     {
-                        if (oProperty.Equals(m_oValue) == m_bNot)
+                        if (object.Equals(oProperty, m_oValue) == m_bNot)
                             return (true);
                         break;
                     }
@@ -233,7 +233,7 @@ namespace DaltaVex.Utils.Filter
 
                         // (Property > Value) will always happen if not m_bNot == true, since m_bNot
                         // would just negate whatever we find
-                        if (cPropertyValue.CompareTo(cComparable) > 0 && !m_bNot)
+                        if ((cPropertyValue.CompareTo(cComparable) > 0) != m_bNot)
                             return (true);
                         break;
                     }
@@ -244,7 +244,7 @@ namespace DaltaVex.Utils.Filter
 
                         // (Property >= Value) will always happen if not m_bNot == true, since m_bNot
                         // would just negate whatever we find
-                        if (cPropertyValue.CompareTo(cComparable) >= 0 && !m_bNot)
+                        if ((cPropertyValue.CompareTo(cComparable) >= 0) != m_bNot)
                             return (true);
                         break;
                     }
@@ -255,7 +255,7 @@ namespace DaltaVex.Utils.Filter
 
                         // (Property < Value) will always happen if not m_bNot == true, since m_bNot
                         // would just negate whatever we find
-                        if (cPropertyValue.CompareTo(cComparable) < 0 && !m_bNot)
+                        if ((cPropertyValue.CompareTo(cComparable) < 0) != m_bNot)
                             return (true);
                         break;
                     }
@@ -266,7 +266,7 @@ namespace DaltaVex.Utils.Filter
 
                         // (Property <= Value) will always happen if not m_bNot == true, since m_bNot
                         // would just negate whatever we find
-                        if (cPropertyValue.CompareTo(cComparable) <= 0 && !m_bNot)
+                        if ((cPropertyValue.CompareTo(cComparable) <= 0) != m_bNot)
                             return (true);
                         break;
                     }
@@ -278,7 +278,7 @@ namespace DaltaVex.Utils.Filter
                             throw new Exception("Trying to filter something that is not a collection");
 
                         // if it's empty, we like it.
-                        if (cCollection.Count == 0)
+                        if ((cCollection.Count == 0) != m_bNot)
                             return (true);
                         break;
                     }
@@ -288,7 +288,7 @@ namespace DaltaVex.Utils.Filter
                             throw new Exception("Trying to filter something that is not a collection");
 
                         // if it's not empty, we like it.
-                        if (cCollection.Count != 0)
+                        if ((cCollection.Count != 0) != m_bNot)
                             return (true);
                         break;
                     }
