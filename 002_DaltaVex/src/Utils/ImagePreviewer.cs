@@ -42,7 +42,8 @@ namespace DaltaVex.Utils
 					{
 						if( cEntry.ResourceType == ObleLorTypes.GetResourceType("BMP") )
 						{
-							pictureBox1.Image = Image.FromStream( cData );
+							using( Image cLoaded = Image.FromStream( cData ) )
+								pictureBox1.Image = new Bitmap( cLoaded );
 							pictureBox1.Size = pictureBox1.Image.Size;
 						}
 						else if( cEntry.ResourceType == ObleLorTypes.GetResourceType("DDS") || cEntry.ResourceType == ObleLorTypes.GetResourceType("TGA") )
