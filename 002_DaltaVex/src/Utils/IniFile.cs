@@ -56,9 +56,9 @@ namespace DaltaVex.Utils
 				// Tested before the key/value pattern, so any line containing "[...]" starts a
 				// group. The name runs to the last ']'.
 				Regex cGroup = new Regex(@"\[(.*)\].*");
-				// The match is not anchored, so any line containing ';' anywhere is skipped as a
-				// comment, not only lines that start with one.
-				Regex cCommentLine = new Regex(@"\s*;.*");
+				// The match is anchored, so only lines whose first non-blank character is ';' are
+				// skipped as comments.
+				Regex cCommentLine = new Regex(@"^\s*;.*");
 				// The greedy key runs to the last '=' and nothing is trimmed. Example: "a = b=c"
 				// gives key "a = b" and value "c".
 				Regex cKeyValuePair = new Regex(@"(.*)=([^;]*).*");
