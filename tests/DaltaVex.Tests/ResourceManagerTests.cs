@@ -169,5 +169,24 @@ namespace DaltaVex.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void PickerKeepsThePickWhenItsListIsRefilledUnderAFilter()
+		{
+			ToolsetResourceManager.Get();
+			TORMERENGenericCollectionWithEvents<IResourceEntry> cItems = new TORMERENGenericCollectionWithEvents<IResourceEntry>();
+			foreach( string sName in new string[] { "pic_alpha", "pic_beta", "pic_gamma" } )
+			{
+				cItems.Add( new MissingResourceEntry( new OEIResRef( sName ) ) );
+			}
+			using( ResourceEntryEditControl cPicker = new ResourceEntryEditControl() )
+			{
+				cPicker.Items = cItems;
+				cPicker.SelectedResource = cItems[1];
+				cPicker.SetFilter( "pic" );
+				cPicker.Items = cItems;
+				Assert.Same( cItems[1], cPicker.SelectedResource );
+			}
+		}
 	}
 }

@@ -128,6 +128,7 @@ namespace DaltaVex.Utils
 					}
 				}
 			}
+			base.Dispose( disposing );
 			
 		}
 
@@ -470,7 +471,7 @@ namespace DaltaVex.Utils
 				// The earlier pick is restored only when the filter matched no name exactly.
 				if (cLastSelectedEntry != null && cExactEntries.Count == 0)
 				{
-					listBoxItems.SelectedItem = cLastSelectedEntry;
+					SelectedResource = cLastSelectedEntry.Tag;
 				}
 			}
 		}
