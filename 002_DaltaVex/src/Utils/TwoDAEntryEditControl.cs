@@ -300,7 +300,7 @@ namespace DaltaVex.Utils
 
         private void ListBox_OnSelectedIndexChanged(object sender, EventArgs e)
         {
-           if (Previewer != null)
+           if (Previewer != null && listBox.SelectedIndex >= 0)
            {
                 // Builds a new reference on every selection change, using the table, column and
                 // string-ref flag set through the write-only properties.
