@@ -152,7 +152,12 @@ namespace DaltaVex.Utils
                     // instance.
                     if (!cImages.ContainsKey(sImageName))
                     {
-                        System.Drawing.Image cIm = Image.FromHbitmap(DaltaVex.UI.ImageLoader.SpecialBitmapLoader.LoadImageFromStream(cEntry.GetStream(false)).GetHbitmap());
+                        System.Drawing.Image cIm;
+                        using (System.IO.Stream cStream = cEntry.GetStream(false))
+                        using (Bitmap cLoaded = DaltaVex.UI.ImageLoader.SpecialBitmapLoader.LoadImageFromStream(cStream))
+                        {
+                            cIm = new Bitmap(cLoaded);
+                        }
                         cImages.Add(sImageName, cIm);
                     }
                     cPicBox.Image = cImages[sImageName] as Image;
@@ -202,7 +207,6 @@ namespace DaltaVex.Utils
         {
             foreach (Image cIm in cImages.Values)
                 cIm.Dispose();
-            // Empties the cache, so the next show decodes the images again.
             cImages.Clear();
         }
 
@@ -438,14 +442,13 @@ namespace DaltaVex.Utils
         }
 
         /// <summary>
-        /// Hiding frees every decoded image. Showing sorts the nodes by the name column and
-        /// stretches that column to fill the rest of the width, for example 364 - 41 = 323.
+        /// Showing sorts the nodes by the name column and stretches that column to fill the rest
+        /// of the width, for example 364 - 41 = 323. The decoded images stay until Dispose.
         /// </summary>
         private void TwoDAIconEditControl_VisibleChanged(object sender, EventArgs e)
         {
             if (!Visible)
             {
-                DisposeAllIcons();
                 return;
             }
 
