@@ -191,5 +191,45 @@ namespace DaltaVex.Tests
 			Assert.Equal( uint.MaxValue, cRead.Entries[50].StringRef );
 			Assert.True( cRead.Entries[1].Resource.ResRef.IsEmpty() );
 		}
+
+		[Fact]
+		public void WAVHeaderOfAPlainPCMFileGivesItsBitsAndLength()
+		{
+			// 16-bit stereo at 8000 Hz, three seconds of sound after a 16-byte fmt chunk.
+			MemoryStream cStream = new MemoryStream();
+			BinaryWriter cWriter = new BinaryWriter( cStream );
+			cWriter.Write( "RIFF".ToCharArray() );
+			cWriter.Write( 36u + 96000u );
+			cWriter.Write( "WAVEfmt ".ToCharArray() );
+			cWriter.Write( 16u );
+			cWriter.Write( (ushort)1 );
+			cWriter.Write( (ushort)2 );
+			cWriter.Write( 8000u );
+			cWriter.Write( 32000u );
+			cWriter.Write( (ushort)4 );
+			cWriter.Write( (ushort)16 );
+			cWriter.Write( "data".ToCharArray() );
+			cWriter.Write( 96000u );
+			cWriter.Write( new byte[96000] );
+			ResourceManager cManager = ToolsetResourceManager.Get();
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				File.WriteAllBytes( cFolder.File( "tone.wav" ), cStream.ToArray() );
+				DirectoryResourceRepository cRepository = new DirectoryResourceRepository( cFolder.Path );
+				cManager.AddRepository( cRepository );
+				try
+				{
+					WAVHeader cHeader = new WAVHeader();
+					Assert.True( cHeader.RetrieveWavHeaderInfo( cManager.GetEntry( new OEIResRef( "tone" ), ObleLorTypes.GetResourceType( "WAV" ) ) ) );
+					Assert.Equal( 16u, cHeader.dwBitsPerSample );
+					Assert.Equal( "00:00:03", cHeader.FmtTime );
+				}
+				finally
+				{
+					cManager.RemoveRepository( cRepository );
+					cRepository.Dispose();
+				}
+			}
+		}
 	}
 }

@@ -126,10 +126,10 @@ namespace DaltaVex.Utils
                 dwSamplesPerSec = cBR.ReadUInt32();    // sample rate
                 dwAvgBytesPerSec = cBR.ReadUInt32();    // average byte rate
                 wBlockAlign = cBR.ReadUInt16();    // nBlockAlign, 
-                dwBitsPerSample = cBR.ReadUInt32();    // dwBitsPerSample, and format specific datafrom here on
+                dwBitsPerSample = cBR.ReadUInt16();    // dwBitsPerSample, and format specific datafrom here on
                 long length = cBR.BaseStream.Length;
 
-                int duration = (int)((int)(length * 8 / 1000) / (long)(dwBitsPerSample * dwSamplesPerSec));
+                int duration = (int)(length * 8 / ((long)dwBitsPerSample * dwSamplesPerSec * wChannels));
                 // Splits whole seconds into hours, minutes and seconds. Example: 3725 gives 5 s,
                 // then 62 min, which gives 2 min and 1 h, so "01:02:05".
                 int duration_seconds = duration % 60;
