@@ -182,10 +182,10 @@ namespace IxvaBex.Actions
         /// </summary>
         public bool Redo()
         {
-            if (this.OnUndoStarting != null)
+            if (this.OnRedoStarting != null)
             {
                 System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
-                this.OnUndoStarting(this, args);
+                this.OnRedoStarting(this, args);
                 if (args.Cancel)
                 {
                     return false;
