@@ -97,10 +97,10 @@ namespace IxvaBex.Actions
 
         public bool Redo()
         {
-            if (this.OnUndoStarting != null)
+            if (this.OnRedoStarting != null)
             {
                 System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
-                this.OnUndoStarting(this, args);
+                this.OnRedoStarting(this, args);
                 if (args.Cancel)
                 {
                     return false;
