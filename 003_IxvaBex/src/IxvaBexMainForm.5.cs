@@ -56,7 +56,7 @@ namespace IxvaBex
 
 				m_cPropertyGrid.SelectedObjects = null;
 
-				if (cViewer.Close(bAttemptToSave))
+				if (cViewer != null && cViewer.Close(bAttemptToSave))
 				{
 					if ( cViewer is NWN2AreaViewer)
 					{
