@@ -24,6 +24,7 @@ namespace IxvaBex
         private System.ComponentModel.IContainer components;
         private bool m_bAutosaveTemporarilyDisabled;
         private bool m_bBakingAll;
+        private bool m_bDirty;
         private IxvaBex.NWN2.Views.NWN2AreaViewer m_cBakingAllView;
 
         // string constants
@@ -267,8 +268,8 @@ namespace IxvaBex
         [Browsable(false)]
         public bool Dirty
         {
-            set { this.Dirty = value; }
-            get { return this.Dirty; }
+            set { this.m_bDirty = value; }
+            get { return this.m_bDirty; }
         }
 
         public bool SurfaceMeshVisible
