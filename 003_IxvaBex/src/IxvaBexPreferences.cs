@@ -538,7 +538,7 @@ namespace IxvaBex
 				// For a maximized window the normal size is taken from RestoreBounds. For example,
 				// a window maximized from 100,50 at 1024x768 saves Maximized, 1024x768 and 100,50.
 				// On the next start SetBounds puts it there first and then maximizes it.
-				if (m_cWindowPreferences.FormState != FormWindowState.Maximized)
+				if (m_cWindowPreferences.FormState == FormWindowState.Normal)
 				{
 					m_cWindowPreferences.WindowSize = IxvaBexMainForm.App.Size;
 				}
