@@ -326,10 +326,13 @@ namespace IxvaBex.NWN2.Data.Blueprints
 			#region Equipped Items
 			GFFList cEquipmentList = cStruct.GetListSafe("Equip_ItemList");
 
+			// Every slot is emptied first, since empty slots are not written to the file.
+			Init();
+
 			foreach (GFFStruct cItem in cEquipmentList.StructList)
 			{
-				// Each listed entry replaces its slot object outright. Equipment is not cleared
-				// first, so slots absent from the file keep their current items.
+				// Each listed entry replaces its slot object outright. Slots absent from the file
+				// stay empty.
 				int nSlot = ConvertEquipmentSlotToIndex((InventorySlot)cItem.StructType);
 
 				EquippedItems[nSlot] = new NWN2EquipmentSlot((InventorySlot)cItem.StructType);
