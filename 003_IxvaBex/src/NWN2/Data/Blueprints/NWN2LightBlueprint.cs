@@ -122,9 +122,8 @@ namespace IxvaBex.NWN2.Data.Blueprints
 		#region IOEISerializable Members
 
 		/// <summary>
-		/// Writes to the attached resource and releases it while the stream is still open. Every
-		/// exception is caught and dropped here, so the caller cannot tell whether the save
-		/// happened.
+		/// Writes to the attached resource and releases it while the stream is still open. Any
+		/// exception is passed on to the caller, so a failed save is reported.
 		/// </summary>
 		public new void OEISerialize()
 		{
@@ -138,6 +137,7 @@ namespace IxvaBex.NWN2.Data.Blueprints
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 
