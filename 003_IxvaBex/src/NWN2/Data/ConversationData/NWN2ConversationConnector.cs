@@ -691,9 +691,12 @@ namespace IxvaBex.NWN2.Data.ConversationData
         {
             if (Line.OwningConnector == null)
             {
-                m_cLine = null;
+                m_cLinkFixupID = m_cID;
             }
-            m_cLinkFixupID = Line.OwningConnector.ConnectorID;
+            else
+            {
+                m_cLinkFixupID = Line.OwningConnector.ConnectorID;
+            }
             if (Link && bRemoveLines)
             {
                 m_cLine = null;
