@@ -2305,6 +2305,10 @@ namespace IxvaBex.NWN2.Data
                 if (cHookable != null && cHookable.HookedTo != null)
                 {
                     Instances.INWN2Instance cHookedTo = cHookable.HookedTo as Instances.INWN2Instance;
+                    if (cHookedTo == null)
+                    {
+                        continue;
+                    }
                     if (!cTable.Contains(cHookedTo.ObjectID))
                     {
                         cHookable.HookedTo = null;
