@@ -292,6 +292,32 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void TilesPlacedFromOneChoiceEachKeepTheirOwnScroll()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("vault", true, 0);
+			NWN2AreaViewer cViewer = Viewer();
+			m_cToolset.Run(() =>
+			{
+				// The second row of the tiles table, chosen anew in the Tiles list.
+				GlacialTreeList cTiles = Field<GlacialTreeList>(Field<object>(IxvaBexMainForm.App.TileView, "tilePalette"), "treeListTiles");
+				cTiles.ClearSelection();
+				Nodes(cTiles.Nodes).Single(n => 1.Equals(n.Tag)).Selected = true;
+			});
+			Click(cViewer, 2, 4);
+			Click(cViewer, 2, 6);
+			m_cToolset.Run(() =>
+			{
+				NWN2GameAreaTileData[] aPlaced = cArea.Tiles.Cast<NWN2GameAreaTileData>().Where(t => t.Appearance.Row == 1).ToArray();
+				Assert.Equal(2, aPlaced.Length);
+				// The first tile's floor scroll, changed in its properties, leaves the second's.
+				TypeDescriptor.GetProperties(aPlaced[0].UVScrollFloor)["U"].SetValue(aPlaced[0].UVScrollFloor, 0.5f);
+				Assert.Equal(0.5f, aPlaced[0].UVScrollFloor.U);
+				Assert.Equal(0f, aPlaced[1].UVScrollFloor.U);
+			});
+		}
+
+		[Fact]
 		public void AreaSizeEditorResizesTheAreaAndBakeAllBakesIt()
 		{
 			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));

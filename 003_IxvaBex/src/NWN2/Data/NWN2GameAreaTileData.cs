@@ -774,11 +774,11 @@ namespace IxvaBex.NWN2.Data
 						// in the constructor stay in place.
 						this.TintWall.CopyFrom(srcTile.TintWall);
 						this.TintFloor.CopyFrom(srcTile.TintFloor);
-						this.UVScrollFloor = srcTile.UVScrollFloor;
-						this.UVScrollWall = srcTile.UVScrollWall;
-						this.WallTexture = srcTile.WallTexture;
-						this.FloorTexture = srcTile.FloorTexture;
-						this.CeilingTexture = srcTile.CeilingTexture;
+						this.UVScrollFloor = new OEIUVScrollSet(srcTile.UVScrollFloor.U, srcTile.UVScrollFloor.V, srcTile.UVScrollFloor.Scroll);
+						this.UVScrollWall = new OEIUVScrollSet(srcTile.UVScrollWall.U, srcTile.UVScrollWall.V, srcTile.UVScrollWall.Scroll);
+						this.WallTexture = new TwoDAReference("TexturesTileWall", "LABEL", false, srcTile.WallTexture.Row);
+						this.FloorTexture = new TwoDAReference("TexturesTileFloor", "LABEL", false, srcTile.FloorTexture.Row);
+						this.CeilingTexture = new TwoDAReference("TexturesTileCeiling", "LABEL", false, srcTile.CeilingTexture.Row);
 						// The texture setters above clear the use-default flags whenever the
 						// reference differs. Copying the flags afterwards restores the source
 						// tile's choice.
