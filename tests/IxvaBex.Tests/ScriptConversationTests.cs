@@ -162,6 +162,32 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void PortraitChangedInTheConversationsPropertiesIsOfferedForSavingWhenItsTabCloses()
+		{
+			NWN2GameConversation cConversation = null;
+			m_cToolset.Run(() =>
+			{
+				cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				App.GetViewerForResource(cConversation).SaveContents(false, default(DaltaVex.UI.OEIMessageBoxResult));
+				// The default portrait, a picture of the module's, set in the conversation's properties.
+				DaltaVex.IO.IResourceEntry cPortrait = App.Module.Repository.CreateResource(new OEIResRef("po_guard"), ObleLorTypes.GetResourceType("TGA"));
+				TypeDescriptor.GetProperties(cConversation)["DefaultTGA"].SetValue(cConversation, cPortrait);
+			});
+			// File > Close Tab asks whether to save the change; Yes saves it.
+			m_cToolset.Later(() => Handler("menuFileCloseTab_Click"));
+			Form cAsk = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm");
+			m_cToolset.Run(() => cAsk.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
+			m_cToolset.WaitFor(f => true, () => App.GetViewerForResource(cConversation) == null);
+			m_cToolset.Run(() =>
+			{
+				NWN2GameConversation cLoaded = new NWN2GameConversation(cConversation.Name, App.Module.Repository.DirectoryName, App.Module.Repository);
+				cLoaded.Demand();
+				Assert.Equal("po_guard", cLoaded.DefaultTGA.ResRef.Value);
+				cLoaded.Release();
+			});
+		}
+
+		[Fact]
 		public void FindListsScriptAndConversationLinesAndOpensTheScriptAtItsLine()
 		{
 			Form cFind = null;

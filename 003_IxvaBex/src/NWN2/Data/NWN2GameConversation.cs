@@ -413,6 +413,7 @@ namespace IxvaBex.NWN2.Data
 				if ( null != m_cData )
 				{
 					m_cData.DefaultTGA = value;
+					HasChanged = true;
 				}
 			}
 		}
