@@ -119,6 +119,10 @@ namespace IxvaBex.NWN2.Data
                         _secondSpell = _firstSpell;
                         _firstSpell = spellCost;
                     }
+                    else if (spellCost > _secondSpell)
+                    {
+                        _secondSpell = spellCost;
+                    }
                 }
                 else //default case to every other itemproperty
                 {
