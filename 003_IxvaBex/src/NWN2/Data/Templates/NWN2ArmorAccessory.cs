@@ -44,6 +44,9 @@ namespace IxvaBex.NWN2.Data.Templates
 			}
 		}
 
+		[NonSerialized]
+		int m_nHandlerSets;
+
 		DaltaVex.Utils.OEITintSet m_cTint = new DaltaVex.Utils.OEITintSet();
 
 		public DaltaVex.Utils.OEITintSet Tint
@@ -53,6 +56,11 @@ namespace IxvaBex.NWN2.Data.Templates
 			{
 				if (m_cTint != value)
 				{
+					for (int i = 0; i < m_nHandlerSets; i++)
+					{
+						if (m_cTint != null) m_cTint.TintChanged -= new EventHandler(HandleTintChanged);
+						if (value != null) value.TintChanged += new EventHandler(HandleTintChanged);
+					}
 					m_cTint = value;
 
 					if (Changed != null)
@@ -72,6 +80,11 @@ namespace IxvaBex.NWN2.Data.Templates
 			{
 				if (m_cScroll != value)
 				{
+					for (int i = 0; i < m_nHandlerSets; i++)
+					{
+						if (m_cScroll != null) m_cScroll.UVScrollChanged -= new EventHandler(HandleUVScrollChanged);
+						if (value != null) value.UVScrollChanged += new EventHandler(HandleUVScrollChanged);
+					}
 					m_cScroll = value;
 
 					if (Changed != null)
@@ -136,6 +149,7 @@ namespace IxvaBex.NWN2.Data.Templates
 		{
 			m_cTint.TintChanged +=new EventHandler(HandleTintChanged);
 			m_cScroll.UVScrollChanged += new EventHandler(HandleUVScrollChanged);
+			m_nHandlerSets++;
 		}
 
 		void HandleTintChanged(object sender, EventArgs e)
