@@ -265,6 +265,7 @@ namespace IxvaBex.NWN2.Data.Templates
 			m_cBoots.Changed += new EventHandler<AppearanceChangeEventArgs>(HandleArmorChange);
 			m_cGloves.Changed += new EventHandler<AppearanceChangeEventArgs>(HandleArmorChange);
 			m_cBelt.Changed += new EventHandler<AppearanceChangeEventArgs>(HandleArmorChange);			
+			m_cCloak.Changed += new EventHandler<AppearanceChangeEventArgs>(HandleArmorChange);
 		}
 
 		/// <summary>
