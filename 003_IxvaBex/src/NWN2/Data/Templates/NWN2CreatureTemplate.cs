@@ -167,6 +167,7 @@ namespace IxvaBex.NWN2.Data.Templates
 				// removes the one added earlier. This keeps the colour writes below from being
 				// reported back through HandleArmorChanged.
 				m_cArmorAccessoryData.Changed = (EventHandler<AppearanceChangeEventArgs>)Delegate.Remove(m_cArmorAccessoryData.Changed, new EventHandler<AppearanceChangeEventArgs>(HandleArmorChanged));
+				m_cArmorAccessoryData.BaseTint.TintChanged -= HandleBaseTintChanged;
 				// The armour base tint and the chest piece mirror body colours 2 and 3. The chest
 				// is optional, so it is only updated when present.
 				m_cArmorAccessoryData.BaseTint.Color2 = m_cTintData.Tint.Color2;
@@ -176,6 +177,7 @@ namespace IxvaBex.NWN2.Data.Templates
 					m_cArmorAccessoryData.Chest.BaseTint.Color2 = m_cTintData.Tint.Color2;
 					m_cArmorAccessoryData.Chest.BaseTint.Color3 = m_cTintData.Tint.Color3;
 				}
+				m_cArmorAccessoryData.BaseTint.TintChanged += HandleBaseTintChanged;
 				m_cArmorAccessoryData.Changed = (EventHandler<AppearanceChangeEventArgs>)Delegate.Combine(m_cArmorAccessoryData.Changed, new EventHandler<AppearanceChangeEventArgs>(HandleArmorChanged));
 			}
 		}
