@@ -1025,10 +1025,16 @@ namespace IxvaBex.NWN2.Data.Templates
 		private void AddTemplateEventHandlers()
 		{
 			// Tintable
-			m_cTintData.Tint.TintChanged			+= HandleTintChanged;
+			if (m_cTintData.Tint != null)
+			{
+				m_cTintData.Tint.TintChanged			+= HandleTintChanged;
+			}
 
 			// UVScroll
-			m_cScrollData.UVScroll.UVScrollChanged	+= HandleUVScrollChanged;
+			if (m_cScrollData.UVScroll != null)
+			{
+				m_cScrollData.UVScroll.UVScrollChanged	+= HandleUVScrollChanged;
+			}
 		}
 
 		/// <summary>
