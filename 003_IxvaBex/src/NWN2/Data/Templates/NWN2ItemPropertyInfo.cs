@@ -284,7 +284,7 @@ namespace IxvaBex.NWN2.Data.Templates
 				Fields = 
 				{
 					GFFField.CreateGFFField("ChanceAppear",	(byte)100),
-					GFFField.CreateGFFField("CostTable", m_cCostTable.RowByte),
+					GFFField.CreateGFFField("CostTable", CostTable.RowByte),
 					GFFField.CreateGFFField("CostValue", CostValue.RowWORD),
 					GFFField.CreateGFFField("Param1", m_cParam1Table.RowByte),
 					GFFField.CreateGFFField("Param1Value", m_cParam1Value.RowByte),
