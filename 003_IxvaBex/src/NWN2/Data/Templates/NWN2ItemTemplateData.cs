@@ -224,6 +224,7 @@ namespace IxvaBex.NWN2.Data.Templates
 			// Only exactly 1 counts as true here. The other flags treat any nonzero byte as true.
 			this.ForceIntoPreferedContainer = (cStruct.GetByteSafe("ForceContainer", 0) == 1);
 			this.GMaterialType.Row = (int)cStruct.GetShortSafe("GMaterial", 0);
+			this.DmgReductions.Clear();
 			foreach (GFFStruct current2 in cStruct.GetListSafe("DmgReduction").StructList)
 			{
 				NWN2DmgReduction item2 = NWN2DmgReduction.CreateFromStruct(current2);
