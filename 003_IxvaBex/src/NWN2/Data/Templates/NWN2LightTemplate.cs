@@ -26,6 +26,7 @@ namespace IxvaBex.NWN2.Data.Templates
 		internal NWN2ObjectTemplateData m_cObjectData = new NWN2ObjectTemplateData();
 		internal NWN2LightTemplateData m_cLightData = new NWN2LightTemplateData();
 
+		[NonSerialized]
 		private IxvaBex.Data.NameChangedEventHandler m_cNameChanged;
 		private bool m_bUpdateAppearance = true;
 
