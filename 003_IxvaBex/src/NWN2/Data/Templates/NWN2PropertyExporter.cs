@@ -188,13 +188,17 @@ namespace IxvaBex.NWN2.Data.Templates
 					// nodes.
 					ImportProperty(oValue, cNode, cReader, NWN2ExportablePropertyType.Script);
 				}
+				cReader.ExitGroup();
 			}
 
 			// Import spells
 			if ((eTypes & NWN2ExportablePropertyType.Spell) != 0)
 			{
 				// Enter the spells group
-				cReader.EnterGroup("Spells");
+				if (cReader.EnterGroup("Spells"))
+				{
+					cReader.ExitGroup();
+				}
 			}
 
 			// Load variables
@@ -205,6 +209,7 @@ namespace IxvaBex.NWN2.Data.Templates
 				{
 					ImportProperty(oValue, cNode, cReader, NWN2ExportablePropertyType.Variables);
 				}
+				cReader.ExitGroup();
 			}
 
 			// Load tints
@@ -215,6 +220,7 @@ namespace IxvaBex.NWN2.Data.Templates
 				{
 					ImportProperty(oValue, cNode, cReader, NWN2ExportablePropertyType.Tint);
 				}
+				cReader.ExitGroup();
 			}
 
 			cReader.ExitGroup();
