@@ -119,7 +119,7 @@ namespace IxvaBex.NWN2.Data.Templates
 		}
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return SpellFlags.GetHashCode();
 		}
 
 		internal void LoadFromStruct(GFFStruct cStruct)
