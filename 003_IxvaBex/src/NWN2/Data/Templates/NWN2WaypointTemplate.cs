@@ -342,8 +342,16 @@ namespace IxvaBex.NWN2.Data.Templates
 			{
 				throw new Exception( "Tried to copy from an invalid template" );
 			}
+			if ( m_cWaypointData.m_cTintData.Tint != null )
+			{
+				m_cWaypointData.m_cTintData.Tint.TintChanged -= HandleTintChanged;
+			}
 			m_cObjectData = CommonUtils.SerializationClone( cSource.m_cObjectData ) as NWN2ObjectTemplateData;
 			m_cWaypointData = CommonUtils.SerializationClone( cSource.m_cWaypointData ) as NWN2WaypointTemplateData;
+			if ( m_cWaypointData.m_cTintData.Tint != null )
+			{
+				m_cWaypointData.m_cTintData.Tint.TintChanged += HandleTintChanged;
+			}
 		}
 		#endregion
 		#region public void BeginAppearanceUpdate()
