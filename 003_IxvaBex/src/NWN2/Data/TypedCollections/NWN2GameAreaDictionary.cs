@@ -44,10 +44,16 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 		public NWN2GameArea Remove(string sName)
         {	// remove
             // Returns null, and removes nothing, when no area matches.
-            NWN2GameArea cArea = this[sName];
-            if (cArea != null)
-                this.Dictionary.Remove(sName);
-            return cArea;
+            foreach (string sKey in this.Keys)
+            {
+                if (string.Compare(sKey, sName, true) == 0)
+                {
+                    NWN2GameArea cArea = (this.Dictionary[sKey] as NWN2GameArea);
+                    this.Dictionary.Remove(sKey);
+                    return cArea;
+                }
+            }
+            return null;
         }
 
 		public bool Contains(NWN2GameArea cArea)
