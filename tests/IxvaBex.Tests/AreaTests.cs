@@ -340,6 +340,36 @@ namespace IxvaBex.Tests
 			Assert.True(sBaked != null && File.Exists(sBaked));
 		}
 
+		/// <summary>
+		/// An interior area's size editor moving the west and south edges opposite ways: each
+		/// cell of the new grid holds one tile, none is left outside it.
+		/// </summary>
+		[Fact]
+		public void AreaSizeEditorMovingWestAndSouthEdgesKeepsOneTileInEachCell()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("vault", true, 0);
+			foreach (string[] asButtons in new[] { new[] { "West -", "South +" }, new[] { "West +", "South -" } })
+			{
+				System.Drawing.Size cOld = cArea.Size;
+				m_cToolset.Later(() => TypeDescriptor.GetProperties(cArea)["Size"].SetValue(cArea, ((UITypeEditor)TypeDescriptor.GetProperties(cArea)["Size"].GetEditor(typeof(UITypeEditor))).EditValue(new Editing(cArea), new Editing(cArea), cArea.Size)));
+				Form cEditor = m_cToolset.WaitFor(f => f is NWN2AreaSizeEditor && f.Visible);
+				m_cToolset.Run(() =>
+				{
+					Button(cEditor, asButtons[0]).PerformClick();
+					Button(cEditor, asButtons[1]).PerformClick();
+					Button(cEditor, "OK").PerformClick();
+				});
+				m_cToolset.WaitFor(f => true, () => cArea.Size != cOld);
+				m_cToolset.Run(() =>
+				{
+					var aCells = cArea.Tiles.Cast<NWN2GameAreaTileData>().Select(t => t.TileXPosition + "," + t.TileYPosition).OrderBy(s => s);
+					var aGrid = Enumerable.Range(0, cArea.Size.Width).SelectMany(x => Enumerable.Range(0, cArea.Size.Height).Select(y => x + "," + y)).OrderBy(s => s);
+					Assert.Equal(aGrid, aCells);
+				});
+			}
+		}
+
 		[Fact]
 		public void AnAreaFindsTheTerrainFilesBesideItBeforeTheFolderWatcherTellsOfThem()
 		{

@@ -57,7 +57,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 				NWN2GameAreaTileData cTile = null;
 				if (FindTile(iX, iY, out cTile))
 				{
-					cTile = value;
+					this.List[this.List.IndexOf(cTile)] = value;
 				}
             } 
         }
@@ -288,7 +288,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 			// add west tiles
 			if (iWest > 0)
 			{
-				for ( int iY=0; iY < iHeight; ++iY )
+				for ( int iY=0; iY < iHeight - System.Math.Min(iSouth, 0); ++iY )
 				{
 					for ( int iX=0; iX < iWest; ++iX )
 					{
@@ -303,7 +303,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 			// remove west tiles
 			else if (iWest < 0)
 			{
-				for ( int iY=0; iY < this.m_iHeight; ++iY )
+				for ( int iY=0; iY < this.m_iHeight + System.Math.Max(iSouth, 0); ++iY )
 				{
 					for ( int iX = System.Math.Abs(iWest)-1; iX >=0 ; --iX )
 					{
@@ -321,7 +321,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 			// add south tiles
 			if (iSouth > 0)
 			{
-				for ( int iX = System.Math.Abs(iWest); iX < this.m_iWidth; ++iX )
+				for ( int iX = System.Math.Abs(iWest); iX < this.m_iWidth + System.Math.Max(-iWest, 0); ++iX )
 				{
 					for ( int iY=0; iY < iSouth; ++iY )
 					{
@@ -336,7 +336,7 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 			// remove south tiles
 			else if (iSouth < 0)
 			{
-				int iOffset = System.Math.Abs(iWest);
+				int iOffset = System.Math.Max(-iWest, 0);
 				for ( int iX = 0; iX < this.m_iWidth; ++iX )
 				{
 					for ( int iY=System.Math.Abs(iSouth)-1; iY >= 0; --iY )
