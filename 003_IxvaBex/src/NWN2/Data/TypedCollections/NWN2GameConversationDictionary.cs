@@ -46,7 +46,19 @@ namespace IxvaBex.NWN2.Data.TypedCollections
             // Returns null and leaves the dictionary unchanged when no conversation matches.
             NWN2GameConversation cConversation = this[sName];
             if (cConversation != null)
-                this.Dictionary.Remove(sName);
+            {
+                string sFoundKey = null;
+                foreach (string sKey in this.Keys)
+                {
+                    if (string.Compare(sKey, sName, true) == 0)
+                    {
+                        sFoundKey = sKey;
+                        break;
+                    }
+                }
+                if (sFoundKey != null)
+                    this.Dictionary.Remove(sFoundKey);
+            }
             return cConversation;
         }
 
