@@ -45,7 +45,16 @@ namespace IxvaBex.NWN2.Data.TypedCollections
             // Returns null and removes nothing when no script matches.
             NWN2GameScript cScript = this[sName];
             if (cScript != null)
-                this.Dictionary.Remove(sName);
+            {
+                foreach (string sKey in this.Keys)
+                {
+                    if (string.Compare(sKey, sName, true) == 0)
+                    {
+                        this.Dictionary.Remove(sKey);
+                        break;
+                    }
+                }
+            }
             return cScript;
         }
 
