@@ -530,7 +530,7 @@ namespace IxvaBex.NWN2.Dialogs.Autodownloader
 			{
 				labelCurrentAction.Text = RMManager.GetString(this.GetType(), "IxvaBex_NWN2_Dialogs_NWN2StageContentDialog_DisplayText_CancelingMessage");
 				m_manager.CancelAction = true;
-				buttonOK.Enabled = true;
+				buttonOK.Enabled = false;
 				btnAssign.Enabled = true;
 				btnEdit.Enabled = true;
 				btnStage.Enabled = true;
