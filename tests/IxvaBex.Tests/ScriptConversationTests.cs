@@ -161,6 +161,47 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		/// <summary>
+		/// Replace All in a conversation's search: a line found by its speaker alone keeps its
+		/// text, and whole words are replaced where they stand, with or without case.
+		/// </summary>
+		[Fact]
+		public void ReplaceAllInAConversationRewritesTheWordInEachLine()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameConversation cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				NWN2ConversationViewer cViewer = (NWN2ConversationViewer)App.GetViewerForResource(cConversation);
+				NWN2ConversationConnector cGreeting = cConversation.InsertChild(null);
+				cGreeting.Line.Speaker = "guard";
+				cGreeting.Line.Text[BWLanguages.CurrentLanguage] = "Halt!";
+				NWN2ConversationConnector cAnswer = cConversation.InsertChild(cGreeting);
+				cAnswer.Line.Text[BWLanguages.CurrentLanguage] = "Guard, you are a guard here?";
+
+				ToolsetFixture.Field<TD.SandBar.ButtonItem>(cViewer, "buttonFind").StripItem.PerformClick();
+				Form cSearch = ToolsetFixture.Field<Form>(cViewer, "cSearchDialog");
+				ToolsetFixture.Field<CheckBox>(cSearch, "checkBoxReplace").Checked = true;
+				ToolsetFixture.Field<TextBox>(cSearch, "textBoxSearchTerm").Text = "guard";
+				ToolsetFixture.Field<TextBox>(cSearch, "textBoxReplace").Text = "warden";
+				Button cAll = ToolsetFixture.Field<Button>(cSearch, "buttonDoAll");
+				cAll.PerformClick();
+				Assert.Equal("Halt!", cGreeting.Line.Text[BWLanguages.CurrentLanguage]);
+				Assert.Equal("warden, you are a warden here?", cAnswer.Line.Text[BWLanguages.CurrentLanguage]);
+
+				cAnswer.Line.Text[BWLanguages.CurrentLanguage] = "Guard, you are a guard here?";
+				ToolsetFixture.Field<CheckBox>(cSearch, "checkBoxWholeWords").Checked = true;
+				cAll.PerformClick();
+				Assert.Equal("warden, you are a warden here?", cAnswer.Line.Text[BWLanguages.CurrentLanguage]);
+
+				cAnswer.Line.Text[BWLanguages.CurrentLanguage] = "Guard, the guard and the guard.";
+				ToolsetFixture.Field<CheckBox>(cSearch, "checkBoxCaseSensitive").Checked = true;
+				cAll.PerformClick();
+				Assert.Equal("Guard, the warden and the warden.", cAnswer.Line.Text[BWLanguages.CurrentLanguage]);
+				cSearch.Close();
+				CloseAll();
+			});
+		}
+
 		[Fact]
 		public void PortraitChangedInTheConversationsPropertiesIsOfferedForSavingWhenItsTabCloses()
 		{

@@ -160,6 +160,10 @@ namespace IxvaBex.NWN2.Dialogs
 				if(!checkBoxCaseSensitive.Checked)
 				{
 					int index = tmpString.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+					if(index < 0)
+					{
+						continue;
+					}
 
 					//remove the entry to be replaced
 					tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
@@ -169,7 +173,7 @@ namespace IxvaBex.NWN2.Dialogs
 					//'increment' the index to start searching after the replacement text
 					if(checkBoxWholeWords.Checked)
 					{
-						index += getWordIndex(textBoxSearchTerm.Text, textBoxReplace.Text);
+						index += textBoxReplace.Text.Length;
 					}
 					else
 					{
@@ -210,7 +214,7 @@ namespace IxvaBex.NWN2.Dialogs
 						{
 							//look for matching word and replace it
 							string matchMe = tmpString.Substring(index);
-							index += matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+							index += getWordIndex(matchMe, textBoxSearchTerm.Text);
 
 							//remove the entry to be replaced
 							tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
@@ -352,7 +356,7 @@ namespace IxvaBex.NWN2.Dialogs
 				//perform the specified find and replace
 				if(!checkBoxCaseSensitive.Checked)
 				{
-					int index = tmpString.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+					int index = checkBoxWholeWords.Checked ? getWordIndex(tmpString.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
 
 					//remove the entry to be replaced
 					tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
@@ -371,10 +375,10 @@ namespace IxvaBex.NWN2.Dialogs
 
 					//handle remaining entries that match up to the next 
 					// search start point based on the replaced text
-					while(matchesWholeWord(tmpString.Substring(index).ToUpper(), textBoxSearchTerm.Text.ToUpper()))
+					while(checkBoxWholeWords.Checked ? matchesWholeWord(tmpString.Substring(index).ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.Substring(index).ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper()) >= 0)
 					{
 						string matchMe = tmpString.Substring(index);
-						index += matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+						index += checkBoxWholeWords.Checked ? getWordIndex(matchMe.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
 
 						//remove the entry to be replaced
 						tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
@@ -1034,7 +1038,7 @@ namespace IxvaBex.NWN2.Dialogs
 				//return the index of the first instance of word whole word
 				if(nextToken == word)
 				{
-					return index;
+					return (line[index] == ' ') ? index + 1 : index;
 				}
 
 				//increment index
