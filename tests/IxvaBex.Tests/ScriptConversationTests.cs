@@ -56,6 +56,35 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		/// <summary>
+		/// Replace in the script's search: a match skipped, then one replaced by a longer word;
+		/// the next match is selected where it now stands.
+		/// </summary>
+		[Fact]
+		public void ReplaceAfterASkipRewritesTheSelectedMatchOnly()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2GameScript cScript = (NWN2GameScript)New("menuFileNewScript_Click", App.Module.Scripts);
+				NWN2ScriptViewer cViewer = (NWN2ScriptViewer)App.GetViewerForResource(cScript);
+				cViewer.Editor.Source.Text = "void main()\n{\n\tint nB = 1;\n\tnB = nB + nB;\n}";
+
+				NWN2EditorSearchDialog cSearch = new NWN2EditorSearchDialog(App);
+				cSearch.ShowDialog(true, "nB");
+				ToolsetFixture.Field<TextBox>(cSearch, "textBoxReplace").Text = "nCount";
+				Button cReplace = ToolsetFixture.Field<Button>(cSearch, "buttonDoNext");
+				cReplace.PerformClick();
+				ToolsetFixture.Field<Button>(cSearch, "buttonSkip").PerformClick();
+				cReplace.PerformClick();
+
+				Assert.Equal("void main()\n{\n\tint nB = 1;\n\tnCount = nB + nB;\n}", cViewer.Editor.Source.Text);
+				Assert.Equal("nB", cViewer.Editor.Selection.SelectedText);
+				Assert.Equal(cViewer.Editor.Source.Text.IndexOf("nCount = ") + "nCount = ".Length, cViewer.Editor.Selection.SelectionStart);
+				cSearch.Close();
+				App.CloseViewer(cViewer, true);
+			});
+		}
+
 		[Fact]
 		public void CompileAllListsEveryScriptFromTheCompiler()
 		{

@@ -168,6 +168,10 @@ namespace IxvaBex.NWN2.Dialogs
 		
 		private void buttonDoNext_Click(object sender, System.EventArgs e)
 		{
+			if (!RegexIsValid())
+			{
+				return;
+			}
 			if (checkBoxReplace.Checked)
 			{
 				if (ReplaceNext())
@@ -191,6 +195,10 @@ namespace IxvaBex.NWN2.Dialogs
 		
 		private void buttonDoAll_Click(object sender, System.EventArgs e)
 		{
+			if (!RegexIsValid())
+			{
+				return;
+			}
 			paramsChanged();
 			if (!checkBoxReplace.Checked)
 			{
@@ -205,12 +213,33 @@ namespace IxvaBex.NWN2.Dialogs
 		
 		private void buttonSkip_Click(object sender, System.EventArgs e)
 		{
+			if (!RegexIsValid())
+			{
+				return;
+			}
 			if (FindNext())
 			{
 				MessageBox.Show(RMManager.GetString(this.GetType(), "ES_NWN2EditorSearchDialog_buttonSkip_Click_MessageBox"), RMManager.GetString(this.GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				paramsChanged();
 				buttonSkip.Visible = false;
 			}
+		}
+
+		private bool RegexIsValid()
+		{
+			if (checkBoxRegularExpression.Checked && ms_cRegex == null)
+			{
+				try
+				{
+					ms_cRegex = new Regex(textBoxSearchTerm.Text);
+				}
+				catch (ArgumentException ex)
+				{
+					MessageBox.Show(ex.Message, RMManager.GetString(this.GetType(), "ES_Generic_MessageBox_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return false;
+				}
+			}
+			return true;
 		}
 
 		#endregion
@@ -449,18 +478,18 @@ namespace IxvaBex.NWN2.Dialogs
 				}
 				editor.Source.Insert(textBoxReplace.Text);
 				editor.Source.EndUpdate();
+				if (checkBoxRegularExpression.Checked)
+				{
+					// Shifts subPos by the change in length. A 3-character match replaced by 6
+					// characters adds 3.
+					subPos +=  textBoxReplace.Text.Length - reMatchLen;
+				}
+				else
+				{
+					subPos += textBoxReplace.Text.Length - textBoxSearchTerm.Text.Length;
+				}
 			}
 			bool retVal = FindNext();
-			if (checkBoxRegularExpression.Checked)
-			{
-				// Shifts subPos by the change in length. A 3-character match replaced by 6
-				// characters adds 3.
-				subPos +=  textBoxReplace.Text.Length - reMatchLen;
-			}
-			else
-			{
-				subPos += textBoxReplace.Text.Length - textBoxSearchTerm.Text.Length;
-			}
 			return retVal;
 		}
 
@@ -694,7 +723,7 @@ namespace IxvaBex.NWN2.Dialogs
 				string nextWord = getNextToken(line, startIndex);
 				if (word == nextWord)
 				{
-					return startIndex;
+					return (line[startIndex] == ' ') ? startIndex + 1 : startIndex;
 				}
 				// Steps past the token and one separator. In "int x" the search for "x" checks 0
 				// and then 4, and returns 4.
