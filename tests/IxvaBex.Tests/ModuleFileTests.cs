@@ -109,6 +109,47 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
+		/// A module in a .zip whose archiver also stored a folder and a file in it opens, the
+		/// folder's file in its place.
+		/// </summary>
+		[Fact]
+		public void ZipModuleHoldingAFolderOpens()
+		{
+			string sZip = Path.Combine(m_cToolset.Folder("kept"), "zipped.zip");
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2GameModule cModule = IxvaBexMainForm.App.Module;
+				cModule.Journal.AddCategory().Tag = "quest";
+				cModule.OEISerialize(sZip);
+			});
+			using (ICSharpCode.SharpZipLib.Zip.ZipFile cZip = new ICSharpCode.SharpZipLib.Zip.ZipFile(sZip))
+			{
+				cZip.BeginUpdate();
+				cZip.AddDirectory("notes");
+				string sNote = Path.Combine(m_cToolset.Folder("kept"), "todo.txt");
+				File.WriteAllText(sNote, "Finish the gate.");
+				cZip.Add(sNote, "notes/todo.txt");
+				cZip.CommitUpdate();
+			}
+
+			m_cToolset.Run(() =>
+			{
+				NWN2GameModule cOpened = new NWN2GameModule(true);
+				cOpened.OpenModuleFile(sZip);
+				try
+				{
+					Assert.Equal("quest", cOpened.Journal.Categories[0].Tag);
+					Assert.Equal("Finish the gate.", File.ReadAllText(Path.Combine(cOpened.Repository.DirectoryName, "notes", "todo.txt")));
+				}
+				finally
+				{
+					cOpened.CloseModule();
+				}
+			});
+		}
+
+		/// <summary>
 		/// File > Save As Directory opens with no name and OK off (an empty name is the modules
 		/// folder itself, which the save would replace); a typed name turns OK on.
 		/// </summary>

@@ -189,6 +189,12 @@ namespace IxvaBex.NWN2.IO
 						{
 							continue;
 						}
+						if (cEntry.IsDirectory)
+						{
+							Directory.CreateDirectory(sTarget);
+							continue;
+						}
+						Directory.CreateDirectory(Path.GetDirectoryName(sTarget));
 						Stream	oInputStream = cZipFile.GetInputStream(cEntry);
 						using (FileStream oOutputStream = CommonUtils.CreateWriteStreamOverwriteReadOnly(sTarget, FileMode.Create, FileAccess.Write, FileShare.None))
 						{
@@ -394,6 +400,10 @@ namespace IxvaBex.NWN2.IO
 					if (String.Compare(sCurrentName, sDirectorySaveTarget, true) != 0)
 					{
 						Rename(sDirectorySaveTarget);
+						if (String.Compare(m_sDirectoryName, sCurrentName, true) == 0)
+						{
+							throw new OEIIOException(OEIIOExceptionCause.BadRepositoryState);
+						}
 					}
 					m_sDirectoryName = sDirectorySaveTarget;
 					m_sFileName = Path.GetFileNameWithoutExtension(sFilename);
