@@ -274,7 +274,7 @@ namespace IxvaBex.NWN2.NetDisplay
 							break;
 					}
 
-					if (Vector3.Dot(cTileHookPointPosWorld - ms_cPreviousPickPosition, ms_cCurrentPickPosition - ms_cPreviousPickPosition) >= 0.0f)
+					if (Vector3.Dot(cTileHookPointPosWorld + (Vector3)m_cFoundTile.Position - ms_cPreviousPickPosition, ms_cCurrentPickPosition - ms_cPreviousPickPosition) >= 0.0f)
 					{
 						// check in world coordinate the distance between cTileHook Point and position of token to snap
 						float fTokenDist = ((Vector3)cSituatedInstance.Position - (cTileHookPointPosWorld + (Vector3)m_cFoundTile.Position)).Length();
