@@ -256,8 +256,14 @@ namespace IxvaBex.NWN2.NetDisplay
             {
                 if (TryBeginSynchronizedOperation())
                 {
-                    UpdateAppearanceForInstance(cInstance);
-                    EndSynchronizedOperation();
+                    try
+                    {
+                        UpdateAppearanceForInstance(cInstance);
+                    }
+                    finally
+                    {
+                        EndSynchronizedOperation();
+                    }
                     RequestFrame();
 
                     return;
