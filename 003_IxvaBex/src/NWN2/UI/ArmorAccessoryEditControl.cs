@@ -83,6 +83,9 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
                 return;
 
             m_cAccessoryBox = new ArmorAccessoryComboBox();
+            m_cAccessoryBox.Creature = m_cCreature;
+            if (m_cAccessory != null)
+                Accessory = m_cAccessory;
             // Re-raised with this control as sender, so listeners do not see the inner combo box.
             m_cAccessoryBox.AccessoryChanged += HandleAccessoryValueChanged;
             m_cAccessoryBox.Dock = DockStyle.Fill;
