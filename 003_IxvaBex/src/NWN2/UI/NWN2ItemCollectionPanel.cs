@@ -359,7 +359,7 @@ namespace IxvaBex.NWN2.UI
         {
             m_bLoaded = true;
 
-            if (CommonUtils.DesignMode == false)
+            if (CommonUtils.DesignMode == false && Items != null)
             {
                 RefreshFromItems();
             }
@@ -698,8 +698,10 @@ namespace IxvaBex.NWN2.UI
                     e.Effect = DragDropEffects.Copy;
                 }
             }
-            else if (e.Data.GetDataPresent(NWN2BlueprintInventoryItemCollection.ClipboardFormat.Name) ||
-                e.Data.GetDataPresent(NWN2InstanceInventoryItemCollection.ClipboardFormat.Name))
+            else if ((e.Data.GetDataPresent(NWN2BlueprintInventoryItemCollection.ClipboardFormat.Name) &&
+                    Items is NWN2BlueprintInventoryItemCollection) ||
+                (e.Data.GetDataPresent(NWN2InstanceInventoryItemCollection.ClipboardFormat.Name) &&
+                    Items is NWN2InstanceInventoryItemCollection))
             {
                 // Bit 8 of KeyState is the Ctrl key. Ctrl with Copy allowed copies; otherwise a
                 // Move is offered if allowed.
