@@ -229,7 +229,7 @@ namespace IxvaBex.NWN2.UI
             Point p = new Point(e.X, e.Y);
             p = listFunctors.PointToClient(p);
             GTLTreeNode node = listFunctors.GetNodeAt(p.X, p.Y);
-            if (e.Data.GetDataPresent(NWN2ScriptFunctorCollection.ClipboardFormat.Name))
+            if (e.Data.GetDataPresent(NWN2ScriptFunctorCollection.ClipboardFormat.Name) && m_cFunctors is NWN2ScriptFunctorCollection)
             {
                 NWN2ScriptFunctorCollection cClipboard = CommonUtils.SerializationClone(e.Data.GetData(NWN2ScriptFunctorCollection.ClipboardFormat.Name)) as NWN2ScriptFunctorCollection;
                 NWN2ScriptFunctorCollection cNodes = m_cFunctors as NWN2ScriptFunctorCollection;
@@ -243,7 +243,7 @@ namespace IxvaBex.NWN2.UI
                     ++iOffset;
                 }
             }
-            else if (e.Data.GetDataPresent(NWN2ConditionalFunctorCollection.ClipboardFormat.Name))
+            else if (e.Data.GetDataPresent(NWN2ConditionalFunctorCollection.ClipboardFormat.Name) && m_cFunctors is NWN2ConditionalFunctorCollection)
             {
                 NWN2ConditionalFunctorCollection cClipboard = CommonUtils.SerializationClone(e.Data.GetData(NWN2ConditionalFunctorCollection.ClipboardFormat.Name)) as NWN2ConditionalFunctorCollection;
                 NWN2ConditionalFunctorCollection cNodes = m_cFunctors as NWN2ConditionalFunctorCollection;
@@ -298,7 +298,7 @@ namespace IxvaBex.NWN2.UI
             e.Effect = System.Windows.Forms.DragDropEffects.None;
             if (m_cFunctors != null)
             {
-                if (e.Data.GetDataPresent(NWN2ScriptFunctorCollection.ClipboardFormat.Name) == true || e.Data.GetDataPresent(NWN2ConditionalFunctorCollection.ClipboardFormat.Name) == true)
+                if ((e.Data.GetDataPresent(NWN2ScriptFunctorCollection.ClipboardFormat.Name) == true && m_cFunctors is NWN2ScriptFunctorCollection) || (e.Data.GetDataPresent(NWN2ConditionalFunctorCollection.ClipboardFormat.Name) == true && m_cFunctors is NWN2ConditionalFunctorCollection))
                 {
                     if (((e.KeyState & 8) != 0) && ((e.AllowedEffect & System.Windows.Forms.DragDropEffects.Copy) != 0))
                         e.Effect = System.Windows.Forms.DragDropEffects.Copy;
