@@ -107,6 +107,8 @@ namespace IxvaBex.NWN2.UI
 
                 listSkills.Columns["ColumnPlus"].EmbeddedControlTemplateType = typeof(Button);
                 listSkills.Columns["ColumnMinus"].EmbeddedControlTemplateType = typeof(Button);
+                listSkills.EmbeddedControlShow -= new GTLEmbeddedControlEventHandler(listSkills_EmbeddedControlShow);
+                listSkills.EmbeddedControlHide -= new GTLEmbeddedControlEventHandler(listSkills_EmbeddedControlHide);
                 listSkills.EmbeddedControlShow += new GTLEmbeddedControlEventHandler(listSkills_EmbeddedControlShow);
                 listSkills.EmbeddedControlHide += new GTLEmbeddedControlEventHandler(listSkills_EmbeddedControlHide);
 
@@ -325,7 +327,10 @@ namespace IxvaBex.NWN2.UI
             {
                 GlacialComponents.Controls.GlacialTreeList.GTLTreeNode cNode = (oSender as Button).Tag as GlacialComponents.Controls.GlacialTreeList.GTLTreeNode;
                 // The read-only state is enforced by disabling the button, not checked here.
-                m_cSkills[(int)cNode.Tag].Rank++;
+                if (m_cSkills.Count > (int)cNode.Tag)
+                {
+                    m_cSkills[(int)cNode.Tag].Rank++;
+                }
                 UpdateSkillTextForNode(cNode);
             }
         }
@@ -337,8 +342,10 @@ namespace IxvaBex.NWN2.UI
             {
                 GlacialComponents.Controls.GlacialTreeList.GTLTreeNode cNode = (oSender as Button).Tag as GlacialComponents.Controls.GlacialTreeList.GTLTreeNode;
                 // A rank of 0 stays 0 (the byte would wrap to 255).
-                if (m_cSkills[(int)cNode.Tag].Rank > 0)
+                if (m_cSkills.Count > (int)cNode.Tag && m_cSkills[(int)cNode.Tag].Rank > 0)
+                {
                     m_cSkills[(int)cNode.Tag].Rank--;
+                }
                 UpdateSkillTextForNode(cNode);
             }
         }
@@ -346,6 +353,11 @@ namespace IxvaBex.NWN2.UI
         private void listSkills_AfterCellEdit(object source, GlacialComponents.Controls.GlacialTreeList.GTLEmbeddedControlEventArgs args)
         {
             int nTag = (int)args.TreeNode.Tag;
+
+            if (m_cSkills == null)
+            {
+                return;
+            }
 
             if (m_ReadOnly)
             {
