@@ -506,9 +506,14 @@ namespace IxvaBex.NWN2.UI
 			{
 				listView.BeginUpdate();
 
+				ArrayList aDeleteCollection = new ArrayList();
+
 				foreach (GTLTreeNode cNode in listView.SelectedNodes)
+					aDeleteCollection.Add(cNode.Tag);
+
+				foreach (object oValue in aDeleteCollection)
 				{
-					m_cItems.RemoveAt(m_cItems.IndexOf(cNode.Tag as NWN2InventoryItem));
+					m_cItems.RemoveAt(m_cItems.IndexOf(oValue as NWN2InventoryItem));
 				}
 			}
 			finally
@@ -671,6 +676,9 @@ namespace IxvaBex.NWN2.UI
 			}
 			else if (e.Data.GetDataPresent(NWN2BlueprintStoreItemCollection.ClipboardFormat.Name))
 			{
+				if (!(Items is NWN2BlueprintStoreItemCollection))
+					return;
+
 				// KeyState bit 8 is the Ctrl key. Ctrl-dragging store items copies them; a plain
 				// drag moves them when the source allows it.
 				if ((e.KeyState & 8) > 0 && (e.AllowedEffect & DragDropEffects.Copy) > 0)
@@ -686,6 +694,9 @@ namespace IxvaBex.NWN2.UI
 			}
 			else if (e.Data.GetDataPresent(NWN2InstanceStoreItemCollection.ClipboardFormat.Name))
 			{
+				if (!(Items is NWN2InstanceStoreItemCollection))
+					return;
+
 				if ((e.KeyState & 8) > 0 && (e.AllowedEffect & DragDropEffects.Copy) > 0)
 				{
 					e.Effect = DragDropEffects.Copy;
