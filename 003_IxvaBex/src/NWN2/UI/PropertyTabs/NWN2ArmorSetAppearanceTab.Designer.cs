@@ -72,9 +72,12 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
-                components.Dispose();
+                if (components != null)
+                {
+                    components.Dispose();
+                }
                 RemoveExternalAppearanceChangeHandler();
             }
             base.Dispose(disposing);
