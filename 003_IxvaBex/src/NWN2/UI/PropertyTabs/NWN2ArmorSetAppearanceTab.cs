@@ -579,6 +579,9 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 					panelRight.Enabled = true;
 				}
 
+				if (m_bReadOnly)
+					SetEnabledState(false);
+
 				// The chest combos are filled last because their key depends on the item type
 				// worked out above.
 				SetupArmorTypeAndVariationComboBoxes(ArmorSet.Chest, comboBoxArmorTypeChest, comboBoxArmorVariationChest, sChestPieceName);
