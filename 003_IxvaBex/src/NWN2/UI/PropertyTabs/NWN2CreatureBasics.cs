@@ -92,7 +92,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				m_bReadOnly = value;
 
 				// Applies the enabled state only before the control data has loaded. After that,
-				// UpdateFromSelection sets it from tab visibility.
+				// UpdateFromSelection sets it from tab visibility and the read-only flag.
 				if ( !m_bLoaded )
 				{
 					SetEnabledState( !m_bReadOnly );
@@ -204,9 +204,9 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				}
 			}
 
-			// The page is enabled only while exactly one creature template is selected and the
-			// data has loaded.
-			SetEnabledState( m_bIsTabVisible );
+			// The page is enabled only while exactly one creature template is selected, the
+			// data has loaded and the page is not read-only.
+			SetEnabledState( m_bIsTabVisible && !m_bReadOnly );
 			// The sliders' ValueChanged handlers are off while the controls are refilled, so the
 			// value labels are set here from the sliders as they now stand.
 			labelEvilGoodValue.Text = sliderAlignmentEvilGood.Value.ToString();
