@@ -753,11 +753,15 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
                 string sTemp = sText;
                 // Each pass removes everything from the first '<' through the first '>'. For
                 // "a<b>c", start is 1 and '>' is at 3, so 3 characters go and "ac" remains. If a
-                // '>' comes before the first '<', the count is negative, Remove throws, and the
-                // unstripped text is returned.
+                // '>' comes before the first '<', an exception is thrown and the unstripped text
+                // is returned.
                 while (sTemp.Contains("<") && sTemp.Contains(">"))
                 {
                     int iTempIndexStart = sTemp.IndexOf("<");
+                    if (sTemp.IndexOf(">") < iTempIndexStart)
+                    {
+                        throw new ArgumentOutOfRangeException("sText");
+                    }
                     sTemp = sTemp.Remove(iTempIndexStart, sTemp.IndexOf(">") - (iTempIndexStart - 1));
                 }
 
