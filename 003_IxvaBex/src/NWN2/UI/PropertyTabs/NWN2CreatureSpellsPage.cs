@@ -237,7 +237,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			}
 
 			//save off all the old nodes
-			if (this.treeListKnownSpells.Nodes.Count > 0)
+			if (iLastEnum != -1)
 			{
 				GlacialComponents.Controls.GlacialTreeList.GTLTreeNodeCollection lNode = new GTLTreeNodeCollection(null);
 
@@ -950,7 +950,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			nud.Increment = 1.0m;
 			nud.Value = (int)args.TreeNode.SubItems[0].Tag;
 			// Classes without memorized spells get a read-only count.
-			nud.Enabled = m_bSpellCanBeMemorized;
+			nud.Enabled = m_bSpellCanBeMemorized && !m_bReadOnly;
 
 			// The handler is added each time the control is shown and removed in
 			// EmbeddedControlHide, so it does not fire several times per change.
@@ -1077,6 +1077,10 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 
 		private void listViewAvailableSpells_ItemActivate(object sender, System.EventArgs e)
 		{
+			if (m_bReadOnly)
+			{
+				return;
+			}
 			AddSelectedSpellsToKnownList();
 		}
 
@@ -1106,7 +1110,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 		
 		private void treeListKnownSpells_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			if (e.KeyCode != Keys.Delete || treeListKnownSpells.SelectedNodes.Count == 0)
+			if (e.KeyCode != Keys.Delete || treeListKnownSpells.SelectedNodes.Count == 0 || m_bReadOnly)
 			{
 			return;
 			}
