@@ -279,6 +279,28 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		[Fact]
+		public void StatisticsPageShownAgainKeepsTheCurrentHitPointsOfItsCreature()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2CreatureBlueprint cCreature = NewCaster();
+				cCreature.BaseHitPoints = 12;
+				cCreature.CurrentHitPoints = 5;
+				ShowPage<NWN2CreatureStatistics>(cCreature);
+				// The base is changed while the Properties tab is shown, then the Statistics tab is picked again.
+				IxvaBex.NWN2.Views.NWN2PropertyGrid cGrid = IxvaBexMainForm.App.DefaultPropertyGrid;
+				Crownwood.DotNetMagic.Controls.TabControl cTabs = Field<Crownwood.DotNetMagic.Controls.TabbedGroups>(cGrid, "tabbedGroups1").ActiveLeaf.TabControl;
+				Crownwood.DotNetMagic.Controls.TabPage cStatistics = cTabs.SelectedTab;
+				cTabs.SelectedTab = Field<Crownwood.DotNetMagic.Controls.TabPage>(cGrid, "m_cPropertyPage");
+				cCreature.BaseHitPoints = 20;
+				cTabs.SelectedTab = cStatistics;
+				Application.DoEvents();
+				Assert.Equal(20, cCreature.BaseHitPoints);
+				Assert.Equal(5, cCreature.CurrentHitPoints);
+			});
+		}
+
 		/// <summary>A creature blueprint of the new module whose class casts spells.</summary>
 		private static NWN2CreatureBlueprint NewCaster()
 		{

@@ -232,7 +232,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			{
 				m_bReadOnly = value;
 				// Applies the enabled state directly only while the page is not yet loaded. After
-				// loading, UpdateFromSelection sets the enabled state from IsTabVisible.
+				// loading, UpdateFromSelection sets the enabled state from IsTabVisible and ReadOnly.
 				if( false == m_bLoaded )
 				{
 					SetEnabledState( false == m_bReadOnly );
@@ -327,7 +327,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 
 			// Runs even before loading, so the group boxes start out disabled until a single
 			// creature is selected.
-			SetEnabledState( IsTabVisible) ;
+			SetEnabledState( IsTabVisible && false == m_bReadOnly ) ;
 		}
 		
 		//-------------------------------------------------------------------------
@@ -1819,9 +1819,8 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				oTemplate.CurrentHitPoints = (short)nTotal;
 				oTemplate.CharsheetHitPoints = (short)nTotal;
 
-				// When the base box still shows an older value, rereading it fires
-				// nudHitpointBase_ValueChanged. That handler stores the same base and syncs once
-				// more, and the second pass sets an equal value, so no further event fires.
+				// Rereading the boxes runs with m_bInUpdate set, so nudHitpointBase_ValueChanged
+				// neither stores the base nor syncs again.
 				UpdateFromObject( oTemplate );
 			}
 		}
@@ -1988,7 +1987,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 		{
 			if( false == CommonUtils.DesignMode )
 			{
-				if( Visible && m_bLoaded && sender == nudHitpointBase && nudHitpointBase.Enabled )
+				if( Visible && m_bLoaded && sender == nudHitpointBase && nudHitpointBase.Enabled && false == m_bInUpdate )
 				{
 					// Editing the base also resets current hit points to the new total, so any
 					// separate edit to current hit points is replaced.
