@@ -480,7 +480,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 					}
 				}
 			}
-			SetEnabledState( IsTabVisible );
+			SetEnabledState( IsTabVisible && !m_bReadOnly );
 		}
 
 		private void UpdateForNone()
@@ -497,9 +497,14 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			btnAddGrantedRace.Enabled = false;
 			btnAddGrantedClass.Enabled = false;
 			cbFilterAssigned.Enabled = false;
+			bool bFilterWasActive = FilterAssignment != AssignmentFilter.None;
 			// The combo was disabled just above, so resetting the assignment filter does not
 			// trigger a rebuild.
 			cbFilterAssigned.SelectedItem = AssignmentFilter.None;										// Default unassigned state, does not generate events
+			if ( bFilterWasActive )
+			{
+				RepopulateList();
+			}
 		}
 
 		private void UpdateForTemplate( NWN2CreatureTemplate cTemplate )
