@@ -227,7 +227,11 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 			
 			if(this.cEditor.Run(OriginalHash) == System.Windows.Forms.DialogResult.OK)
 			{
-				OEICollectionWithEvents destInventory = GetInventoryCollection(this.m_oSelectedObjects[0]);
+				OEICollectionWithEvents destInventory = null;
+				for (int i = 0; i < this.m_oSelectedObjects.Length; ++i)
+				{
+				destInventory = GetInventoryCollection(this.m_oSelectedObjects[i]);
+				OEICollectionWithEvents srcInventory = (OEICollectionWithEvents)(i == 0 ? (object)this.cEditor.Inventory : CommonUtils.SerializationClone(this.cEditor.Inventory));
 				// The destination is cleared and refilled in place rather than replaced, so the
 				// object keeps its own collection instance and only the items come from the edited
 				// clone.
@@ -235,29 +239,31 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 
 				if(destInventory is NWN2BlueprintInventoryItemCollection)
 				{
-					foreach(NWN2BlueprintInventoryItem bii in ((NWN2BlueprintInventoryItemCollection) this.cEditor.Inventory))
+					foreach(NWN2BlueprintInventoryItem bii in ((NWN2BlueprintInventoryItemCollection) srcInventory))
 					{
 						((NWN2BlueprintInventoryItemCollection) destInventory).Add(bii);
 					}
 				}
 				else if (destInventory is NWN2InstanceInventoryItemCollection)
 				{
-					foreach (NWN2InstanceInventoryItem ii in ((NWN2InstanceInventoryItemCollection)this.cEditor.Inventory))
+					foreach (NWN2InstanceInventoryItem ii in ((NWN2InstanceInventoryItemCollection)srcInventory))
 					{
 						((NWN2InstanceInventoryItemCollection)destInventory).Add(ii);
 					}
 				}
 
 				//Handle slots:
-				OEICollectionWithEvents destSlots = GetEquipmentCollection(this.m_oSelectedObjects[0]);
+				OEICollectionWithEvents destSlots = GetEquipmentCollection(this.m_oSelectedObjects[i]);
 				if(destSlots!=null)
 				{
+					NWN2EquipmentSlotCollection srcEquipment = (NWN2EquipmentSlotCollection)(i == 0 ? (object)this.cEditor.Equipment : CommonUtils.SerializationClone(this.cEditor.Equipment));
 					// Slots are copied by index, which relies on the edited equipment clone having
 					// at least as many slots as the destination.
 					for (int j = 0; j < destSlots.Count; ++j)
 					{
-						((NWN2EquipmentSlotCollection)destSlots)[j] = this.cEditor.Equipment[j];
+						((NWN2EquipmentSlotCollection)destSlots)[j] = srcEquipment[j];
 					}
+				}
 				}
 
                 UpdateFromSelection();
