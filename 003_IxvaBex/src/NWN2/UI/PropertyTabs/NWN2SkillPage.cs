@@ -169,6 +169,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				// the designer do not refresh.
 				this.Controls.Add(m_pEditControl);
 				m_bLoaded = true;
+				UpdateForSelection();
 			}
 		}
 	}
