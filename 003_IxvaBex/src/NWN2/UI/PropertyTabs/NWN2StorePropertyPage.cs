@@ -92,7 +92,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				
 				// Only the Edit button is affected. UpdateFromSelection reads m_bReadOnly again on
 				// every refresh.
-				this.SetEnabledState(!m_bReadOnly);
+				this.SetEnabledState(!m_bReadOnly && (GetTemplateToUse() != null));
 			}
 		}
 
