@@ -385,7 +385,14 @@ namespace IxvaBex.NWN2.UI
                 // Select The Current Item Again If It Was Already Selected
                 if (selectedItem != null && itemsToSelect.Count == 0)
                 {
-                    listBoxItems.SelectedItem = selectedItem;
+                    foreach (ListBoxItem item in listBoxItems.Items)
+                    {
+                        if (item.Tag == selectedItem.Tag || (item.Tag != null && item.Tag.Equals(selectedItem.Tag)))
+                        {
+                            listBoxItems.SelectedItem = item;
+                            break;
+                        }
+                    }
                 }
 
                 ResetPreviewerSize();
