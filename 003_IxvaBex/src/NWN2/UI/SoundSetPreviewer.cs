@@ -36,6 +36,7 @@ namespace IxvaBex.NWN2.UI
                 // Any playing sound is stopped and its temp file deleted before a new target is
                 // loaded.
                 StopAndCleanupSound();
+                m_cSoundSet = null;
 
                 if(value != null)
                 {
