@@ -69,7 +69,7 @@ namespace IxvaBex.NWN2.UI
 
                 IxvaBex.NWN2.Data.Templates.NWN2ItemPropertyCollection cProperties = cObject.GetData(IxvaBex.NWN2.Data.Templates.NWN2ItemPropertyCollection.ClipboardFormat.Name) as IxvaBex.NWN2.Data.Templates.NWN2ItemPropertyCollection;
 
-                if (cProperties == null && Properties != null)
+                if (cProperties == null || Properties == null)
                 {
                     return (false);
                 }
