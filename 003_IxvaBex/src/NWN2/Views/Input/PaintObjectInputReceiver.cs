@@ -48,7 +48,7 @@ namespace IxvaBex.NWN2.Views.Input
             {
                 // This also drops any blueprints, so a ghost set this way is placed by cloning
                 // rather than from a blueprint.
-                MouseGhostObjects.Clear();
+                RemoveGhostObjects();
                 MouseGhostBlueprints.Clear();
                 if (value != null)
                 {
@@ -194,8 +194,8 @@ namespace IxvaBex.NWN2.Views.Input
                 // Kept aside because RemoveGhostObjects also clears the blueprint list.
                 INWN2Blueprint cBlueprint = MouseGhostBlueprint;
                 RemoveGhostObjects();
+                MouseGhostObject = (INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(cBlueprint);
                 MouseGhostBlueprint = cBlueprint;
-                MouseGhostObject = (INWN2Object)NWN2GlobalBlueprintManager.CreateInstanceFromBlueprint(MouseGhostBlueprint);
             }
         }
 
@@ -367,7 +367,7 @@ namespace IxvaBex.NWN2.Views.Input
             {
                 NWN2AreaViewer.MouseMode = MouseMode.SelectObjects;
                 // The ghost list is emptied and the viewer returns to selecting objects.
-                MouseGhostObjects.Clear();
+                RemoveGhostObjects();
             }
             else if (eArgs.KeyCode == Keys.S)
             {
