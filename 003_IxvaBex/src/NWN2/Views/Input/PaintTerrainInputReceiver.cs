@@ -54,8 +54,7 @@ namespace IxvaBex.NWN2.Views.Input
 
 		public void OnMouseDown( object oSender, EPMouseEventArgs eArgs )
 		{
-			if (((MouseEventArgs)eArgs).Button == System.Windows.Forms.MouseButtons.Right
-				&& ((MouseEventArgs)eArgs).Button == System.Windows.Forms.MouseButtons.Left
+			if (((MouseEventArgs)eArgs).Button == System.Windows.Forms.MouseButtons.Left
 				&& (Control.ModifierKeys & Keys.Control) == 0)
 			{
 				eArgs.Handled = true;
