@@ -123,6 +123,13 @@ namespace IxvaBex.NWN2.Views.Input
                     NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.PickResults, out cMessage, nPickID);
                     NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
+                    if (cMessage == null)
+                    {
+                        m_cDragSelectStartTile = new Point(-1, -1);
+                        eArgs.Handled = true;
+                        return;
+                    }
+
                     BinaryReader cReader = new BinaryReader(new MemoryStream(cMessage));
                     int nSceneID = cReader.ReadInt32();
                     if (nSceneID != m_cPanel.NDWindow.Scene.ID)
@@ -966,6 +973,11 @@ namespace IxvaBex.NWN2.Views.Input
             NWN2NetDisplayManager.Instance.WaitForMessageSynchronous(NetDisplayMessageType.PickResults, out cMessage, nPickID);
             NWN2NetDisplayManager.Instance.EndSynchronizedOperation();
 
+            if (cMessage == null)
+            {
+                return;
+            }
+
             BinaryReader cReader = new BinaryReader(new MemoryStream(cMessage));
             int nSceneID = cReader.ReadInt32();
             if (nSceneID != m_cPanel.NDWindow.Scene.ID)
@@ -1179,7 +1191,7 @@ namespace IxvaBex.NWN2.Views.Input
                 // The marquee starts only once the mouse is about 34 pixels from the anchor. 1152
                 // is the squared distance, so a move of 34 pixels along one axis (1156) starts it
                 // and a move of 33 (1089) does not.
-                if ((new Vector2((float)(cPanel.MouseX - m_cDragSelectAnchorLocation.X), (float)(cPanel.MouseY - m_cDragSelectAnchorLocation.Y)).LengthSquared() < 1152))
+                if ((new Vector2((float)(cPanel.MouseX - m_cDragSelectAnchorLocation.X), (float)((cPanel.DisplayRectangle.Height - cPanel.MouseY) - m_cDragSelectAnchorLocation.Y)).LengthSquared() < 1152))
                 {
                     return;
                 }
