@@ -1506,6 +1506,7 @@ namespace IxvaBex.NWN2.Views
 					NWN2GameModule cModule = (Area.Module as NWN2GameModule);
 					if (cModule != null && cModule.ModuleInfo != null)
 					{
+						cModule.ModuleInfo.EntryPosition = cObject.Position;
 						cModule.ModuleInfo.EntryOrientation = cObject.Orientation;
 						NWN2NetDisplayManager.Instance.RotateObject(cObject, ChangeType.Absolute, cObject.Orientation);
 					}
@@ -2584,7 +2585,9 @@ namespace IxvaBex.NWN2.Views
 				float Roll = 0.0f;
 
 				obj.Orientation.GetYawPitchRoll(out Yaw, out Pitch, out Roll);
-				obj.Orientation.RotateYawPitchRoll(Yaw, 0.0f, 0.0f);
+				RHQuaternion qReset = quat;
+				qReset.RotateYawPitchRoll(Yaw, 0.0f, 0.0f);
+				obj.Orientation = qReset;
 			}
 
 			if (electronPanel1.ObjectTransformChanged != null)
