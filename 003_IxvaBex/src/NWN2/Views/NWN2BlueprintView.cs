@@ -983,6 +983,9 @@ namespace IxvaBex.NWN2.Views
 		//*-----------------------------------------------------------------------------
 		private void HandleBlueprintsCleared(OEICollectionWithEvents cList)
 		{
+			m_bLoadedGlobalBlueprints = false;
+			m_bLoadedModuleBlueprints = false;
+			m_bLoadedCampaignBlueprints = false;
 			ResetContents();
 		}
 
@@ -1001,9 +1004,9 @@ namespace IxvaBex.NWN2.Views
 			{
 				INWN2Blueprint hoBlueprint = value as INWN2Blueprint;
 
-				// Only the Global filter suppresses live inserts. Under All, Module or Campaign,
-				// an inserted blueprint is shown whichever set raised the event.
-				if (m_eBlueprintFilter != NWN2BlueprintFilterType.Global)
+				// An inserted blueprint is shown only when its location passes the current
+				// filter, the same rule used when whole sets are loaded.
+				if (ShouldShowBlueprintType(hoBlueprint.BlueprintLocation))
 				{
 					NWN2PaletteTreeView hoListView = null;
 					// Every collection raising this event is expected to carry a
@@ -1897,7 +1900,7 @@ namespace IxvaBex.NWN2.Views
 			cNewBlueprint.BlueprintLocation = hoBlueprintSet.BlueprintLocation;
 
 			// Adding raises the collection's Inserted event, which puts the blueprint into its
-			// palette unless the Global filter is active.
+			// palette when the filter shows its location.
 			hoBlueprintList.Add(cNewBlueprint);
 
 			// The blueprint is saved a second time so that the file holds the Tag, name and
