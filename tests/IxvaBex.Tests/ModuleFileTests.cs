@@ -81,6 +81,43 @@ namespace IxvaBex.Tests
 			Assert.Equal(aFiles.Length, aFiles.Distinct(StringComparer.OrdinalIgnoreCase).Count());
 		}
 
+		/// <summary>
+		/// Edit > Cut of a category and another category's entry in the journal viewer, its question
+		/// answered Yes (the categories alone): the entry, left off the clipboard, stays.
+		/// </summary>
+		[Fact]
+		public void JournalCutOfCategoriesKeepsTheEntriesLeftOffTheClipboard()
+		{
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2Journal cJournal = IxvaBexMainForm.App.Module.Journal;
+				NWN2JournalCategory cCut = cJournal.AddCategory();
+				NWN2JournalCategory cKept = cJournal.AddCategory();
+				NWN2JournalEntry cEntry = cKept.AddEntry();
+				IxvaBexMainForm.App.ShowResource(cJournal);
+				IxvaBex.NWN2.Views.NWN2JournalViewer cViewer = (IxvaBex.NWN2.Views.NWN2JournalViewer)IxvaBexMainForm.App.GetViewerForResource(cJournal);
+				((GlacialComponents.Controls.GlacialTreeList.GlacialTreeList)cViewer.Controls.Find("treeListResults", true).Single()).ClearSelection();
+				cCut.TreeNode.Selected = true;
+				cEntry.TreeNode.Selected = true;
+
+				Timer cAnswer = new Timer { Interval = 200 };
+				cAnswer.Tick += (sender, e) =>
+				{
+					foreach (Form cBox in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+					{
+						cBox.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
+					}
+				};
+				cAnswer.Start();
+				cViewer.Cut();
+				cAnswer.Stop();
+
+				Assert.DoesNotContain(cCut, cJournal.Categories.Cast<NWN2JournalCategory>());
+				Assert.Contains(cEntry, cKept.Entries.Cast<NWN2JournalEntry>());
+			});
+		}
+
 		private static void AssertHolds(string sPath, ModuleLocationType eType)
 		{
 			NWN2GameModule cOpened = new NWN2GameModule(true);

@@ -540,7 +540,16 @@ namespace IxvaBex.NWN2.Views
 		public void Cut()
 		{
 			// The clipboard is filled before the items are removed from the journal and the tree.
-			Copy();
+			OEICollectionWithEvents cCollection = null;
+			string sFormatName = null;
+			if( !CreateSelectionCollection( out cCollection, out sFormatName ) )
+			{
+				return;
+			}
+			DataObject cData = new DataObject();
+			cData.SetData( sFormatName, true, cCollection );
+			cData.SetData( CreateSelectionString() );
+			Clipboard.SetDataObject( cData, true );
 
 			try
 			{
@@ -552,6 +561,11 @@ namespace IxvaBex.NWN2.Views
 
 				foreach( GTLTreeNode cNode in treeListResults.SelectedNodes )
 				{
+					if( cCollection is NWN2JournalCategoryCollection && cNode.Tag is NWN2JournalEntry )
+					{
+						continue;
+					}
+
 					NWN2JournalCategory cCategory = cNode.Tag as NWN2JournalCategory;
 					if( cCategory != null )
 					{
@@ -675,12 +689,14 @@ namespace IxvaBex.NWN2.Views
 		{
 			// Every selected category, and the category of every selected entry, receives the
 			// collection. With nothing selected, nothing is pasted.
+			ArrayList cPastedInto = new ArrayList();
 			foreach( GTLTreeNode cNode in treeListResults.SelectedNodes )
 			{
 				NWN2JournalCategory cCategory = cNode.Tag as NWN2JournalCategory;
-				if( cCategory != null )
+				if( cCategory != null && !cPastedInto.Contains( cCategory ) )
 				{
-					foreach( NWN2JournalEntry cEntry in cCollection )
+					cPastedInto.Add( cCategory );
+					foreach( NWN2JournalEntry cEntry in CommonUtils.SerializationClone( cCollection ) as NWN2JournalEntryCollection )
 					{
 						cCategory.Entries.Add( cEntry );
 						InsertEntryNode( cEntry, cCategory );
@@ -688,9 +704,10 @@ namespace IxvaBex.NWN2.Views
 				}
 
 				NWN2JournalEntry cParent = cNode.Tag as NWN2JournalEntry;
-				if( cParent != null )
+				if( cParent != null && !cPastedInto.Contains( cParent.Parent ) )
 				{
-					foreach( NWN2JournalEntry cEntry in cCollection )
+					cPastedInto.Add( cParent.Parent );
+					foreach( NWN2JournalEntry cEntry in CommonUtils.SerializationClone( cCollection ) as NWN2JournalEntryCollection )
 					{
 						cParent.Parent.Entries.Add( cEntry );
 						InsertEntryNode( cEntry, cParent.Parent );
