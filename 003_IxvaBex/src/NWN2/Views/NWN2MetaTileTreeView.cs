@@ -182,7 +182,7 @@ namespace IxvaBex.NWN2.Views
 			if (treeListTiles.SelectedNodes.Count == 1 && treeListTiles.SelectedNodes[0] is GTLTreeNode gTLTreeNode && gTLTreeNode.Nodes.Count == 0)
 			{
 				treeListTiles.Columns.GetColumnIndex("ColumnTileName");
-				return new TwoDAReference("tiles", "STRING_REF", true)
+				return new TwoDAReference("metatiles", "STRING_REF", true)
 				{
 					Row = (int)gTLTreeNode.Tag
 				};
