@@ -212,6 +212,26 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		/// <summary>
+		/// A creature carrying an item, taken out of the area and put back (as Delete and Undo do),
+		/// is listed again in Area Contents.
+		/// </summary>
+		[Fact]
+		public void CreatureWithAnItemRemovedAndPutBackIsListedAgain()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("den", false, 0);
+			m_cToolset.Run(() =>
+			{
+				NWN2CreatureInstance cWolf = new NWN2CreatureInstance();
+				cWolf.Inventory.Add(new NWN2InstanceInventoryItem());
+				cArea.Creatures.Add(cWolf);
+				cArea.Creatures.Remove(cWolf);
+				cArea.Creatures.Add(cWolf);
+				Assert.True(Listed(cWolf, "treeListCreatures"));
+			});
+		}
+
 		[Fact]
 		public void ElevationBrushRaisesTheGroundKeptInTheSavedArea()
 		{

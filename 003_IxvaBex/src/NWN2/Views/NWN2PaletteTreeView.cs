@@ -670,6 +670,8 @@ namespace IxvaBex.NWN2.Views
 				treeListPalette.Nodes.Remove(cNode);
 			}
 
+			ClearInventoryNode(cNode);
+
 			if (cNode.Tag != null)
 			{
 				if (cNode.Tag is INWN2Object)
@@ -907,8 +909,10 @@ namespace IxvaBex.NWN2.Views
 						GTLTreeNode cItemNode = new GTLTreeNode();
 						cItemNode.Text = cItem.ToString();
 						cItemNode.Tag = cItem;
-						for (int i = 0; i < iLootableColumn; i++)
+						for (int i = 0; i <= iLootableColumn; i++)
 						{ cItemNode.SubItems.Add(""); }
+
+						cItemNode.SubItems[iLootableColumn].Checked = cItem.Droppable;
 
 						cInventoryNode.Nodes.Add(cItemNode);
 					}
@@ -970,7 +974,7 @@ namespace IxvaBex.NWN2.Views
 			// this builds "A|B|" and the trailing bar is trimmed to "A|B".
 			while (cIter != null)
 			{
-				if (cIter.Nodes.Count != 0)
+				if (cIter != cNode && cIter.Nodes.Count != 0)
 					cStr.Insert(0, cIter.Text + "|");
 
 				cIter = cIter.Parent;
