@@ -353,7 +353,7 @@ namespace Crownwood.DotNetMagic.Controls
 				cOld.Visible = false;
 			m_cHeader.Invalidate();
 			if (cPage != null)
-				PageGotFocus?.Invoke((object)cPage.Control ?? cPage, EventArgs.Empty);
+				PageGotFocus?.Invoke(this, EventArgs.Empty);
 			OnSelectionChanged(EventArgs.Empty);
 		}
 

@@ -186,7 +186,7 @@ namespace IxvaBex.NWN2.Views
                         this.buttonOverwrite, this.buttonMerge, this.buttonPristine };
 
                     foreach (ButtonItem bButton in abButtons)
-                        bButton.Visible = !bButton.Visible;
+                        bButton.Visible = value;
                 }
             }
         }
@@ -265,8 +265,9 @@ namespace IxvaBex.NWN2.Views
 
         void TabControl_PageGotFocus(object sender, EventArgs e)
         {
-            if (sender is INWN2PropertyPage)
-                (sender as INWN2PropertyPage).PageGotFocus();
+            Control activeControl = (sender as TabControl).SelectedTab.Control;
+            if (activeControl is INWN2PropertyPage)
+                (activeControl as INWN2PropertyPage).PageGotFocus();
         }
 
         /// <summary>
