@@ -393,8 +393,8 @@ namespace IxvaBex.NWN2.Views {
 
 		void HandleAfterLabelEdit( object oSender,NodeLabelEditEventArgs eArgs ) {
 			INWN2FileResource cFile= FileOf( eArgs.Node );
-			// A null label means the edit ended without a change.
-			if ( eArgs.Label == null || cFile == null ) {
+			// A null label means the edit ended without a change; an empty one names nothing.
+			if ( string.IsNullOrEmpty( eArgs.Label ) || cFile == null ) {
 				eArgs.CancelEdit= true;
 				return;
 			}
