@@ -1076,7 +1076,7 @@ namespace IxvaBex.NWN2.Views
                         continue;
                     }
 
-                    TextureListItem pItem = new TextureListItem(pBitMap, cTile[i], new TwoDAReference("terrainmaterials", "STR_REF", true, i));
+                    TextureListItem pItem = new TextureListItem(pBitMap, cTile[i], new TwoDAReference("grass", "STR_REF", true, i));
 
                     listBoxGrass.Items.Add(pItem);
                 }
@@ -3189,7 +3189,10 @@ namespace IxvaBex.NWN2.Views
             // focused control still receives the key.
             Keys keyCode = (Keys)(int)msg.WParam;
             bool shiftKeyPressed = (keyData & Keys.Shift) != 0;
-            ProcessTerrainKeys(keyCode, shiftKeyPressed);
+            if (!(Control.FromHandle(msg.HWnd) is TextBoxBase))
+            {
+                ProcessTerrainKeys(keyCode, shiftKeyPressed);
+            }
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
