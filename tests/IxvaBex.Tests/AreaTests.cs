@@ -528,7 +528,7 @@ namespace IxvaBex.Tests
 
 		/// <summary>
 		/// File > New > Area, its wizard filled in and finished; an empty name first, which keeps
-		/// Next off. Then outside: the size chosen, back to the first page for an exterior.
+		/// Next off. Then outside: the size chosen, back to the first page (Next on) for an exterior.
 		/// </summary>
 		private NWN2GameArea NewArea(string sName, bool bInterior, int iSizePreset, bool bThenOutside = false)
 		{
@@ -546,6 +546,7 @@ namespace IxvaBex.Tests
 				if (bThenOutside)
 				{
 					Button(cWizard, "< Back").PerformClick();
+					Assert.True(Button(cWizard, "Next >").Enabled);
 					Find<ComboBox>(cWizard).Single().SelectedIndex = 1;
 					Button(cWizard, "Next >").PerformClick();
 				}

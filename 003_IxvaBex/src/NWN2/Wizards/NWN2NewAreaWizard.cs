@@ -237,7 +237,7 @@ namespace IxvaBex.NWN2.Wizards
 				// first page
 				wc.ShowFinishButton = Status.No;
 				wc.ShowNextButton = Status.Yes;
-				wc.EnableNextButton = Status.No;
+				wc.EnableNextButton = ValidateAreaNameTypePanel() ? Status.Yes : Status.No;
 			}
 			else if ( wp.Name == "wizardPageAreaSize" )
 			{
@@ -294,6 +294,8 @@ namespace IxvaBex.NWN2.Wizards
 				hScrollBarWidth.SmallChange = 4;
 				vScrollBarHeight.LargeChange = 4;
 				hScrollBarWidth.LargeChange = 4;
+				vScrollBarHeight_ValueChanged( vScrollBarHeight, EventArgs.Empty );
+				hScrollBarWidth_ValueChanged( hScrollBarWidth, EventArgs.Empty );
 			}
 			else
 			{
