@@ -745,7 +745,7 @@ namespace DaltaVex.IO.MDB
 		public override void Save(BinaryWriter cWriter)
 		{
 			base.Save(cWriter);
-			cWriter.Write(CommonUtils.ConvertStringToBytes(m_sName.PadRight(32, '\0')));
+			cWriter.Write(CommonUtils.ConvertStringToBytes(m_sName.PadRight(32, '\0').Substring(0, 32)));
 		}
 
 		public override int GetParsedDataSize()
@@ -1001,12 +1001,12 @@ namespace DaltaVex.IO.MDB
         public override void Save(BinaryWriter cWriter)
 		{
 			base.Save(cWriter);
-			cWriter.Write(CommonUtils.ConvertStringToBytes(TextureName.PadRight(32, '\0')));
-			cWriter.Write(CommonUtils.ConvertStringToBytes(NormalMapName.PadRight(32, '\0')));
-			cWriter.Write(CommonUtils.ConvertStringToBytes(TintMapName.PadRight(32, '\0')));
+			cWriter.Write(CommonUtils.ConvertStringToBytes(TextureName.PadRight(32, '\0').Substring(0, 32)));
+			cWriter.Write(CommonUtils.ConvertStringToBytes(NormalMapName.PadRight(32, '\0').Substring(0, 32)));
+			cWriter.Write(CommonUtils.ConvertStringToBytes(TintMapName.PadRight(32, '\0').Substring(0, 32)));
 			if( MinorVersion >= 11 )
 			{
-				cWriter.Write(CommonUtils.ConvertStringToBytes(GlowMapName.PadRight(32, '\0')));
+				cWriter.Write(CommonUtils.ConvertStringToBytes(GlowMapName.PadRight(32, '\0').Substring(0, 32)));
 			}
 			CommonUtils.WriteVector3(cWriter, DiffuseColor);
 			CommonUtils.WriteVector3(cWriter, SpecularColor);
