@@ -61,7 +61,7 @@ namespace DaltaVex.IO.MDB
         {
             base.Save(cWriter);
 
-            cWriter.Write(CommonUtils.ConvertStringToBytes(TerrainName.PadRight(128, '\x00')));
+            cWriter.Write(CommonUtils.ConvertStringToBytes(TerrainName.PadRight(128, '\x00').Substring(0, 128)));
 
             if (MajorVersion == 2 && MinorVersion >= 0)
             {
@@ -71,7 +71,7 @@ namespace DaltaVex.IO.MDB
                     // what Load reads. Names past the last slot are not written.
                     if (i < m_cTerrainTextureNames.Count)
                     {
-                        cWriter.Write(CommonUtils.ConvertStringToBytes(m_cTerrainTextureNames[i].PadRight(32, '\x00')));
+                        cWriter.Write(CommonUtils.ConvertStringToBytes(m_cTerrainTextureNames[i].PadRight(32, '\x00').Substring(0, 32)));
                     }
                     else
                     {
@@ -85,7 +85,7 @@ namespace DaltaVex.IO.MDB
                 {
                     if (i < m_cTerrainTextureNames.Count)
                     {
-                        cWriter.Write(CommonUtils.ConvertStringToBytes(m_cTerrainTextureNames[i].PadRight(32, '\x00')));
+                        cWriter.Write(CommonUtils.ConvertStringToBytes(m_cTerrainTextureNames[i].PadRight(32, '\x00').Substring(0, 32)));
                     }
                     else
                     {
