@@ -51,7 +51,7 @@ namespace DaltaVex.IO.GFF
 		{
 			get
 			{
-				return Convert.ToByte((object)this.m_Value);
+				return Convert.ToByte(this.m_Value.Value);
 			}
 			set
 			{
