@@ -210,8 +210,8 @@ namespace DaltaVex.IO.TwoDA
 		/// </summary>
 		private void LoadBindings (TwoDAReference cRef)
 		{
-			// An unknown file or column returns before the list is cleared, so bindings from an
-			// earlier edit on this editor instance remain.
+			// An unknown file or column returns after the list is cleared, leaving it empty.
+			m_cBindings.Clear();
 			TwoDAFile cFile = TwoDAManager.Instance.Get(cRef.TwoDAName);
 			if (cFile == null)
 			{
@@ -225,7 +225,6 @@ namespace DaltaVex.IO.TwoDA
 
 			//walk through all the values of this file trying to determine
 			//which values to use and which to not.
-			m_cBindings.Clear();
 			for (int i = 0 ; i < cColumn.Count ; i++)
 			{
 				// Unpopulated cells are skipped. For string references, empty cell text is skipped
