@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DaltaVex.IO;
 using DaltaVex.Utils;
@@ -299,6 +300,14 @@ namespace IxvaBex.Tests
 				Assert.Equal(20, cCreature.BaseHitPoints);
 				Assert.Equal(5, cCreature.CurrentHitPoints);
 			});
+		}
+
+		[Fact]
+		public void SpellNamesWithAClosingBracketJustBeforeAnOpeningOneAreShownAsTheyAre()
+		{
+			Task<string[]> cNames = Task.Run(() => new[] { NWN2CreatureSpecialAbilitiesPage.StripTags("Ray><Frost"), NWN2CreatureSpellsPage.StripTags("Ray><Frost") });
+			Assert.True(cNames.Wait(10000), "the tags were stripped for ever");
+			Assert.Equal(new[] { "Ray><Frost", "Ray><Frost" }, cNames.Result);
 		}
 
 		/// <summary>A creature blueprint of the new module whose class casts spells.</summary>

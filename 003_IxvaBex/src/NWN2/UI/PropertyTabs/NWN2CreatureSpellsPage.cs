@@ -1130,6 +1130,10 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				while (newText.Contains("<") && newText.Contains(">"))
 				{
 					int startIndex = newText.IndexOf("<");
+					if (newText.IndexOf(">") < startIndex)
+					{
+						throw new ArgumentOutOfRangeException("sText");
+					}
 					// Removes from the first '<' through the first '>'. For "a<b>c", startIndex is
 					// 1 and '>' is at 3, so 3 - 0 = 3 characters are removed, giving "ac".
 					newText = newText.Remove(startIndex, newText.IndexOf(">") - (startIndex - 1));
