@@ -968,6 +968,10 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 
         private void listViewAvailableSpells_ItemActivate(object sender, EventArgs e)
         {
+            if (m_bReadOnly)
+            {
+                return;
+            }
             AddSelectedSpellsToKnownList();
         }
 
@@ -995,7 +999,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
         private void treeListKnownSpells_KeyDown(object sender, KeyEventArgs e)
         {
             // Delete follows the same path as the Remove button, including the template write.
-            if (e.KeyCode == Keys.Delete)
+            if (e.KeyCode == Keys.Delete && !m_bReadOnly)
                 buttonRemove_Click(sender, e);
         }
     }
