@@ -265,7 +265,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
                 return;
             }
             this.IsTabVisible = true;
-            this.SetEnabledState(true);
+            this.SetEnabledState(!m_bReadOnly);
 
             m_nCurrentClass = 0;
 
