@@ -159,7 +159,7 @@ namespace IxvaBex.NWN2.Dialogs
 
 				if(!checkBoxCaseSensitive.Checked)
 				{
-					int index = tmpString.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+					int index = checkBoxWholeWords.Checked ? getWordIndex(tmpString.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
 					if(index < 0)
 					{
 						continue;
@@ -182,10 +182,10 @@ namespace IxvaBex.NWN2.Dialogs
 
 					//handle remaining entries that match up to the next 
 					// search start point based on the replaced text
-					while(matchesWholeWord(tmpString.Substring(index).ToUpper(), textBoxSearchTerm.Text.ToUpper()))
+					while(checkBoxWholeWords.Checked ? matchesWholeWord(tmpString.Substring(index).ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.Substring(index).ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper()) >= 0)
 					{
 						string matchMe = tmpString.Substring(index);
-						index += matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+						index += checkBoxWholeWords.Checked ? getWordIndex(matchMe.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
 
 						//remove the entry to be replaced
 						tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
@@ -357,36 +357,38 @@ namespace IxvaBex.NWN2.Dialogs
 				if(!checkBoxCaseSensitive.Checked)
 				{
 					int index = checkBoxWholeWords.Checked ? getWordIndex(tmpString.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
-
-					//remove the entry to be replaced
-					tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
-					//Add the replacement where the orignal one was
-					tmpString = tmpString.Insert(index, textBoxReplace.Text);
-
-					//'increment' the index to start searching after the replacement text
-					if(checkBoxWholeWords.Checked)
+					if(index >= 0)
 					{
-						index += getWordIndex(textBoxSearchTerm.Text, textBoxReplace.Text);
-					}
-					else
-					{
-						index += textBoxReplace.Text.Length;
-					}
-
-					//handle remaining entries that match up to the next 
-					// search start point based on the replaced text
-					while(checkBoxWholeWords.Checked ? matchesWholeWord(tmpString.Substring(index).ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.Substring(index).ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper()) >= 0)
-					{
-						string matchMe = tmpString.Substring(index);
-						index += checkBoxWholeWords.Checked ? getWordIndex(matchMe.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
-
 						//remove the entry to be replaced
 						tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
 						//Add the replacement where the orignal one was
 						tmpString = tmpString.Insert(index, textBoxReplace.Text);
 
 						//'increment' the index to start searching after the replacement text
-						index += textBoxReplace.Text.Length;
+						if(checkBoxWholeWords.Checked)
+						{
+							index += textBoxReplace.Text.Length;
+						}
+						else
+						{
+							index += textBoxReplace.Text.Length;
+						}
+
+						//handle remaining entries that match up to the next 
+						// search start point based on the replaced text
+						while(checkBoxWholeWords.Checked ? matchesWholeWord(tmpString.Substring(index).ToUpper(), textBoxSearchTerm.Text.ToUpper()) : tmpString.Substring(index).ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper()) >= 0)
+						{
+							string matchMe = tmpString.Substring(index);
+							index += checkBoxWholeWords.Checked ? getWordIndex(matchMe.ToUpper(), textBoxSearchTerm.Text.ToUpper()) : matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+
+							//remove the entry to be replaced
+							tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
+							//Add the replacement where the orignal one was
+							tmpString = tmpString.Insert(index, textBoxReplace.Text);
+
+							//'increment' the index to start searching after the replacement text
+							index += textBoxReplace.Text.Length;
+						}
 					}
 				}
 				else
@@ -406,7 +408,7 @@ namespace IxvaBex.NWN2.Dialogs
 						{
 							//look for matching word and replace it
 							string matchMe = tmpString.Substring(index);
-							index += matchMe.ToUpper().IndexOf(textBoxSearchTerm.Text.ToUpper());
+							index += getWordIndex(matchMe, textBoxSearchTerm.Text);
 
 							//remove the entry to be replaced
 							tmpString = tmpString.Remove(index, textBoxSearchTerm.Text.Length);
