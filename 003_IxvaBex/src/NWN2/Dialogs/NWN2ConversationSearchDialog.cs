@@ -171,14 +171,7 @@ namespace IxvaBex.NWN2.Dialogs
 					tmpString = tmpString.Insert(index, textBoxReplace.Text);
 
 					//'increment' the index to start searching after the replacement text
-					if(checkBoxWholeWords.Checked)
-					{
-						index += textBoxReplace.Text.Length;
-					}
-					else
-					{
-						index += textBoxReplace.Text.Length;
-					}
+					index += textBoxReplace.Text.Length;
 
 					//handle remaining entries that match up to the next 
 					// search start point based on the replaced text
@@ -365,14 +358,7 @@ namespace IxvaBex.NWN2.Dialogs
 						tmpString = tmpString.Insert(index, textBoxReplace.Text);
 
 						//'increment' the index to start searching after the replacement text
-						if(checkBoxWholeWords.Checked)
-						{
-							index += textBoxReplace.Text.Length;
-						}
-						else
-						{
-							index += textBoxReplace.Text.Length;
-						}
+						index += textBoxReplace.Text.Length;
 
 						//handle remaining entries that match up to the next 
 						// search start point based on the replaced text
