@@ -231,7 +231,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				for (int i = 0; i < this.m_oSelectedObjects.Length; ++i)
 				{
 				destInventory = GetInventoryCollection(this.m_oSelectedObjects[i]);
-				OEICollectionWithEvents srcInventory = (OEICollectionWithEvents)(i == 0 ? (object)this.cEditor.Inventory : CommonUtils.SerializationClone(this.cEditor.Inventory));
+				OEICollectionWithEvents srcInventory = i == 0 ? this.cEditor.Inventory : (OEICollectionWithEvents)CommonUtils.SerializationClone(this.cEditor.Inventory);
 				// The destination is cleared and refilled in place rather than replaced, so the
 				// object keeps its own collection instance and only the items come from the edited
 				// clone.
@@ -256,7 +256,7 @@ namespace IxvaBex.NWN2.UI.PropertyTabs
 				OEICollectionWithEvents destSlots = GetEquipmentCollection(this.m_oSelectedObjects[i]);
 				if(destSlots!=null)
 				{
-					NWN2EquipmentSlotCollection srcEquipment = (NWN2EquipmentSlotCollection)(i == 0 ? (object)this.cEditor.Equipment : CommonUtils.SerializationClone(this.cEditor.Equipment));
+					NWN2EquipmentSlotCollection srcEquipment = i == 0 ? this.cEditor.Equipment : (NWN2EquipmentSlotCollection)CommonUtils.SerializationClone(this.cEditor.Equipment);
 					// Slots are copied by index, which relies on the edited equipment clone having
 					// at least as many slots as the destination.
 					for (int j = 0; j < destSlots.Count; ++j)
