@@ -47,17 +47,14 @@ namespace IxvaBex.NWN2.Data.TypedCollections
             NWN2GameConversation cConversation = this[sName];
             if (cConversation != null)
             {
-                string sFoundKey = null;
                 foreach (string sKey in this.Keys)
                 {
                     if (string.Compare(sKey, sName, true) == 0)
                     {
-                        sFoundKey = sKey;
+                        this.Dictionary.Remove(sKey);
                         break;
                     }
                 }
-                if (sFoundKey != null)
-                    this.Dictionary.Remove(sFoundKey);
             }
             return cConversation;
         }
