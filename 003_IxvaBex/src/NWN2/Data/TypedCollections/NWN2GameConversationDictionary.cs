@@ -44,19 +44,16 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 		public NWN2GameConversation Remove(string sName)
         {	// remove
             // Returns null and leaves the dictionary unchanged when no conversation matches.
-            NWN2GameConversation cConversation = this[sName];
-            if (cConversation != null)
+            foreach (string sKey in this.Keys)
             {
-                foreach (string sKey in this.Keys)
+                if (string.Compare(sKey, sName, true) == 0)
                 {
-                    if (string.Compare(sKey, sName, true) == 0)
-                    {
-                        this.Dictionary.Remove(sKey);
-                        break;
-                    }
+                    NWN2GameConversation cConversation = (this.Dictionary[sKey] as NWN2GameConversation);
+                    this.Dictionary.Remove(sKey);
+                    return cConversation;
                 }
             }
-            return cConversation;
+            return null;
         }
 
 		public bool Contains(NWN2GameConversation cConversation)

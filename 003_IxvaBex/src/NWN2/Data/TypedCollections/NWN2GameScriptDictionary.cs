@@ -43,19 +43,16 @@ namespace IxvaBex.NWN2.Data.TypedCollections
 		public NWN2GameScript Remove(string sName)
         {	// remove
             // Returns null and removes nothing when no script matches.
-            NWN2GameScript cScript = this[sName];
-            if (cScript != null)
+            foreach (string sKey in this.Keys)
             {
-                foreach (string sKey in this.Keys)
+                if (string.Compare(sKey, sName, true) == 0)
                 {
-                    if (string.Compare(sKey, sName, true) == 0)
-                    {
-                        this.Dictionary.Remove(sKey);
-                        break;
-                    }
+                    NWN2GameScript cScript = (this.Dictionary[sKey] as NWN2GameScript);
+                    this.Dictionary.Remove(sKey);
+                    return cScript;
                 }
             }
-            return cScript;
+            return null;
         }
 
 		public bool Contains(NWN2GameScript cScript)
