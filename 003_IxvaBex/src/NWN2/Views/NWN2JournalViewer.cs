@@ -541,15 +541,10 @@ namespace IxvaBex.NWN2.Views
 		{
 			// The clipboard is filled before the items are removed from the journal and the tree.
 			OEICollectionWithEvents cCollection = null;
-			string sFormatName = null;
-			if( !CreateSelectionCollection( out cCollection, out sFormatName ) )
+			if( !CopySelection( out cCollection ) )
 			{
 				return;
 			}
-			DataObject cData = new DataObject();
-			cData.SetData( sFormatName, true, cCollection );
-			cData.SetData( CreateSelectionString() );
-			Clipboard.SetDataObject( cData, true );
 
 			try
 			{
@@ -595,8 +590,17 @@ namespace IxvaBex.NWN2.Views
 
 		public void Copy()
 		{
-			DataObject cData = new DataObject();
 			OEICollectionWithEvents cCollection = null;
+			CopySelection( out cCollection );
+		}
+
+		/// <summary>
+		/// Puts the selection on the clipboard and hands back the collection put there; false,
+		/// with the clipboard left alone, when nothing is selected.
+		/// </summary>
+		private bool CopySelection( out OEICollectionWithEvents cCollection )
+		{
+			DataObject cData = new DataObject();
             string sFormatName = null;
             if( CreateSelectionCollection( out cCollection, out sFormatName ) )
             {
@@ -606,7 +610,9 @@ namespace IxvaBex.NWN2.Views
                 cData.SetData( CreateSelectionString() );
                 // true keeps the data on the clipboard after the toolset exits.
                 Clipboard.SetDataObject( cData, true );
+                return true;
             }
+            return false;
 		}
 
 		public void Paste()
