@@ -101,21 +101,29 @@ namespace IxvaBex.Tests
 				cCut.TreeNode.Selected = true;
 				cEntry.TreeNode.Selected = true;
 
-				Timer cAnswer = new Timer { Interval = 200 };
-				cAnswer.Tick += (sender, e) =>
-				{
-					foreach (Form cBox in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-					{
-						cBox.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick();
-					}
-				};
-				cAnswer.Start();
-				cViewer.Cut();
-				cAnswer.Stop();
+				WhileAnswering(cBox => cBox.Controls.OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick(), () => cViewer.Cut());
 
 				Assert.DoesNotContain(cCut, cJournal.Categories.Cast<NWN2JournalCategory>());
 				Assert.Contains(cEntry, cKept.Entries.Cast<NWN2JournalEntry>());
 			});
+		}
+
+		/// <summary>
+		/// Runs the steps, on the toolset's thread, while each modal box they open is answered.
+		/// </summary>
+		private static void WhileAnswering(Action<Form> cAnswer, Action cSteps)
+		{
+			Timer cTimer = new Timer { Interval = 200 };
+			cTimer.Tick += (sender, e) =>
+			{
+				foreach (Form cBox in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+				{
+					cAnswer(cBox);
+				}
+			};
+			cTimer.Start();
+			cSteps();
+			cTimer.Stop();
 		}
 
 		private static void AssertHolds(string sPath, ModuleLocationType eType)
@@ -223,18 +231,8 @@ namespace IxvaBex.Tests
 				sClient = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2/PWC", cModule.Name + ".pwc");
 
 				// File > Make Client Module; its closing message is answered as a user does.
-				Timer cAnswer = new Timer { Interval = 200 };
-				cAnswer.Tick += (sender, e) =>
-				{
-					foreach (Form cBox in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-					{
-						cBox.Close();
-					}
-				};
-				cAnswer.Start();
 				TD.SandBar.MenuButtonItem cItem = (TD.SandBar.MenuButtonItem)typeof(IxvaBexMainForm).GetField("menuButtonItemMakeClientMod", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(IxvaBexMainForm.App);
-				cItem.StripItem.PerformClick();
-				cAnswer.Stop();
+				WhileAnswering(cBox => cBox.Close(), () => cItem.StripItem.PerformClick());
 			});
 
 			try
