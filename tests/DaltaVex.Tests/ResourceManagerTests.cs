@@ -118,6 +118,7 @@ namespace DaltaVex.Tests
 					Assert.Same( cRepository, cEntry.Repository );
 					Assert.Equal( new byte[] { 50, 51 }, ReadAll( cEntry ) );
 					Assert.IsType<MissingResourceEntry>( cManager.GetEntry( new OEIResRef( "armor" ), ObleLorTypes.GetResourceType( "2DA" ) ) );
+					Assert.Empty( ReadAll( cRepository.CreateResource( new OEIResRef( "shields" ), ObleLorTypes.GetResourceType( "2DA" ) ) ) );
 				}
 				finally
 				{

@@ -63,10 +63,17 @@ namespace DaltaVex.IO
 
         /// <summary>
         /// Unlike the folder repository, this adds no duplicate check, so calling it twice adds two
-        /// entries. Nothing is added to the archive's own list.
+        /// entries. An empty resource of the same name is added to the archive's own list, where
+        /// the entry finds its bytes.
         /// </summary>
         public override IResourceEntry CreateResource(OEIResRef cName, ushort usResourceType)
         {
+            ERFResource cResource = new ERFResource();
+            cResource.ResRef = cName;
+            cResource.ResourceType = usResourceType;
+            cResource.Data = new byte[0];
+            m_cFile.Resources.Add(cResource);
+
             ERFResourceEntry cEntry = new ERFResourceEntry(cName, usResourceType, this);
 
             Resources.Add(cEntry);
