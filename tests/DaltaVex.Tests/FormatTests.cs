@@ -130,6 +130,39 @@ namespace DaltaVex.Tests
 		}
 
 		[Fact]
+		public void CustomTalkTableFoundInTheTlkFolderIsSavedBackThere()
+		{
+			TalkTable cTable = TalkTable.Instance;
+			string sMain = cTable.TalkTableDirectory, sCustom = cTable.CustomTalkTableDirectory;
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				string sFile = Path.Combine( cFolder.File( "tlk" ), "mine.tlk" );
+				Directory.CreateDirectory( cFolder.File( "tlk" ) );
+				TalkTableFile cFile = new TalkTableFile();
+				cFile.Elements.Add( new TalkTableElement() );
+				cFile.Save( sFile );
+				cTable.TalkTableDirectory = cFolder.Path;
+				cTable.CustomTalkTableDirectory = cFolder.File( "user" );
+				try
+				{
+					cTable.OpenCustom( BWLanguages.BWLanguage.English, "mine.tlk" );
+					cTable[TalkTable.nCustomMask].String = "saved";
+					cTable.SaveCustom( "mine.tlk" );
+					cTable.UnloadCustomTalkFile();
+					TalkTableFile cRead = new TalkTableFile();
+					cRead.Open( sFile, false );
+					Assert.Equal( "saved", cRead[0] );
+				}
+				finally
+				{
+					cTable.UnloadCustomTalkFile();
+					cTable.TalkTableDirectory = sMain;
+					cTable.CustomTalkTableDirectory = sCustom;
+				}
+			}
+		}
+
+		[Fact]
 		public void KEYAndBIFWrittenAndReadBack()
 		{
 			using( TempFolder cFolder = new TempFolder() )

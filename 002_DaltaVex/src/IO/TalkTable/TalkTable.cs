@@ -25,6 +25,7 @@ namespace DaltaVex.IO.TalkTable
 		/// </summary>
 		public const uint nCustomMask = 0x1000000;
 		private bool bCustomPathIsUsed = false;
+		private bool bTlkPathIsUsed = false;
 
 		private BWLanguage m_eLanguage;
 
@@ -180,9 +181,11 @@ namespace DaltaVex.IO.TalkTable
 			m_cFiles[3] = new TalkTableFile();
 
 			// Lookup order: the custom directory, then TalkTableDirectory, then its "tlk"
-			// subfolder. bCustomPathIsUsed records which directory saves go back to.
+			// subfolder. bCustomPathIsUsed and bTlkPathIsUsed record which directory saves go
+			// back to.
 			string sPath = CustomTalkTableDirectory;
 			bCustomPathIsUsed = true;
+			bTlkPathIsUsed = false;
 
 			if ( !File.Exists( System.IO.Path.Combine(sPath, sTalkFile) )  )
 			{
@@ -197,6 +200,7 @@ namespace DaltaVex.IO.TalkTable
 					if (File.Exists( System.IO.Path.Combine(sPath, "tlk", sTalkFile) ) )
 					{
 						sPath = System.IO.Path.Combine(TalkTableDirectory, "tlk");
+						bTlkPathIsUsed = true;
 					}
 				}
 
@@ -257,6 +261,10 @@ namespace DaltaVex.IO.TalkTable
             {
 				path = CustomTalkTableDirectory;
 			}
+			else if (bTlkPathIsUsed)
+			{
+				path = System.IO.Path.Combine(TalkTableDirectory, "tlk");
+			}
 
 			m_cFiles[2].Save(System.IO.Path.Combine(path, sFile));
 
@@ -276,6 +284,10 @@ namespace DaltaVex.IO.TalkTable
             if (bCustomPathIsUsed)
             {
                 path = CustomTalkTableDirectory;
+            }
+            else if (bTlkPathIsUsed)
+            {
+                path = System.IO.Path.Combine(TalkTableDirectory, "tlk");
             }
             
             m_cFiles[0].Save(System.IO.Path.Combine(TalkTableDirectory, "dialog.tlk"));
