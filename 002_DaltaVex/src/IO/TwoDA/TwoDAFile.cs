@@ -92,8 +92,8 @@ namespace DaltaVex.IO.TwoDA
 			{
 				if (Columns.Count>0)
 				{
-					// Columns can differ in length when data lines have fewer cells than there are
-					// columns, so this is only the first column's length.
+					// Load gives every column one cell per data line, even when a line has fewer
+					// cells than there are columns, so the first column's length is the row count.
 					return Columns[0].Count; // Effectively the same since all columns should contain the same amount of data.
 				}
 				else
