@@ -1,5 +1,8 @@
+using System.Collections;
 using System.IO;
+using System.Linq;
 using DaltaVex.IO.GFF;
+using DaltaVex.NetDisplay;
 using DaltaVex.Utils;
 using Xunit;
 
@@ -65,6 +68,21 @@ namespace DaltaVex.Tests
 			Assert.Equal( 5, cBack["F14"].ValueStruct["Inner"].ValueInt );
 			Assert.Equal( 2, cBack["F15"].ValueList.StructList.Count );
 			Assert.Equal( (ushort)1, cBack["F15"].ValueList[1]["Index"].ValueWord );
+		}
+
+		/// <summary>
+		/// The member-by-member compare reaches the last element of an array: two latency messages
+		/// whose ticks differ only in their top byte, the last of each buffer.
+		/// </summary>
+		[Fact]
+		public void ReflectionCompareSeesTheLastArrayElement()
+		{
+			NetDisplayMessage cLeft = new NetDisplayMessage(), cRight = new NetDisplayMessage();
+			cLeft.LatencyTest( 1L << 56 );
+			cRight.LatencyTest( 2L << 56 );
+			ArrayList cDiff = null;
+			Assert.False( CommonUtils.ReflectionPropertyEquals( cLeft, cRight, ref cDiff ) );
+			Assert.Equal( new[] { "Data", "MessageSpecificData" }, cDiff.Cast<ReflectionDifferenceTuple>().Select( t => t.Info.Name ) );
 		}
 	}
 }

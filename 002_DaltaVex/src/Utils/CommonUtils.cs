@@ -723,7 +723,9 @@ namespace DaltaVex.Utils
             }
 
             // cMember must be a PropertyInfo or a FieldInfo; anything else leaves both casts null.
+            // An array property reaches here one element at a time, so its element type is used.
             cDataType = (cProperty != null) ? cProperty.PropertyType : cField.FieldType;
+            cDataType = (cProperty != null && cDataType.IsArray) ? cDataType.GetElementType() : cDataType;
 
             // Boxed value types use their own Equals. Without an override, ValueType.Equals
             // compares their fields.
@@ -767,14 +769,14 @@ namespace DaltaVex.Utils
         /// <param name="oLHS"></param>
         /// <param name="oRHS"></param>
         /// <param name="cDiff"></param>
-        private static void ReflectionPropertyEqualsCompareArrayRecursive(PropertyInfo cProperty, int iDimension, object[] iIndices, object oLHS, object oRHS, ArrayList cDiff)
+        private static void ReflectionPropertyEqualsCompareArrayRecursive(PropertyInfo cProperty, int iDimension, int[] iIndices, object oLHS, object oRHS, ArrayList cDiff)
         {
             int iLimit = cProperty.PropertyType.GetArrayRank();
             Array cLHSArray = oLHS as Array;
             int iLowerBound = cLHSArray.GetLowerBound(iDimension);
             int iUpperBound = cLHSArray.GetUpperBound(iDimension);
 
-            for (int iIter = iLowerBound; iIter < iUpperBound; iIter++)
+            for (int iIter = iLowerBound; iIter <= iUpperBound; iIter++)
             {
                 iIndices[iDimension] = iIter;
 
@@ -784,7 +786,7 @@ namespace DaltaVex.Utils
                 }
                 else
                 {
-                    CommonUtils.ReflectionPropertyEqualsCompareInternal(cProperty, cProperty.GetValue(oLHS, iIndices), cProperty.GetValue(oRHS, iIndices), cDiff);
+                    CommonUtils.ReflectionPropertyEqualsCompareInternal(cProperty, cLHSArray.GetValue(iIndices), ((Array)oRHS).GetValue(iIndices), cDiff);
                 }
             }
         }
@@ -852,7 +854,7 @@ namespace DaltaVex.Utils
                     }
                     else
                     {
-                        CommonUtils.ReflectionPropertyEqualsCompareArrayRecursive(cProperty, 0, new object[cProperty.PropertyType.GetArrayRank()], oLHSData, oRHSData, cDiff);
+                        CommonUtils.ReflectionPropertyEqualsCompareArrayRecursive(cProperty, 0, new int[cProperty.PropertyType.GetArrayRank()], oLHSData, oRHSData, cDiff);
                     }
                 }
                 else
