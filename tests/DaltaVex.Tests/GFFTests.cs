@@ -4,6 +4,7 @@ using System.Linq;
 using DaltaVex.IO.GFF;
 using DaltaVex.NetDisplay;
 using DaltaVex.Utils;
+using GlacialComponents.Controls.GlacialTreeList;
 using Xunit;
 
 namespace DaltaVex.Tests
@@ -83,6 +84,20 @@ namespace DaltaVex.Tests
 			ArrayList cDiff = null;
 			Assert.False( CommonUtils.ReflectionPropertyEquals( cLeft, cRight, ref cDiff ) );
 			Assert.Equal( new[] { "Data", "MessageSpecificData" }, cDiff.Cast<ReflectionDifferenceTuple>().Select( t => t.Info.Name ) );
+		}
+
+		/// <summary>
+		/// Of a node and the nodes under it, the list keeps the node alone.
+		/// </summary>
+		[Fact]
+		public void TreeNodesUnderOthersLeaveTheList()
+		{
+			GTLTreeNode cArea = new GTLTreeNode( "area" ), cDoor = new GTLTreeNode( "door" ), cLock = new GTLTreeNode( "lock" ), cScript = new GTLTreeNode( "script" );
+			cArea.Nodes.Add( cDoor );
+			cDoor.Nodes.Add( cLock );
+			ArrayList cList = new ArrayList { cLock, cArea, cDoor, cScript };
+			CommonUtils.RemoveUnnecessaryTreeNodesFromRemovalList( cList );
+			Assert.Equal( new[] { cArea, cScript }, cList.Cast<GTLTreeNode>() );
 		}
 	}
 }

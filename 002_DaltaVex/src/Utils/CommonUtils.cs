@@ -1201,8 +1201,8 @@ namespace DaltaVex.Utils
         /// <param name="cList">The IList of Tree Nodes Selected.</param>        
         public static void RemoveUnnecessaryTreeNodesFromRemovalList(IList cList)
         {
-            // When a node and one of its descendants are both listed, the ancestor is removed and
-            // the descendant kept. cNodesToRemove persists across passes and nodes already in it
+            // When a node and one of its descendants are both listed, the descendant is removed and
+            // the ancestor kept. cNodesToRemove persists across passes and nodes already in it
             // are not added again, so the second pass finds nothing new and the loop ends. cList
             // must support Remove; a fixed-size list such as an array throws.
             bool bIsDone = false;
@@ -1216,10 +1216,10 @@ namespace DaltaVex.Utils
                     {
                         if ((cTestNode != cParentNode) &&
                             (CommonUtils.IsTreeNodeUnderneath(cTestNode, cParentNode)) &&
-                            !cNodesToRemove.Contains(cParentNode))
+                            !cNodesToRemove.Contains(cTestNode))
                         {
                             bIsDone = false;
-                            cNodesToRemove.Add(cParentNode);
+                            cNodesToRemove.Add(cTestNode);
                         }
                     }
                 }
