@@ -99,5 +99,17 @@ namespace DaltaVex.Tests
 			CommonUtils.RemoveUnnecessaryTreeNodesFromRemovalList( cList );
 			Assert.Equal( new[] { cArea, cScript }, cList.Cast<GTLTreeNode>() );
 		}
+
+		[Fact]
+		public void DeleteDirectoryNotRecursiveKeepsSubfolders()
+		{
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				Directory.CreateDirectory( cFolder.File( "sub" ) );
+				File.WriteAllText( Path.Combine( cFolder.File( "sub" ), "kept.txt" ), "kept" );
+				CommonUtils.DeleteDirectory( cFolder.Path, false );
+				Assert.True( File.Exists( Path.Combine( cFolder.File( "sub" ), "kept.txt" ) ) );
+			}
+		}
 	}
 }

@@ -1999,8 +1999,6 @@ namespace DaltaVex.Utils
                 }
             }
 
-            // With bRecursive false, files in subfolders keep their read-only bit, yet the
-            // recursive Directory.Delete below still tries to remove them.
             if (bRecursive == true)
             {
                 foreach (string sFolderName in Directory.GetDirectories(sPath))
@@ -2014,7 +2012,8 @@ namespace DaltaVex.Utils
 
             // IO and access errors are swallowed, so the folder can be left partly deleted with no
             // sign to the caller. Subfolders were already handled by the recursion, so this delete
-            // mostly removes emptied folders and this level's files.
+            // mostly removes emptied folders and this level's files. With bRecursive false a
+            // folder that holds subfolders is left whole.
             try
             {
                 FileAttributes cAttribs = File.GetAttributes(sPath);
@@ -2023,7 +2022,7 @@ namespace DaltaVex.Utils
                     File.SetAttributes(sPath, cAttribs & ~FileAttributes.ReadOnly);
                 }
 
-                Directory.Delete(sPath, true);
+                Directory.Delete(sPath, bRecursive || Directory.GetDirectories(sPath).Length == 0);
             }
             catch (System.IO.IOException)
             {
