@@ -109,6 +109,38 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
+		/// Module Properties > Hak Paks > FileName's button: a hak picked in the game's hak folder,
+		/// where the dialog opens, is taken without a warning.
+		/// </summary>
+		[Fact]
+		public void HakPakPickedInTheGameHakFolderTakesNoWarning()
+		{
+			string sHak = Path.Combine(DaltaVex.IO.ResourceManager.Instance.BaseDirectory, "hak", "Tiles.hak");
+			Directory.CreateDirectory(Path.GetDirectoryName(sHak));
+			File.WriteAllText(sHak, "");
+			m_cToolset.Run(() =>
+			{
+				string sWarning = null;
+				object oName = null;
+				WhileAnswering(cBox =>
+				{
+					if (cBox.Text == "Open")
+					{
+						cBox.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sHak;
+						cBox.Controls.OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
+					}
+					else
+					{
+						sWarning = cBox.Text;
+						cBox.Close();
+					}
+				}, () => oName = ((System.Drawing.Design.UITypeEditor)System.ComponentModel.TypeDescriptor.GetProperties(typeof(HakPak))["FileName"].GetEditor(typeof(System.Drawing.Design.UITypeEditor))).EditValue(null, null, null));
+				Assert.Null(sWarning);
+				Assert.Equal("tiles", oName);
+			});
+		}
+
+		/// <summary>
 		/// Runs the steps, on the toolset's thread, while each modal box they open is answered.
 		/// </summary>
 		private static void WhileAnswering(Action<Form> cAnswer, Action cSteps)

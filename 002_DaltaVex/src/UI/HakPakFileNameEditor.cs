@@ -41,13 +41,14 @@ namespace DaltaVex.UI
             string sValue = Path.GetFileNameWithoutExtension(sValueLower);
             string sValueDir = Path.GetDirectoryName(sValueLower);
             string sMyDocsHakDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2", "hak");
+            string sBaseHakDir = Path.Combine(ResourceManager.Instance.BaseDirectory, "hak");
 
             // The folder must equal one of these strings exactly. A file elsewhere only triggers a
             // warning, and its name is still returned.
-            if (sValueDir != ResourceManager.Instance.BaseDirectory.ToLower()
+            if (sValueDir != sBaseHakDir.ToLower()
              && sValueDir != sMyDocsHakDir.ToLower())
             {
-                MessageBox.Show(String.Format(RMManager.GetString(this.GetType(), "ES_HakPakFileNameEditor_EditValue_MessageBox"), ResourceManager.Instance.BaseDirectory, sMyDocsHakDir),
+                MessageBox.Show(String.Format(RMManager.GetString(this.GetType(), "ES_HakPakFileNameEditor_EditValue_MessageBox"), sBaseHakDir, sMyDocsHakDir),
                     RMManager.GetString(this.GetType(), "ES_Generic_Caption"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
