@@ -110,7 +110,7 @@ namespace IxvaBex.Tests
 
 		/// <summary>
 		/// Module Properties > Hak Paks > FileName's button: a hak picked in the game's hak folder,
-		/// where the dialog opens, is taken without a warning.
+		/// where the dialog opens, is taken without a warning and under its own name.
 		/// </summary>
 		[Fact]
 		public void HakPakPickedInTheGameHakFolderTakesNoWarning()
@@ -136,7 +136,7 @@ namespace IxvaBex.Tests
 					}
 				}, () => oName = ((System.Drawing.Design.UITypeEditor)System.ComponentModel.TypeDescriptor.GetProperties(typeof(HakPak))["FileName"].GetEditor(typeof(System.Drawing.Design.UITypeEditor))).EditValue(null, null, null));
 				Assert.Null(sWarning);
-				Assert.Equal("tiles", oName);
+				Assert.Equal("Tiles", oName);
 			});
 		}
 

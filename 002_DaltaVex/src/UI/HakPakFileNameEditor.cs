@@ -35,10 +35,10 @@ namespace DaltaVex.UI
             InitializeDialog(cDialog);
             if (cDialog.ShowDialog() != DialogResult.OK)
                 return value;
-            // The whole path is lowered so the folder tests ignore case. The returned name is
-            // therefore lower case too.
+            // The whole path is lowered so the folder tests ignore case. The returned name keeps
+            // the file's own case, under which the module finds the hak again.
             string sValueLower = cDialog.FileName.ToLower();
-            string sValue = Path.GetFileNameWithoutExtension(sValueLower);
+            string sValue = Path.GetFileNameWithoutExtension(cDialog.FileName);
             string sValueDir = Path.GetDirectoryName(sValueLower);
             string sMyDocsHakDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Neverwinter Nights 2", "hak");
             string sBaseHakDir = Path.Combine(ResourceManager.Instance.BaseDirectory, "hak");
