@@ -138,6 +138,15 @@ namespace IxvaBex.Tests
 				object oValue = new NWN2ItemPropertyCollectionUITypeEditor().EditValue(new Context(cItem), cService, cItem.Properties);
 				Assert.IsType<NWN2ItemPropertyEditor>(cService.Shown);
 				Assert.Same(cItem.Properties, oValue);
+
+				// A model part's list holds the variations of that part (x07_b is of the second part);
+				// closed with no pick, it keeps the value.
+				foreach (string sName in new[] { "x01_a", "x02_a", "x07_b" })
+				{
+					IxvaBexMainForm.App.Module.Repository.CreateResource(new DaltaVex.Utils.OEIResRef(sName), DaltaVex.Utils.ObleLorTypes.GetResourceType("MDB")).GetStream(true).Close();
+				}
+				Assert.Equal(cItem.ModelPart1, new PartSelectorTypeEditor().EditValue(new Context(cItem, TypeDescriptor.GetProperties(cItem)["ModelPart1"]), cService, cItem.ModelPart1));
+				Assert.Equal(new[] { "0", "1", "2" }, cService.Listed);
 			});
 		}
 
@@ -346,22 +355,35 @@ namespace IxvaBex.Tests
 		/// <summary>The grid's row context for an object's property.</summary>
 		private class Context : ITypeDescriptorContext
 		{
-			public Context(object oInstance) { Instance = oInstance; }
+			public Context(object oInstance, PropertyDescriptor cDescriptor = null) { Instance = oInstance; PropertyDescriptor = cDescriptor; }
 			public object Instance { get; private set; }
 			public IContainer Container { get { return null; } }
-			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get; private set; }
 			public bool OnComponentChanging() { return true; }
 			public void OnComponentChanged() { }
 			public object GetService(Type cType) { return null; }
 		}
 
-		/// <summary>The grid's editor service: it notes the dialog it is asked to show and cancels it.</summary>
+		/// <summary>
+		/// The grid's editor service: it notes the dialog it is asked to show and cancels it, and
+		/// shows a drop-down list and notes what it lists.
+		/// </summary>
 		private class EditorService : IWindowsFormsEditorService, IServiceProvider
 		{
 			public Form Shown;
+			public string[] Listed;
 			public object GetService(Type cType) { return cType == typeof(IWindowsFormsEditorService) ? this : null; }
 			public void CloseDropDown() { }
-			public void DropDownControl(Control cControl) { }
+			public void DropDownControl(Control cControl)
+			{
+				using (Form cDropDown = new Form())
+				{
+					cDropDown.Controls.Add(cControl);
+					cDropDown.Show();
+					Listed = Find<ListView>(cControl).Single().Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+					cDropDown.Controls.Remove(cControl);
+				}
+			}
 			public DialogResult ShowDialog(Form cDialog)
 			{
 				Shown = cDialog;

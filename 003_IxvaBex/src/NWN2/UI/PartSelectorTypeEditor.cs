@@ -109,7 +109,9 @@ namespace IxvaBex.NWN2.UI
 
                 m_cControl.PartSelected += HandlePartSelected;
 
-                // With no parts available, ModelPart is cleared.
+                // The control lists its parts only once loaded. With no parts available,
+                // ModelPart is cleared.
+                m_cControl.CreateControl();
                 if (m_cControl.PartCount == 0)
                 {
                     m_cControl.ModelPart = string.Empty;
