@@ -151,6 +151,24 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void EquipmentPanelShowsOneRowPerSlotOfTheEquipmentLastSet()
+		{
+			m_cToolset.Run(() =>
+			{
+				using (Form cForm = new Form())
+				{
+					NWN2EquipmentCollectionPanel cPanel = new NWN2EquipmentCollectionPanel();
+					cForm.Controls.Add(cPanel);
+					cPanel.Equipment = new NWN2EquipmentSlotCollection();
+					cForm.Show();
+					NWN2EquipmentSlotCollection cOther = new NWN2EquipmentSlotCollection();
+					cPanel.Equipment = cOther;
+					Assert.Equal(cOther.Cast<object>(), Field<GlacialTreeList>(cPanel, "listView").Nodes.Cast<GTLTreeNode>().Select(n => n.Tag));
+				}
+			});
+		}
+
+		[Fact]
 		public void SearchSelectsTheFoundBlueprintAndShowsItInTheGrid()
 		{
 			m_cToolset.Run(() =>

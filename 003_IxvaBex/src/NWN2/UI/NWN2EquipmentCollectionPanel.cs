@@ -369,6 +369,7 @@ namespace IxvaBex.NWN2.UI
 			try
 			{
 				this.listView.BeginUpdate();
+				this.listView.Nodes.Clear();
 
 				// Row i is the slot flag 1 << i, so the 18 rows run from 1 to 131072. For example,
 				// i = 3 gives 8. UpdateEquipmentList relies on row i matching Equipment[i].
