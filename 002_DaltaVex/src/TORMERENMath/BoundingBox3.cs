@@ -32,8 +32,8 @@ namespace DaltaVex.TORMERENMath
 					m_cMin.X = value;
 				else
 				{
-					m_cMax.X = m_cMin.X;
-					m_cMin.X = value;
+					m_cMin.X = m_cMax.X;
+					m_cMax.X = value;
 				}
 			}
 		}
@@ -43,12 +43,12 @@ namespace DaltaVex.TORMERENMath
 			get { return m_cMax.X; }
 			set
 			{
-				if ( value >= m_cMax.X )
+				if ( value >= m_cMin.X )
 					m_cMax.X = value;
 				else
 				{
-					m_cMin.X = m_cMax.X;
-					m_cMax.X = value;
+					m_cMax.X = m_cMin.X;
+					m_cMin.X = value;
 				}
 			}
 		}
@@ -62,8 +62,8 @@ namespace DaltaVex.TORMERENMath
 					m_cMin.Z = value;
 				else
 				{
-					m_cMax.Z = m_cMin.Z;
-					m_cMin.Z = value;
+					m_cMin.Z = m_cMax.Z;
+					m_cMax.Z = value;
 				}
 			}
 		}
@@ -73,12 +73,12 @@ namespace DaltaVex.TORMERENMath
 			get { return m_cMax.Z; }
 			set
 			{
-				if ( value >= m_cMax.Z )
+				if ( value >= m_cMin.Z )
 					m_cMax.Z = value;
 				else
 				{
-					m_cMin.Z = m_cMax.Z;
-					m_cMax.Z = value;
+					m_cMax.Z = m_cMin.Z;
+					m_cMin.Z = value;
 				}
 			}
 		}
@@ -88,12 +88,12 @@ namespace DaltaVex.TORMERENMath
 			get { return m_cMax.Y; }
 			set
 			{
-				if ( value >= m_cMax.Y )
+				if ( value >= m_cMin.Y )
 					m_cMax.Y = value;
 				else
 				{
-					m_cMin.Y = m_cMax.Y;
-					m_cMax.Y = value;
+					m_cMax.Y = m_cMin.Y;
+					m_cMin.Y = value;
 				}
 			}
 		}
@@ -107,8 +107,8 @@ namespace DaltaVex.TORMERENMath
 					m_cMin.Y = value;
 				else
 				{
-					m_cMax.Y = m_cMin.Y;
-					m_cMin.Y = value;
+					m_cMin.Y = m_cMax.Y;
+					m_cMax.Y = value;
 				}
 			}
 		}
@@ -159,7 +159,8 @@ namespace DaltaVex.TORMERENMath
 
 		/// <summary>
 		/// Nothing changes when the point is already inside. Otherwise, on every axis, the face
-		/// nearer to the point takes the point's coordinate, and a tie goes to the max face.
+		/// nearer to the point moves out to the point's coordinate when the point lies beyond it,
+		/// and a tie goes to the max face.
 		/// </summary>
 		public void ExpandToInclude( Vector3 cPoint )
 		{
@@ -173,19 +174,19 @@ namespace DaltaVex.TORMERENMath
 				float zPositiveDistance = System.Math.Abs( cPoint.Z - Max.Z );
 
 				if ( xNegativeDistance < xPositiveDistance )
-					Left = cPoint.X;
+					Left = System.Math.Min( Left, cPoint.X );
 				else
-					Right = cPoint.X;
+					Right = System.Math.Max( Right, cPoint.X );
 
 				if ( yNegativeDistance < yPositiveDistance )
-					Bottom = cPoint.Y;
+					Bottom = System.Math.Min( Bottom, cPoint.Y );
 				else
-					Top = cPoint.Y;
+					Top = System.Math.Max( Top, cPoint.Y );
 
 				if ( zNegativeDistance < zPositiveDistance )
-					Front = cPoint.Z;
+					Front = System.Math.Min( Front, cPoint.Z );
 				else
-					Back = cPoint.Z;
+					Back = System.Math.Max( Back, cPoint.Z );
 			}
 		}
 
