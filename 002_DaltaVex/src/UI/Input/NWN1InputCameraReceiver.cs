@@ -346,9 +346,9 @@ namespace DaltaVex.UI.Input
         /// </summary>
         public void UpdateCamera()
         {
-            // Skipped while AllowInput is false. State changes made meanwhile show on the next
-            // UpdateCamera call after it is turned back on.
-            if (m_bAllowInput)
+            // Skipped while AllowInput is false or no panel is attached. State changes made
+            // meanwhile show on the next UpdateCamera call after it is turned back on, or on Attach.
+            if (m_bAllowInput && m_cPanel != null)
             {
                 //Calculate position and orientation.
                 Vector3 cPosition = Vector3.Zero; ;
