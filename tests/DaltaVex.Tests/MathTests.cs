@@ -1,5 +1,6 @@
 using System.Numerics;
 using DaltaVex.TORMERENMath;
+using DaltaVex.UI.Input;
 using Xunit;
 
 namespace DaltaVex.Tests
@@ -16,5 +17,13 @@ namespace DaltaVex.Tests
 			Assert.Equal( new Vector3( 10, 10, 20 ), cBox.Max );
 		}
 
+		[Fact]
+		public void CameraKeepsItsFocusWithoutAPanelAndWithAnotherReceiversState()
+		{
+			NWN1InputCameraReceiver cReceiver = new NWN1InputCameraReceiver();
+			Assert.True( cReceiver.FocusOn( new Vector3( 1, 2, 3 ) ) );
+			cReceiver.CameraState = new ModelViewerInputCameraReceiverState();
+			Assert.Equal( new Vector3( 1, 2, 3 ), cReceiver.FocusPoint );
+		}
 	}
 }

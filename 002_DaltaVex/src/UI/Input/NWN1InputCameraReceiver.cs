@@ -42,8 +42,8 @@ namespace DaltaVex.UI.Input
         public object CameraState
         {
             get { return m_cState; }
-            // The as cast turns a value of any other type into null.
-            set { m_cState = value as NWN1InputCameraReceiverState; UpdateCamera(); }
+            // A value of any other type leaves the current state in place.
+            set { m_cState = value as NWN1InputCameraReceiverState ?? m_cState; UpdateCamera(); }
         }
 
         /// <summary>
