@@ -67,12 +67,13 @@ namespace DaltaVex.NetDisplay
 
             NetDisplayManager manager = NetDisplayManager.Instance;
 
-            // Move
-            manager.MoveObjects(cSceneObjects,ChangeType.Relative,false,translation);
-            // The renderer is moved relatively above. Each object's stored Position is shifted by
-            // the same delta so both agree.
+            // Each object's stored Position is shifted by the delta before the renderer is moved
+            // by it, so a manager that sets the moved objects to the places the renderer reports
+            // does not shift them a second time.
             foreach ( NetDisplayObject nObj in cSceneObjects )
                 nObj.Position += translation;
+            // Move
+            manager.MoveObjects(cSceneObjects,ChangeType.Relative,false,translation);
 
             // Updated last. Doing it earlier would make the delta above zero.
             SEF.Position = (Vector3)eArgs.NewPosition;
