@@ -37,8 +37,8 @@ namespace DaltaVex.UI.Input
         public object CameraState
         {
             get { return m_cState; }
-            // The as cast turns a value of any other type into null before UpdateCamera runs.
-            set { m_cState = value as FPSInputCameraReceiverState; UpdateCamera(); }
+            // A value of any other type leaves the current state in place.
+            set { m_cState = value as FPSInputCameraReceiverState ?? m_cState; UpdateCamera(); }
         }
         #endregion
 

@@ -34,8 +34,8 @@ namespace DaltaVex.UI.Input
         public object CameraState
         {
             get { return m_cState; }
-            // The as cast turns a value of any other type into null.
-            set { m_cState = value as ModelViewerInputCameraReceiverState; UpdateCamera(); }
+            // A value of any other type leaves the current state in place.
+            set { m_cState = value as ModelViewerInputCameraReceiverState ?? m_cState; UpdateCamera(); }
         }
 
         /// <summary>
