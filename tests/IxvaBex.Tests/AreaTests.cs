@@ -77,6 +77,25 @@ namespace IxvaBex.Tests
 			});
 		}
 
+		/// <summary>
+		/// A door attached at its own snap point to a turned hook point of a placeable, as dragging
+		/// it onto the hook point does: the door's snap point lands on the hook point.
+		/// </summary>
+		[Fact]
+		public void DoorHookedAtItsSnapPointMeetsTheTurnedHookPoint()
+		{
+			m_cToolset.Run(() =>
+			{
+				NWN2PlaceableInstance cWall = new NWN2PlaceableInstance();
+				cWall.PositionNoSnap = new Vector3(10, 20, 0);
+				NWN2DoorInstance cDoor = new NWN2DoorInstance();
+				OEIHookPoint cHook = new OEIHookPoint { Position = new Vector3(1, 0, 0), Orientation = DaltaVex.TORMERENMath.RHQuaternion.RotationAxis(new Vector3(0, 0, 1), (float)Math.PI / 2), HookType = DaltaVex.IO.MDB.HookPointType.Door };
+				NWN2TemplateUtils.AttachHookableInstanceToHookPointContainerAtPoint(cDoor, cWall, cHook, new OEIHookPoint { Position = new Vector3(2, 0, 0) });
+				Vector3 vSnap = (Vector3)cDoor.Position + cDoor.Orientation.TransformCoordinate(new Vector3(2, 0, 0));
+				Assert.True(Vector3.Distance(new Vector3(11, 20, 0), vSnap) < 0.001f, vSnap.ToString());
+			});
+		}
+
 		[Fact]
 		public void PaintObjectsPlacesInstancesWhereClickedAndTheirChangedTagIsSaved()
 		{

@@ -238,11 +238,11 @@ namespace IxvaBex.NWN2.Data.Templates
 			hookablePos.Y *= scale.Y;
 			hookablePos.Z *= scale.Z;
 
-			// The hookable's point is rotated by its current orientation, because the orientation
-			// is replaced only on the next line. Reordering these two lines changes the offset.
-			cSituated.PositionNoSnap = (Vector3Ser)(cContainerSituated.Orientation.TransformCoordinate(hookPos) + (Vector3)cContainerSituated.Position - cSituated.Orientation.TransformCoordinate(hookablePos));
-
 			cSituated.Orientation = RHQuaternion.Multiply(cHookPoint.Orientation, cContainerSituated.Orientation);
+
+			// The hookable's point is rotated by the orientation it has just been given, so that
+			// point lands on the hook point.
+			cSituated.PositionNoSnap = (Vector3Ser)(cContainerSituated.Orientation.TransformCoordinate(hookPos) + (Vector3)cContainerSituated.Position - cSituated.Orientation.TransformCoordinate(hookablePos));
 		}
 
 		// Returns true if the given file has a script reference
