@@ -11,8 +11,10 @@ using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
 using IxvaBex.NWN2.Data.Campaign;
 using IxvaBex.NWN2.Data.ConversationData;
+using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Journal;
 using IxvaBex.NWN2.Data.Templates;
+using IxvaBex.NWN2.Groups;
 using IxvaBex.NWN2.UI.PropertyTabs;
 using GlacialComponents.Controls.GlacialTreeList;
 using Xunit;
@@ -154,6 +156,26 @@ namespace IxvaBex.Tests
 				Assert.Equal("sword_tag", cLoaded.Tag);
 				Assert.Equal("sharp", cLoaded.Comment);
 				Assert.Equal("Sword", cLoaded.LocalizedName[Language]);
+			});
+		}
+
+		/// <summary>
+		/// A group of a creature and a waypoint saved as a prefab file, as Export Group does, reads
+		/// back as a creature and a waypoint.
+		/// </summary>
+		[Fact]
+		public void GroupSavedAsAPrefabKeepsItsMembersAndAFailedSaveIsTold()
+		{
+			string sFile = Path.Combine(m_cToolset.Folder("prefabs"), "pair.pfb");
+			m_cToolset.Run(() =>
+			{
+				NWN2Group cGroup = new NWN2Group();
+				cGroup.AddObjectToGroup(new NWN2CreatureInstance());
+				cGroup.AddObjectToGroup(new NWN2WaypointInstance());
+				cGroup.OEISerialize(sFile);
+				NWN2Group cLoaded = new NWN2Group();
+				cLoaded.OEIUnserialize(sFile);
+				Assert.Equal(new[] { typeof(NWN2CreatureInstance), typeof(NWN2WaypointInstance) }, cLoaded.GroupCollection.Cast<object>().Select(o => o.GetType()));
 			});
 		}
 

@@ -460,16 +460,16 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 
 		m_cObjectData.LoadFromGFFStruct(cStruct, /*IncludeVariables*/true, ObleLorTypes.GetResourceType("PFB"), "LocName");
 
-		System.Type[] aInstanceTypes = new System.Type[] {	typeof(NWN2ItemInstance),
-															typeof(NWN2CreatureInstance),
+		System.Type[] aInstanceTypes = new System.Type[] {	typeof(NWN2CreatureInstance),
 															typeof(NWN2DoorInstance),
-															typeof(NWN2StoreInstance),
-															typeof(NWN2PlaceableInstance),
-															typeof(NWN2TriggerInstance),
 															typeof(NWN2EncounterInstance),
+															typeof(NWN2ItemInstance),
+															typeof(NWN2PlaceableInstance),
 															typeof(NWN2SoundInstance),
-															typeof(NWN2WaypointInstance),
 															typeof(NWN2StaticCameraInstance),
+															typeof(NWN2StoreInstance),
+															typeof(NWN2TriggerInstance),
+															typeof(NWN2WaypointInstance),
 															typeof(NWN2EnvironmentInstance),
 															typeof(NWN2TreeInstance),
 															typeof(NWN2LightInstance),
