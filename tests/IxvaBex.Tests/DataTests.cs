@@ -161,7 +161,7 @@ namespace IxvaBex.Tests
 
 		/// <summary>
 		/// A group of a creature and a waypoint saved as a prefab file, as Export Group does, reads
-		/// back as a creature and a waypoint.
+		/// back as a creature and a waypoint; a group blueprint that cannot be saved says so.
 		/// </summary>
 		[Fact]
 		public void GroupSavedAsAPrefabKeepsItsMembersAndAFailedSaveIsTold()
@@ -177,6 +177,10 @@ namespace IxvaBex.Tests
 				cLoaded.OEIUnserialize(sFile);
 				Assert.Equal(new[] { typeof(NWN2CreatureInstance), typeof(NWN2WaypointInstance) }, cLoaded.GroupCollection.Cast<object>().Select(o => o.GetType()));
 			});
+			// A group blueprint without a resource to save to.
+			m_cToolset.Later(() => new NWN2Group().OEISerialize());
+			Form cTold = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm", null, 50);
+			m_cToolset.Run(() => cTold.Close());
 		}
 
 		[Fact]

@@ -343,8 +343,8 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 	/// </summary>
 	public void OEISerialize()
 	{
-		// Any exception, including one from a null Resource, is swallowed, so the caller gets no
-		// sign that the save failed.
+		// A failure, including one from a null Resource, is shown in a message box, as the other
+		// blueprints do.
 		try
 		{
 			using( System.IO.Stream cStream = this.Resource.GetStream(/*bCanWrite*/true) )
@@ -355,8 +355,9 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 			}
 
 		}
-		catch( Exception )
+		catch( Exception e )
 		{
+			System.Windows.Forms.MessageBox.Show(e.ToString());
 		}
 	}
 
