@@ -78,6 +78,30 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
+		/// A group of two waypoints whose members are detached in turn: the group left empty keeps
+		/// its last position.
+		/// </summary>
+		[Fact]
+		public void GroupWhoseLastMemberIsDetachedKeepsItsPosition()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NWN2GameArea cArea = NewArea("ring", false, 0);
+			m_cToolset.Run(() =>
+			{
+				NWN2WaypointInstance cNorth = new NWN2WaypointInstance();
+				NWN2WaypointInstance cSouth = new NWN2WaypointInstance();
+				cNorth.PositionNoSnap = new Vector3(10, 12, 0);
+				cSouth.PositionNoSnap = new Vector3(10, 8, 0);
+				cArea.Waypoints.Add(cNorth);
+				cArea.Waypoints.Add(cSouth);
+				IxvaBex.NWN2.Groups.NWN2Group cGroup = IxvaBex.NWN2.Groups.NWN2GroupManager.Instance.GroupInstances(new IxvaBex.NWN2.Data.TypedCollections.NWN2InstanceCollection(new INWN2Instance[] { cNorth, cSouth }), "pair");
+				cGroup.RemoveObjectFromGroup(cNorth);
+				cGroup.RemoveObjectFromGroup(cSouth);
+				Assert.Equal(new Vector3(10, 8, 0), (Vector3)cGroup.Position);
+			});
+		}
+
+		/// <summary>
 		/// A door attached at its own snap point to a turned hook point of a placeable, as dragging
 		/// it onto the hook point does: the door's snap point lands on the hook point.
 		/// </summary>

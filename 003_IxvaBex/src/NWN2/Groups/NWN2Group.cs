@@ -526,8 +526,8 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 			cPosition = cPosition + cObject.Position;
 		}
 			
-		// With an empty group the scale is 1/0, which is infinity, so X and Y come out NaN and Z
-		// stays float.MaxValue. Removing the last member gets here.
+		// With an empty group the scale is 1/0, so X and Y come out NaN and Z stays float.MaxValue;
+		// that centre is not stored (see below).
 		cPosition *= (1.0f / (float)GroupCollection.Count);
 		// X and Y are the average of the members, but Z is the lowest member's height, so the
 		// group sits on its lowest object. For example, (0,0,2) and (4,2,6) give a centre of
@@ -544,8 +544,10 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 
 		// Offsets are measured from the computed centre even when PositionLock drops this
 		// assignment or HeightLock keeps the old Z. The setter raises the position events when it
-		// does apply.
-		Position = cPosition;
+		// does apply. A group left empty, by removing its last member or by loading ids that
+		// resolve to nothing, keeps its position.
+		if (GroupCollection.Count > 0)
+			Position = cPosition;
 	}
 
 	/// <summary>
@@ -649,8 +651,8 @@ public class NWN2Group : INWN2SituatedInstance, INWN2Blueprint, INWN2Template, I
 					AddObjectToGroup(cObject);
 			}
 		}
-		// This runs even when no ids resolved, which leaves the empty-group position described in
-		// RecalculateGroupPosition.
+		// This runs even when no ids resolved; the empty group then keeps its position (see
+		// RecalculateGroupPosition).
 		RecalculateGroupPosition();
 	}
 	#endregion
