@@ -3,6 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DaltaVex.IO;
@@ -16,6 +18,7 @@ using IxvaBex.NWN2.Data.Journal;
 using IxvaBex.NWN2.Data.Templates;
 using IxvaBex.NWN2.Groups;
 using IxvaBex.NWN2.UI.PropertyTabs;
+using IxvaBex.Plugins;
 using GlacialComponents.Controls.GlacialTreeList;
 using Xunit;
 using static IxvaBex.Tests.ToolsetFixture;
@@ -134,6 +137,57 @@ namespace IxvaBex.Tests
 				Assert.Equal(12, cLoaded.LevelCap);
 				Assert.Equal("A Tale", cLoaded.DisplayName[Language]);
 			});
+		}
+
+		/// <summary>
+		/// The active campaign changed while version control refuses to load the new one: the old
+		/// campaign stays active, with its content list back in the content manager.
+		/// </summary>
+		[Fact]
+		public void CampaignRefusedByVersionControlLeavesTheOldOneActiveWithItsContent()
+		{
+			string sOld = m_cToolset.Folder("Kept");
+			string sNew = m_cToolset.Folder("Refused");
+			m_cToolset.Run(() =>
+			{
+				NWN2CampaignManager cManager = NWN2CampaignManager.Instance;
+				NWN2Campaign cOld = new NWN2Campaign { Name = "Kept", Repository = new DirectoryResourceRepository(sOld) };
+				cManager.ActiveCampaign = cOld;
+				INWN2VersionControlPlugin cProvider = (INWN2VersionControlPlugin)new RefusingProvider().GetTransparentProxy();
+				IxvaBexMainForm.PluginHost.Plugins.Add(cProvider);
+				IxvaBexPreferences.Instance.VersionControl.Provider = cProvider;
+				NWN2VersionControlManagerPreferences.PreferencesChanged(IxvaBexPreferences.Instance.VersionControl, EventArgs.Empty);
+				try
+				{
+					cManager.ActiveCampaign = new NWN2Campaign { Name = "Refused", Repository = new DirectoryResourceRepository(sNew) };
+					Assert.Same(cOld, cManager.ActiveCampaign);
+					Assert.NotNull(IxvaBexMainForm.App.ContentManager.CampaignContentList);
+				}
+				finally
+				{
+					IxvaBexPreferences.Instance.VersionControl.Provider = null;
+					NWN2VersionControlManagerPreferences.PreferencesChanged(IxvaBexPreferences.Instance.VersionControl, EventArgs.Empty);
+					IxvaBexMainForm.PluginHost.Plugins.Remove(cProvider);
+					cManager.ActiveCampaign = null;
+				}
+			});
+		}
+
+		/// <summary>A version control provider that allows everything but loading a campaign.</summary>
+		private class RefusingProvider : RealProxy
+		{
+			public RefusingProvider() : base(typeof(INWN2VersionControlPlugin)) { }
+
+			public override IMessage Invoke(IMessage cMessage)
+			{
+				IMethodCallMessage cCall = (IMethodCallMessage)cMessage;
+				object oResult = null;
+				if (cCall.MethodName == "get_Name")
+					oResult = "refusing";
+				else if (((MethodInfo)cCall.MethodBase).ReturnType == typeof(bool))
+					oResult = cCall.MethodName != "OnCampaignLoading";
+				return new ReturnMessage(oResult, null, 0, cCall.LogicalCallContext, cCall);
+			}
 		}
 
 		[Fact]

@@ -116,14 +116,15 @@ namespace IxvaBex.NWN2.Data.Campaign
 				IxvaBexMainForm.App.ContentManager.InitializeCampaign(null);
 				m_cActiveCampaign = value;
 
-				// On a loading veto the old campaign is reactivated and the setter returns without
-				// raising ActiveCampaignChanged.
+				// On a loading veto the old campaign is reactivated, its content back in the content
+				// manager, and the setter returns without raising ActiveCampaignChanged.
 				if (!IxvaBexMainForm.VersionControlManager.OnCampaignLoading())
 				{
 					m_cActiveCampaign = old;
 					if (m_cActiveCampaign != null)
 					{
 						m_cActiveCampaign.Activate();
+						IxvaBexMainForm.App.ContentManager.InitializeCampaign(m_cActiveCampaign.Repository);
 					}
 					return;
 				}
