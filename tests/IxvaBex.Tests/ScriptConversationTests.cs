@@ -243,9 +243,16 @@ namespace IxvaBex.Tests
 				DaltaVex.IO.IResourceEntry cPortrait = App.Module.Repository.CreateResource(new OEIResRef("po_guard"), ObleLorTypes.GetResourceType("TGA"));
 				TypeDescriptor.GetProperties(cConversation)["DefaultTGA"].SetValue(cConversation, cPortrait);
 			});
-			// File > Close Tab asks whether to save the change; Yes saves it.
-			m_cToolset.Later(() => Handler("menuFileCloseTab_Click"));
+			// File > Close Tab asks whether to save the change; Cancel keeps the tab, whose viewer
+			// still shows a line added then; Yes saves it.
+			bool bAnswered = false;
+			m_cToolset.Later(() => { Handler("menuFileCloseTab_Click"); bAnswered = true; });
 			Form cAsk = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm");
+			m_cToolset.Run(() => cAsk.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Cancel").PerformClick());
+			m_cToolset.WaitFor(f => true, () => bAnswered);
+			m_cToolset.Run(() => Assert.NotNull(cConversation.InsertChild(null).TreeNode));
+			m_cToolset.Later(() => Handler("menuFileCloseTab_Click"));
+			cAsk = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm");
 			m_cToolset.Run(() => cAsk.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
 			m_cToolset.WaitFor(f => true, () => App.GetViewerForResource(cConversation) == null);
 			m_cToolset.Run(() =>

@@ -1492,8 +1492,8 @@ namespace IxvaBex.NWN2.Views
 		}
 
 		/// <summary>
-		/// Column preferences are saved first, whatever the user answers. Cancel returns false, Yes
-		/// saves with NoToAll, and No closes without saving.
+		/// Column preferences are saved first, whatever the user answers. Cancel returns false and
+		/// leaves the viewer running, Yes saves with NoToAll, and No closes without saving.
 		/// </summary>
 		public bool Close(bool bAttemptToSave)
 		{
@@ -1517,13 +1517,13 @@ namespace IxvaBex.NWN2.Views
 					}
 				}
 
-				if(m_cWordCounterThread != null)
+				if(bClose && m_cWordCounterThread != null)
 				{
 					m_cWordCounterThread.Abort();
 					m_cWordCounterThread = null;
 				}
 
-				if(!CommonUtils.DesignMode)
+				if(bClose && !CommonUtils.DesignMode)
 				{
 					IxvaBexConversationPreferences.ConversationViewerPreferencesChanged -= HandlePreferencesChanged;
 					m_cConversation.NameChanged = (NameChangedEventHandler)Delegate.Remove(m_cConversation.NameChanged, new NameChangedEventHandler(HandleConversationNameChanged));
