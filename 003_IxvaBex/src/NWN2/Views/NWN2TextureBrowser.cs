@@ -97,9 +97,9 @@ namespace IxvaBex.NWN2.Views
 		{
 			e.DrawBackground();
 
-			// In design mode only the background is drawn, because the items are not
-			// TextureListItems there.
-			if (CommonUtils.DesignMode)
+			// Only the background is drawn in design mode, because the items are not
+			// TextureListItems there, and for index -1, drawn when an empty list takes the focus.
+			if (CommonUtils.DesignMode || e.Index < 0)
 				return;
 
 			TextureListItem item = listBox1.Items[e.Index] as TextureListItem;
