@@ -1288,8 +1288,11 @@ namespace IxvaBex.NWN2.Views
         private void listBoxTextureNames_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
         {
             // Items are drawn as a 64×64 picture at the left, with the name along the bottom edge
-            // to its right. A null picture leaves only the name.
+            // to its right. A null picture leaves only the name. Index -1, drawn when an empty
+            // list takes the focus, leaves only the background.
             e.DrawBackground();
+            if (e.Index < 0)
+                return;
             
             TextureListItem pItem = listBoxTextureNames.Items[e.Index] as TextureListItem;
             
