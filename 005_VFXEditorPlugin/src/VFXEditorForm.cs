@@ -429,9 +429,6 @@ namespace VFXEditorPlugin
 
             using (OEIWaitCursor cCursor = new OEIWaitCursor())
             {
-                // Get rid of any undo options
-                ActionManager.Manager.RemoveContext(iViewer.UndoAssociatedObject);
-
                 // Check to ensure that we didn't have unsaved changes.
                 System.Windows.Forms.DialogResult eResult = MessageBox.Show(OEILocalization.RMManager.GetString(this.GetType(),"ES_VFXEditorForm_CloseSaveConfirmation"),
                     "Neverwinter Nights 2 Toolset", System.Windows.Forms.MessageBoxButtons.YesNoCancel,
@@ -455,6 +452,8 @@ namespace VFXEditorPlugin
                 // Kill the viewer
                 if(iViewer.Close(true))
                 {
+                    // Get rid of any undo options
+                    ActionManager.Manager.RemoveContext(iViewer.UndoAssociatedObject);
                     ((IDisposable)iViewer).Dispose();
                     // Forcefully collect resources. Annoying, but necessary.
                     GC.Collect(2, GCCollectionMode.Forced, false);

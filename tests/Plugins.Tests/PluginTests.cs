@@ -157,6 +157,15 @@ namespace IxvaBex.Tests
 				Assert.Equal(cEffect.Events.Cast<object>().Select(o => o.GetType()), cOpened.Events.Cast<object>().Select(o => o.GetType()));
 				Assert.Equal(7.5f, ((SEFLight)cOpened.Events[0]).LightRange);
 				Assert.True(((SEFSound)cOpened.Events[2]).SoundLoops);
+				DaltaVex.Actions.ActionManager.Manager.AddContext(cOpened);
+			});
+
+			// Cancel at the close prompt keeps the tab and its undo history.
+			Answer(() => Click(cEditor, "menuFileClose"), "Cancel");
+			m_cToolset.Run(() =>
+			{
+				INWN2Viewer cKept = (INWN2Viewer)ActiveViewer(cEditor);
+				Assert.NotNull(DaltaVex.Actions.ActionManager.Manager.GetContext(cKept.ViewedResource));
 			});
 
 			// A particle system, a beam and a trail, each saved as its own kind of file and opened.
