@@ -297,6 +297,10 @@ namespace IxvaBex.Tests
 			m_cToolset.Run(() =>
 			{
 				Assert.True(GroundHeight(cViewer) > fBefore + 0.5f);
+				// Undo lowers the ground to where it was; Redo raises it again.
+				DaltaVex.Actions.ActionManager.Manager.UndoAction();
+				Assert.Equal(fBefore, GroundHeight(cViewer));
+				DaltaVex.Actions.ActionManager.Manager.RedoAction();
 				IxvaBexMainForm.App.SaveModule(sMod, ModuleLocationType.File, false);
 				IxvaBexMainForm.App.DoNewModule(false);
 				NWN2GameModule cSaved = new NWN2GameModule(true);
