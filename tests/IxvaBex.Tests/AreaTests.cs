@@ -121,6 +121,29 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void EffectMovedOnceMovesItsObjectsOnce()
+		{
+			m_cToolset.Run(() => IxvaBexMainForm.App.DoNewModule(false));
+			NewArea("fxa", false, 0);
+			NWN2AreaViewer cViewer = Viewer();
+			m_cToolset.Run(() =>
+			{
+				NetDisplayModel cModel = new NetDisplayModel();
+				cModel.ID = NWN2NetDisplayManager.Instance.NextObjectID;
+				lock (NWN2NetDisplayManager.Instance.Objects.SyncRoot) NWN2NetDisplayManager.Instance.Objects.Add(cModel);
+				NWN2NetDisplayManager.Instance.AddObject(cViewer.AreaNetDisplayWindow.Scene, cModel);
+				DaltaVex.Effects.SEFGroup cGroup = new DaltaVex.Effects.SEFGroup();
+				DaltaVex.Effects.SEFModel cEvent = new DaltaVex.Effects.SEFModel();
+				cGroup.Events.Add(cEvent);
+				cEvent.NetDisplayObjects.Add(cModel);
+				NetDisplaySEF cSEF = new NetDisplaySEF();
+				cSEF.SEF = cGroup;
+				cSEF.Position = new Vector3(5, 0, 0);
+				Assert.Equal(new Vector3(5, 0, 0), cModel.Position);
+			});
+		}
+
+		[Fact]
 		public void PaintObjectsPlacesInstancesWhereClickedAndTheirChangedTagIsSaved()
 		{
 			string sMod = Path.Combine(m_cToolset.Folder("areas"), "painted.mod");
