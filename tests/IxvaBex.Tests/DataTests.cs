@@ -146,7 +146,7 @@ namespace IxvaBex.Tests
 		[Fact]
 		public void CampaignRefusedByVersionControlLeavesTheOldOneActiveWithItsContent()
 		{
-			string sOld = m_cToolset.Folder("Kept");
+			string sOld = m_cToolset.Folder("Older");
 			string sNew = m_cToolset.Folder("Refused");
 			m_cToolset.Run(() =>
 			{
