@@ -2,6 +2,7 @@ using System.IO;
 using DaltaVex.IO;
 using DaltaVex.IO.BIF;
 using DaltaVex.IO.ERF;
+using DaltaVex.IO.MDB;
 using DaltaVex.IO.SSF;
 using DaltaVex.IO.TalkTable;
 using DaltaVex.IO.TwoDA;
@@ -223,6 +224,18 @@ namespace DaltaVex.Tests
 			Assert.Equal( "vs_death", cRead.Entries[50].Resource.ResRef.Value );
 			Assert.Equal( uint.MaxValue, cRead.Entries[50].StringRef );
 			Assert.True( cRead.Entries[1].Resource.ResRef.IsEmpty() );
+		}
+
+		[Fact]
+		public void MDBSavedIntoAMissingFolderReportsTheFailure()
+		{
+			using( TempFolder cFolder = new TempFolder() )
+			{
+				MDBFile cFile = new MDBFile();
+				cFile.Save( cFolder.File( "model.mdb" ) );
+				Assert.Empty( new MDBFile( cFolder.File( "model.mdb" ), MDBFileLoadFlags.Minimal ).Packets );
+				Assert.Throws<DirectoryNotFoundException>( () => cFile.Save( cFolder.File( "missing/model.mdb" ) ) );
+			}
 		}
 
 		[Fact]

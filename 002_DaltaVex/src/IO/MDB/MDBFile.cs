@@ -331,7 +331,7 @@ namespace DaltaVex.IO.MDB
 		public void Save(string sFilename)
 		{
 			// The base name is updated before writing, so later part lookups use the new file name
-			// even if writing fails silently.
+			// even if writing fails and the exception is passed on to the caller.
 			m_sBaseName = Path.GetFileNameWithoutExtension(sFilename).ToLower();
 
 			try
@@ -344,6 +344,7 @@ namespace DaltaVex.IO.MDB
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 		}
 
