@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using DaltaVex.IO.GFF;
@@ -73,7 +74,8 @@ namespace DaltaVex.Tests
 
 		/// <summary>
 		/// The member-by-member compare reaches the last element of an array: two latency messages
-		/// whose ticks differ only in their top byte, the last of each buffer.
+		/// whose ticks differ only in their top byte, the last of each buffer. Tint sets, which
+		/// also have an indexer, are compared by their colours.
 		/// </summary>
 		[Fact]
 		public void ReflectionCompareSeesTheLastArrayElement()
@@ -84,6 +86,10 @@ namespace DaltaVex.Tests
 			ArrayList cDiff = null;
 			Assert.False( CommonUtils.ReflectionPropertyEquals( cLeft, cRight, ref cDiff ) );
 			Assert.Equal( new[] { "Data", "MessageSpecificData" }, cDiff.Cast<ReflectionDifferenceTuple>().Select( t => t.Info.Name ) );
+
+			cDiff = null;
+			Assert.False( CommonUtils.ReflectionPropertyEquals( new OEITintSet( Color.Red, Color.White, Color.White ), new OEITintSet( Color.Blue, Color.White, Color.White ), ref cDiff ) );
+			Assert.Equal( new[] { "Color1" }, cDiff.Cast<ReflectionDifferenceTuple>().Select( t => t.Info.Name ) );
 		}
 
 		/// <summary>

@@ -829,7 +829,7 @@ namespace DaltaVex.Utils
             // As a fallback, build the property list and walk it.
             PropertyInfo[] cPropertyList = cLeftType.GetProperties(BindingFlags.Instance | BindingFlags.Public);
             // Only public instance properties and fields are compared; private state plays no
-            // part.
+            // part, nor does an indexer, which cannot be read without its index.
             FieldInfo[] cFieldList = cLeftType.GetFields(BindingFlags.Instance | BindingFlags.Public);
             MemberInfo[] cMemberList = new MemberInfo[cPropertyList.Length + cFieldList.Length];
 
@@ -842,7 +842,7 @@ namespace DaltaVex.Utils
                 PropertyInfo cProperty = cCurrent as PropertyInfo;
                 FieldInfo cField = cCurrent as FieldInfo;
 
-                if (cProperty != null)
+                if (cProperty != null && cProperty.GetIndexParameters().Length == 0)
                 {
                     oLHSData = cProperty.GetValue(oLHS, null);
                     oRHSData = cProperty.GetValue(oRHS, null);
@@ -857,7 +857,7 @@ namespace DaltaVex.Utils
                         CommonUtils.ReflectionPropertyEqualsCompareArrayRecursive(cProperty, 0, new int[cProperty.PropertyType.GetArrayRank()], oLHSData, oRHSData, cDiff);
                     }
                 }
-                else
+                else if (cField != null)
                 {
                     oLHSData = cField.GetValue(oLHS);
                     oRHSData = cField.GetValue(oRHS);
