@@ -93,6 +93,18 @@ namespace DaltaVex.Tests
 		}
 
 		/// <summary>
+		/// Comments are taken out of a line of dialogue; an opener with no closer takes only the
+		/// text after it, or none when such openers are to be ignored.
+		/// </summary>
+		[Fact]
+		public void DialogueCommentsAreTakenOutOfTheLine()
+		{
+			Assert.Equal( "Good day  friend", CommonUtils.ProcessDialogueComments( "Good day {smiles} friend", null, null, false, false ) );
+			Assert.Equal( "Hello there ", CommonUtils.ProcessDialogueComments( "Hello there {oops", null, null, false, false ) );
+			Assert.Equal( "Hi  there {oops", CommonUtils.ProcessDialogueComments( "Hi {a} there {oops", null, null, false, true ) );
+		}
+
+		/// <summary>
 		/// Of a node and the nodes under it, the list keeps the node alone.
 		/// </summary>
 		[Fact]

@@ -1857,13 +1857,18 @@ namespace DaltaVex.Utils
 
                         cProcessingString.Remove(iOpenIdx, iCloseIdx - iOpenIdx + 1);
                     }
+                    else if (bIgnoreNonMatchingBrackets == true)
+                    {
+                        // An opener with no matching closer is left in the text as it is, and so
+                        // is the rest of the text after it: "Hello {oops" comes back unchanged.
+                        break;
+                    }
                     else
                     {
-                        // When an opener has no matching closer, the whole remaining string is
-                        // emptied, not just the text after the opener. "Hello {oops" returns an
-                        // empty string. This also ends the loop, because the next pass finds
-                        // nothing to open.
-                        cProcessingString.Length = 0;
+                        // An opener with no matching closer takes the rest of the text with it;
+                        // the text before it stays. "Hello {oops" returns "Hello ". This also
+                        // ends the loop, because the next pass finds nothing to open.
+                        cProcessingString.Length = iOpenIdx;
                     }
 
                     bDone = false;
