@@ -2,6 +2,7 @@ using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using DaltaVex.IO.GFF;
 using DaltaVex.NetDisplay;
 using DaltaVex.Utils;
@@ -102,6 +103,21 @@ namespace DaltaVex.Tests
 			Assert.Equal( "Good day  friend", CommonUtils.ProcessDialogueComments( "Good day {smiles} friend", null, null, false, false ) );
 			Assert.Equal( "Hello there ", CommonUtils.ProcessDialogueComments( "Hello there {oops", null, null, false, false ) );
 			Assert.Equal( "Hi  there {oops", CommonUtils.ProcessDialogueComments( "Hi {a} there {oops", null, null, false, true ) );
+		}
+
+		/// <summary>
+		/// The line of a multi-line text box that holds the caret, counted from 1.
+		/// </summary>
+		[Fact]
+		public void SelectedLineOfATextBoxIsTheCaretsLine()
+		{
+			using( TextBox cBox = new TextBox() )
+			{
+				cBox.Multiline = true;
+				cBox.Text = "first\r\nsecond\r\nthird";
+				int[] aiLines = new[] { 0, 7, 13, 15, 20 }.Select( i => { cBox.SelectionStart = i; return CommonUtils.GetSelectedLineFromTextBox( cBox ); } ).ToArray();
+				Assert.Equal( new[] { 1, 2, 2, 3, 3 }, aiLines );
+			}
 		}
 
 		/// <summary>

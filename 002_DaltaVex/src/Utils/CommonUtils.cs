@@ -1934,11 +1934,14 @@ namespace DaltaVex.Utils
                     return iCurrentLine - 1;
                 }
 
+                // The line break after the line counts too: "\r\n", or a lone "\n" or "\r".
                 iCharIndex += sLine.Length;
+                iCharIndex += (string.CompareOrdinal(cBox.Text, iCharIndex, "\r\n", 0, 2) == 0) ? 2 : 1;
                 iCurrentLine++;
             }
 
-            return 0;
+            // The caret is on the last line.
+            return iCurrentLine - 1;
         }
         /// <summary>
         /// This function checks the ReadOnly attributes of the target file and handles appropriately when it exists
