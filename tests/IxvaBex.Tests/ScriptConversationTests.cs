@@ -191,6 +191,56 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
+		/// A line dragged onto another line of its conversation moves there, and Edit > Undo puts
+		/// it back.
+		/// </summary>
+		[Fact]
+		public void LineDraggedOntoAnotherLineOfItsConversationMovesThereAndUndoPutsItBack()
+		{
+			NWN2GameConversation cConversation = null;
+			NWN2ConversationConnector cGreeting = null, cFarewell = null;
+			GlacialTreeList cTree = null;
+			DataObject cDragged = null;
+			m_cToolset.Run(() =>
+			{
+				cConversation = (NWN2GameConversation)New("menuFileNewConversation_Click", App.Module.Conversations);
+				NWN2ConversationViewer cViewer = (NWN2ConversationViewer)App.GetViewerForResource(cConversation);
+				cTree = (GlacialTreeList)cViewer.Controls.Find("treeListResults", true).Single();
+				cGreeting = cConversation.InsertChild(null);
+				cFarewell = cConversation.InsertChild(null);
+				NWN2ConversationConnector cAnswer = cConversation.InsertChild(cGreeting);
+				cTree.Nodes[0].ExpandAll();
+
+				// The answer picked up, as the tree's drag start does.
+				Select(cTree, cAnswer);
+				object[] aoArgs = new object[] { null, null, false };
+				BindingFlags eFlags = BindingFlags.Instance | BindingFlags.NonPublic;
+				typeof(NWN2ConversationViewer).GetField("m_cDragDropOriginalNodes", eFlags).SetValue(cViewer, typeof(NWN2ConversationViewer).GetMethod("CreateSelectionCollection", eFlags).Invoke(cViewer, aoArgs));
+				typeof(NWN2ConversationViewer).GetField("m_cDragDropOriginalConnectorCollection", eFlags).SetValue(cViewer, aoArgs[1]);
+				cDragged = new DataObject(NWN2ConversationConnectorCollection.ClipboardFormat.Name, aoArgs[0]);
+			});
+			// Dropped on the farewell line, scrolled into view; the viewer asks, and Yes moves it.
+			m_cToolset.Later(() =>
+			{
+				cTree.FocusedNode = cFarewell.TreeNode;
+				int y = Enumerable.Range(0, cTree.Height).First(i => cTree.GetNodeAt(20, i) == cFarewell.TreeNode);
+				System.Drawing.Point cAt = cTree.PointToScreen(new System.Drawing.Point(20, y));
+				typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cTree, new object[] { new DragEventArgs(cDragged, 0, cAt.X, cAt.Y, DragDropEffects.Move | DragDropEffects.Copy, DragDropEffects.Move) });
+			});
+			Form cAsk = m_cToolset.WaitFor(f => f.GetType().Name == "MessageBoxForm");
+			m_cToolset.Run(() => cAsk.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
+			m_cToolset.WaitFor(f => true, () => cFarewell.Line.Children.Count == 1);
+			m_cToolset.Run(() =>
+			{
+				Assert.Empty(cGreeting.Line.Children);
+				DaltaVex.Actions.ActionManager.Manager.UndoAction();
+				Assert.Equal(1, cConversation.StartingList[0].Line.Children.Count);
+				Assert.Empty(cConversation.StartingList[1].Line.Children);
+				CloseAll();
+			});
+		}
+
+		/// <summary>
 		/// Replace All in a conversation's search: a line found by its speaker alone keeps its
 		/// text, and whole words are replaced where they stand, with or without case.
 		/// </summary>

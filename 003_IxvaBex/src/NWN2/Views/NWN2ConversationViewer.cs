@@ -3605,6 +3605,10 @@ namespace IxvaBex.NWN2.Views
 							cTargetLine.Line.GenerateNewGUIDsRecursive(aoMovedConnectors);
 						}
 						Conversation.UpdateMainQuestionNodeDependents();
+						cAction.RecordModifiedState();
+						cAction.OnRedo += HandleActionRedo;
+						cAction.OnUndo += HandleActionUndo;
+						ActionManager.Manager.AddAction(cAction);
 						return;
 					}
 
