@@ -1612,7 +1612,9 @@ namespace IxvaBex.NWN2.Views
 			try
 			{
 				treeListResults.BeginUpdate();
-				foreach(GTLTreeNode cNode in treeListResults.SelectedNodes)
+				// A copy of the selection, as in HandleRemoveNode: each removal raises
+				// ConnectorRemoved, whose handler deselects and detaches tree nodes.
+				foreach(GTLTreeNode cNode in new ArrayList(treeListResults.SelectedNodes))
 				{
 					NWN2ConversationConnector cConnector = cNode.Tag as NWN2ConversationConnector;
 					if(cConnector != null)
