@@ -13,7 +13,9 @@ using DaltaVex.UI;
 using GlacialComponents.Controls.GlacialTreeList;
 using IxvaBex.NWN2.Data;
 using IxvaBex.NWN2.Data.Blueprints;
+using IxvaBex.NWN2.Data.Instances;
 using IxvaBex.NWN2.Data.Templates;
+using IxvaBex.NWN2.Data.TypedCollections;
 using IxvaBex.NWN2.Dialogs;
 using IxvaBex.NWN2.UI;
 using IxvaBex.NWN2.Views;
@@ -166,6 +168,47 @@ namespace IxvaBex.Tests
 					Assert.Equal(cOther.Cast<object>(), Field<GlacialTreeList>(cPanel, "listView").Nodes.Cast<GTLTreeNode>().Select(n => n.Tag));
 				}
 			});
+		}
+
+		[Fact]
+		public void PlacedItemsDroppedOnAStoreOrInventoryListGoOnlyIntoAnInstanceList()
+		{
+			m_cToolset.Run(() =>
+			{
+				using (Form cForm = new Form())
+				{
+					NWN2StoreItemCollectionPanel cStore = new NWN2StoreItemCollectionPanel();
+					NWN2ItemCollectionPanel cInventory = new NWN2ItemCollectionPanel();
+					cForm.Controls.Add(cStore);
+					cForm.Controls.Add(cInventory);
+					cStore.Items = new NWN2BlueprintStoreItemCollection();
+					cInventory.Items = new NWN2BlueprintInventoryItemCollection();
+					cForm.Show();
+					string sPlaced = NWN2InstanceCollection.ClipboardFormat.Name;
+					// Over a blueprint list the drag is refused (its drop threw); an instance list takes a copy.
+					Assert.Equal(DragDropEffects.None, Drop(Field<GlacialTreeList>(cStore, "listView"), System.Drawing.Point.Empty, sPlaced, new NWN2InstanceCollection(new NWN2ItemInstance())));
+					Assert.Empty(cStore.Items);
+					cStore.Items = new NWN2InstanceStoreItemCollection();
+					Assert.Equal(DragDropEffects.Copy, Drop(Field<GlacialTreeList>(cStore, "listView"), System.Drawing.Point.Empty, sPlaced, new NWN2InstanceCollection(new NWN2ItemInstance())));
+					Assert.Single(cStore.Items);
+					Assert.Equal(DragDropEffects.None, Drop(Field<GlacialTreeList>(cInventory, "listView"), System.Drawing.Point.Empty, sPlaced, new NWN2InstanceCollection(new NWN2ItemInstance())));
+					Assert.Empty(cInventory.Items);
+				}
+			});
+		}
+
+		/// <summary>Drags the data over a list at a point of it as Windows does (a copy, as the
+		/// blueprint and area lists drag, or a move with the left button held) and drops it there
+		/// when the list takes it; gives the effect the list chose.</summary>
+		private static DragDropEffects Drop(GlacialTreeList cList, System.Drawing.Point cAt, string sFormat, object oData)
+		{
+			System.Drawing.Point cScreen = cList.PointToScreen(cAt);
+			DataObject cData = new DataObject(sFormat, oData);
+			DragDropEffects eAllowed = oData is NWN2InstanceCollection ? DragDropEffects.Copy : DragDropEffects.Copy | DragDropEffects.Move;
+			DragEventArgs cOver = new DragEventArgs(cData, 1, cScreen.X, cScreen.Y, eAllowed, DragDropEffects.None);
+			typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cList, new object[] { cOver });
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cList, new object[] { new DragEventArgs(cData, 0, cScreen.X, cScreen.Y, eAllowed, cOver.Effect) });
+			return cOver.Effect;
 		}
 
 		[Fact]

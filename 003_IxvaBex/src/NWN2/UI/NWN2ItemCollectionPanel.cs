@@ -689,9 +689,11 @@ namespace IxvaBex.NWN2.UI
             // Starts at None so that any data format not listed here is refused.
             e.Effect = DragDropEffects.None;
 
-            // Blueprints and placed instances from outside this list are only ever copied.
+            // Blueprints and placed instances from outside this list are only ever copied, placed
+            // instances only into an instance list.
             if (e.Data.GetDataPresent(NWN2BlueprintCollection.ClipboardFormat.Name) ||
-                e.Data.GetDataPresent(NWN2InstanceCollection.ClipboardFormat.Name))
+                (e.Data.GetDataPresent(NWN2InstanceCollection.ClipboardFormat.Name) &&
+                    Items is NWN2InstanceInventoryItemCollection))
             {
                 if ((e.AllowedEffect & DragDropEffects.Copy) != 0)
                 {

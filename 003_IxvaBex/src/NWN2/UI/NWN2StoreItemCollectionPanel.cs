@@ -668,6 +668,9 @@ namespace IxvaBex.NWN2.UI
 			}
 			else if (e.Data.GetDataPresent(NWN2InstanceCollection.ClipboardFormat.Name))
 			{
+				if (!(Items is NWN2InstanceStoreItemCollection))
+					return;
+
 				if ((e.AllowedEffect & DragDropEffects.Copy) > 0)
 				{
 					e.Effect = DragDropEffects.Copy;
