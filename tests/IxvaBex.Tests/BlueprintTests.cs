@@ -171,6 +171,51 @@ namespace IxvaBex.Tests
 		}
 
 		[Fact]
+		public void AnItemDroppedOnItsSlotIsEquippedWhenItIsOfTheInventorysKindOrNoInventoryIsSet()
+		{
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2BlueprintCollection cBlueprints = new NWN2BlueprintCollection();
+				cBlueprints.Add(CreateNew("buttonItems"));
+				using (Form cForm = new Form())
+				{
+					NWN2EquipmentCollectionPanel cPanel = new NWN2EquipmentCollectionPanel();
+					cForm.Controls.Add(cPanel);
+					NWN2EquipmentSlotCollection cEquipment = new NWN2EquipmentSlotCollection();
+					cPanel.Equipment = cEquipment;
+					cForm.Show();
+					GlacialTreeList cList = Field<GlacialTreeList>(cPanel, "listView");
+					// The first row is the head, the slot of the plain base item an item instance starts with.
+					System.Drawing.Point cHead = new System.Drawing.Point(5, Enumerable.Range(0, cList.Height).First(y => cList.GetNodeAt(5, y) == cList.Nodes[0]));
+					string sItems = NWN2InstanceInventoryItemCollection.ClipboardFormat.Name;
+					NWN2InstanceInventoryItemCollection cDragged = new NWN2InstanceInventoryItemCollection();
+					cDragged.Add(new NWN2InstanceInventoryItem { Item = new NWN2ItemInstance() });
+
+					// With no inventory set the item is equipped (the drop threw), as is a blueprint
+					// from the blueprint list on a blueprint creature.
+					Assert.Equal(DragDropEffects.Move, Drop(cList, cHead, sItems, cDragged));
+					Assert.Same(cDragged[0], cEquipment[0].Item);
+					cPanel.Creature = new NWN2CreatureBlueprint();
+					Assert.Equal(DragDropEffects.Copy, Drop(cList, cHead, NWN2BlueprintCollection.ClipboardFormat.Name, cBlueprints));
+					Assert.IsType<NWN2BlueprintInventoryItem>(cEquipment[0].Item);
+
+					// An inventory of the other kind refuses it (the drop threw); one of its kind gives it up.
+					cEquipment[0].Item = null;
+					cPanel.Inventory = new NWN2BlueprintInventoryItemCollection();
+					Assert.Equal(DragDropEffects.None, Drop(cList, cHead, sItems, cDragged));
+					Assert.Null(cEquipment[0].Item);
+					NWN2InstanceInventoryItemCollection cInventory = new NWN2InstanceInventoryItemCollection();
+					cInventory.Add(cDragged[0]);
+					cPanel.Inventory = cInventory;
+					Assert.Equal(DragDropEffects.Move, Drop(cList, cHead, sItems, cDragged));
+					Assert.Empty(cInventory);
+					Assert.Same(cDragged[0], cEquipment[0].Item);
+				}
+			});
+		}
+
+		[Fact]
 		public void PlacedItemsDroppedOnAStoreOrInventoryListGoOnlyIntoAnInstanceList()
 		{
 			m_cToolset.Run(() =>
@@ -204,7 +249,7 @@ namespace IxvaBex.Tests
 		{
 			System.Drawing.Point cScreen = cList.PointToScreen(cAt);
 			DataObject cData = new DataObject(sFormat, oData);
-			DragDropEffects eAllowed = oData is NWN2InstanceCollection ? DragDropEffects.Copy : DragDropEffects.Copy | DragDropEffects.Move;
+			DragDropEffects eAllowed = oData is NWN2InstanceCollection || oData is NWN2BlueprintCollection ? DragDropEffects.Copy : DragDropEffects.Copy | DragDropEffects.Move;
 			DragEventArgs cOver = new DragEventArgs(cData, 1, cScreen.X, cScreen.Y, eAllowed, DragDropEffects.None);
 			typeof(Control).GetMethod("OnDragOver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cList, new object[] { cOver });
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cList, new object[] { new DragEventArgs(cData, 0, cScreen.X, cScreen.Y, eAllowed, cOver.Effect) });

@@ -541,7 +541,8 @@ namespace IxvaBex.NWN2.UI
 							(this.Inventory as NWN2InstanceInventoryItemCollection).Add( cSlot.Item as NWN2InstanceInventoryItem );
 						}
 					}
-					(this.Inventory as NWN2BlueprintInventoryItemCollection).Remove( item );
+					if( this.Inventory != null )
+						(this.Inventory as NWN2BlueprintInventoryItemCollection).Remove( item );
 					// When several items are dropped, each one replaces the last, so the slot ends
 					// up holding the final item.
 					cSlot.Item = newItem;
@@ -567,7 +568,8 @@ namespace IxvaBex.NWN2.UI
 							(this.Inventory as NWN2InstanceInventoryItemCollection).Add( cSlot.Item as NWN2InstanceInventoryItem );
 						}
 					}
-					(this.Inventory as NWN2InstanceInventoryItemCollection).Remove( item );
+					if( this.Inventory != null )
+						(this.Inventory as NWN2InstanceInventoryItemCollection).Remove( item );
 					cSlot.Item = newItem;
 				}
 			}
@@ -604,7 +606,8 @@ namespace IxvaBex.NWN2.UI
 						
 						// Put the item in the slot
 						cSlot.Item = item;
-						(this.Inventory as NWN2BlueprintInventoryItemCollection).Remove( item );
+						if( this.Inventory != null )
+							(this.Inventory as NWN2BlueprintInventoryItemCollection).Remove( item );
 					}
 				}
 				else if( this.Creature is NWN2CreatureInstance )
@@ -648,7 +651,8 @@ namespace IxvaBex.NWN2.UI
 		}
 		/// <summary>
 		/// The effect stays None unless the cursor is over a row, the slot accepts every dragged
-		/// item, and none of them is already in that slot.
+		/// item, none of them is already in that slot, and dragged inventory items are of the
+		/// Inventory's kind when one is set.
 		/// </summary>
 		private void listView_DragOver(object sender, DragEventArgs e)
 		{
@@ -670,6 +674,8 @@ namespace IxvaBex.NWN2.UI
 				OEICollectionWithEvents cCollection = e.Data.GetData(NWN2BlueprintInventoryItemCollection.ClipboardFormat.Name) as OEICollectionWithEvents;
 				if ( cCollection == null )
 					cCollection = e.Data.GetData(NWN2InstanceInventoryItemCollection.ClipboardFormat.Name) as OEICollectionWithEvents;
+				if ( (this.Inventory != null) && !this.Inventory.GetType().Equals( cCollection.GetType() ) )
+					return;
 
 				if ( cCollection != null )
 				{
