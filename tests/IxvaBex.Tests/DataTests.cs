@@ -140,6 +140,51 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
+		/// A campaign folder copied into the game's Campaigns folder while the toolset runs is
+		/// listed once, the list changing on the window thread, as the windows showing it do.
+		/// </summary>
+		[Fact]
+		public void CampaignFolderAddedWhileTheToolsetRunsIsListedOnTheWindowThread()
+		{
+			string sCampaigns = Path.Combine(ResourceManager.Instance.BaseDirectory, "Campaigns");
+			// Made where the manager does not look for campaigns.
+			string sMade = m_cToolset.Folder(Path.Combine("made", "WatchedTale"));
+			Directory.CreateDirectory(sCampaigns);
+			NWN2CampaignManager cOld = null;
+			NWN2CampaignManager cManager = null;
+			bool bOffItsThread = false;
+			m_cToolset.Run(() =>
+			{
+				new NWN2Campaign { Name = "WatchedTale", Repository = new DirectoryResourceRepository(sMade) }.OEISerialize();
+				// The toolset started with a Campaigns folder: its manager watches it.
+				cOld = NWN2CampaignManager.Instance;
+				NWN2CampaignManager.Instance = null;
+				cManager = new NWN2CampaignManager();
+				cManager.Campaigns.Inserted += (cList, iIndex, oValue) => bOffItsThread |= IxvaBexMainForm.App.InvokeRequired;
+			});
+			try
+			{
+				Directory.CreateDirectory(Path.Combine(sCampaigns, "WatchedTale"));
+				File.Copy(Path.Combine(sMade, NWN2Campaign.CampaignFileName), Path.Combine(sCampaigns, "WatchedTale", NWN2Campaign.CampaignFileName));
+				m_cToolset.WaitFor(f => true, () => cManager.Campaigns.Cast<NWN2Campaign>().Any(c => c.Name == "WatchedTale"));
+				m_cToolset.Run(() =>
+				{
+					Assert.False(bOffItsThread);
+					Assert.Single(cManager.Campaigns.Cast<NWN2Campaign>(), c => c.Name == "WatchedTale");
+				});
+			}
+			finally
+			{
+				m_cToolset.Run(() =>
+				{
+					Field<FileSystemWatcher>(cManager, "m_cWatcher").Dispose();
+					cManager.Dispose();
+					NWN2CampaignManager.Instance = cOld;
+				});
+			}
+		}
+
+		/// <summary>
 		/// The active campaign changed while version control refuses to load the new one: the old
 		/// campaign stays active, with its content list back in the content manager.
 		/// </summary>

@@ -200,6 +200,8 @@ namespace IxvaBex.NWN2.Data.Campaign
 				{
 					m_cWatcher.Path = Path.GetFullPath(arFolders[i]);
 					m_cWatcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.LastWrite;
+					// The events come on pool threads; they change the campaign list on the window thread.
+					m_cWatcher.SynchronizingObject = CommonUtils.InvokeControl;
 					m_cWatcher.Created += HandleFileWatcherCreatedEvent;
 					m_cWatcher.Deleted += HandleFileWatcherDeletedEvent;
 					m_cWatcher.Renamed += HandleFileWatcherRenamedEvent;
