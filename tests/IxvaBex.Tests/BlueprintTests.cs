@@ -287,6 +287,40 @@ namespace IxvaBex.Tests
 		}
 
 		/// <summary>
+		/// Under the Global filter each new global blueprint is listed and is the one selected,
+		/// though the list is resorted; a new module blueprint, which that filter hides, selects
+		/// nothing.
+		/// </summary>
+		[Fact]
+		public void NewBlueprintUnderTheGlobalFilterIsSelectedOnlyWhereListed()
+		{
+			m_cToolset.Run(() =>
+			{
+				IxvaBexMainForm.App.DoNewModule(false);
+				NWN2BlueprintCollection cGlobals = NWN2GlobalBlueprintManager.Instance.GetBlueprintCollectionForType(NWN2ObjectType.Light);
+				int iBefore = cGlobals.Count;
+				Field<ButtonItem>(View, "buttonShowGlobalTemplates").StripItem.PerformClick();
+				try
+				{
+					for (int i = 0; i < 3; i++)
+					{
+						INWN2Blueprint cNew = CreateNew("buttonLights", "menuItemCreateNewBlueprintGlobal");
+						Assert.Same(cGlobals[cGlobals.Count - 1], cNew);
+					}
+					Choose("buttonLights", "menuItemCreateNewBlueprint");
+					Assert.Single(IxvaBexMainForm.App.Module.Lights);
+					Assert.Empty(View.ActivePalette.Tree.SelectedNodes);
+				}
+				finally
+				{
+					Field<ButtonItem>(View, "buttonShowAllTemplates").StripItem.PerformClick();
+					while (cGlobals.Count > iBefore)
+						cGlobals.RemoveAt(cGlobals.Count - 1);
+				}
+			});
+		}
+
+		/// <summary>
 		/// The grid under Mono: a category named as one of its rows keeps its rows, the enablers
 		/// find their property and hide only shown rows, and a group enabler hides the trap rows until the trap flag is on
 		/// (the grid hands its converter no instance and must read every row again after the flag
@@ -398,9 +432,22 @@ namespace IxvaBex.Tests
 
 		/// <summary>
 		/// Shows the Blueprints tab, picks a kind by its button and chooses Create Blueprint >
-		/// Create New Blueprint in the kind's list; the new blueprint is the one selected.
+		/// Create New Blueprint (or the item named) in the kind's list; the new blueprint is the
+		/// one selected.
 		/// </summary>
-		private static INWN2Blueprint CreateNew(string sKindButton)
+		private static INWN2Blueprint CreateNew(string sKindButton, string sMenuItem = "menuItemCreateNewBlueprint")
+		{
+			Choose(sKindButton, sMenuItem);
+			INWN2Blueprint cNew = (INWN2Blueprint)View.ActivePalette.Tree.SelectedNodes.Cast<GTLTreeNode>().Single().Tag;
+			Assert.Same(cNew, IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single());
+			return cNew;
+		}
+
+		/// <summary>
+		/// Shows the Blueprints tab, picks a kind by its button and chooses an item of Create
+		/// Blueprint in the kind's list.
+		/// </summary>
+		private static void Choose(string sKindButton, string sMenuItem)
 		{
 			DockingManager cDocking = Field<DockingManager>(IxvaBexMainForm.App, "m_cDockingManager");
 			cDocking.ShowContent(cDocking.Contents.Cast<Content>().Single(c => c.Control == View));
@@ -408,10 +455,7 @@ namespace IxvaBex.Tests
 			Field<ButtonItem>(View, sKindButton).StripItem.PerformClick();
 			ContextMenu cMenu = Field<ContextMenu>(View, "contextMenuContents");
 			typeof(ContextMenu).GetField("src_control", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cMenu, View.ActivePalette);
-			Field<MenuItem>(View, "menuItemCreateNewBlueprint").PerformClick();
-			INWN2Blueprint cNew = (INWN2Blueprint)View.ActivePalette.Tree.SelectedNodes.Cast<GTLTreeNode>().Single().Tag;
-			Assert.Same(cNew, IxvaBexMainForm.App.DefaultPropertyGrid.SelectedObjects.Single());
-			return cNew;
+			Field<MenuItem>(View, sMenuItem).PerformClick();
 		}
 
 		/// <summary>The labels of the rows the toolset's property grid shows.</summary>

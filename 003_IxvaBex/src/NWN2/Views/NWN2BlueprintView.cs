@@ -1933,16 +1933,14 @@ namespace IxvaBex.NWN2.Views
 		private void menuItemCreateNewBlueprint_Click(object sender, System.EventArgs e)
 		{
 			NWN2PaletteTreeView hoList = (contextMenuContents.SourceControl) as NWN2PaletteTreeView;
-			// The returned blueprint is not used. Selection below relies on the palette's last
-			// root node being the new one.
-			CreateNewBlueprint((NWN2ObjectType)hoList.Tag, NWN2BlueprintLocationType.Module);
+			INWN2Blueprint cNewBlueprint = CreateNewBlueprint((NWN2ObjectType)hoList.Tag, NWN2BlueprintLocationType.Module);
 
-			// Clear any selection and select the new item created.
+			// Clear any selection and select the new item created. A filter that hides module
+			// blueprints leaves it unlisted, and nothing is selected.
 			hoList.Tree.ClearSelection();
-			// Indexing with Count - 1 requires at least one root node, which the insert handler is
-			// expected to have added.
-			hoList.Tree.Nodes[hoList.Tree.Nodes.Count - 1].EnsureVisible();
-			hoList.Tree.Nodes[hoList.Tree.Nodes.Count - 1].Selected = true;
+			hoList.AddObjectToSelection(cNewBlueprint as INWN2Object);
+			foreach (GTLTreeNode cNode in hoList.Tree.SelectedNodes)
+				cNode.EnsureVisible();
 
 			(contextMenuContents.SourceControl as NWN2PaletteTreeView).UpdateSelection();
 		}
@@ -1959,15 +1957,17 @@ namespace IxvaBex.NWN2.Views
 		private void menuItemCreateNewBlueprintGlobal_Click(object sender, System.EventArgs e)
 		{
 			NWN2PaletteTreeView hoList = (contextMenuContents.SourceControl) as NWN2PaletteTreeView;
-			CreateNewBlueprint((NWN2ObjectType)hoList.Tag, NWN2BlueprintLocationType.Global);
+			INWN2Blueprint cNewBlueprint = CreateNewBlueprint((NWN2ObjectType)hoList.Tag, NWN2BlueprintLocationType.Global);
 
-			// Reload the lists so the new global blueprint shows up before it is selected.
+			// The insert handler has listed the new global blueprint where the filter shows it;
+			// with every set loaded this only resorts the lists, so it need not be the last node.
 			this.ResetContents();
 
 			// Clear any selection and select the new item created.
 			hoList.Tree.ClearSelection();
-			hoList.Tree.Nodes[hoList.Tree.Nodes.Count - 1].EnsureVisible();
-			hoList.Tree.Nodes[hoList.Tree.Nodes.Count - 1].Selected = true;
+			hoList.AddObjectToSelection(cNewBlueprint as INWN2Object);
+			foreach (GTLTreeNode cNode in hoList.Tree.SelectedNodes)
+				cNode.EnsureVisible();
 
 			(contextMenuContents.SourceControl as NWN2PaletteTreeView).UpdateSelection();
 		}
@@ -1984,12 +1984,13 @@ namespace IxvaBex.NWN2.Views
 		private void menuItemCreateNewBlueprintCampaign_Click(object sender, System.EventArgs e)
 		{
 			NWN2PaletteTreeView hoList = (contextMenuContents.SourceControl) as NWN2PaletteTreeView;
-			CreateNewBlueprint((NWN2ObjectType)hoList.Tag, NWN2BlueprintLocationType.Campaign);
+			INWN2Blueprint cNewBlueprint = CreateNewBlueprint((NWN2ObjectType)hoList.Tag, NWN2BlueprintLocationType.Campaign);
 
 			// Clear any selection and select the new item created.
 			hoList.Tree.ClearSelection();
-			hoList.Tree.Nodes[hoList.Tree.Nodes.Count - 1].EnsureVisible();
-			hoList.Tree.Nodes[hoList.Tree.Nodes.Count - 1].Selected = true;
+			hoList.AddObjectToSelection(cNewBlueprint as INWN2Object);
+			foreach (GTLTreeNode cNode in hoList.Tree.SelectedNodes)
+				cNode.EnsureVisible();
 
 			(contextMenuContents.SourceControl as NWN2PaletteTreeView).UpdateSelection();
 		}
